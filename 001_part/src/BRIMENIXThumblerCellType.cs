@@ -1,0 +1,10 @@
+using Sleek.XmlParser;
+
+/// <summary>
+/// IconAndText is 0, the value of an unset field.
+/// </summary>
+public enum BRIMENIXThumblerCellType
+{
+    IconAndText,
+    TextOnly
+}

@@ -1,0 +1,10 @@
+public enum DayNightPreset
+{
+	/// <summary>
+	/// To_Day is 0, so an unassigned preset field defaults to day.
+	/// </summary>
+	To_Day,
+	To_Night,
+	To_Cave,
+	To_SleepCutscene
+}

@@ -1,0 +1,12 @@
+public enum FootstepType
+{
+	DIRT,
+	FOLIAGE,
+	METAL,
+	ROCK,
+	WETMUD,
+	/// <summary>
+	/// Count sentinel, not a surface: NUM equals 5. Keep it last.
+	/// </summary>
+	NUM
+}

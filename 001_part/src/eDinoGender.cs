@@ -1,0 +1,8 @@
+/// <summary>
+/// Male is 0, so a default-initialised field reads Male.
+/// </summary>
+public enum eDinoGender
+{
+    Male,
+    Female
+}

@@ -1,0 +1,17 @@
+using System;
+
+using UnityEngine;
+using Sleek.XmlParser;
+
+/// <summary>
+/// Unity stores serialized enums by number, so append new members and never reorder.
+/// </summary>
+[Serializable]
+public enum eSpawnConfig
+{
+    eNone,
+    eTreePattern,
+    eOrigin,
+    eSpawnAsChild,
+    eFossilManagerSpawn
+}

@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+using UnityEngine;
+using Sleek.XmlParser;
+
+/// <summary>
+/// ePickup is 0, the value of an unset field.
+/// </summary>
+public enum eStorybookEvent
+{
+    ePickup,
+    eInteract,
+    eVisual
+}
