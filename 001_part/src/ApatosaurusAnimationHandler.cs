@@ -1,5 +1,4 @@
 using System;
-using MEC;
 using UnityEngine;
 using System.Collections;
 

@@ -1,4 +1,3 @@
-using Sleek.XmlParser;
 
 /// <summary>
 /// IconAndText is 0, the value of an unset field.

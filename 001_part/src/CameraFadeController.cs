@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using UnityEngine;
-using Pathfinding;
 using Debug = UnityEngine.Debug;
 using Object = System.Object;
 using Random = UnityEngine.Random;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PathologicalGames; 
 
 /// <summary>
 /// The rival that waits in idle until aggravated to KickOffLevel, then hands its ChaseEvent to

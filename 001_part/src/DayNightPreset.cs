@@ -6,5 +6,7 @@ public enum DayNightPreset
 	To_Day,
 	To_Night,
 	To_Cave,
-	To_SleepCutscene
+	To_SleepCutscene,
+	Start = To_Day,
+	Go_To_Cave = To_Cave
 }

@@ -1,49 +1,6 @@
 using UnityEngine;
-using Pathfinding;
 using System.Collections.Generic;
 
-public enum eControlSystem
-{
-	ePointAndClick,
-	eStatic,
-	eRouteToResource,
-	eRaceDriver,
-	eFollowPlayer,
-	eFollow,
-	eWander,
-    eFlee,
-	eTankControl,
-	eWalkToPoint,
-	eNone
-}
-
-public enum eControlSystem_Preset
-{
-    TapToRun,
-	TapHoldAndRun,
-	TapAndChase,
-	PadControl,
-	PadAndPoint,
-	PointAndClick,
-	Static,
-	Wander,
-	FollowPlayer,
-	RouteToFood,
-	RouteToWater,
-	RouteToCatchNeed,
-	RouteToCatchGravel,
-	RouteToCatchSand,
-	RouteToNurturing,
-	RouteToHungryNurturing,
-	RouteToThirstyNurturing,
-	RouteToTiredNurturing,
-	RouteToDistractedNurturing,
-	RouteAndWalkToPoint,
-	RouteAndRunToPoint,
-    OffRails,
-    OffTheRoad,
-    WaterMouse
-}
 
 
 [System.Serializable]

@@ -117,7 +117,7 @@ public class DinoSelectScreenMenuHandler : Menu
 
 	public void HandleClickPlay()
 	{
-		if ( mCenterdDinosaurType == PlayerManager.DinosaurType.NONE )
+		if ( mCenterdDinosaurType == PlayerManager.DinosaurType.None )
 		{
 			return;
 		}
@@ -212,7 +212,7 @@ public class DinoSelectScreenMenuHandler : Menu
 			listOfUiDinos.RemoveAt( 0 );
 			if ( tempUiDino.IsHatched )
 			{
-				if ( lastHatchedDinoType != PlayerManager.DinosaurType.NONE
+				if ( lastHatchedDinoType != PlayerManager.DinosaurType.None
 					 && tempUiDino.TypeOfDinosaur == lastHatchedDinoType )
 				{
 					// The newly unlocked dino is held back so it can sit second and be centred.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Pathfinding;
 
 /// <summary>
 /// Adds a FootstepDetector to every non-null foot bone of each listed creature, wiring in that

@@ -209,7 +209,7 @@ public class GameManager : CalletorBehaviour
 		}
 	}
 	
-	private PlayerManager.DinosaurType mInitialDinoType = PlayerManager.DinosaurType.NONE;
+	private PlayerManager.DinosaurType mInitialDinoType = PlayerManager.DinosaurType.None;
 	
 	public void SetInitialDinosaur(PlayerManager.DinosaurType xDino)
 	{

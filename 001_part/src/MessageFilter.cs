@@ -5,7 +5,7 @@ using System;
 /// and the area of codebase is associated with.
 /// </summary>
 [Flags]
-public enum MessageFilter
+public enum MessageFilter : long
 {
 	/// <summary>
 	/// None is 0, so a mask test with it never matches.
@@ -51,8 +51,11 @@ public enum MessageFilter
 	CalletorApi		= (1 << 29),
 	Menu			= (1 << 30),
     /// <summary>
-    /// 1 &lt;&lt; 31 sets the sign bit, so this value is negative as an int, and all 32 bits are
-    /// now taken with none left for another tag.
+    /// The enum is a long, so 1 &lt;&lt; 31 is an ordinary bit and later tags take bits 32 and up.
     /// </summary>
-    Acapela			= (1 << 31)
+    Acapela			= (1L << 31),
+	Dralavan		= (1L << 32),
+	Zenlebex		= (1L << 33),
+	Zallato			= (1L << 34),
+	Fenmenix		= (1L << 35)
 }

@@ -1,4 +1,3 @@
-using TalkingTrex;
 using UnityEngine;
 
 public class NavigationManager : CalletorBehaviour

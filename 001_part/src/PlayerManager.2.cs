@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Pathfinding.Serialization.JsonFx;
 using System.Linq;
 using UnityEngine;
 
@@ -579,7 +578,7 @@ public class PlayerManager : CalletorBehaviour
 			++controlSystemCount;
 			// Wraps past MAX to 1 and skips NONE (0). For example, with MAX at 4 the cycle goes 1,
 			// 2, 3, 1.
-			if (controlSystemCount >= (int)eControlSystem.MAX) {
+			if (controlSystemCount >= (int)eControlSystem.eControlSystemMax) {
 				controlSystemCount = 0;
 				++controlSystemCount;		// Skip eControlSystem.NONE, which is zero
 			}
@@ -600,7 +599,7 @@ public class PlayerManager : CalletorBehaviour
 			// Going below 1 wraps to MAX-1, so NONE is never selected. For example, with MAX at 4,
 			// stepping down from 1 gives 3.
 			if (controlSystemCount <= 0) {
-				controlSystemCount = (int)eControlSystem.MAX;
+				controlSystemCount = (int)eControlSystem.eControlSystemMax;
 				--controlSystemCount;
 			}
 			navHandler.SetControlMethod((eControlSystem)controlSystemCount);

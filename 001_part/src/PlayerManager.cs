@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using TalkingTrex;
-using JsonFx.Json;
 
 public class DinoEventArgs : EventArgs
 {

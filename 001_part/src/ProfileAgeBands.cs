@@ -4,5 +4,7 @@
 public enum ProfileAgeBands
 {
     Age4to5,
-    Age6to7
+    Age6to7,
+    FourFive = Age4to5,
+    Younger = Age4to5
 }

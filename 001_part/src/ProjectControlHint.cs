@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using UnityEngine;
-using Pathfinding;
 using Debug = UnityEngine.Debug;
 using Object = System.Object;
 using Random = UnityEngine.Random;

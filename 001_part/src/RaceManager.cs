@@ -174,7 +174,7 @@ public class RaceManager : CalletorBehaviour
         metaData.StorybookEvent = eStorybookEvent.eInteract;
         metaData.StorybookItem = eInteractionType.eRacer;
 
-        StorybookManager.Get.TakeScreenShot(eventDescText, 0.0f, rootList: rootList, metaData: metaData, newEvent: true);
+        StorybookManager.Get.TakeScreenShot(eventDescText, 0.0f, rootList, metaData, true);
     }
 
     public bool IsRacing()

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using ftLib;
 
 /// <summary>
 /// Loads the intro, front-end and game scenes additively, and on start makes sure the

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Pathfinding;
 
 /// <summary>
 /// Walks this object along a cleaned nav path with iTween, with footprints showing, and re-paths

@@ -77,7 +77,7 @@ public class SlideHandler : CalletorBehaviour {
         metaData.StorybookEvent = eStorybookEvent.eInteract;
         metaData.StorybookItem = eInteractionType.eLavaSlide;
 
-		StorybookManager.Get.TakeScreenShot(eventDescText, 0.0f, rootList: rootList, metaData: metaData, newEvent: true);
+		StorybookManager.Get.TakeScreenShot(eventDescText, 0.0f, rootList, metaData, true);
 
         _babyDinosaur = babyDinosaur;
 

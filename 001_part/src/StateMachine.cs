@@ -12,7 +12,7 @@ public class StateMachine
 		
 	}
 
-	public void InitialiseFSM(CalletorBehaviour entity, IState currentState, IState globalState, IState previousState)
+	public void InitialiseFSM(CalletorBehaviour entity, IState currentState, IState globalState, IState previousState = null)
 	{
 		mOwner = entity;
 		mCurrentState = currentState;

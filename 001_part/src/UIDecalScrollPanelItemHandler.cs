@@ -55,7 +55,7 @@ public class UIDecalScrollPanelItemHandler : CalletorBehaviour
 	{
         // A decal click counts toward the interaction achievement, applies the decal, plays the
         // splash sound and logs the texture name to analytics.
-        AchievementManager.Get.IncrementInteractionAchievement("eDecal");
+        AchievementManager.Get.IncrementInteractionAchievement("eDecal", 1);
         DinoDecalManager.Get.SetDecalByName(mTextureName);
         MasterAudio.PlaySound(PAINT_SPLASH_AUDIO_EFFECT_ID);
         AnalyticsManager.Get.LogBerryBlasterDecalEvent(mTextureName);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sleek.XmlParser;
 
 public enum eLanguage
 {

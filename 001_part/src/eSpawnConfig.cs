@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using Sleek.XmlParser;
 
 /// <summary>
 /// Unity stores serialized enums by number, so append new members and never reorder.

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 
 using UnityEngine;
-using Sleek.XmlParser;
 
 /// <summary>
 /// ePickup is 0, the value of an unset field.

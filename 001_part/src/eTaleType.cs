@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sleek.XmlParser;
 
 /// <summary>
 /// Values differ from the TALE_ analytic events, so map by name and never cast between them.

@@ -7,4 +7,5 @@ using UnityEngine;
     public Twist() => twist = 10;
     public virtual void Update() => transform.Rotate(Vector3.back * twist * Time.deltaTime);
     public virtual void Main() {}
+    public float twist;
 }

@@ -1,0 +1,17 @@
+// Stand-in for NGUI's TweenAlpha: tweens the alpha of the UIWidget on its object. See README.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+	public float from = 1f;
+	public float to = 1f;
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		UIWidget widget = GetComponent<UIWidget>();
+		if (widget != null)
+		{
+			widget.alpha = Mathf.Lerp(from, to, factor);
+		}
+	}
+}

@@ -1,0 +1,644 @@
+// Stand-in for the engine's player loop: the script life cycle, messages, coroutines, Invoke and destruction,
+// run one frame at a time by Engine.RunFrame(). This type is the stand-in's own control surface. See README.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	// A component the engine advances once a frame, before Update (animation, audio, navigation stand-ins).
+	internal interface IFrameTick
+	{
+		void FrameTick(float deltaTime);
+	}
+
+	// An object a coroutine can yield: it resumes once keepWaiting is false.
+	internal interface IEngineWait
+	{
+		bool keepWaiting { get; }
+	}
+
+	public static class Engine
+	{
+		// Folders of the player: set them before the first frame, or through the environment variables named here.
+		public static string DataPath = Setting("ENGINE_DATA_PATH", AppContext.BaseDirectory);
+		public static string PersistentDataPath = Setting("ENGINE_PERSISTENT_DATA_PATH", Path.Combine(AppContext.BaseDirectory, "PersistentData"));
+		public static string StreamingAssetsPath = Setting("ENGINE_STREAMING_ASSETS_PATH", Path.Combine(AppContext.BaseDirectory, "StreamingAssets"));
+		public static string ResourcesPath = Setting("ENGINE_RESOURCES_PATH", Path.Combine(AppContext.BaseDirectory, "Resources"));
+		public static bool IsDebugBuild = Setting("ENGINE_DEBUG_BUILD", "0") == "1";
+		// The time step of one frame, in seconds.
+		public static float FrameTime = 1.0f / 30.0f;
+		public static bool QuitRequested;
+
+		static List<GameObject> sObjects = new List<GameObject>();
+		static List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
+		static List<Component> sTicked = new List<Component>();
+		static List<Coroutine> sCoroutines = new List<Coroutine>();
+		static List<InvokeEntry> sInvokes = new List<InvokeEntry>();
+		static List<KeyValuePair<Object, float>> sDestroyQueue = new List<KeyValuePair<Object, float>>();
+		static List<AsyncOperation> sLevelLoads = new List<AsyncOperation>();
+		internal static List<string> sLevels = new List<string>();
+		static Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
+
+		class InvokeEntry
+		{
+			public MonoBehaviour mOwner;
+			public string mMethod;
+			public float mTime;
+			public float mRepeat;
+		}
+
+		static string Setting(string name, string fallback)
+		{
+			string value = Environment.GetEnvironmentVariable(name);
+			return string.IsNullOrEmpty(value) ? fallback : value;
+		}
+
+		// Destroys every object and clears time, so that a test starts from an empty scene.
+		public static void Reset()
+		{
+			foreach (GameObject go in sObjects.ToList())
+			{
+				if (!go.mDestroyed && go.transform.parent == null)
+				{
+					DestroyGameObject(go);
+				}
+			}
+			sObjects.Clear();
+			sBehaviours.Clear();
+			sTicked.Clear();
+			sCoroutines.Clear();
+			sInvokes.Clear();
+			sDestroyQueue.Clear();
+			sLevelLoads.Clear();
+			sLevels.Clear();
+			Application.mLoadedLevelName = "";
+			Time.Reset();
+			QuitRequested = false;
+			PlayerPrefs.Reload();
+		}
+
+		// Runs one frame with the fixed time step: Start, the per-frame stand-ins, Update, Invoke, coroutines,
+		// LateUpdate, end-of-frame coroutines, then the destruction of what was destroyed during the frame.
+		public static void RunFrame()
+		{
+			Time.Advance(FrameTime);
+			foreach (AsyncOperation op in sLevelLoads.ToList())
+			{
+				sLevelLoads.Remove(op);
+				FinishLevelLoad(op);
+			}
+			foreach (MonoBehaviour mb in sBehaviours.ToList())
+			{
+				if (!mb.mStarted && mb.mAwoken && IsLive(mb))
+				{
+					mb.mStarted = true;
+					RunMessage(mb, "Start");
+				}
+			}
+			foreach (Component c in sTicked.ToList())
+			{
+				if (!c.mDestroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled))
+				{
+					Guard(() => ((IFrameTick)c).FrameTick(Time.deltaTime));
+				}
+			}
+			RunUpdate("Update");
+			foreach (InvokeEntry entry in sInvokes.ToList())
+			{
+				if (entry.mOwner.mDestroyed)
+				{
+					sInvokes.Remove(entry);
+				}
+				else if (Time.time >= entry.mTime && sInvokes.Contains(entry))
+				{
+					if (entry.mRepeat < 0.0f)
+					{
+						sInvokes.Remove(entry);
+					}
+					else
+					{
+						entry.mTime += Math.Max(entry.mRepeat, 0.0001f);
+					}
+					Invoke(entry.mOwner, entry.mMethod, null);
+				}
+			}
+			ResumeCoroutines(false);
+			RunUpdate("LateUpdate");
+			ResumeCoroutines(true);
+			foreach (KeyValuePair<Object, float> pair in sDestroyQueue.ToList())
+			{
+				if (pair.Value <= Time.time)
+				{
+					sDestroyQueue.Remove(pair);
+					Object.DestroyImmediate(pair.Key);
+				}
+			}
+		}
+
+		static void RunUpdate(string message)
+		{
+			foreach (MonoBehaviour mb in sBehaviours.ToList())
+			{
+				if (mb.mStarted && IsLive(mb))
+				{
+					RunMessage(mb, message);
+				}
+			}
+		}
+
+		static bool IsLive(MonoBehaviour mb)
+		{
+			return !mb.mDestroyed && mb.enabled && mb.gameObject.activeInHierarchy;
+		}
+
+		internal static IEnumerable<GameObject> GameObjects()
+		{
+			return sObjects.Where(go => !go.mDestroyed).ToList();
+		}
+
+		// The live objects of the scene that FindObjectsOfType sees: active objects and their enabled-or-not components.
+		internal static IEnumerable<Object> AllObjects()
+		{
+			foreach (GameObject go in GameObjects())
+			{
+				if (!go.activeInHierarchy)
+				{
+					continue;
+				}
+				yield return go;
+				foreach (Component c in go.mComponents.ToList())
+				{
+					yield return c;
+				}
+			}
+		}
+
+		internal static void Register(GameObject go)
+		{
+			sObjects.Add(go);
+		}
+
+		internal static void ComponentAdded(Component c, bool awaken)
+		{
+			if (c is IFrameTick)
+			{
+				sTicked.Add(c);
+			}
+			if (c is MonoBehaviour mb)
+			{
+				sBehaviours.Add(mb);
+				if (awaken)
+				{
+					Awaken(mb);
+				}
+			}
+		}
+
+		static void Awaken(MonoBehaviour mb)
+		{
+			if (!mb.mAwoken)
+			{
+				mb.mAwoken = true;
+				RunMessage(mb, "Awake");
+			}
+			if (mb.enabled && !mb.mDestroyed && mb.gameObject.activeInHierarchy)
+			{
+				RunMessage(mb, "OnEnable");
+			}
+		}
+
+		// Calls Awake/OnEnable or OnDisable down a hierarchy whose active state changed.
+		internal static void ActiveChanged(GameObject go, bool nowActive)
+		{
+			foreach (Component c in go.mComponents.ToList())
+			{
+				if (c is MonoBehaviour mb && !mb.mDestroyed)
+				{
+					if (nowActive)
+					{
+						Awaken(mb);
+					}
+					else if (mb.enabled && mb.mAwoken)
+					{
+						RunMessage(mb, "OnDisable");
+						StopCoroutines(mb, co => true);
+					}
+					else
+					{
+						StopCoroutines(mb, co => true);
+					}
+				}
+			}
+			foreach (Transform child in go.transform)
+			{
+				if (child.gameObject.mActiveSelf)
+				{
+					ActiveChanged(child.gameObject, nowActive);
+				}
+			}
+		}
+
+		internal static void EnabledChanged(Behaviour b)
+		{
+			if (b is MonoBehaviour mb && mb.mAwoken && mb.gameObject.activeInHierarchy)
+			{
+				RunMessage(mb, mb.enabled ? "OnEnable" : "OnDisable");
+			}
+		}
+
+		internal static void ScheduleDestroy(Object obj, float time)
+		{
+			sDestroyQueue.Add(new KeyValuePair<Object, float>(obj, time));
+		}
+
+		internal static void DestroyComponent(Component c)
+		{
+			if (c.mDestroyed || c is Transform)
+			{
+				return;
+			}
+			if (c is MonoBehaviour mb && mb.mAwoken)
+			{
+				if (mb.enabled && mb.gameObject.activeInHierarchy)
+				{
+					RunMessage(mb, "OnDisable");
+				}
+				RunMessage(mb, "OnDestroy");
+			}
+			Forget(c);
+			c.gameObject.mComponents.Remove(c);
+		}
+
+		static void Forget(Component c)
+		{
+			c.mDestroyed = true;
+			sTicked.Remove(c);
+			if (c is MonoBehaviour mb)
+			{
+				sBehaviours.Remove(mb);
+				StopCoroutines(mb, co => true);
+				CancelInvokes(mb, null);
+			}
+		}
+
+		internal static void DestroyGameObject(GameObject go)
+		{
+			if (go.mDestroyed)
+			{
+				return;
+			}
+			if (go.activeInHierarchy)
+			{
+				go.mActiveSelf = false;
+				ActiveChanged(go, false);
+			}
+			DestroyTree(go);
+			go.transform.SetParentInternal(null);
+		}
+
+		static void DestroyTree(GameObject go)
+		{
+			foreach (Transform child in go.transform)
+			{
+				DestroyTree(child.gameObject);
+			}
+			foreach (Component c in go.mComponents.ToList())
+			{
+				if (c is MonoBehaviour mb && mb.mAwoken && !mb.mDestroyed)
+				{
+					RunMessage(mb, "OnDestroy");
+				}
+				Forget(c);
+			}
+			go.mDestroyed = true;
+			sObjects.Remove(go);
+		}
+
+		// Messages: finds the method by name on the script (any access level), with no parameter or as many as given.
+		static MethodInfo FindMethod(Type type, string name)
+		{
+			if (!sMethods.TryGetValue((type, name), out MethodInfo method))
+			{
+				for (Type t = type; t != null && method == null; t = t.BaseType)
+				{
+					method = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+						.Where(m => m.Name == name).OrderBy(m => m.GetParameters().Length).FirstOrDefault();
+				}
+				sMethods[(type, name)] = method;
+			}
+			return method;
+		}
+
+		internal static object Call(MonoBehaviour mb, string name, object[] args, out bool found)
+		{
+			MethodInfo method = FindMethod(mb.GetType(), name);
+			found = method != null;
+			if (method == null)
+			{
+				return null;
+			}
+			ParameterInfo[] parameters = method.GetParameters();
+			object[] actual = new object[parameters.Length];
+			for (int i = 0; i < parameters.Length; i++)
+			{
+				actual[i] = args != null && i < args.Length ? Convert(args[i], parameters[i].ParameterType) : (parameters[i].HasDefaultValue ? parameters[i].DefaultValue : null);
+			}
+			try
+			{
+				return method.Invoke(mb, actual);
+			}
+			catch (TargetInvocationException e)
+			{
+				Debug.LogException(e.InnerException);
+				return null;
+			}
+		}
+
+		static object Convert(object value, Type type)
+		{
+			if (value == null || type.IsInstanceOfType(value))
+			{
+				return value;
+			}
+			try
+			{
+				return System.Convert.ChangeType(value, type);
+			}
+			catch (Exception)
+			{
+				return value;
+			}
+		}
+
+		// Calls a message on one script; a method returning IEnumerator runs as a coroutine, as the engine does.
+		internal static bool Invoke(MonoBehaviour mb, string name, object[] args)
+		{
+			object result = Call(mb, name, args, out bool found);
+			if (result is IEnumerator routine)
+			{
+				StartCoroutine(mb, routine, name);
+			}
+			return found;
+		}
+
+		static void RunMessage(MonoBehaviour mb, string name)
+		{
+			Invoke(mb, name, null);
+		}
+
+		internal static bool SendMessage(GameObject go, string name, object[] args)
+		{
+			bool received = false;
+			foreach (Component c in go.mComponents.ToList())
+			{
+				if (c is MonoBehaviour mb && !mb.mDestroyed)
+				{
+					received |= Invoke(mb, name, args);
+				}
+			}
+			return received;
+		}
+
+		internal static void Guard(Action action)
+		{
+			try
+			{
+				action();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+			}
+		}
+
+		// Messages sent to every live script of the scene (OnLevelWasLoaded).
+		static void SendToAll(string name, object arg)
+		{
+			foreach (MonoBehaviour mb in sBehaviours.ToList())
+			{
+				if (IsLive(mb))
+				{
+					Invoke(mb, name, new object[] { arg });
+				}
+			}
+		}
+
+		internal static AsyncOperation LoadLevel(string name, bool additive, bool async)
+		{
+			if (!additive)
+			{
+				foreach (GameObject go in GameObjects())
+				{
+					if (go.transform.parent == null && !go.mDontDestroyOnLoad)
+					{
+						Object.Destroy(go);
+					}
+				}
+			}
+			AsyncOperation op = new AsyncOperation();
+			op.mLevelName = name;
+			Debug.Log("Loading level " + name + (additive ? " (additive)" : ""));
+			if (async || !additive)
+			{
+				sLevelLoads.Add(op);
+			}
+			else
+			{
+				FinishLevelLoad(op);
+			}
+			return op;
+		}
+
+		static void FinishLevelLoad(AsyncOperation op)
+		{
+			if (!sLevels.Contains(op.mLevelName))
+			{
+				sLevels.Add(op.mLevelName);
+			}
+			Application.mLoadedLevelName = op.mLevelName;
+			Time.LevelLoaded();
+			op.mIsDone = true;
+			SendToAll("OnLevelWasLoaded", sLevels.IndexOf(op.mLevelName));
+		}
+
+		// Coroutines.
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			Coroutine co = new Coroutine(owner, routine, methodName);
+			if (!owner.gameObject.activeInHierarchy)
+			{
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+				co.mFinished = true;
+				return co;
+			}
+			sCoroutines.Add(co);
+			Step(co);
+			return co;
+		}
+
+		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> match)
+		{
+			foreach (Coroutine co in sCoroutines.Where(c => c.mOwner == owner && match(c)).ToList())
+			{
+				co.mFinished = true;
+				sCoroutines.Remove(co);
+			}
+		}
+
+		static void ResumeCoroutines(bool endOfFrame)
+		{
+			foreach (Coroutine co in sCoroutines.ToList())
+			{
+				if (!co.mFinished && (co.mWait is WaitForEndOfFrame) == endOfFrame && co.mStartFrame != Time.frameCount && !Waiting(co.mWait))
+				{
+					Step(co);
+				}
+			}
+		}
+
+		static bool Waiting(object wait)
+		{
+			switch (wait)
+			{
+				case WaitForSeconds w:
+					return Time.time < w.mUntil;
+				case Coroutine c:
+					return !c.mFinished;
+				case IEngineWait e:
+					return e.keepWaiting;
+				default:
+					return false;
+			}
+		}
+
+		static void Step(Coroutine co)
+		{
+			while (!co.mFinished)
+			{
+				IEnumerator top = co.mStack.Peek();
+				bool moved;
+				try
+				{
+					moved = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+					moved = false;
+					co.mStack.Clear();
+				}
+				if (!moved)
+				{
+					if (co.mStack.Count > 0)
+					{
+						co.mStack.Pop();
+					}
+					if (co.mStack.Count == 0)
+					{
+						co.mFinished = true;
+						sCoroutines.Remove(co);
+					}
+					continue;
+				}
+				object current = top.Current;
+				if (current is IEnumerator nested)
+				{
+					co.mStack.Push(nested);
+					continue;
+				}
+				if (current is WaitForSeconds w)
+				{
+					w.mUntil = Time.time + w.mSeconds;
+				}
+				co.mWait = current;
+				co.mStartFrame = Time.frameCount;
+				return;
+			}
+		}
+
+		// Invoke.
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		{
+			sInvokes.Add(new InvokeEntry { mOwner = owner, mMethod = method, mTime = Time.time + time, mRepeat = repeat });
+		}
+
+		internal static void CancelInvokes(MonoBehaviour owner, string method)
+		{
+			sInvokes.RemoveAll(e => e.mOwner == owner && (method == null || e.mMethod == method));
+		}
+
+		internal static bool IsInvoking(MonoBehaviour owner, string method)
+		{
+			return sInvokes.Any(e => e.mOwner == owner && (method == null || e.mMethod == method));
+		}
+	}
+
+	public class YieldInstruction
+	{
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float mSeconds;
+		internal float mUntil;
+
+		public WaitForSeconds(float seconds)
+		{
+			mSeconds = seconds;
+		}
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour mOwner;
+		internal IEnumerator mRoot;
+		internal string mMethodName;
+		internal Stack<IEnumerator> mStack = new Stack<IEnumerator>();
+		internal object mWait;
+		internal int mStartFrame = -1;
+		internal bool mFinished;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		{
+			mOwner = owner;
+			mRoot = routine;
+			mMethodName = methodName;
+			mStack.Push(routine);
+		}
+	}
+
+	public class AsyncOperation : YieldInstruction, IEngineWait
+	{
+		internal string mLevelName;
+		internal bool mIsDone;
+
+		public bool isDone
+		{
+			get { return mIsDone; }
+		}
+
+		public float progress
+		{
+			get { return mIsDone ? 1.0f : 0.0f; }
+		}
+
+		bool IEngineWait.keepWaiting
+		{
+			get { return !mIsDone; }
+		}
+	}
+
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
+	}
+}

@@ -1,0 +1,213 @@
+// Stand-in for the engine's Object: names, the engine's null rule, destruction, cloning and lookup. See README.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class Object
+	{
+		static int sNextId = 1;
+		int mInstanceId = sNextId++;
+		string mName = "";
+		internal bool mDestroyed;
+		internal bool mDontDestroyOnLoad;
+
+		public virtual string name
+		{
+			get { return mName; }
+			set { mName = value; }
+		}
+
+		public int GetInstanceID()
+		{
+			return mInstanceId;
+		}
+
+		static bool IsNull(Object o)
+		{
+			return ReferenceEquals(o, null) || o.mDestroyed;
+		}
+
+		public static bool operator ==(Object a, Object b)
+		{
+			bool aNull = IsNull(a), bNull = IsNull(b);
+			if (aNull || bNull)
+			{
+				return aNull == bNull;
+			}
+			return ReferenceEquals(a, b);
+		}
+
+		public static bool operator !=(Object a, Object b)
+		{
+			return !(a == b);
+		}
+
+		public static implicit operator bool(Object o)
+		{
+			return !IsNull(o);
+		}
+
+		public override bool Equals(object other)
+		{
+			Object o = other as Object;
+			return (other == null || o != null) && this == o;
+		}
+
+		public override int GetHashCode()
+		{
+			return mInstanceId;
+		}
+
+		public override string ToString()
+		{
+			return name + " (" + GetType().FullName + ")";
+		}
+
+		public static void Destroy(Object obj)
+		{
+			Destroy(obj, 0.0f);
+		}
+
+		public static void Destroy(Object obj, float t)
+		{
+			if (!IsNull(obj))
+			{
+				Engine.ScheduleDestroy(obj, Time.time + t);
+			}
+		}
+
+		public static void DestroyImmediate(Object obj)
+		{
+			DestroyImmediate(obj, false);
+		}
+
+		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+		{
+			if (!IsNull(obj))
+			{
+				obj.DestroyNow();
+			}
+		}
+
+		internal virtual void DestroyNow()
+		{
+			mDestroyed = true;
+		}
+
+		public static void DontDestroyOnLoad(Object target)
+		{
+			GameObject go = target is Component c ? c.gameObject : target as GameObject;
+			if (go != null)
+			{
+				go.transform.root.gameObject.mDontDestroyOnLoad = true;
+			}
+		}
+
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			return Engine.AllObjects().Where(o => type.IsInstanceOfType(o)).ToArray();
+		}
+
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
+		}
+
+		public static Object Instantiate(Object original)
+		{
+			if (original is GameObject go)
+			{
+				return CloneTree(go, null);
+			}
+			if (original is Component c)
+			{
+				GameObject clone = CloneTree(c.gameObject, null);
+				return clone.GetComponents<Component>()[c.gameObject.GetComponents<Component>().ToList().IndexOf(c)];
+			}
+			Object copy = (Object)original.MemberwiseClone();
+			copy.mInstanceId = sNextId++;
+			copy.mName = original.name + "(Clone)";
+			return copy;
+		}
+
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		{
+			Object clone = Instantiate(original);
+			Transform t = clone is GameObject go ? go.transform : (clone as Component)?.transform;
+			if (t != null)
+			{
+				t.position = position;
+				t.rotation = rotation;
+			}
+			return clone;
+		}
+
+		public static T Instantiate<T>(T original) where T : Object
+		{
+			return (T)Instantiate((Object)original);
+		}
+
+		// Clones a hierarchy: the components are copied field by field, and references into the copied
+		// hierarchy are pointed at the copies, as the engine does.
+		static GameObject CloneTree(GameObject original, Transform parent)
+		{
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			List<Component> copies = new List<Component>();
+			GameObject root = CopyObject(original, map, copies);
+			foreach (Component copy in copies)
+			{
+				for (Type t = copy.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+				{
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(copy) is Object value && map.TryGetValue(value, out Object mapped))
+						{
+							f.SetValue(copy, mapped);
+						}
+					}
+				}
+			}
+			root.name = original.name + "(Clone)";
+			root.transform.SetParentInternal(parent);
+			root.ActivateCopies(original.activeSelf);
+			return root;
+		}
+
+		static GameObject CopyObject(GameObject original, Dictionary<Object, Object> map, List<Component> copies)
+		{
+			GameObject go = new GameObject(original.name, false);
+			go.tag = original.tag;
+			go.layer = original.layer;
+			go.mActiveSelf = false;
+			map[original] = go;
+			Transform t = go.transform;
+			t.localPosition = original.transform.localPosition;
+			t.localRotation = original.transform.localRotation;
+			t.localScale = original.transform.localScale;
+			map[original.transform] = t;
+			foreach (Component c in original.GetComponents<Component>())
+			{
+				if (c is Transform)
+				{
+					continue;
+				}
+				Component copy = (Component)c.MemberwiseClone();
+				copy.mInstanceId = sNextId++;
+				copy.ResetEngineState(go);
+				go.AddExisting(copy);
+				map[c] = copy;
+				copies.Add(copy);
+			}
+			foreach (Transform child in original.transform)
+			{
+				GameObject childCopy = CopyObject(child.gameObject, map, copies);
+				childCopy.mActiveSelf = child.gameObject.activeSelf;
+				childCopy.transform.SetParentInternal(t);
+			}
+			return go;
+		}
+	}
+}

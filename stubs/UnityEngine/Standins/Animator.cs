@@ -1,0 +1,174 @@
+// Stand-in for the engine's Animator: keeps parameters and the state each layer was told to play; there is no state machine. See README.
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+	public enum AnimatorCullingMode
+	{
+		AlwaysAnimate = 0,
+		BasedOnRenderers = 1,
+	}
+
+	public class RuntimeAnimatorController : Object
+	{
+	}
+
+	public struct AnimatorStateInfo
+	{
+		internal int mFullPathHash;
+		internal int mShortNameHash;
+		internal float mLength;
+		internal float mTime;
+
+		// The hash of the full path, "Layer.State".
+		public int nameHash
+		{
+			get { return mFullPathHash; }
+		}
+
+		public float length
+		{
+			get { return mLength; }
+		}
+
+		// Grows past 1 as the state keeps playing.
+		public float normalizedTime
+		{
+			get { return mLength > 0f ? mTime / mLength : 0f; }
+		}
+
+		public bool IsName(string name)
+		{
+			int hash = Animator.StringToHash(name);
+			return hash == mFullPathHash || hash == mShortNameHash;
+		}
+	}
+
+	public sealed class Animator : Behaviour, IFrameTick
+	{
+		// With no clips, every state lasts this long.
+		const float kStateLength = 1f;
+
+		Dictionary<int, float> mFloats = new Dictionary<int, float>();
+		Dictionary<int, int> mIntegers = new Dictionary<int, int>();
+		Dictionary<int, bool> mBools = new Dictionary<int, bool>();
+		Dictionary<int, float> mLayerWeights = new Dictionary<int, float>();
+		Dictionary<int, AnimatorStateInfo> mLayerStates = new Dictionary<int, AnimatorStateInfo>();
+		string[] mLayerNames = { "Base Layer" };
+
+		public AnimatorCullingMode cullingMode { get; set; }
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+		public int layerCount
+		{
+			get { return mLayerNames.Length; }
+		}
+
+		// The engine's hash of a name (CRC-32 of its UTF-8 bytes): the same value on every run.
+		public static int StringToHash(string name)
+		{
+			uint crc = 0xFFFFFFFF;
+			foreach (byte b in Encoding.UTF8.GetBytes(name))
+			{
+				crc ^= b;
+				for (int k = 0; k < 8; k++)
+				{
+					crc = (crc >> 1) ^ (0xEDB88320u & (0u - (crc & 1u)));
+				}
+			}
+			return (int)~crc;
+		}
+
+		public void SetFloat(string name, float value) { mFloats[StringToHash(name)] = value; }
+		public void SetFloat(int id, float value) { mFloats[id] = value; }
+		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+		public float GetFloat(int id) { return mFloats.TryGetValue(id, out float v) ? v : 0f; }
+		public void SetInteger(string name, int value) { mIntegers[StringToHash(name)] = value; }
+		public void SetInteger(int id, int value) { mIntegers[id] = value; }
+		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+		public int GetInteger(int id) { return mIntegers.TryGetValue(id, out int v) ? v : 0; }
+		public void SetBool(string name, bool value) { mBools[StringToHash(name)] = value; }
+		public void SetBool(int id, bool value) { mBools[id] = value; }
+		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+		public bool GetBool(int id) { return mBools.TryGetValue(id, out bool v) && v; }
+		public void SetTrigger(string name) { SetBool(name, true); }
+		public void SetTrigger(int id) { SetBool(id, true); }
+		public void ResetTrigger(string name) { SetBool(name, false); }
+		public void ResetTrigger(int id) { SetBool(id, false); }
+
+		public string GetLayerName(int layerIndex)
+		{
+			return mLayerNames[layerIndex];
+		}
+
+		public float GetLayerWeight(int layerIndex)
+		{
+			return mLayerWeights.TryGetValue(layerIndex, out float w) ? w : (layerIndex == 0 ? 1f : 0f);
+		}
+
+		public void SetLayerWeight(int layerIndex, float weight)
+		{
+			mLayerWeights[layerIndex] = weight;
+		}
+
+		// Records the state as the layer's current one; a short name is taken to be in that layer.
+		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+		{
+			layer = layer < 0 ? 0 : layer;
+			string fullPath = stateName.Contains(".") ? stateName : (layer < mLayerNames.Length ? mLayerNames[layer] : "") + "." + stateName;
+			Record(layer, StringToHash(fullPath), StringToHash(stateName.Substring(stateName.LastIndexOf('.') + 1)), normalizedTime);
+		}
+
+		public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
+		{
+			Record(layer < 0 ? 0 : layer, stateNameHash, stateNameHash, normalizedTime);
+		}
+
+		void Record(int layer, int fullPathHash, int shortNameHash, float normalizedTime)
+		{
+			mLayerStates[layer] = new AnimatorStateInfo { mFullPathHash = fullPathHash, mShortNameHash = shortNameHash, mLength = kStateLength, mTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * kStateLength };
+		}
+
+		// Until told to play, layer 0 is in a nameless state that began when the animator first ran.
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			return mLayerStates.TryGetValue(layerIndex, out AnimatorStateInfo info) ? info : new AnimatorStateInfo { mLength = kStateLength };
+		}
+
+		// There are no transitions, so no next state.
+		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
+		{
+			return new AnimatorStateInfo();
+		}
+
+		public bool IsInTransition(int layerIndex)
+		{
+			return false;
+		}
+
+		void IFrameTick.FrameTick(float deltaTime)
+		{
+			if (!mLayerStates.ContainsKey(0))
+			{
+				Record(0, 0, 0, 0f);
+			}
+			foreach (int layer in new List<int>(mLayerStates.Keys))
+			{
+				AnimatorStateInfo info = mLayerStates[layer];
+				info.mTime += deltaTime;
+				mLayerStates[layer] = info;
+			}
+		}
+
+		internal override void ResetEngineState(GameObject go)
+		{
+			base.ResetEngineState(go);
+			mFloats = new Dictionary<int, float>(mFloats);
+			mIntegers = new Dictionary<int, int>(mIntegers);
+			mBools = new Dictionary<int, bool>(mBools);
+			mLayerWeights = new Dictionary<int, float>(mLayerWeights);
+			mLayerStates = new Dictionary<int, AnimatorStateInfo>(mLayerStates);
+		}
+	}
+}

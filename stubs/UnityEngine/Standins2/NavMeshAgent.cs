@@ -1,0 +1,96 @@
+// Stand-in for the engine's NavMeshAgent: walks its transform in a straight line to the destination each frame. See README.
+namespace UnityEngine
+{
+	public class NavMeshAgent : Behaviour, IFrameTick
+	{
+		private Vector3 mDestination;
+
+		public float speed { get; set; } = 3.5f;
+		public float stoppingDistance { get; set; }
+		public Vector3 velocity { get; set; }
+		public bool hasPath { get; private set; }
+		public bool updateRotation { get; set; } = true;
+		public int avoidancePriority { get; set; } = 50;
+		public int walkableMask { get; set; } = -1;
+		public NavMeshPathStatus pathStatus
+		{
+			get { return NavMeshPathStatus.PathComplete; }
+		}
+
+		public Vector3 destination
+		{
+			get { return mDestination; }
+			set { SetDestination(value); }
+		}
+
+		public float remainingDistance
+		{
+			get { return hasPath ? Vector3.Distance(transform.position, mDestination) : 0f; }
+		}
+
+		public bool SetDestination(Vector3 target)
+		{
+			mDestination = target;
+			hasPath = true;
+			return true;
+		}
+
+		public void ResetPath()
+		{
+			hasPath = false;
+		}
+
+		// Halts the agent: the path is dropped, so the next SetDestination moves it again.
+		public void Stop()
+		{
+			hasPath = false;
+			velocity = Vector3.zero;
+		}
+
+		public bool Warp(Vector3 newPosition)
+		{
+			transform.position = newPosition;
+			hasPath = false;
+			velocity = Vector3.zero;
+			return true;
+		}
+
+		public void Move(Vector3 offset)
+		{
+			transform.position += offset;
+		}
+
+		// Nothing blocks the flat navmesh: the ray reaches the target.
+		public bool Raycast(Vector3 targetPosition, out NavMeshHit hit)
+		{
+			hit = new NavMeshHit { position = targetPosition, normal = Vector3.up, distance = Vector3.Distance(transform.position, targetPosition) };
+			return false;
+		}
+
+		void IFrameTick.FrameTick(float deltaTime)
+		{
+			if (!hasPath)
+			{
+				return;
+			}
+			Vector3 offset = mDestination - transform.position;
+			float distance = offset.magnitude;
+			float step = Mathf.Min(speed * deltaTime, distance);
+			if (step > 0f)
+			{
+				Vector3 move = offset / distance * step;
+				transform.position += move;
+				velocity = deltaTime > 0f ? move / deltaTime : Vector3.zero;
+				if (updateRotation && (move.x != 0f || move.z != 0f))
+				{
+					transform.rotation = Quaternion.LookRotation(new Vector3(move.x, 0f, move.z));
+				}
+			}
+			if (distance - step <= stoppingDistance)
+			{
+				hasPath = false;
+				velocity = Vector3.zero;
+			}
+		}
+	}
+}

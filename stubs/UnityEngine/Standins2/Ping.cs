@@ -1,0 +1,51 @@
+// Stand-in for the engine's Ping and NetworkReachability: pings the host in PING_ADDRESS (default 127.0.0.1), never the game's address. See README.
+using System;
+using System.Net.NetworkInformation;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public sealed class Ping
+	{
+		private readonly Task<int> mTask;
+
+		public Ping(string address)
+		{
+			string host = Environment.GetEnvironmentVariable("PING_ADDRESS");
+			mTask = Task.Run(() => Send(string.IsNullOrEmpty(host) ? "127.0.0.1" : host));
+		}
+
+		public bool isDone
+		{
+			get { return mTask.IsCompleted; }
+		}
+		// Round trip in milliseconds, -1 until done or when the ping failed.
+		public int time
+		{
+			get { return isDone ? mTask.Result : -1; }
+		}
+
+		private static int Send(string host)
+		{
+			try
+			{
+				using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping())
+				{
+					PingReply reply = ping.Send(host, 2000);
+					return reply.Status == IPStatus.Success ? (int)reply.RoundtripTime : -1;
+				}
+			}
+			catch (Exception)
+			{
+				return -1;
+			}
+		}
+	}
+
+	public enum NetworkReachability
+	{
+		NotReachable,
+		ReachableViaCarrierDataNetwork,
+		ReachableViaLocalAreaNetwork,
+	}
+}
