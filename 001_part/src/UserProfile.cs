@@ -5,25 +5,25 @@ public class UserProfile
 	public string Name
 	{
 		get;
-		private set;
+		set;
 	}
 
 	public int Age
 	{
 		get;
-		private set;
+		set;
 	}
 
 	public List<DinoData> DinoDataArray
 	{
 		get;
-		private set;
+		set;
 	}
 
 	public bool FreeBerriesGiven
 	{
 		get;
-		private set;
+		set;
 	}
 
 	public PlayerManager.DinosaurType NewlyUnlockedDinoType

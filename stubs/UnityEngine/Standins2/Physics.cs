@@ -35,7 +35,7 @@ namespace UnityEngine
 
 	public struct LayerMask
 	{
-		// The engine's built-in layers, then the game's own (from 8 on; Terrain is 11, the mask 2048 the game uses).
+		// The engine's built-in layers, then the game's own from 8 on (Terrain is 11, so the camera's fixed mask 2048 means Terrain).
 		private static readonly Dictionary<string, int> mLayers = new Dictionary<string, int>
 		{
 			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },

@@ -1,0 +1,85 @@
+// The engine's part of the start: the boot scene's objects, made with the game's own classes in the layout
+// its code looks for (SceneManager broadcasts only to its own hierarchy). The levels it loads later have no content.
+using System.Reflection;
+using System.Runtime.InteropServices;
+using UnityEngine;
+
+public static class BootScene
+{
+	public static SceneManager Create()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioListener>();
+
+		// Built inactive and then switched on, so every Awake runs before any Start, as a scene load does.
+		GameObject managers = new GameObject("Managers");
+		managers.SetActive(false);
+		managers.AddComponent<GameManager>();
+		managers.AddComponent<CalletorUtils>();
+		managers.AddComponent<CalletorClient>();
+		managers.AddComponent<AnalyticsManager>();
+		managers.AddComponent<InternetMonitor>();
+		managers.AddComponent<PurchaseManager>();
+		managers.AddComponent<ApplicationIapManager>();
+		managers.AddComponent<NavigationManager>();
+		managers.AddComponent<UserProfileManager>();
+		managers.AddComponent<AchievementManager>();
+		managers.AddComponent<RedemptionCodesManager>();
+		managers.AddComponent<EmailManager>();
+		managers.AddComponent<StateMachineManager>();
+		managers.AddComponent<TutorialUIManager>();
+		GameObject music = new GameObject("MusicManager");
+		music.transform.parent = managers.transform;
+		music.AddComponent<MusicManager>();
+		GameObject speech = new GameObject("AcapelaAndroid");
+		speech.transform.parent = managers.transform;
+		speech.AddComponent<AudioSource>();
+		PinSoundBuffer(speech.AddComponent<AcapelaAndroid>());
+		GameObject loading = new GameObject("LoadingScreen");
+		loading.transform.parent = managers.transform;
+		loading.AddComponent<LoadingScreen>();
+
+		GameObject root = new GameObject("K_SceneManager");
+		root.transform.parent = managers.transform;
+		SceneManager sceneManager = root.AddComponent<SceneManager>();
+		AddChild(root, "BRIMENIXInteractionManager").AddComponent<BRIMENIXInteractionManager>();
+		AddChild(root, "StorybookManager").AddComponent<StorybookManager>();
+		AddChild(root, "ChapterManager").AddComponent<ChapterManager>();
+		NightTimeController night = AddChild(root, "NightTimeController").AddComponent<NightTimeController>();
+		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Day, FogStart = 60, FogEnd = 300, DrawDistance = 500 });
+		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Night, FogStart = 20, FogEnd = 120, DrawDistance = 200 });
+		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Cave, FogStart = 5, FogEnd = 40, DrawDistance = 60 });
+		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_SleepCutscene, FogStart = 10, FogEnd = 80, DrawDistance = 100 });
+
+		GameObject box = AddChild(managers, "MessageBox");
+		MessageBox messageBox = box.AddComponent<MessageBox>();
+		messageBox.BackGroundCollider = box.AddComponent<BoxCollider>();
+		messageBox.OkButton = AddChild(box, "OkButton");
+		messageBox.MessageTextLabel = AddChild(box, "Label").AddComponent<UILabel>();
+		messageBox.BackgroundImage = AddChild(box, "Background");
+		messageBox.BackgroundImage.AddComponent<UISprite>();
+		messageBox.BackgroundImageWithOk = AddChild(box, "BackgroundWithOk");
+		messageBox.BackgroundImageWithOk.AddComponent<UISprite>();
+		messageBox.ForgroundSprite = AddChild(box, "Foreground").AddComponent<UISprite>();
+
+		managers.SetActive(true);
+		return sceneManager;
+	}
+
+	// The engine's heap never moves objects, and AcapelaAndroid hands its sound buffer to the native library once:
+	// .NET's collector may move it, so it is pinned for the life of the program.
+	public static void PinSoundBuffer(AcapelaAndroid speech)
+	{
+		object buffer = typeof(AcapelaAndroid).GetField("MIDDLE_BUFFER", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(speech);
+		GCHandle.Alloc(buffer, GCHandleType.Pinned);
+	}
+
+	static GameObject AddChild(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+}

@@ -1,0 +1,25 @@
+// The start: it does the engine's part. It creates the boot scene's objects with the game's own classes and runs
+// frames until the front end's level has loaded, printing the game's log. Settings: see README.
+using System;
+using UnityEngine;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		int frames = args.Length > 0 ? int.Parse(args[0]) : 30 * 20;
+		BootScene.Create();
+		int loadedAt = -1;
+		for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+		{
+			Engine.RunFrame();
+			if (loadedAt < 0 && Application.loadedLevelName == "DinoFrontEnd")
+			{
+				loadedAt = i;
+				frames = Math.Min(frames, i + 30);
+			}
+		}
+		Console.WriteLine(loadedAt >= 0 ? "Front end loaded at frame " + loadedAt + "." : "Front end not loaded after " + frames + " frames.");
+		return loadedAt >= 0 ? 0 : 1;
+	}
+}
