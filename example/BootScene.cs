@@ -33,6 +33,11 @@ public static class BootScene
 		GameObject music = new GameObject("MusicManager");
 		music.transform.parent = managers.transform;
 		music.AddComponent<MusicManager>();
+		GameObject masterAudio = AddChild(managers, "MasterAudio");
+		foreach (string playlist in new[] { "Boat", "Cave", "Cutscenes", "Danger", "Explore", "Race", "RaceLose", "RaceWin", "Sting" })
+		{
+			AddChild(masterAudio, "PlaylistController" + playlist).AddComponent<PlaylistController>();
+		}
 		GameObject speech = new GameObject("AcapelaAndroid");
 		speech.transform.parent = managers.transform;
 		speech.AddComponent<AudioSource>();

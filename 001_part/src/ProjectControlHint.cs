@@ -43,7 +43,7 @@ public class ProjectControlHint : CalletorBehaviour
 
 			// Screen depth is zero, so the world point lies on that camera's near side at z = 0
 			// from the screen point.
-			transform.position			= NGUITools.FindCameraForLayer(mLayerMask).ScreenToWorldPoint(xFinalScreenPos);
+			transform.position			= NGUITools.FindCameraForLayer(LayerMask.NameToLayer("GUI")).ScreenToWorldPoint(xFinalScreenPos);
 
 		}
 		else

@@ -15,11 +15,12 @@ namespace UnityEngine
 			mTask = Task.Run(() => Send(string.IsNullOrEmpty(host) ? "127.0.0.1" : host));
 		}
 
+		// As in the engine, a ping that gets no reply never finishes.
 		public bool isDone
 		{
-			get { return mTask.IsCompleted; }
+			get { return mTask.IsCompleted && mTask.Result >= 0; }
 		}
-		// Round trip in milliseconds, -1 until done or when the ping failed.
+		// Round trip in milliseconds, -1 until done.
 		public int time
 		{
 			get { return isDone ? mTask.Result : -1; }
