@@ -38,13 +38,21 @@ public static class BootScene
 		{
 			AddChild(masterAudio, "PlaylistController" + playlist).AddComponent<PlaylistController>();
 		}
-		GameObject speech = new GameObject("AcapelaAndroid");
-		speech.transform.parent = managers.transform;
-		speech.AddComponent<AudioSource>();
-		PinSoundBuffer(speech.AddComponent<AcapelaAndroid>());
 		GameObject loading = new GameObject("LoadingScreen");
 		loading.transform.parent = managers.transform;
 		loading.AddComponent<LoadingScreen>();
+
+		// Before SceneManager, so that its Start (which hides the box) runs before SceneManager's Start can show a message.
+		GameObject box = AddChild(managers, "MessageBox");
+		MessageBox messageBox = box.AddComponent<MessageBox>();
+		messageBox.BackGroundCollider = box.AddComponent<BoxCollider>();
+		messageBox.OkButton = AddChild(box, "OkButton");
+		messageBox.MessageTextLabel = AddChild(box, "Label").AddComponent<UILabel>();
+		messageBox.BackgroundImage = AddChild(box, "Background");
+		messageBox.BackgroundImage.AddComponent<UISprite>();
+		messageBox.BackgroundImageWithOk = AddChild(box, "BackgroundWithOk");
+		messageBox.BackgroundImageWithOk.AddComponent<UISprite>();
+		messageBox.ForgroundSprite = AddChild(box, "Foreground").AddComponent<UISprite>();
 
 		GameObject root = new GameObject("K_SceneManager");
 		root.transform.parent = managers.transform;
@@ -58,16 +66,10 @@ public static class BootScene
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Cave, FogStart = 5, FogEnd = 40, DrawDistance = 60 });
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_SleepCutscene, FogStart = 10, FogEnd = 80, DrawDistance = 100 });
 
-		GameObject box = AddChild(managers, "MessageBox");
-		MessageBox messageBox = box.AddComponent<MessageBox>();
-		messageBox.BackGroundCollider = box.AddComponent<BoxCollider>();
-		messageBox.OkButton = AddChild(box, "OkButton");
-		messageBox.MessageTextLabel = AddChild(box, "Label").AddComponent<UILabel>();
-		messageBox.BackgroundImage = AddChild(box, "Background");
-		messageBox.BackgroundImage.AddComponent<UISprite>();
-		messageBox.BackgroundImageWithOk = AddChild(box, "BackgroundWithOk");
-		messageBox.BackgroundImageWithOk.AddComponent<UISprite>();
-		messageBox.ForgroundSprite = AddChild(box, "Foreground").AddComponent<UISprite>();
+		// After SceneManager, so that its Start has copied the voice files when AcapelaAndroid's Start loads them.
+		GameObject speech = AddChild(managers, "AcapelaAndroid");
+		speech.AddComponent<AudioSource>();
+		PinSoundBuffer(speech.AddComponent<AcapelaAndroid>());
 
 		managers.SetActive(true);
 		return sceneManager;

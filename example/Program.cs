@@ -8,6 +8,8 @@ static class Program
 	static int Main(string[] args)
 	{
 		int frames = args.Length > 0 ? int.Parse(args[0]) : 30 * 20;
+		// A development build, so that the game's own log shows, unless ENGINE_DEBUG_BUILD says otherwise.
+		Engine.IsDebugBuild = Environment.GetEnvironmentVariable("ENGINE_DEBUG_BUILD") != "0";
 		BootScene.Create();
 		int loadedAt = -1;
 		for (int i = 0; i < frames && !Engine.QuitRequested; i++)
