@@ -6,15 +6,21 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from an empty scene, at time zero, with persistent data in a folder of its own.
+/// Each test starts from an empty scene, at time zero, with an empty persistent data folder. The folder is the
+/// same for the whole run, since the game keeps some paths in static fields (Purchases.PATH_AND_FILE_NAME).
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
-	protected readonly string mDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	static readonly string sDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+	protected readonly string mDataPath = sDataPath;
 
 	protected EngineTest()
 	{
 		Engine.Reset();
+		if (Directory.Exists(mDataPath))
+		{
+			Directory.Delete(mDataPath, true);
+		}
 		Engine.PersistentDataPath = mDataPath;
 		Engine.IsDebugBuild = false;
 	}

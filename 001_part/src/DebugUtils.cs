@@ -57,7 +57,7 @@ public class DebugUtils
 			return;
 		}
 		
-		if ((sFilter & thisMessageFilter) == 0)
+		if (sFilter != MessageFilter.All && (sFilter & thisMessageFilter) == 0)
 		{
 			return;
 		}

@@ -1,5 +1,4 @@
 // Stand-in for the engine's legacy Animation: clip states run against the frame clock and stop at their length; nothing moves. See README.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,0 +1,122 @@
+using UnityEngine;
+using Xunit;
+
+public class SceneFlowTests : EngineTest
+{
+	const string INTRO = "CalletorLogo_Intro";
+	const string FRONT_END = "DinoFrontEnd";
+
+	// The guide the front end's scene holds; BRIMENIXInteractionManager looks it up when OnFrontEndSceneLoaded reaches it.
+	static void AddDarwin()
+	{
+		GameObject darwin = new GameObject("DarwinAnimatorHandler");
+		darwin.SetActive(false);
+		DarwinAnimatorHandler handler = darwin.AddComponent<DarwinAnimatorHandler>();
+		handler.FlyingAnimator = Child(darwin, "Flying").AddComponent<Animator>();
+		handler.TalkingAnimator = Child(darwin, "Talking").AddComponent<Animator>();
+		handler.RenderingCam = Camera.main;
+		darwin.SetActive(true);
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	// Runs frames until the front end's level is loaded; returns how many it took, and whether the intro was ever the loaded level.
+	static int RunUntilFrontEnd(int maxFrames, out bool sawIntro)
+	{
+		sawIntro = false;
+		for (int i = 1; i <= maxFrames; i++)
+		{
+			Engine.RunFrame();
+			sawIntro |= Application.loadedLevelName == INTRO;
+			if (Application.loadedLevelName == FRONT_END)
+			{
+				return i;
+			}
+		}
+		return -1;
+	}
+
+	[Fact]
+	public void ReleaseBootPlaysTheIntroThenClearsTheRootsAndLoadsTheFrontEnd()
+	{
+		SceneManager scene = BootScene.Create();
+		scene.ShowIntro = false;
+		GameObject introRoot = new GameObject("IntroRoot");
+		GameObject gameRoot = new GameObject("GameRoot");
+		GameObject uiRoot = new GameObject("UI Root (2D)");
+		AddDarwin();
+		LoadingScreen.Get.HideLoadingScreen();
+		Camera camera = Camera.main;
+
+		Engine.RunFrame();
+		Assert.Equal(INTRO, Application.loadedLevelName);
+		Assert.Equal(SceneManager.SCENE_ID.eINTRO_SCENE, scene.ActiveScene);
+		Assert.False(camera.enabled);
+		Assert.False(camera.GetComponent<AudioListener>().enabled);
+
+		// The intro runs on its fixed timer with everything left in place.
+		RunSeconds(8.0f);
+		Assert.Equal(INTRO, Application.loadedLevelName);
+		Assert.True(introRoot.activeSelf && gameRoot.activeSelf && uiRoot.activeSelf);
+		Assert.False(LoadingScreen.Get.gameObject.activeSelf);
+		BRIMENIXInteractionManager.Get().ShowQuestionBuilder();
+		Assert.False(BRIMENIXInteractionManager.Get().QuestionBuilderActive);
+
+		Assert.InRange(RunUntilFrontEnd(60, out bool sawIntro), 1, 60);
+		Assert.True(introRoot == null && gameRoot == null && uiRoot == null);
+		Assert.Equal(SceneManager.SCENE_ID.eFRONT_END_SCENE, scene.ActiveScene);
+		Assert.True(camera.enabled);
+		Assert.True(camera.GetComponent<AudioListener>().enabled);
+		Assert.True(LoadingScreen.Get.gameObject.activeSelf);
+		// OnFrontEndSceneLoaded reached the manager under the SceneManager, which found the guide.
+		BRIMENIXInteractionManager.Get().ShowQuestionBuilder();
+		Assert.True(BRIMENIXInteractionManager.Get().QuestionBuilderActive);
+	}
+
+	[Fact]
+	public void DebugBootSkipsTheIntroAndGivesEachRootAFrameDisabledBeforeDestroyingIt()
+	{
+		Engine.IsDebugBuild = true;
+		SceneManager scene = BootScene.Create();
+		GameObject gameRoot = new GameObject("GameRoot");
+		GameObject uiRoot = new GameObject("UI Root (2D)");
+		GameObject background = new GameObject("GUI_BG");
+
+		Engine.RunFrame();
+		Assert.Equal(SceneManager.SCENE_ID.eFRONT_END_SCENE, scene.ActiveScene);
+		Assert.True(Camera.main.enabled);
+		Assert.True(gameRoot != null);
+		Assert.False(gameRoot.activeSelf);
+		Assert.True(uiRoot.activeSelf);
+
+		Engine.RunFrame();
+		Assert.True(gameRoot == null);
+		Assert.True(uiRoot != null);
+		Assert.False(uiRoot.activeSelf);
+
+		Engine.RunFrame();
+		Assert.True(uiRoot == null);
+
+		Assert.InRange(RunUntilFrontEnd(10, out bool sawIntro), 1, 10);
+		Assert.False(sawIntro);
+		// Only the game level's load clears the menu background.
+		Assert.True(background != null && background.activeSelf);
+	}
+
+	[Fact]
+	public void SecondSceneManagerDestroysItselfAndTheFirstStaysInCharge()
+	{
+		SceneManager first = BootScene.Create();
+		GameObject other = new GameObject("K_SceneManager");
+		SceneManager second = other.AddComponent<SceneManager>();
+
+		Assert.True(second == null);
+		Assert.True(other.GetComponent<SceneManager>() == null);
+		Assert.Same(first, SceneManager.Get);
+	}
+}
