@@ -93,11 +93,6 @@ public class MasterAudio : MonoBehaviour
 		return true;
 	}
 
-	public static bool IsSoundPlaying(string sType)
-	{
-		return Group(sType).Variation.IsPlaying;
-	}
-
 	public static void StopAllOfSound(string sType)
 	{
 		SoundGroupVariation variation = Group(sType).Variation;
@@ -114,11 +109,6 @@ public class MasterAudio : MonoBehaviour
 		}
 	}
 
-	public static float GetGroupVolume(string sType)
-	{
-		return Group(sType).Volume;
-	}
-
 	public static void SetGroupVolume(string sType, float volumeLevel)
 	{
 		CancelFade(Group(sType));
@@ -131,11 +121,6 @@ public class MasterAudio : MonoBehaviour
 		StartFade(group, group.Volume, newVolume, fadeTime, v => group.Volume = v, null);
 	}
 
-	public static bool IsGroupMuted(string sType)
-	{
-		return Group(sType).Muted;
-	}
-
 	public static void MuteGroup(string sType)
 	{
 		Group(sType).Muted = true;
@@ -146,11 +131,6 @@ public class MasterAudio : MonoBehaviour
 		Group(sType).Muted = false;
 	}
 
-	public static bool IsBusMuted(string busName)
-	{
-		return Get.mMutedBuses.Contains(busName);
-	}
-
 	public static void MuteBus(string busName)
 	{
 		Get.mMutedBuses.Add(busName);
@@ -159,11 +139,6 @@ public class MasterAudio : MonoBehaviour
 	public static void UnmuteBus(string busName)
 	{
 		Get.mMutedBuses.Remove(busName);
-	}
-
-	public static bool IsBusSoloed(string busName)
-	{
-		return Get.mSoloedBuses.Contains(busName);
 	}
 
 	public static void SoloBus(string busName)
