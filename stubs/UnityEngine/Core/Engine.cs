@@ -79,6 +79,7 @@ namespace UnityEngine
 			Time.Reset();
 			QuitRequested = false;
 			PlayerPrefs.Reload();
+			Resources.Reset();
 		}
 
 		// Runs one frame with the fixed time step: Start, the per-frame stand-ins, Update, Invoke, coroutines,

@@ -215,6 +215,11 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void Reset()
+		{
+			sLoaded.Clear();
+		}
+
 		public static AsyncOperation UnloadUnusedAssets()
 		{
 			return new AsyncOperation { mIsDone = true };
