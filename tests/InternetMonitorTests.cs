@@ -5,14 +5,14 @@ using Xunit;
 
 public class InternetMonitorTests : EngineTest
 {
-	readonly string mPingAddress = Environment.GetEnvironmentVariable("PING_ADDRESS");
+	readonly string mPingAddress = Engine.PingAddress;
 	int mUp;
 	int mDown;
 
 	public override void Dispose()
 	{
 		base.Dispose();
-		Environment.SetEnvironmentVariable("PING_ADDRESS", mPingAddress);
+		Engine.PingAddress = mPingAddress;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 	}
 
@@ -40,7 +40,7 @@ public class InternetMonitorTests : EngineTest
 	[Fact]
 	public void BootPingsAndRaisesUpOnceWhileTheReplyKeepsComing()
 	{
-		Environment.SetEnvironmentVariable("PING_ADDRESS", null);
+		Engine.PingAddress = "127.0.0.1";
 		BootScene.Create();
 		Listen(InternetMonitor.Get);
 		RunSecondsWithReplies(2.0f);
@@ -55,7 +55,7 @@ public class InternetMonitorTests : EngineTest
 	[Fact]
 	public void UnansweredPingRaisesDownOnceAfterTheTimeout()
 	{
-		Environment.SetEnvironmentVariable("PING_ADDRESS", "unreachable.invalid");
+		Engine.PingAddress = "unreachable.invalid";
 		InternetMonitor monitor = LoneMonitor();
 		Listen(monitor);
 		RunSeconds(19.5f);
@@ -75,7 +75,7 @@ public class InternetMonitorTests : EngineTest
 	[Fact]
 	public void LostConnectionRaisesDownAtTheNextCheckAndItsReturnRaisesUp()
 	{
-		Environment.SetEnvironmentVariable("PING_ADDRESS", null);
+		Engine.PingAddress = "127.0.0.1";
 		InternetMonitor monitor = LoneMonitor();
 		Listen(monitor);
 		RunSecondsWithReplies(2.0f);

@@ -35,7 +35,7 @@ public static class FrontEndMenus
 		}
 	}
 
-	// The internet monitor pings (PING_ADDRESS, 127.0.0.1 by default) and finds the network up.
+	// The internet monitor pings (Engine.PingAddress, 127.0.0.1 by default) and finds the network up.
 	public static void WaitForInternet()
 	{
 		RunUntil(() => InternetMonitor.Get.InternetStatus == eInternetStatus.INTERNET_UP, 10);

@@ -51,13 +51,9 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return mGameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return mGameObject.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return mGameObject.GetComponents(type); }
-		public Component GetComponentInChildren(Type type) { return mGameObject.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() where T : Component { return mGameObject.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return mGameObject.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) where T : Component { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() where T : Component { return mGameObject.GetComponentInParent<T>(); }
-		public Component GetComponentInParent(Type type) { return mGameObject.GetComponentInParent(type); }
 
 		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
@@ -142,11 +138,6 @@ namespace UnityEngine
 			Engine.StopCoroutines(this, c => c == routine);
 		}
 
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this, c => true);
-		}
-
 		public void Invoke(string methodName, float time)
 		{
 			Engine.AddInvoke(this, methodName, time, -1.0f);
@@ -170,11 +161,6 @@ namespace UnityEngine
 		public bool IsInvoking(string methodName)
 		{
 			return Engine.IsInvoking(this, methodName);
-		}
-
-		public bool IsInvoking()
-		{
-			return Engine.IsInvoking(this, null);
 		}
 
 		public static void print(object message)

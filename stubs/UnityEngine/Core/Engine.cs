@@ -29,6 +29,8 @@ namespace UnityEngine
 		public static string StreamingAssetsPath = Setting("ENGINE_STREAMING_ASSETS_PATH", Path.Combine(AppContext.BaseDirectory, "StreamingAssets"));
 		public static string ResourcesPath = Setting("ENGINE_RESOURCES_PATH", Path.Combine(AppContext.BaseDirectory, "Resources"));
 		public static bool IsDebugBuild = Setting("ENGINE_DEBUG_BUILD", "0") == "1";
+		// The host Ping really pings, whatever address the game names.
+		public static string PingAddress = Setting("PING_ADDRESS", "127.0.0.1");
 		// The time step of one frame, in seconds.
 		public static float FrameTime = 1.0f / 30.0f;
 		public static bool QuitRequested;

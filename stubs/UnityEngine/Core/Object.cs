@@ -20,11 +20,6 @@ namespace UnityEngine
 			set { mName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return mInstanceId;
-		}
-
 		static bool IsNull(Object o)
 		{
 			return ReferenceEquals(o, null) || o.mDestroyed;
@@ -143,11 +138,6 @@ namespace UnityEngine
 				t.rotation = rotation;
 			}
 			return clone;
-		}
-
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Instantiate((Object)original);
 		}
 
 		// Clones a hierarchy: the components are copied field by field, and references into the copied

@@ -74,11 +74,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform Find(string name)
-		{
-			return FindChild(name);
-		}
-
 		Vector3 lossyScale
 		{
 			get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); }

@@ -1,4 +1,4 @@
-// Stand-in for the engine's Ping and NetworkReachability: pings the host in PING_ADDRESS (default 127.0.0.1), never the game's address. See README.
+// Stand-in for the engine's Ping and NetworkReachability: pings Engine.PingAddress, never the game's address. See README.
 using System;
 using System.Net.NetworkInformation;
 using System.Threading.Tasks;
@@ -11,8 +11,8 @@ namespace UnityEngine
 
 		public Ping(string address)
 		{
-			string host = Environment.GetEnvironmentVariable("PING_ADDRESS");
-			mTask = Task.Run(() => Send(string.IsNullOrEmpty(host) ? "127.0.0.1" : host));
+			string host = Engine.PingAddress;
+			mTask = Task.Run(() => Send(host));
 		}
 
 		// As in the engine, a ping that gets no reply never finishes.
