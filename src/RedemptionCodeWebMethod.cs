@@ -19,16 +19,7 @@ public class RedemptionCodeWebMethod : WebMethod
 
 	public void Send(string redemptionCode)
 	{
-		WWWForm form = new WWWForm();
-		AddAppName(form);
-		AddAppVersion(form);
-		AddPlatform(form);
-		AddLanguage(form);
-		// The token is only sent once a reply has given one.
-		if (LatestSecurityToken != null)
-		{
-			AddSecurityToken(form);
-		}
+		WWWForm form = CreateFormWithSharedParameters();
 		form.AddField("code", redemptionCode, Encoding.UTF8);
 		SendRequest(form);
 	}

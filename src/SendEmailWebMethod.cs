@@ -19,16 +19,7 @@ public class SendEmailWebMethod : WebMethod
 
 	public void Send(EmailProperties emailProperties)
 	{
-		WWWForm form = new WWWForm();
-		AddAppName(form);
-		AddAppVersion(form);
-		AddPlatform(form);
-		AddLanguage(form);
-		// The token is only sent once a reply has given one.
-		if (LatestSecurityToken != null)
-		{
-			AddSecurityToken(form);
-		}
+		WWWForm form = CreateFormWithSharedParameters();
 		form.AddField("templateName", emailProperties.TemplateName, Encoding.UTF8);
 		form.AddField("parentAddress", emailProperties.ParentAddress, Encoding.UTF8);
 		SendRequest(form);

@@ -169,6 +169,23 @@ public abstract class WebMethod
 		form.AddField("language", Application.systemLanguage.ToString(), System.Text.Encoding.UTF8);
 	}
 
+	/// <summary>
+	/// A form holding every shared parameter; the token only once a reply has given one.
+	/// </summary>
+	protected WWWForm CreateFormWithSharedParameters()
+	{
+		WWWForm form = new WWWForm();
+		AddAppName(form);
+		AddAppVersion(form);
+		AddPlatform(form);
+		AddLanguage(form);
+		if (LatestSecurityToken != null)
+		{
+			AddSecurityToken(form);
+		}
+		return form;
+	}
+
 	#endregion Shared parameters
 
 	private void StoreSecurityToken(WebResponse webResponse)
