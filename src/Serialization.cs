@@ -74,7 +74,9 @@ public static class Serialization
 
 		using (StringReader reader = new StringReader(textAsset.text))
 		{
-			return (T)new XmlSerializer(typeof(T), extraTypes).Deserialize(reader);
+			// Only the serializer without extra types is cached by the framework, so it is the one used when there are none.
+			XmlSerializer serializer = extraTypes.Length == 0 ? new XmlSerializer(typeof(T)) : new XmlSerializer(typeof(T), extraTypes);
+			return (T)serializer.Deserialize(reader);
 		}
 	}
 }
