@@ -1,5 +1,5 @@
 // The engine's part of the start: the boot scene's objects, made with the game's own classes in the layout
-// its code looks for (SceneManager broadcasts only to its own hierarchy). The levels it loads later have no content.
+// its code looks for (SceneManager broadcasts only to its own hierarchy), and what each level it loads holds.
 using System.Reflection;
 using System.Runtime.InteropServices;
 using UnityEngine;
@@ -8,6 +8,9 @@ public static class BootScene
 {
 	public static SceneManager Create()
 	{
+		Engine.Levels["CalletorLogo_Intro"] = IntroLevel.Create;
+		Engine.Levels["DinoFrontEnd"] = FrontEndLevel.Create;
+
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
@@ -33,41 +36,41 @@ public static class BootScene
 		GameObject music = new GameObject("MusicManager");
 		music.transform.parent = managers.transform;
 		music.AddComponent<MusicManager>();
-		GameObject masterAudio = AddChild(managers, "MasterAudio");
+		GameObject masterAudio = Layout.AddChild(managers, "MasterAudio");
 		foreach (string playlist in new[] { "Boat", "Cave", "Cutscenes", "Danger", "Explore", "Race", "RaceLose", "RaceWin", "Sting" })
 		{
-			AddChild(masterAudio, "PlaylistController" + playlist).AddComponent<PlaylistController>();
+			Layout.AddChild(masterAudio, "PlaylistController" + playlist).AddComponent<PlaylistController>();
 		}
 		GameObject loading = new GameObject("LoadingScreen");
 		loading.transform.parent = managers.transform;
 		loading.AddComponent<LoadingScreen>();
 
 		// Before SceneManager, so that its Start (which hides the box) runs before SceneManager's Start can show a message.
-		GameObject box = AddChild(managers, "MessageBox");
+		GameObject box = Layout.AddChild(managers, "MessageBox");
 		MessageBox messageBox = box.AddComponent<MessageBox>();
 		messageBox.BackGroundCollider = box.AddComponent<BoxCollider>();
-		messageBox.OkButton = AddChild(box, "OkButton");
-		messageBox.MessageTextLabel = AddChild(box, "Label").AddComponent<UILabel>();
-		messageBox.BackgroundImage = AddChild(box, "Background");
+		messageBox.OkButton = Layout.AddChild(box, "OkButton");
+		messageBox.MessageTextLabel = Layout.AddChild(box, "Label").AddComponent<UILabel>();
+		messageBox.BackgroundImage = Layout.AddChild(box, "Background");
 		messageBox.BackgroundImage.AddComponent<UISprite>();
-		messageBox.BackgroundImageWithOk = AddChild(box, "BackgroundWithOk");
+		messageBox.BackgroundImageWithOk = Layout.AddChild(box, "BackgroundWithOk");
 		messageBox.BackgroundImageWithOk.AddComponent<UISprite>();
-		messageBox.ForgroundSprite = AddChild(box, "Foreground").AddComponent<UISprite>();
+		messageBox.ForgroundSprite = Layout.AddChild(box, "Foreground").AddComponent<UISprite>();
 
 		GameObject root = new GameObject("K_SceneManager");
 		root.transform.parent = managers.transform;
 		SceneManager sceneManager = root.AddComponent<SceneManager>();
-		AddChild(root, "BRIMENIXInteractionManager").AddComponent<BRIMENIXInteractionManager>();
-		AddChild(root, "StorybookManager").AddComponent<StorybookManager>();
-		AddChild(root, "ChapterManager").AddComponent<ChapterManager>();
-		NightTimeController night = AddChild(root, "NightTimeController").AddComponent<NightTimeController>();
+		Layout.AddChild(root, "BRIMENIXInteractionManager").AddComponent<BRIMENIXInteractionManager>();
+		Layout.AddChild(root, "StorybookManager").AddComponent<StorybookManager>();
+		Layout.AddChild(root, "ChapterManager").AddComponent<ChapterManager>();
+		NightTimeController night = Layout.AddChild(root, "NightTimeController").AddComponent<NightTimeController>();
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Day, FogStart = 60, FogEnd = 300, DrawDistance = 500 });
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Night, FogStart = 20, FogEnd = 120, DrawDistance = 200 });
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Cave, FogStart = 5, FogEnd = 40, DrawDistance = 60 });
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_SleepCutscene, FogStart = 10, FogEnd = 80, DrawDistance = 100 });
 
 		// After SceneManager, so that its Start has copied the voice files when AcapelaAndroid's Start loads them.
-		GameObject speech = AddChild(managers, "AcapelaAndroid");
+		GameObject speech = Layout.AddChild(managers, "AcapelaAndroid");
 		speech.AddComponent<AudioSource>();
 		PinSoundBuffer(speech.AddComponent<AcapelaAndroid>());
 
@@ -81,12 +84,5 @@ public static class BootScene
 	{
 		object buffer = typeof(AcapelaAndroid).GetField("MIDDLE_BUFFER", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(speech);
 		GCHandle.Alloc(buffer, GCHandleType.Pinned);
-	}
-
-	static GameObject AddChild(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
 	}
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +25,37 @@ public abstract class EngineTest : IDisposable
 		}
 		Engine.PersistentDataPath = mDataPath;
 		Engine.IsDebugBuild = false;
+	}
+
+	// Boots through the start: the boot scene, then frames until the front end's level has loaded, and one more.
+	protected static void Boot()
+	{
+		BootScene.Create();
+		for (int i = 0; i < 300 && Application.loadedLevelName != "DinoFrontEnd"; i++)
+		{
+			Engine.RunFrame();
+		}
+		Assert.Equal("DinoFrontEnd", Application.loadedLevelName);
+		Engine.RunFrame();
+	}
+
+	// Runs frames until the condition holds, for what finishes on other threads (ping, web requests), for at most the
+	// given real time.
+	protected static void RunUntil(Func<bool> done, double seconds)
+	{
+		Stopwatch watch = Stopwatch.StartNew();
+		while (!done() && watch.Elapsed.TotalSeconds < seconds)
+		{
+			Engine.RunFrame();
+			Thread.Sleep(5);
+		}
+	}
+
+	// The internet monitor pings (Engine.PingAddress, 127.0.0.1 by default) and finds the network up.
+	protected static void WaitForInternet()
+	{
+		RunUntil(() => InternetMonitor.Get.InternetStatus == eInternetStatus.INTERNET_UP, 10);
+		Assert.Equal(eInternetStatus.INTERNET_UP, InternetMonitor.Get.InternetStatus);
 	}
 
 	protected static void RunFrames(int count)

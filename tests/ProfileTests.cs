@@ -19,7 +19,7 @@ public class ProfileTests : EngineTest
 	[Fact]
 	public void ProfileCreatedInTheParentsCornerIsSavedAndReadBackAfterARestart()
 	{
-		FrontEndMenus.Boot();
+		Boot();
 		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
 		CreateUserPopUp create = Create("Mia", "7");
 		Assert.False(create.gameObject.activeSelf);
@@ -27,7 +27,7 @@ public class ProfileTests : EngineTest
 		Assert.True(AdultSettings.Get.UserButtons[1].IsEmpty);
 
 		Engine.Reset();
-		FrontEndMenus.Boot();
+		Boot();
 		UserProfile mia = Assert.Single(UserProfileManager.Get.Users);
 		Assert.Equal("Mia", mia.Name);
 		Assert.Equal(ProfileAgeBands.Age6to7, mia.GetAgeBand());
@@ -42,7 +42,7 @@ public class ProfileTests : EngineTest
 	[Fact]
 	public void CreatePopUpRefusesAnEmptyTakenOrRudeNameAndAnImpossibleAge()
 	{
-		FrontEndMenus.Boot();
+		Boot();
 		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
 		Create("Sam", "5");
 

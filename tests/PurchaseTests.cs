@@ -47,7 +47,7 @@ public class PurchaseTests : EngineTest
 	[Fact]
 	public void UpgradeFindsTheFullGameUnlockedAndAsksTheStoreNothing()
 	{
-		FrontEndMenus.Boot();
+		Boot();
 		CountPurchaseEvents();
 		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
 		Assert.True(AdultSettings.Get.PanelPurchased.activeSelf);
@@ -90,7 +90,7 @@ public class PurchaseTests : EngineTest
 		GoogleIAB.SetTestPurchase(fullGame);
 		BootScene.Create();
 		// The inventory is asked at start and again when the internet monitor first finds the network up.
-		FrontEndMenus.WaitForInternet();
+		WaitForInternet();
 		RunFrames(3);
 		Assert.True(ApplicationIapManager.Get.HaveProductData());
 		CountPurchaseEvents();

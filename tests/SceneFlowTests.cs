@@ -6,25 +6,6 @@ public class SceneFlowTests : EngineTest
 	const string INTRO = "CalletorLogo_Intro";
 	const string FRONT_END = "DinoFrontEnd";
 
-	// The guide the front end's scene holds; BRIMENIXInteractionManager looks it up when OnFrontEndSceneLoaded reaches it.
-	static void AddDarwin()
-	{
-		GameObject darwin = new GameObject("DarwinAnimatorHandler");
-		darwin.SetActive(false);
-		DarwinAnimatorHandler handler = darwin.AddComponent<DarwinAnimatorHandler>();
-		handler.FlyingAnimator = Child(darwin, "Flying").AddComponent<Animator>();
-		handler.TalkingAnimator = Child(darwin, "Talking").AddComponent<Animator>();
-		handler.RenderingCam = Camera.main;
-		darwin.SetActive(true);
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
-
 	// Runs frames until the front end's level is loaded; returns how many it took, and whether the intro was ever the loaded level.
 	static int RunUntilFrontEnd(int maxFrames, out bool sawIntro)
 	{
@@ -46,15 +27,13 @@ public class SceneFlowTests : EngineTest
 	{
 		SceneManager scene = BootScene.Create();
 		scene.ShowIntro = false;
-		GameObject introRoot = new GameObject("IntroRoot");
-		GameObject gameRoot = new GameObject("GameRoot");
-		GameObject uiRoot = new GameObject("UI Root (2D)");
-		AddDarwin();
 		LoadingScreen.Get.HideLoadingScreen();
 		Camera camera = Camera.main;
 
 		Engine.RunFrame();
 		Assert.Equal(INTRO, Application.loadedLevelName);
+		GameObject introRoot = GameObject.Find("IntroRoot");
+		Assert.True(introRoot != null);
 		Assert.Equal(SceneManager.SCENE_ID.eINTRO_SCENE, scene.ActiveScene);
 		Assert.False(camera.enabled);
 		Assert.False(camera.GetComponent<AudioListener>().enabled);
@@ -62,17 +41,19 @@ public class SceneFlowTests : EngineTest
 		// The intro runs on its fixed timer with everything left in place.
 		RunSeconds(8.0f);
 		Assert.Equal(INTRO, Application.loadedLevelName);
-		Assert.True(introRoot.activeSelf && gameRoot.activeSelf && uiRoot.activeSelf);
+		Assert.True(introRoot.activeSelf);
 		Assert.False(LoadingScreen.Get.gameObject.activeSelf);
 		BRIMENIXInteractionManager.Get().ShowQuestionBuilder();
 		Assert.False(BRIMENIXInteractionManager.Get().QuestionBuilderActive);
 
 		Assert.InRange(RunUntilFrontEnd(60, out bool sawIntro), 1, 60);
-		Assert.True(introRoot == null && gameRoot == null && uiRoot == null);
+		Assert.True(introRoot == null);
 		Assert.Equal(SceneManager.SCENE_ID.eFRONT_END_SCENE, scene.ActiveScene);
 		Assert.True(camera.enabled);
 		Assert.True(camera.GetComponent<AudioListener>().enabled);
-		Assert.True(LoadingScreen.Get.gameObject.activeSelf);
+		// The front end's menus took over from the loading screen with the title screen.
+		Assert.Equal(MenuManager.MenuType.TitleScreen, MenuManager.Get.ActiveMenuType);
+		Assert.False(LoadingScreen.Get.gameObject.activeSelf);
 		// OnFrontEndSceneLoaded reached the manager under the SceneManager, which found the guide.
 		BRIMENIXInteractionManager.Get().ShowQuestionBuilder();
 		Assert.True(BRIMENIXInteractionManager.Get().QuestionBuilderActive);

@@ -11,8 +11,8 @@ public class WebTests : EngineTest
 	// The parents' corner, opened from the title screen once the internet monitor finds the network up.
 	static void OpenParentsCorner()
 	{
-		FrontEndMenus.Boot();
-		FrontEndMenus.WaitForInternet();
+		Boot();
+		WaitForInternet();
 		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
 	}
 
@@ -34,8 +34,8 @@ public class WebTests : EngineTest
 		settings.RedeemInput.value = "ABCD1234EFGH5678";
 		settings.RedeemPressed();
 		Assert.Equal("", settings.RedemptionMessage.text);
-		FrontEndMenus.RunUntil(() => failures.Count > 0, 30);
-		FrontEndMenus.RunUntil(() => failures.Count > 1, 1);
+		RunUntil(() => failures.Count > 0, 30);
+		RunUntil(() => failures.Count > 1, 1);
 		Assert.Equal(new[] { WebError.Http }, failures);
 	}
 
@@ -59,8 +59,8 @@ public class WebTests : EngineTest
 		Assert.Equal("", settings.InValidEmailMessage.text);
 		Assert.True(CalletorClient.Get.SendEmailIsUsingHttps());
 		EmailManager.Get.SendNewStoryBookEmailForActivePlayer();
-		FrontEndMenus.RunUntil(() => failures >= 2, 30);
-		FrontEndMenus.RunUntil(() => failures > 2, 1);
+		RunUntil(() => failures >= 2, 30);
+		RunUntil(() => failures > 2, 1);
 		Assert.Equal(2, failures);
 		Assert.False(CalletorClient.Get.SendEmailIsUsingHttps());
 	}

@@ -34,6 +34,14 @@ namespace UnityEngine
 		// The time step of one frame, in seconds.
 		public static float FrameTime = 1.0f / 30.0f;
 		public static bool QuitRequested;
+		// Every exception the log has shown since the last Reset, for a caller that checks a run was clean.
+		public static List<Exception> Exceptions = new List<Exception>();
+		// What each level holds: the start registers a builder per level name, which makes the level's objects when
+		// the level finishes loading, before OnLevelWasLoaded is sent. A level with no builder loads empty.
+		public static Dictionary<string, Action> Levels = new Dictionary<string, Action>();
+		// Prefabs the game loads by name (Resources.Load), provided by the start: each is built once, out of the scene,
+		// by filling the empty object named by the path that it is handed.
+		public static Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>();
 
 		static List<GameObject> sObjects = new List<GameObject>();
 		static List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
@@ -78,6 +86,9 @@ namespace UnityEngine
 			sLevelLoads.Clear();
 			sLevels.Clear();
 			Application.mLoadedLevelName = "";
+			Levels.Clear();
+			Exceptions.Clear();
+			Prefabs.Clear();
 			Time.Reset();
 			QuitRequested = false;
 			PlayerPrefs.Reload();
@@ -463,6 +474,10 @@ namespace UnityEngine
 				sLevels.Add(op.mLevelName);
 			}
 			Application.mLoadedLevelName = op.mLevelName;
+			if (Levels.TryGetValue(op.mLevelName, out Action build))
+			{
+				Guard(build);
+			}
 			Time.LevelLoaded();
 			op.mIsDone = true;
 			SendToAll("OnLevelWasLoaded", sLevels.IndexOf(op.mLevelName));

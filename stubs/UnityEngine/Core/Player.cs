@@ -145,6 +145,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static Dictionary<string, Object> sLoaded = new Dictionary<string, Object>();
+		static GameObject sPrefabHolder;
 		static readonly string[] sImages = { ".png", ".jpg", ".jpeg" };
 
 		public static Object Load(string path)
@@ -159,6 +160,10 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type type)
 		{
+			if (Engine.Prefabs.TryGetValue(path, out Action<GameObject> build))
+			{
+				return type.IsAssignableFrom(typeof(GameObject)) ? LoadPrefab(path, build) : null;
+			}
 			string dir = Path.Combine(Engine.ResourcesPath, Path.GetDirectoryName(path) ?? "");
 			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").OrderBy(f => f).FirstOrDefault() : null;
 			Object asset = file == null ? null : LoadFile(file);
@@ -205,6 +210,24 @@ namespace UnityEngine
 				sLoaded[file] = asset;
 			}
 			return asset;
+		}
+
+		// A prefab is kept under an inactive holder, so that its scripts never wake and the scene's lookups miss it.
+		static GameObject LoadPrefab(string path, Action<GameObject> build)
+		{
+			if (!sLoaded.TryGetValue(path, out Object asset) || asset == null)
+			{
+				if (sPrefabHolder == null)
+				{
+					sPrefabHolder = new GameObject("Prefabs");
+					sPrefabHolder.SetActive(false);
+				}
+				GameObject prefab = new GameObject(Path.GetFileName(path));
+				prefab.transform.parent = sPrefabHolder.transform;
+				build(prefab);
+				sLoaded[path] = asset = prefab;
+			}
+			return (GameObject)asset;
 		}
 
 		public static void UnloadAsset(Object asset)
@@ -342,6 +365,7 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception)
 		{
+			Engine.Exceptions.Add(exception);
 			Console.WriteLine("Exception: " + exception);
 		}
 

@@ -1,0 +1,95 @@
+// The engine's part: the front end's level (DinoFrontEnd), made with the game's own classes in the layout its code
+// looks for, with the inspector fields each reads. Pictures and icons are blank placeholders.
+using System.Linq;
+using UnityEngine;
+
+public static class FrontEndLevel
+{
+	// Built inactive and then switched on, so every Awake runs before any Start, as a level load does.
+	public static void Create()
+	{
+		GameObject root = new GameObject("UI Root (2D)");
+		root.SetActive(false);
+		Layout.AddChild(root, "GTAZoomCamera").AddComponent<GTAZoomCameraHandler>();
+		Layout.AddChild(root, "MiniMapCamera").AddComponent<Camera>();
+		Layout.AddChild(root, "MiniMap").AddComponent<UIMiniMap>();
+		GameObject map = Layout.AddChild(root, "NJG MiniMap");
+		map.AddComponent<NJGMap>();
+		map.AddComponent<MapViewHandler>();
+		Layout.AddChild(root, "MiniMapManager").AddComponent<MiniMapManager>();
+		Layout.AddChild(root, "CameraManager").AddComponent<CameraManager>();
+		Layout.AddChild(root, "ProfanityFilter").AddComponent<ProfanityFilter>();
+
+		GameObject popUps = Layout.AddChild(root, "PopUps");
+		PopUpManager popUpManager = popUps.AddComponent<PopUpManager>();
+		GameObject profilePopUp = Layout.AddChild(popUps, "UserProfilePopUp");
+		UserProfilePopUpHandler profileHandler = profilePopUp.AddComponent<UserProfilePopUpHandler>();
+		popUpManager.UserProfilePopupHandler = profileHandler;
+		GameObject create = Layout.AddChild(profilePopUp, "CreateAccount");
+		CreateUserPopUp createPopUp = create.AddComponent<CreateUserPopUp>();
+		createPopUp.UserNameLabel = Layout.AddChild(create, "Name").AddComponent<UIInput>();
+		createPopUp.UserAgeLabel = Layout.AddChild(create, "Age").AddComponent<UIInput>();
+		createPopUp.ErrorMessage = Layout.AddChild(create, "Error").AddComponent<UILabel>();
+		profileHandler.CreateAccountRoot = createPopUp;
+		GameObject login = Layout.AddChild(profilePopUp, "MultipleAccounts");
+		LoginUserPopUp loginPopUp = login.AddComponent<LoginUserPopUp>();
+		loginPopUp.UserNameLabels = Enumerable.Range(0, 4).Select(i => Layout.AddChild(login, "User" + i).AddComponent<UILabel>()).ToArray();
+		profileHandler.MultipleAccountRoot = loginPopUp;
+
+		// MenuManager is added last, so the menus' own Start runs before it shows the title screen and hides them.
+		GameObject menus = Layout.AddChild(root, "Menus");
+
+		GameObject title = Layout.AddChild(menus, "TitleScreen");
+		TitleScreenMenuHandler titleScreen = title.AddComponent<TitleScreenMenuHandler>();
+		titleScreen.CurrentMenuType = MenuManager.MenuType.TitleScreen;
+		titleScreen.PlayButton = Layout.AddChild(title, "Play").AddComponent<UIButton>();
+		titleScreen.StoryBookButton = Layout.AddChild(title, "StoryBook").AddComponent<UIButton>();
+		titleScreen.CollectionsButton = Layout.AddChild(title, "Collections").AddComponent<UIButton>();
+		titleScreen.Userlabel = Layout.AddChild(title, "User").AddComponent<UILabel>();
+		titleScreen.LeafsRoot = Layout.AddChild(title, "Leafs").transform;
+
+		GameObject adult = Layout.AddChild(menus, "AdultSettings");
+		AdultSettings settings = adult.AddComponent<AdultSettings>();
+		settings.CurrentMenuType = MenuManager.MenuType.AdultSettings;
+		settings.StoryLengthSelected = Enumerable.Range(0, 4).Select(i => Layout.AddChild(adult, "Length" + i).AddComponent<UISprite>()).ToArray();
+		settings.PinLocked = Layout.AddChild(adult, "PinLocked").AddComponent<UIToggle>();
+		settings.NortificationToggle = Layout.AddChild(adult, "Notifications").AddComponent<UIToggle>();
+		settings.EmailAddressInput = Layout.AddChild(adult, "Email").AddComponent<UIInput>();
+		settings.InValidEmailMessage = Layout.AddChild(adult, "EmailMessage").AddComponent<UILabel>();
+		settings.RedeemInput = Layout.AddChild(adult, "Redeem").AddComponent<UIInput>();
+		settings.RedemptionMessage = Layout.AddChild(adult, "RedeemMessage").AddComponent<UILabel>();
+		settings.PanelPurchased = Layout.AddChild(adult, "Purchased");
+		settings.PanelNotPurchased = Layout.AddChild(adult, "NotPurchased");
+		settings.UserButtons = Enumerable.Range(0, 4).Select(i =>
+		{
+			GameObject slot = Layout.AddChild(adult, "User" + i);
+			SettingsPageUserButton button = slot.AddComponent<SettingsPageUserButton>();
+			button.ButtonText = slot.AddComponent<UILabel>();
+			button.CrossIcon = Layout.AddChild(slot, "Cross");
+			button.Stone = Layout.AddChild(slot, "Stone");
+			return button;
+		}).ToArray();
+
+		GameObject pad = Layout.AddChild(menus, "PINPad");
+		pad.AddComponent<PINPad>().EnteredDigitsLabel = Layout.AddChild(pad, "Digits").AddComponent<UILabel>();
+
+		// The dinosaur chooser that play leads to: only whether it is shown matters here.
+		Layout.AddChild(menus, "DinoSelect").AddComponent<Menu>().CurrentMenuType = MenuManager.MenuType.DinoSelect;
+
+		menus.AddComponent<MenuManager>();
+		root.SetActive(true);
+		AddDarwin();
+	}
+
+	// The guide the front end's level holds; BRIMENIXInteractionManager looks it up when OnFrontEndSceneLoaded reaches it.
+	static void AddDarwin()
+	{
+		GameObject darwin = new GameObject("DarwinAnimatorHandler");
+		darwin.SetActive(false);
+		DarwinAnimatorHandler handler = darwin.AddComponent<DarwinAnimatorHandler>();
+		handler.FlyingAnimator = Layout.Add<Animator>(darwin, "Flying");
+		handler.TalkingAnimator = Layout.Add<Animator>(darwin, "Talking");
+		handler.RenderingCam = Camera.main;
+		darwin.SetActive(true);
+	}
+}
