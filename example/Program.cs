@@ -1,5 +1,5 @@
 // The start: it does the engine's part. It creates the boot scene's objects with the game's own classes and runs
-// frames until the front end's level has loaded, printing the game's log. Settings: see README.
+// frames until the front end's level has loaded, printing the game's log and, at the end, the menu showing. Settings: see README.
 using System;
 using UnityEngine;
 
@@ -22,6 +22,10 @@ static class Program
 			}
 		}
 		Console.WriteLine(loadedAt >= 0 ? "Front end loaded at frame " + loadedAt + "." : "Front end not loaded after " + frames + " frames.");
+		if (MenuManager.Get != null)
+		{
+			Console.WriteLine("Showing menu: " + MenuManager.Get.ActiveMenuType);
+		}
 		return loadedAt >= 0 ? 0 : 1;
 	}
 }

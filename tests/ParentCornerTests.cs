@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -20,7 +21,6 @@ public class ParentCornerTests : EngineTest
 		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);
 		Assert.Equal(pin, AdultSettings.Get.PINNumbers);
 		AdultSettings.Get.PinLocked.value = true;
-		AdultSettings.Get.ButtonPINLockToggle();
 		AdultSettings.Get.ButtonBack();
 		Assert.Equal(MenuManager.MenuType.TitleScreen, MenuManager.Get.ActiveMenuType);
 	}
@@ -78,5 +78,72 @@ public class ParentCornerTests : EngineTest
 		EnterPIN(8, 0);
 		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);
 		Assert.True(AdultSettings.Get.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ParentsCornerSettingsAreSavedAndReadBackOnTheNextStart()
+	{
+		Boot();
+		SetPINAndLockPlay(1, 2, 3, 4);
+		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		EnterPIN(1, 2, 3, 4);
+		AdultSettings settings = AdultSettings.Get;
+		settings.ButtonGameLong();
+		Assert.Equal(new[] { false, false, true, false }, settings.StoryLengthSelected.Select(sprite => sprite.enabled));
+
+		// An address that is not one is refused with its message and not kept.
+		settings.EmailAddressInput.value = "parent.example.com";
+		settings.OnEmailAddressSubmit();
+		Assert.Equal("Please type a valid e-mail address.", settings.InValidEmailMessage.text);
+		Assert.Null(settings.EmailAddress);
+		settings.EmailAddressInput.value = "parent@example.com";
+		settings.OnChangeEmailAddress();
+		settings.OnEmailAddressSubmit();
+		Assert.Equal("", settings.InValidEmailMessage.text);
+
+		// The toggle shows notifications on; a click switches them off.
+		Assert.True(settings.NortificationToggle.value);
+		settings.NortificationToggle.value = false;
+		settings.ButtonBack();
+
+		Engine.Reset();
+		Boot();
+		settings = AdultSettings.Get;
+		Assert.Equal(AdultSettingsSerialized.GameLengthPreset.Long, settings.GameLength);
+		Assert.True(settings.StoryLengthSelected[2].enabled);
+		Assert.True(settings.IsPinLocked);
+		Assert.Equal("parent@example.com", settings.EmailAddress);
+		Assert.True(settings.IsNortificationDisabled);
+		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		EnterPIN(1, 2, 3, 4);
+		Assert.Equal("parent@example.com", settings.EmailAddressInput.value);
+		Assert.False(settings.NortificationToggle.value);
+	}
+
+	[Fact]
+	public void CreditsAndTheParentsInfoPageOpenFromTheParentsCornerAndGoBack()
+	{
+		Boot();
+		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		EnterPIN(7, 7, 7, 7);
+		AdultSettings.Get.ShowCredits();
+		Assert.Equal(MenuManager.MenuType.Credits, MenuManager.Get.ActiveMenuType);
+		Assert.False(AdultSettings.Get.gameObject.activeSelf);
+		CreditMenu credits = MenuManager.Get.GetComponentsInChildren<CreditMenu>(true)[0];
+		Assert.True(credits.gameObject.activeSelf);
+		credits.OnPressClose();
+		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);
+		Assert.True(AdultSettings.Get.gameObject.activeSelf);
+		Assert.False(credits.gameObject.activeSelf);
+
+		// The information page opens over the corner; its close button hides it and leaves the corner.
+		Menu info = PopUpManager.Get.ParentsInfoPopupHandler;
+		Assert.False(info.gameObject.activeSelf);
+		AdultSettings.Get.OpenParentInfoPopup();
+		Assert.True(info.gameObject.activeSelf);
+		info.Hide();
+		Assert.False(info.gameObject.activeSelf);
+		Assert.True(AdultSettings.Get.gameObject.activeSelf);
+		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);
 	}
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,25 @@ public class ProfileTests : EngineTest
 		create.UserAgeLabel.value = age;
 		create.CreateUserProfile();
 		return create;
+	}
+
+	// A parent adds a child in the parents' corner (no PIN set yet) and goes back to the title screen.
+	internal static UserProfile AddProfile(string name, string age)
+	{
+		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Create(name, age);
+		AdultSettings.Get.ButtonBack();
+		return UserProfileManager.Get.Users.Last();
+	}
+
+	// What the game saves when the profile's egg of that kind hatches (PlayerManager.SetDinoAsHatched).
+	internal static void Hatch(UserProfile profile, PlayerManager.DinosaurType type)
+	{
+		DinoData dino = profile.DinoDataArray.First(d => d.mDinoType == type);
+		dino.mHatched = true;
+		dino.mIsNewlyHatched = true;
+		profile.NewlyUnlockedDinoType = type;
+		UserProfileManager.Get.SaveUserProfiles();
 	}
 
 	[Fact]
@@ -40,7 +60,7 @@ public class ProfileTests : EngineTest
 	}
 
 	[Fact]
-	public void CreatePopUpRefusesAnEmptyTakenOrRudeNameAndAnImpossibleAge()
+	public void CreatePopUpRefusesAnEmptyTakenOrRudeNameAnImpossibleAgeAndAFullSet()
 	{
 		Boot();
 		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
@@ -58,7 +78,59 @@ public class ProfileTests : EngineTest
 		Assert.Equal("Please choose a nicer name.", create.ErrorMessage.text);
 		Assert.Equal("", create.UserNameLabel.value);
 		Assert.True(create.gameObject.activeSelf);
-
 		Assert.Equal(new[] { "Sam" }, UserProfileManager.Get.Users.Select(user => user.Name));
+
+		// With every slot taken the corner opens no popup.
+		create.CloseWithoutCreateUser();
+		Create("Ann", "4");
+		Create("Bo", "6");
+		Create("Cy", "7");
+		AdultSettings.Get.AddNewAccount();
+		Assert.False(create.gameObject.activeSelf);
+		Assert.Equal(4, UserProfileManager.Get.Users.Count);
+	}
+
+	[Fact]
+	public void ParentsCornerAddsAChildAndDeletesOneOnlyAfterConfirmingWithThePlayData()
+	{
+		Boot();
+		AddProfile("Mia", "6");
+		AddProfile("Sam", "5");
+		// What earlier games left: a found fossil, a storybook, a later chapter.
+		AchievementManager.Get.mPickupAchievementEvents.First(e => e.EventName == "fossil_fern").AchieveCount = 1;
+		string book = Path.Combine(StorybookManager.GetStorybooksFolderName(), "Book1");
+		Directory.CreateDirectory(book);
+		StorybookManager.Get.Storybooks.AddFolder(1, "Book1");
+		StorybookManager.Get.CurrentChapter = 1;
+
+		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		SettingsPageUserButton sam = AdultSettings.Get.UserButtons[1];
+		AdultSettingsPopUp confirm = AdultSettings.Get.PopUpMessageBox;
+		sam.OnClick();
+		Assert.True(confirm.gameObject.activeSelf);
+		Assert.Equal("Do you really want to delete this player?", confirm.ConfirmationText.text);
+		confirm.PressNo();
+		RunFrames(2);
+		Assert.False(confirm.gameObject.activeSelf);
+		Assert.Equal(2, UserProfileManager.Get.Users.Count);
+
+		sam.OnClick();
+		confirm.PressYes();
+		Assert.Equal(new[] { "Mia" }, UserProfileManager.Get.Users.Select(user => user.Name));
+		Assert.True(sam.IsEmpty);
+		Assert.Equal("Empty", sam.ButtonText.text);
+		Assert.False(sam.CrossIcon.activeSelf);
+		Assert.False(AchievementManager.Get.mPickupAchievementEvents.First(e => e.EventName == "fossil_fern").CheckIfAchieved());
+		Assert.False(StorybookManager.Get.IsAvailable());
+		Assert.False(Directory.Exists(book));
+		Assert.Equal(0, StorybookManager.Get.CurrentChapter);
+
+		// The emptied slot adds a child again.
+		sam.OnClick();
+		Assert.True(PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot.gameObject.activeSelf);
+
+		Engine.Reset();
+		Boot();
+		Assert.Equal(new[] { "Mia" }, UserProfileManager.Get.Users.Select(user => user.Name));
 	}
 }

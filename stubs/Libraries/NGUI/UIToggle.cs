@@ -1,9 +1,46 @@
-// Stand-in for NGUI's UIToggle: keeps the checked state. See README.
+// Stand-in for NGUI's UIToggle: keeps the checked state; a change calls the handlers wired to onChange once the toggle has
+// started, and switching on a toggle of a group (other than 0) switches off the others of its group. See README.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIToggle : MonoBehaviour
 {
-	public bool value;
+	public int group;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	bool mValue;
+	bool mStarted;
+
+	public bool value
+	{
+		get { return mValue; }
+		set
+		{
+			if (mValue == value)
+			{
+				return;
+			}
+			mValue = value;
+			if (value && group != 0)
+			{
+				foreach (UIToggle other in FindObjectsOfType<UIToggle>())
+				{
+					if (other != this && other.group == group)
+					{
+						other.value = false;
+					}
+				}
+			}
+			if (mStarted)
+			{
+				EventDelegate.Execute(onChange);
+			}
+		}
+	}
+
+	void Start()
+	{
+		mStarted = true;
+	}
 
 	// The game sends it by message (AdultSettings.ShowPINLockFromData) to show a saved state.
 	void Set(bool state)

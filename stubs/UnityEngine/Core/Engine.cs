@@ -90,6 +90,7 @@ namespace UnityEngine
 			Exceptions.Clear();
 			Prefabs.Clear();
 			Time.Reset();
+			AudioListener.volume = 1f;
 			QuitRequested = false;
 			PlayerPrefs.Reload();
 			Resources.Reset();

@@ -1,0 +1,69 @@
+// The engine's part: the front end's menus beside the title screen and the parents' corner (see FrontEndLevel.cs).
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static partial class FrontEndLevel
+{
+	// No code of the first commit opens it; the menu type is the one its name gives.
+	static void AddFirstTimeUser(GameObject menus)
+	{
+		GameObject first = Layout.AddChild(menus, "FirstTimeUser");
+		FirstTimeUserMenuHandler handler = first.AddComponent<FirstTimeUserMenuHandler>();
+		handler.CurrentMenuType = MenuManager.MenuType.FirstTimeIntro;
+		handler.PlayerInfoComponetsRoot = Layout.AddChild(first, "PlayerInfo");
+		handler.DinoHatchComponentsRoot = Layout.AddChild(first, "DinoHatch");
+	}
+
+	// The child's settings: the sound options, whose toggle calls its handler when it changes.
+	static void AddSettingsScreen(GameObject menus)
+	{
+		GameObject screen = Layout.AddChild(menus, "SettingsScreen");
+		screen.AddComponent<SettingsScreenMenuHandler>().BackButton = Layout.Add<TweenPosition>(screen, "Back");
+		GameObject sound = Layout.AddChild(screen, "SoundOptions");
+		SoundOptions options = sound.AddComponent<SoundOptions>();
+		options.MusicToggle = Layout.Add<UIToggle>(sound, "Music");
+		options.MusicToggle.value = true;
+		EventDelegate.Add(options.MusicToggle.onChange, options.UIMusicState);
+		options.SFXSlider = Layout.Add<UISlider>(sound, "Volume");
+	}
+
+	// The dinosaur chooser: a card per kind of dinosaur on a horizontal carousel that centres one of them.
+	static void AddDinoSelect(GameObject menus)
+	{
+		GameObject select = Layout.AddChild(menus, "DinoSelect");
+		DinoSelectScreenMenuHandler handler = select.AddComponent<DinoSelectScreenMenuHandler>();
+		handler.CurrentMenuType = MenuManager.MenuType.DinoSelect;
+		handler.BackButtonTween = Layout.Add<TweenPosition>(select, "Back");
+		handler.SelectButton = Layout.Add<UIButton>(select, "Select");
+		handler.LeafsRoot = Layout.AddChild(select, "Leafs");
+		GameObject grid = Layout.AddChild(Layout.Add<UIScrollView>(select, "ScrollView").gameObject, "Grid");
+		handler.CenterHandler = grid.AddComponent<UICenterOnChild>();
+		grid.AddComponent<UIWrapContent>();
+		handler.DraggableDinos = Enum.GetValues(typeof(PlayerManager.DinosaurType)).Cast<PlayerManager.DinosaurType>()
+			.Where(type => type != PlayerManager.DinosaurType.None).Select(type =>
+		{
+			GameObject card = Layout.AddChild(grid, "DinoUi_" + type);
+			DinoSelectScreenDraggableDino dino = card.AddComponent<DinoSelectScreenDraggableDino>();
+			dino.TypeOfDinosaur = type;
+			dino.LabelTypeOfDinosaur = Layout.Add<UILabel>(card, "Type");
+			dino.NameOfDino = Layout.Add<UILabel>(card, "Name");
+			dino.BabyDino = Layout.Add<Animator>(card, "Baby").gameObject;
+			dino.Egg = Layout.AddChild(card, "Egg");
+			dino.RenameButton = Layout.AddChild(card, "Rename");
+			dino.TopLeaves = new TweenScale[0];
+			dino.NewlyHatchedDinoBanner = Layout.AddChild(card, "NewlyHatched");
+			dino.SpecialBanner = Layout.AddChild(card, "Special");
+			return dino;
+		}).ToList();
+	}
+
+	// The storybook's menu: only its back button here; the book itself is the storybook's own objects.
+	static void AddStoryBook(GameObject menus)
+	{
+		GameObject book = Layout.AddChild(menus, "StoryBook");
+		StoryBookMenuHandler handler = book.AddComponent<StoryBookMenuHandler>();
+		handler.CurrentMenuType = MenuManager.MenuType.StoryBook;
+		handler.BackButton = Layout.Add<TweenPosition>(book, "Back");
+	}
+}
