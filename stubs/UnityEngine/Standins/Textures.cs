@@ -1,4 +1,9 @@
-// Stand-in for the engine's textures, render textures and web cameras: sizes only, no pixels; image files are read for their size alone. See README.
+// Stand-in for the engine's textures, render textures and web cameras: textures keep real pixels, cameras render none. See README.
+using System;
+using System.IO;
+using StbImageSharp;
+using StbImageWriteSharp;
+
 namespace UnityEngine
 {
 	public enum TextureFormat
@@ -12,14 +17,18 @@ namespace UnityEngine
 		public int height { get; protected set; }
 	}
 
+	// Keeps real pixels, four bytes (RGBA) each, rows from the top: ReadPixels copies them from the active render
+	// texture, EncodeToJPG encodes them and LoadImage decodes a PNG or JPEG, handing on to StbImageWriteSharp and
+	// StbImageSharp.
 	public sealed class Texture2D : Texture
 	{
-		byte[] mBytes;
+		byte[] mPixels;
 
 		public Texture2D(int width, int height)
 		{
 			this.width = width;
 			this.height = height;
+			mPixels = new byte[width * height * 4];
 		}
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height)
@@ -30,67 +39,61 @@ namespace UnityEngine
 		{
 		}
 
+		// The engine's rectangles start at the bottom left; the rows here start at the top. With no active render
+		// texture the screen is read, which the stand-in leaves blank.
 		public void ReadPixels(Rect source, int destX, int destY)
 		{
-			mBytes = null;
-		}
-
-		// Takes the size from a PNG or JPEG header and keeps the file; false (texture unchanged) for anything else.
-		public bool LoadImage(byte[] data)
-		{
-			int w = 0, h = 0;
-			if (data == null || data.Length < 11)
+			RenderTexture from = RenderTexture.active ?? new RenderTexture(Screen.width, Screen.height, 0);
+			for (int y = 0; y < (int)source.height; y++)
 			{
-				return false;
-			}
-			if (data.Length >= 24 && data[0] == 0x89 && data[1] == 'P' && data[2] == 'N' && data[3] == 'G')
-			{
-				w = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
-				h = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
-			}
-			else if (data[0] == 0xFF && data[1] == 0xD8)
-			{
-				// Walks the JPEG segments up to the frame header (SOF0..SOF15 except DHT, JPG and DAC).
-				for (int i = 2; i + 8 < data.Length && data[i] == 0xFF; i += 2 + (data[i + 2] << 8 | data[i + 3]))
+				int fromRow = from.height - 1 - ((int)source.y + y);
+				int toRow = height - 1 - (destY + y);
+				int count = Math.Min((int)source.width, Math.Min(from.width - (int)source.x, width - destX)) * 4;
+				if (fromRow >= 0 && toRow >= 0 && count > 0)
 				{
-					int m = data[i + 1];
-					if (m >= 0xC0 && m <= 0xCF && m != 0xC4 && m != 0xC8 && m != 0xCC)
-					{
-						h = data[i + 5] << 8 | data[i + 6];
-						w = data[i + 7] << 8 | data[i + 8];
-						break;
-					}
+					Buffer.BlockCopy(from.mPixels, (fromRow * from.width + (int)source.x) * 4, mPixels, (toRow * width + destX) * 4, count);
 				}
 			}
-			if (w <= 0 || h <= 0)
+		}
+
+		// False, with the texture unchanged, for data that is not a PNG or JPEG image.
+		public bool LoadImage(byte[] data)
+		{
+			ImageResult image;
+			try
+			{
+				image = ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+			}
+			catch (Exception)
 			{
 				return false;
 			}
-			width = w;
-			height = h;
-			mBytes = data;
+			width = image.Width;
+			height = image.Height;
+			mPixels = image.Data;
 			return true;
 		}
 
-		// No real encoder: a loaded JPEG comes back as it was, anything else as a bare header that LoadImage reads back.
 		public byte[] EncodeToJPG(int quality)
 		{
-			if (mBytes != null && mBytes[0] == 0xFF)
-			{
-				return (byte[])mBytes.Clone();
-			}
-			return new byte[] { 0xFF, 0xD8, 0xFF, 0xC0, 0, 17, 8, (byte)(height >> 8), (byte)height, (byte)(width >> 8), (byte)width, 3, 1, 0x11, 0, 2, 0x11, 0, 3, 0x11, 0, 0xFF, 0xD9 };
+			MemoryStream stream = new MemoryStream();
+			new ImageWriter().WriteJpg(mPixels, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, stream, quality);
+			return stream.ToArray();
 		}
 	}
 
+	// What a camera renders into: the stand-in renders nothing, so its pixels stay the blank frame it was made with.
 	public sealed class RenderTexture : Texture
 	{
+		internal byte[] mPixels;
+
 		public static RenderTexture active { get; set; }
 
 		public RenderTexture(int width, int height, int depth)
 		{
 			this.width = width;
 			this.height = height;
+			mPixels = new byte[width * height * 4];
 		}
 	}
 
