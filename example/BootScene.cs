@@ -28,6 +28,7 @@ public static class BootScene
 		managers.AddComponent<ApplicationIapManager>();
 		managers.AddComponent<NavigationManager>();
 		managers.AddComponent<UserProfileManager>();
+		managers.AddComponent<BRIMENIXClient>();
 		managers.AddComponent<AchievementManager>();
 		managers.AddComponent<RedemptionCodesManager>();
 		managers.AddComponent<EmailManager>();

@@ -15,6 +15,7 @@ public class PurchaseTests : EngineTest
 	public PurchaseTests()
 	{
 		FlurryAndroid.Events.Clear();
+		SwrveSDK.Events.Clear();
 		Fiksu.Uploads.Clear();
 	}
 
@@ -99,6 +100,7 @@ public class PurchaseTests : EngineTest
 		Assert.Equal((0, 1, 0), (mSucceeded, mRestored, mFailed));
 		var restored = Assert.Single(FlurryAndroid.Events, e => e.name == eAnalyticEventType.IAP_Restored.ToString());
 		Assert.Equal("UNLOCK_GAME", restored.parameters["IAP_Type"]);
+		Assert.Equal(restored.parameters, Assert.Single(SwrveSDK.Events, e => e.name == restored.name).payload);
 
 		GoogleIAB.SetTestPurchase(fullGame);
 		ApplicationIapManager.Get.Purchase(InAppPurchaseType.UNLOCK_GAME);

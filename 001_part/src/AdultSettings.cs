@@ -433,6 +433,7 @@ public class AdultSettings : Menu
 
     private void PerformAndroidZeroCostPurchaseOfMainland()
     {
+		PerformIosZeroCostPurchaseOfMainland();
 	}
 
 	/// <summary>

@@ -31,6 +31,9 @@ namespace UnityEngine
 		public static bool IsDebugBuild = Setting("ENGINE_DEBUG_BUILD", "0") == "1";
 		// The host Ping really pings, whatever address the game names.
 		public static string PingAddress = Setting("PING_ADDRESS", "127.0.0.1");
+		// The server on this machine that WWW reaches for each host the game names, https and http alike
+		// ("host=127.0.0.1:8080", separated by spaces or commas); a host not listed is never reached.
+		public static Dictionary<string, string> Hosts = Setting("ENGINE_HOSTS", "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(pair => pair.Split('=')).ToDictionary(pair => pair[0], pair => pair[1], StringComparer.OrdinalIgnoreCase);
 		// The time step of one frame, in seconds.
 		public static float FrameTime = 1.0f / 30.0f;
 		public static bool QuitRequested;

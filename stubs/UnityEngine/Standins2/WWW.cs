@@ -1,4 +1,5 @@
-// Stand-in for the engine's WWW and WWWForm: files are read from disk and http(s) goes through HttpClient, on a background task. See README.
+// Stand-in for the engine's WWW and WWWForm: files are read from disk and http(s) goes through HttpClient, on a background task,
+// to the server that Engine.Hosts maps the URL's host to (over plain http); a host it does not map is never reached. See README.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,6 +36,17 @@ namespace UnityEngine
 
 		private WWW(string url, byte[] postData, IDictionary headers)
 		{
+			if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+			{
+				Uri uri = new Uri(url);
+				if (!Engine.Hosts.TryGetValue(uri.Host, out string server))
+				{
+					mError = "Host not mapped by ENGINE_HOSTS: " + uri.Host;
+					mTask = Task.CompletedTask;
+					return;
+				}
+				url = "http://" + server + uri.PathAndQuery;
+			}
 			mTask = Task.Run(() => Fetch(url, postData, headers));
 		}
 
@@ -65,7 +77,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				if (!url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && !url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+				if (!url.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
 				{
 					string path = url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url;
 					mBytes = await File.ReadAllBytesAsync(path);
