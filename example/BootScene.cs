@@ -10,6 +10,7 @@ public static class BootScene
 	{
 		Engine.Levels["CalletorLogo_Intro"] = IntroLevel.Create;
 		Engine.Levels["DinoFrontEnd"] = FrontEndLevel.Create;
+		Engine.Levels["DinoGame"] = GameLevel.Create;
 
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
@@ -61,7 +62,13 @@ public static class BootScene
 		root.transform.parent = managers.transform;
 		SceneManager sceneManager = root.AddComponent<SceneManager>();
 		Layout.AddChild(root, "BRIMENIXInteractionManager").AddComponent<BRIMENIXInteractionManager>();
-		Layout.AddChild(root, "StorybookManager").AddComponent<StorybookManager>();
+		StorybookManager storybook = Layout.AddChild(root, "StorybookManager").AddComponent<StorybookManager>();
+		// The camera the storybook's photos are taken with, kept inactive until a photo is taken.
+		GameObject photos = Layout.AddChild(storybook.gameObject, "StorybookCamera");
+		photos.SetActive(false);
+		storybook.StorybookCamera = photos.AddComponent<Camera>();
+		photos.AddComponent<Vignetting>();
+		photos.AddComponent<StorybookCamera>();
 		Layout.AddChild(root, "ChapterManager").AddComponent<ChapterManager>();
 		NightTimeController night = Layout.AddChild(root, "NightTimeController").AddComponent<NightTimeController>();
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Day, FogStart = 60, FogEnd = 300, DrawDistance = 500 });

@@ -39,6 +39,39 @@ public abstract class EngineTest : IDisposable
 		Engine.RunFrame();
 	}
 
+	// The way into the game level as a player takes it: boots, makes a profile in the parents' corner, gives it the
+	// dinosaur hatched (as the hatching would), then does what dinosaur select does on Play, and runs frames until
+	// the level has loaded and OnGameSceneLoaded has set the player up.
+	protected static DinoBehavior StartGame(PlayerManager.DinosaurType dinosaur = PlayerManager.DinosaurType.Cerasinops)
+	{
+		Boot();
+		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		AdultSettings.Get.AddNewAccount();
+		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
+		create.UserNameLabel.value = "Mia";
+		create.UserAgeLabel.value = "6";
+		create.CreateUserProfile();
+		foreach (DinoData data in UserProfileManager.Get.Users[0].DinoDataArray)
+		{
+			data.mHatched |= data.mDinoType == dinosaur || data.mDinoType == PlayerManager.DinosaurType.Cerasinops;
+		}
+		TitleScreenMenuHandler.Get().OnPressPlayButton();
+		Assert.Equal(MenuManager.MenuType.DinoSelect, MenuManager.Get.ActiveMenuType);
+		UserProfileManager.Get.SetDinoNotNewlyHatched(dinosaur);
+		SceneManager.Get.LoadGameScene();
+		GameManager.Get().SetInitialDinosaur(dinosaur);
+		for (int i = 0; i < 30 && (PlayerManager.Get() == null || CameraManager.Get().GetCameraMode() != CameraMode.ReverseDirectSteadyCameraParameters_3); i++)
+		{
+			Engine.RunFrame();
+		}
+		Assert.Equal("DinoGame", Application.loadedLevelName);
+		Engine.RunFrame();
+		// Play begins as the end of the intro cutscene begins it: the HUD shown, input unlocked.
+		MenuManager.Get.ShowMenuByType(MenuManager.MenuType.ExplorationUI);
+		InputManager.Get().IsInputLocked = false;
+		return PlayerManager.Get().PlayerBehavior;
+	}
+
 	// Runs frames until the condition holds, for what finishes on other threads (ping, web requests), for at most the
 	// given real time.
 	protected static void RunUntil(Func<bool> done, double seconds)

@@ -101,9 +101,13 @@ namespace UnityEngine
 			}
 		}
 
+		// The array's element type is the type asked for, as the engine makes it, so a cast to that array type holds.
 		public static Object[] FindObjectsOfType(Type type)
 		{
-			return Engine.AllObjects().Where(o => type.IsInstanceOfType(o)).ToArray();
+			Object[] found = Engine.AllObjects().Where(o => type.IsInstanceOfType(o)).ToArray();
+			Array typed = Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return (Object[])typed;
 		}
 
 		public static T[] FindObjectsOfType<T>() where T : Object

@@ -1,4 +1,6 @@
-// Stand-in for the engine's Animator: keeps parameters and the state each layer was told to play; there is no state machine. See README.
+// Stand-in for the engine's Animator: keeps parameters and a current state per layer. Its controller (an asset the
+// start provides) names the layers' states and the state each trigger or bool leads to; the layer moves there on
+// the next frame, and a trigger is used up. No blending, clips or exit times. See README.
 using System.Collections.Generic;
 using System.Text;
 
@@ -10,8 +12,12 @@ namespace UnityEngine
 		BasedOnRenderers = 1,
 	}
 
+	// The controller asset: its layers' states ("Layer.State", the first of a layer is where it starts) and, by
+	// parameter name, the state a trigger or bool leads to.
 	public class RuntimeAnimatorController : Object
 	{
+		public List<string> states = new List<string>();
+		public Dictionary<string, string> transitions = new Dictionary<string, string>();
 	}
 
 	public struct AnimatorStateInfo
@@ -55,14 +61,39 @@ namespace UnityEngine
 		Dictionary<int, bool> mBools = new Dictionary<int, bool>();
 		Dictionary<int, float> mLayerWeights = new Dictionary<int, float>();
 		Dictionary<int, AnimatorStateInfo> mLayerStates = new Dictionary<int, AnimatorStateInfo>();
-		string[] mLayerNames = { "Base Layer" };
+		List<string> mLayerNames = new List<string> { "Base Layer" };
+		RuntimeAnimatorController mController;
+		HashSet<int> mTriggers = new HashSet<int>();
+		List<int> mRaised = new List<int>();
 
 		public AnimatorCullingMode cullingMode { get; set; }
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+		public RuntimeAnimatorController runtimeAnimatorController
+		{
+			get { return mController; }
+			set
+			{
+				mController = value;
+				mLayerNames = new List<string> { "Base Layer" };
+				mLayerStates.Clear();
+				foreach (string state in value != null ? value.states : new List<string>())
+				{
+					string layer = state.Substring(0, state.LastIndexOf('.'));
+					if (!mLayerNames.Contains(layer))
+					{
+						mLayerNames.Add(layer);
+					}
+					if (!mLayerStates.ContainsKey(mLayerNames.IndexOf(layer)))
+					{
+						Play(state, mLayerNames.IndexOf(layer));
+					}
+				}
+			}
+		}
 
 		public int layerCount
 		{
-			get { return mLayerNames.Length; }
+			get { return mLayerNames.Count; }
 		}
 
 		// The engine's hash of a name (CRC-32 of its UTF-8 bytes): the same value on every run.
@@ -88,18 +119,58 @@ namespace UnityEngine
 		public void SetInteger(int id, int value) { mIntegers[id] = value; }
 		public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
 		public int GetInteger(int id) { return mIntegers.TryGetValue(id, out int v) ? v : 0; }
-		public void SetBool(string name, bool value) { mBools[StringToHash(name)] = value; }
-		public void SetBool(int id, bool value) { mBools[id] = value; }
+		public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
 		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
 		public bool GetBool(int id) { return mBools.TryGetValue(id, out bool v) && v; }
-		public void SetTrigger(string name) { SetBool(name, true); }
-		public void SetTrigger(int id) { SetBool(id, true); }
+		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public void ResetTrigger(string name) { SetBool(name, false); }
 		public void ResetTrigger(int id) { SetBool(id, false); }
+
+		public void SetBool(int id, bool value)
+		{
+			if (value && !GetBool(id))
+			{
+				mRaised.Add(id);
+			}
+			mBools[id] = value;
+		}
+
+		public void SetTrigger(int id)
+		{
+			mTriggers.Add(id);
+			SetBool(id, true);
+		}
 
 		public string GetLayerName(int layerIndex)
 		{
 			return mLayerNames[layerIndex];
+		}
+
+		// The animation update: each trigger or bool raised since, still set, moves its layer to the state the
+		// controller gives it; a trigger is used up by the move.
+		void TakeTransitions()
+		{
+			List<int> raised = mRaised;
+			mRaised = new List<int>();
+			foreach (int id in raised)
+			{
+				if (!GetBool(id) || mController == null)
+				{
+					continue;
+				}
+				foreach (KeyValuePair<string, string> transition in mController.transitions)
+				{
+					if (StringToHash(transition.Key) == id)
+					{
+						string state = transition.Value;
+						Play(state, mLayerNames.IndexOf(state.Substring(0, state.LastIndexOf('.'))));
+						if (mTriggers.Contains(id))
+						{
+							mBools[id] = false;
+						}
+					}
+				}
+			}
 		}
 
 		public float GetLayerWeight(int layerIndex)
@@ -116,7 +187,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
 		{
 			layer = layer < 0 ? 0 : layer;
-			string fullPath = stateName.Contains(".") ? stateName : (layer < mLayerNames.Length ? mLayerNames[layer] : "") + "." + stateName;
+			string fullPath = stateName.Contains(".") ? stateName : (layer < mLayerNames.Count ? mLayerNames[layer] : "") + "." + stateName;
 			Record(layer, StringToHash(fullPath), StringToHash(stateName.Substring(stateName.LastIndexOf('.') + 1)), normalizedTime);
 		}
 
@@ -153,6 +224,7 @@ namespace UnityEngine
 			{
 				Record(0, 0, 0, 0f);
 			}
+			TakeTransitions();
 			foreach (int layer in new List<int>(mLayerStates.Keys))
 			{
 				AnimatorStateInfo info = mLayerStates[layer];
@@ -169,6 +241,9 @@ namespace UnityEngine
 			mBools = new Dictionary<int, bool>(mBools);
 			mLayerWeights = new Dictionary<int, float>(mLayerWeights);
 			mLayerStates = new Dictionary<int, AnimatorStateInfo>(mLayerStates);
+			mLayerNames = new List<string>(mLayerNames);
+			mTriggers = new HashSet<int>(mTriggers);
+			mRaised = new List<int>(mRaised);
 		}
 	}
 }

@@ -1,0 +1,260 @@
+// The game level's world: ground and areas, the profile's dinosaurs at their paddocks and start positions, an adult
+// and a bug, the resources they use (food, water, a nest, a fossil and a prop), the music triggers and the managers
+// that look them up. Positions are on a flat ground whose top is y = 0; sizes are the objects' scales.
+using System.Linq;
+using UnityEngine;
+
+public static partial class GameLevel
+{
+	public static readonly PlayerManager.DinosaurType[] Dinosaurs = Enumerable.Range(1, 8).Select(i => (PlayerManager.DinosaurType)i).ToArray();
+
+	static int Layer(string name)
+	{
+		return LayerMask.NameToLayer(name);
+	}
+
+	// A type's paddock, where its dinosaur lives, in a row north of the start positions.
+	public static Vector3 PaddockOf(PlayerManager.DinosaurType type)
+	{
+		return new Vector3(((int)type - 4) * 20, 0, 40);
+	}
+
+	// Where ChapterManager puts the player at the start of a day ("<type>startpos").
+	public static Vector3 StartOf(PlayerManager.DinosaurType type)
+	{
+		return new Vector3(((int)type - 4) * 3, 0, 0);
+	}
+
+	static void AddWorld(GameObject world)
+	{
+		GameObject ground = Box(world, "Ground", new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400), Layer("Terrain"));
+		ground.tag = "Terrain";
+		Layout.AddChild(world, "CameraRig");
+		GameObject navTarget = Layout.AddChild(world, "NavTarget");
+		navTarget.AddComponent<SparkleMotion>().sparkles = navTarget.AddComponent<ParticleEmitter>();
+		foreach (PlayerManager.DinosaurType type in Dinosaurs)
+		{
+			At(world, type.ToString().ToLower() + "startpos", StartOf(type));
+			AddPaddock(world, type);
+			AddDinosaur(world, type, navTarget);
+		}
+		AddResources(world);
+		AddAdult(world, PlayerManager.DinosaurType.Cerasinops, new Vector3(-20, 0, 15));
+		AddBug(world, new Vector3(10, 0, -15));
+		AddMusicTrigger(world, MusicTrigger.TriggerType.Danger, new Vector3(0, 0, -40));
+		AddMusicTrigger(world, MusicTrigger.TriggerType.DangerStop, new Vector3(0, 0, -30));
+		AddMusicTrigger(world, MusicTrigger.TriggerType.Sting, new Vector3(30, 0, -30));
+	}
+
+	// The paddock: a raised patch of ground that tells a dinosaur's area, and a trigger that tells it is home.
+	static void AddPaddock(GameObject world, PlayerManager.DinosaurType type)
+	{
+		GameObject patch = Box(world, type + "Area", PaddockOf(type) - new Vector3(0, 0.495f, 0), new Vector3(16, 1, 16), Layer("Terrain"));
+		patch.AddComponent<DinoAreaID>().AreaID = AreaOf(type);
+		GameObject paddock = Box(world, type + "Paddock", PaddockOf(type) + new Vector3(0, 1, 0), new Vector3(12, 2, 12));
+		paddock.collider.isTrigger = true;
+		paddock.AddComponent<DinoID>().DinosaurType = type;
+		paddock.AddComponent<PaddockHandler>();
+	}
+
+	static GameManager.DinoAreaID AreaOf(PlayerManager.DinosaurType type)
+	{
+		GameManager.DinoAreaID area;
+		return System.Enum.TryParse(type.ToString(), out area) ? area : GameManager.DinoAreaID.NONE;
+	}
+
+	static PlayerManager.NutritionType DietOf(PlayerManager.DinosaurType type)
+	{
+		switch (type)
+		{
+			case PlayerManager.DinosaurType.Spinosaurus:
+			case PlayerManager.DinosaurType.Zupaysaurus:
+			case PlayerManager.DinosaurType.TRex:
+				return PlayerManager.NutritionType.Carnivorous;
+			case PlayerManager.DinosaurType.Oviraptor:
+				return PlayerManager.NutritionType.Omnivore;
+			default:
+				return PlayerManager.NutritionType.Vegetarian;
+		}
+	}
+
+	// A dinosaur as DinoBehavior finds its parts: agent, collider, body, animator with the dinosaurs' controller,
+	// navigation with the control presets, the ground aligner and map marker on children.
+	static void AddDinosaur(GameObject world, PlayerManager.DinosaurType type, GameObject navTarget)
+	{
+		GameObject dino = At(world, type.ToString(), PaddockOf(type));
+		dino.AddComponent<NavMeshAgent>().speed = 4;
+		dino.AddComponent<CapsuleCollider>();
+		dino.AddComponent<Rigidbody>().isKinematic = true;
+		dino.AddComponent<Animator>().runtimeAnimatorController = DinosaurController();
+		dino.AddComponent<PlayerNav>().Target = navTarget;
+		DinoNavigationHandler navigation = dino.AddComponent<DinoNavigationHandler>();
+		navigation.ControlPresets = new System.Collections.Generic.List<ControlSystemPreset>
+		{
+			Preset(eControlSystem_Preset.ClickAndRun, eControlSystem.ePointAndClick, CameraMode.FollowNavigatingCameraParameters),
+			Preset(eControlSystem_Preset.SmashCops, eControlSystem.eStatic, CameraMode.StandardFixedRotation),
+			Preset(eControlSystem_Preset.TapHoldAndRun, eControlSystem.eTankControl, CameraMode.ReverseDirectSteadyCameraParameters_3),
+		};
+		navigation.Tank_Controller.mAccelerationRate = 6;
+		navigation.Tank_Controller.mRunningAccelerationRate = 10;
+		navigation.Tank_Controller.mDecelerationRate = 8;
+		DinoBehavior behavior = dino.AddComponent<DinoBehavior>();
+		behavior.DinosaurType = type;
+		behavior.NutritionType = DietOf(type);
+		behavior.MyDinoAreaID = AreaOf(type);
+		Layout.Add<AlignNavMeshAgentWithTerrain>(dino, "Align");
+		Layout.Add<NJGMapItem>(dino, "MapItem");
+		Layout.Add<SkinnedMeshRenderer>(dino, type.ToString().ToLower() + "_body");
+	}
+
+	static ControlSystemPreset Preset(eControlSystem_Preset preset, eControlSystem scheme, CameraMode camera)
+	{
+		return new ControlSystemPreset { PresetEnum = preset, ControlScheme = scheme, InvertedControlScheme = scheme, CamMode = camera };
+	}
+
+	// The dinosaurs' animator controller: the base layer starts in Idle, and each action's parameter leads to the
+	// state DinoAnimationHandler's data lists for it ("Base Layer.<action>" where the data lists none).
+	static RuntimeAnimatorController sController;
+	static RuntimeAnimatorController DinosaurController()
+	{
+		if (sController != null && Resources.Load("AnimatorStateHashes") == sStateData)
+		{
+			return sController;
+		}
+		sStateData = (TextAsset)Resources.Load("AnimatorStateHashes");
+		var states = Serialization.DeserialiseFromTextAsset<AnimationHashInfo>(sStateData).AnimationsInfo;
+		var parameters = Serialization.DeserialiseFromTextAsset<AnimatorParameterInfo>((TextAsset)Resources.Load("AnimatorParameters")).ParametersInfo;
+		sController = new RuntimeAnimatorController();
+		sController.states.Add("Base Layer.Idle");
+		foreach (var parameter in parameters)
+		{
+			var listed = states.FirstOrDefault(state => state.Type == parameter.Type);
+			string state = listed != null ? listed.Name : "Base Layer." + parameter.Type;
+			if (!sController.states.Contains(state))
+			{
+				sController.states.Add(state);
+			}
+			sController.transitions[parameter.Name] = state;
+		}
+		return sController;
+	}
+	static TextAsset sStateData;
+
+	static Pickup AddPickup(GameObject world, string name, eInteractionType type, Vector3 position, string id = "")
+	{
+		GameObject go = At(world, name, position);
+		Pickup pickup = go.AddComponent<Pickup>();
+		pickup.mInventoryItem = new InventoryItem { meInventoryType = type, mAchievementKey = name.ToLower() };
+		pickup.NurturingPickUpID = id;
+		Box(go, name + "Trigger", position + new Vector3(0, 0.5f, 0), new Vector3(1, 1, 1), Layer("NurturingIcons")).collider.isTrigger = true;
+		return pickup;
+	}
+
+	// Food (grass and meat, each shown one item at a time by its handler), water, the Cerasinops nest, a fossil
+	// and a prop to break.
+	static void AddResources(GameObject world)
+	{
+		foreach (var food in new[] { (name: "Grass", type: eInteractionType.eGrass, x: -4f), (name: "Meat", type: eInteractionType.eMeat, x: -10f) })
+		{
+			Pickup pickup = AddPickup(world, food.name, food.type, new Vector3(food.x, 0, 8), food.name);
+			FoodPickUpHandler handler = pickup.gameObject.AddComponent<FoodPickUpHandler>();
+			handler.FoodPickUps = Enumerable.Range(0, 3).Select(i => Layout.AddChild(pickup.gameObject, food.name + i)).ToArray();
+		}
+		Pickup water = AddPickup(world, "Water", eInteractionType.eWater, new Vector3(8, 0, 8), "Water");
+		water.gameObject.tag = "Water";
+		water.transform.GetChild(0).localScale = new Vector3(6, 1, 6);
+		Pickup nest = AddPickup(world, "Nest", eInteractionType.eNest, new Vector3(0, 0, -8), "Nest");
+		nest.DinosaurType = PlayerManager.DinosaurType.Cerasinops;
+		AddPickup(world, "FossilPickup", eInteractionType.eFossil, new Vector3(4, 0, 5), "Fossil");
+		GameObject prop = At(world, "BoulderProp", new Vector3(-20, 0, -20));
+		prop.AddComponent<PickupProp>().PickupSequenceRange = 1.5f;
+		Box(prop, "BoulderTrigger", prop.transform.position + new Vector3(0, 0.5f, 0), Vector3.one, Layer("NurturingIcons")).collider.isTrigger = true;
+	}
+
+	// An adult of a kind, who greets a baby that comes near.
+	static void AddAdult(GameObject world, PlayerManager.DinosaurType type, Vector3 position)
+	{
+		GameObject adult = At(world, "Adult" + type, position);
+		adult.transform.localScale = new Vector3(6, 4, 6);
+		adult.AddComponent<BoxCollider>().isTrigger = true;
+		adult.AddComponent<Animator>();
+		adult.AddComponent<AudioSource>();
+		StorybookTextData caption = adult.AddComponent<StorybookTextData>();
+		caption.StorybookEvent = eStorybookEvent.eInteract;
+		caption.StorybookItem = eInteractionType.eMom;
+		caption.TextIndex = "Met a grown-up";
+		adult.AddComponent<DinoAdultBehavior>();
+	}
+
+	static void AddBug(GameObject world, Vector3 position)
+	{
+		GameObject bug = At(world, "Bug", position);
+		bug.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+		bug.AddComponent<NavMeshAgent>().speed = 0.3f;
+		bug.AddComponent<BoxCollider>().isTrigger = true;
+		bug.AddComponent<Rigidbody>().isKinematic = true;
+		bug.AddComponent<Animator>();
+		bug.AddComponent<AudioSource>();
+		bug.AddComponent<BugBehavior>();
+	}
+
+	static void AddMusicTrigger(GameObject world, MusicTrigger.TriggerType type, Vector3 position)
+	{
+		GameObject trigger = Box(world, "Music" + type, position + new Vector3(0, 1, 0), new Vector3(20, 2, 2));
+		trigger.collider.isTrigger = true;
+		trigger.AddComponent<MusicTrigger>().triggerType = type;
+	}
+
+	// The managers that look the world up as they wake, PlayerManager last; the bedtime cutscene ("ZZzz").
+	static void AddManagers(GameObject world)
+	{
+		GameObject bed = At(world, NightTimeController.GOING_TO_BED_CUTSCENE_OBJECT_NAME, new Vector3(0, 0, -8));
+		GoingToBedCutsceneHandler bedtime = bed.AddComponent<GoingToBedCutsceneHandler>();
+		bedtime.CurrentCutsceneType = CutsceneHandler.CutsceneType.GoingToBed;
+		bed.AddComponent<CutsceneSoundHandler>();
+		GameObject take = Layout.AddChild(bed, "Sleep");
+		take.AddComponent<CutsceneVariation>();
+		GameObject shot = Layout.AddChild(take, "SleepCamera");
+		shot.AddComponent<Camera>();
+		shot.AddComponent<Animation>().clip = new AnimationClip { name = "SleepCamera", length = 5 };
+		shot.AddComponent<CutsceneItemHandler>();
+		foreach (PlayerManager.DinosaurType type in Dinosaurs)
+		{
+			Layout.AddChild(bed, "Sleeping" + type).AddComponent<DinoID>().DinosaurType = type;
+		}
+
+		GameObject managers = Layout.AddChild(world, "Managers");
+		Layout.Add<CutsceneManager>(managers, "Cutscenes");
+		Add<HatchingCutsceneHandler>(managers.transform.GetChild(0).gameObject, "Hatching").CurrentCutsceneType = CutsceneHandler.CutsceneType.Hatching;
+		Add<StorybookTextData>(managers, "StorybookTextData");
+		Add<SoundManager>(managers, "SoundManager").SoundPrefabs = new[] { new SoundUnitsPrefabs { SountUnitPrefab = Prefab("SoundUnit", FillSoundUnit), AmountToBuffer = 3 } };
+		Add<SFXManager>(managers, "SFXManager");
+		Add<InventoryManager>(managers, "InventoryManager");
+		Add<FossilPickupManager>(managers, "FossilPickupManager");
+		ObjectPooler pooler = Add<ObjectPooler>(managers, "ObjectPooler");
+		pooler.PooledObject = "FootPrint";
+		pooler.AmountPooled = 10;
+		Engine.Prefabs["FootPrint"] = go => Layout.AddChild(go, "Print");
+		Add<NurturingResourceManager>(managers, "NurturingResourceManager");
+		GameObject feedback = Layout.AddChild(managers, "ArtistFeedback");
+		ArtistFeedbackManager artist = feedback.AddComponent<ArtistFeedbackManager>();
+		artist.mFPSLabel = Add<UILabel>(feedback, "FPS");
+		artist.mCurrentQualitySettings = Add<UILabel>(feedback, "Quality");
+		artist.UpArrow = Add<UISprite>(feedback, "Up");
+		artist.DownArrow = Add<UISprite>(feedback, "Down");
+		Add<PlayerManager>(managers, "PlayerManager").CurrentControlLabel = Add<UILabel>(managers, "CurrentControlLabel");
+	}
+
+	// A prefab the level refers to: the start fills it as it does one that the game loads by name.
+	static GameObject Prefab(string name, System.Action<GameObject> fill)
+	{
+		Engine.Prefabs[name] = fill;
+		return (GameObject)Resources.Load(name);
+	}
+
+	static void FillSoundUnit(GameObject unit)
+	{
+		unit.AddComponent<AudioSource>().clip = new AudioClip { name = "Click", length = 0.5f };
+		unit.AddComponent<SoundUnit>();
+	}
+}
