@@ -32,11 +32,12 @@ public static partial class GameLevel
 		Layout.AddChild(world, "CameraRig");
 		GameObject navTarget = Layout.AddChild(world, "NavTarget");
 		navTarget.AddComponent<SparkleMotion>().sparkles = navTarget.AddComponent<ParticleEmitter>();
+		RuntimeAnimatorController controller = DinosaurController();
 		foreach (PlayerManager.DinosaurType type in Dinosaurs)
 		{
 			At(world, type.ToString().ToLower() + "startpos", StartOf(type));
 			AddPaddock(world, type);
-			AddDinosaur(world, type, navTarget);
+			AddDinosaur(world, type, navTarget, controller);
 		}
 		AddResources(world);
 		AddAdult(world, PlayerManager.DinosaurType.Cerasinops, new Vector3(-20, 0, 15));
@@ -80,13 +81,13 @@ public static partial class GameLevel
 
 	// A dinosaur as DinoBehavior finds its parts: agent, collider, body, animator with the dinosaurs' controller,
 	// navigation with the control presets, the ground aligner and map marker on children.
-	static void AddDinosaur(GameObject world, PlayerManager.DinosaurType type, GameObject navTarget)
+	static void AddDinosaur(GameObject world, PlayerManager.DinosaurType type, GameObject navTarget, RuntimeAnimatorController controller)
 	{
 		GameObject dino = At(world, type.ToString(), PaddockOf(type));
 		dino.AddComponent<NavMeshAgent>().speed = 4;
-		dino.AddComponent<CapsuleCollider>();
+		dino.AddComponent<CapsuleCollider>().radius = 1;
 		dino.AddComponent<Rigidbody>().isKinematic = true;
-		dino.AddComponent<Animator>().runtimeAnimatorController = DinosaurController();
+		dino.AddComponent<Animator>().runtimeAnimatorController = controller;
 		dino.AddComponent<PlayerNav>().Target = navTarget;
 		DinoNavigationHandler navigation = dino.AddComponent<DinoNavigationHandler>();
 		navigation.ControlPresets = new System.Collections.Generic.List<ControlSystemPreset>
@@ -102,6 +103,8 @@ public static partial class GameLevel
 		behavior.DinosaurType = type;
 		behavior.NutritionType = DietOf(type);
 		behavior.MyDinoAreaID = AreaOf(type);
+		behavior.CancelIdleSound1 = type + "Idle";
+		behavior.CancelIdleSound2 = type + "Waypoint";
 		Layout.Add<AlignNavMeshAgentWithTerrain>(dino, "Align");
 		Layout.Add<NJGMapItem>(dino, "MapItem");
 		Layout.Add<SkinnedMeshRenderer>(dino, type.ToString().ToLower() + "_body");
@@ -112,33 +115,52 @@ public static partial class GameLevel
 		return new ControlSystemPreset { PresetEnum = preset, ControlScheme = scheme, InvertedControlScheme = scheme, CamMode = camera };
 	}
 
-	// The dinosaurs' animator controller: the base layer starts in Idle, and each action's parameter leads to the
-	// state DinoAnimationHandler's data lists for it ("Base Layer.<action>" where the data lists none).
-	static RuntimeAnimatorController sController;
+	// The dinosaurs' animator controller. Each layer starts in its first state (the base layer in Idle, another in
+	// an empty one); each action's parameter leads from any state to the state DinoAnimationHandler's data lists
+	// for it ("Base Layer.<action>" where the data lists none). The short actions go back to their layer's first
+	// state once played; the sleep trigger, asleep, wakes the dinosaur up, and waking up ends in Idle.
+	static readonly PlayerManager.ActionType[] sOneShots =
+	{
+		PlayerManager.ActionType.Interact, PlayerManager.ActionType.Sneeze, PlayerManager.ActionType.DontLikeIt,
+		PlayerManager.ActionType.Attract, PlayerManager.ActionType.BalanceLeft, PlayerManager.ActionType.BalanceRight,
+		PlayerManager.ActionType.RollLeft, PlayerManager.ActionType.RollRight, PlayerManager.ActionType.Nope,
+		PlayerManager.ActionType.AIInteract, PlayerManager.ActionType.Recoil, PlayerManager.ActionType.RunLook,
+		PlayerManager.ActionType.RunOut, PlayerManager.ActionType.AboutTurn, PlayerManager.ActionType.StopFleeing,
+	};
+
 	static RuntimeAnimatorController DinosaurController()
 	{
-		if (sController != null && Resources.Load("AnimatorStateHashes") == sStateData)
-		{
-			return sController;
-		}
-		sStateData = (TextAsset)Resources.Load("AnimatorStateHashes");
-		var states = Serialization.DeserialiseFromTextAsset<AnimationHashInfo>(sStateData).AnimationsInfo;
+		var states = Serialization.DeserialiseFromTextAsset<AnimationHashInfo>((TextAsset)Resources.Load("AnimatorStateHashes")).AnimationsInfo;
 		var parameters = Serialization.DeserialiseFromTextAsset<AnimatorParameterInfo>((TextAsset)Resources.Load("AnimatorParameters")).ParametersInfo;
-		sController = new RuntimeAnimatorController();
-		sController.states.Add("Base Layer.Idle");
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.states.Add("Base Layer.Idle");
 		foreach (var parameter in parameters)
 		{
 			var listed = states.FirstOrDefault(state => state.Type == parameter.Type);
 			string state = listed != null ? listed.Name : "Base Layer." + parameter.Type;
-			if (!sController.states.Contains(state))
+			string layer = state.Substring(0, state.LastIndexOf('.'));
+			if (!controller.states.Any(s => s.StartsWith(layer + ".")))
 			{
-				sController.states.Add(state);
+				controller.states.Add(layer + ".Empty");
 			}
-			sController.transitions[parameter.Name] = state;
+			if (!controller.states.Contains(state))
+			{
+				controller.states.Add(state);
+			}
+			controller.transitions.Add((null, parameter.Name, state));
+			if (sOneShots.Contains(parameter.Type))
+			{
+				controller.transitions.Add((state, null, controller.states.First(s => s.StartsWith(layer + "."))));
+			}
+			if (parameter.Type == PlayerManager.ActionType.Sleep)
+			{
+				controller.states.Add("Base Layer.WakeUp");
+				controller.transitions.Insert(0, (state, parameter.Name, "Base Layer.WakeUp"));
+				controller.transitions.Add(("Base Layer.WakeUp", null, "Base Layer.Idle"));
+			}
 		}
-		return sController;
+		return controller;
 	}
-	static TextAsset sStateData;
 
 	static Pickup AddPickup(GameObject world, string name, eInteractionType type, Vector3 position, string id = "")
 	{
@@ -146,7 +168,7 @@ public static partial class GameLevel
 		Pickup pickup = go.AddComponent<Pickup>();
 		pickup.mInventoryItem = new InventoryItem { meInventoryType = type, mAchievementKey = name.ToLower() };
 		pickup.NurturingPickUpID = id;
-		Box(go, name + "Trigger", position + new Vector3(0, 0.5f, 0), new Vector3(1, 1, 1), Layer("NurturingIcons")).collider.isTrigger = true;
+		Box(go, name + "Trigger", position, new Vector3(1, 1, 1), Layer("NurturingIcons")).collider.isTrigger = true;
 		return pickup;
 	}
 
@@ -165,10 +187,10 @@ public static partial class GameLevel
 		water.transform.GetChild(0).localScale = new Vector3(6, 1, 6);
 		Pickup nest = AddPickup(world, "Nest", eInteractionType.eNest, new Vector3(0, 0, -8), "Nest");
 		nest.DinosaurType = PlayerManager.DinosaurType.Cerasinops;
-		AddPickup(world, "FossilPickup", eInteractionType.eFossil, new Vector3(4, 0, 5), "Fossil");
+		AddPickup(world, "FossilPickup", eInteractionType.eFossil, StartOf(PlayerManager.DinosaurType.Oviraptor) + new Vector3(0, 0, 6), "Fossil");
 		GameObject prop = At(world, "BoulderProp", new Vector3(-20, 0, -20));
 		prop.AddComponent<PickupProp>().PickupSequenceRange = 1.5f;
-		Box(prop, "BoulderTrigger", prop.transform.position + new Vector3(0, 0.5f, 0), Vector3.one, Layer("NurturingIcons")).collider.isTrigger = true;
+		Box(prop, "BoulderTrigger", prop.transform.position, Vector3.one, Layer("NurturingIcons")).collider.isTrigger = true;
 	}
 
 	// An adult of a kind, who greets a baby that comes near.
@@ -183,7 +205,9 @@ public static partial class GameLevel
 		caption.StorybookEvent = eStorybookEvent.eInteract;
 		caption.StorybookItem = eInteractionType.eMom;
 		caption.TextIndex = "Met a grown-up";
-		adult.AddComponent<DinoAdultBehavior>();
+		DinoAdultBehavior behavior = adult.AddComponent<DinoAdultBehavior>();
+		behavior.CancelSound1 = "Adult" + type + "Idle";
+		behavior.CancelSound2 = "Adult" + type + "Snore";
 	}
 
 	static void AddBug(GameObject world, Vector3 position)

@@ -16,9 +16,11 @@ public static partial class GameLevel
 	// last), as the game's script order has it; each root is built inactive, then switched on.
 	public static void Create()
 	{
+		// The HUD stands apart from the world; one of its units is a pixel of the screen, as the UI camera sees it.
 		GameObject ui = new GameObject("UI Root (2D)");
 		ui.SetActive(false);
 		ui.transform.position = new Vector3(0, 1000, 0);
+		ui.transform.localScale = Vector3.one * UI_SCALE;
 		GameObject world = new GameObject("GameRoot");
 		world.SetActive(false);
 
@@ -35,6 +37,9 @@ public static partial class GameLevel
 		world.SetActive(true);
 	}
 
+	// The world size of a HUD unit: a screen's height of pixels fills the UI camera's 60 degree view at 10 units.
+	const float UI_SCALE = 11.547f / 768;
+
 	static T Add<T>(GameObject parent, string name) where T : Component
 	{
 		return Layout.Add<T>(parent, name);
@@ -47,11 +52,12 @@ public static partial class GameLevel
 		return child;
 	}
 
-	// A box collider the size of the object's scale, on the given layer.
+	// A box collider of the given world size (its scale), on the given layer.
 	static GameObject Box(GameObject parent, string name, Vector3 position, Vector3 size, int layer = 0)
 	{
 		GameObject box = At(parent, name, position);
-		box.transform.localScale = size;
+		Vector3 scale = parent.transform.lossyScale;
+		box.transform.localScale = new Vector3(size.x / scale.x, size.y / scale.y, size.z / scale.z);
 		box.layer = layer;
 		box.AddComponent<BoxCollider>();
 		return box;
@@ -60,7 +66,7 @@ public static partial class GameLevel
 	static void AddCameras(GameObject ui)
 	{
 		Camera uiCamera = Add<Camera>(ui, "UICamera");
-		uiCamera.transform.localPosition = new Vector3(0, 0, -10);
+		uiCamera.transform.localPosition = new Vector3(0, 0, -10 / UI_SCALE);
 		Add<GTAZoomCameraHandler>(ui, "GTAZoomCamera").gameObject.AddComponent<Camera>();
 		Add<Camera>(ui, "PaddockCamera").enabled = false;
 		Add<Camera>(ui, "MiniMapCamera");
@@ -126,6 +132,11 @@ public static partial class GameLevel
 
 		Layout.AddChild(menus, "PaddockUI").AddComponent<PaddockMenuHandler>();
 
+		// Darwin's speech bubble, for the hints play raises through the tutorial.
+		GameObject bubble = Layout.AddChild(ui, "DarwinBubble");
+		bubble.AddComponent<TweenScale>();
+		bubble.AddComponent<BubbleTextHandler>().mLabel = Add<UILabel>(bubble, "Text");
+
 		GameObject chapterName = Layout.AddChild(ui, "ChapterName");
 		ChapterNameLabelRoot chapterLabels = chapterName.AddComponent<ChapterNameLabelRoot>();
 		chapterLabels.Title = Add<UILabel>(chapterName, "Title");
@@ -172,15 +183,17 @@ public static partial class GameLevel
 		slider.AddComponent<UISlider>();
 		slider.AddComponent<PadSlider>();
 
-		GameObject stick = At(ui, "VirtualJoystick", ui.transform.position + new Vector3(-3, -2, 0));
+		GameObject stick = Layout.AddChild(ui, "VirtualJoystick");
+		stick.transform.localPosition = new Vector3(-200, -130, 0);
 		VirtualJoystick joystick = stick.AddComponent<VirtualJoystick>();
 		joystick.MySprite = stick.AddComponent<UITexture>();
 		joystick.MySprite.width = 200;
 		joystick.MySprite.height = 200;
 		joystick.ThumbSprite = Add<UISprite>(stick, "Thumb");
 		joystick.MyCamera = ui.transform.FindChild("UICamera").camera;
-		GameObject icon = Box(stick, "ControlIcon", stick.transform.position, new Vector3(1, 1, 0.1f));
-		icon.AddComponent<TankControlIconHandler>();
+		Box(stick, "ControlIcon", stick.transform.position, new Vector3(1, 1, 0.1f)).AddComponent<TankControlIconHandler>();
+		GameObject twist = Box(ui, "ThreeFingerTwistSprite", ui.transform.position + new Vector3(200, -130, 0) * UI_SCALE, new Vector3(3, 3, 0.1f));
+		twist.AddComponent<UISprite>();
 
 		GameObject buttons = Layout.AddChild(ui, "OnScreenJoystick");
 		OnScreenJoystick onScreen = buttons.AddComponent<OnScreenJoystick>();

@@ -25,6 +25,8 @@ public abstract class EngineTest : IDisposable
 		}
 		Engine.PersistentDataPath = mDataPath;
 		Engine.IsDebugBuild = false;
+		Engine.Platform = RuntimePlatform.LinuxPlayer;
+		Input.touches = new Touch[0];
 	}
 
 	// Boots through the start: the boot scene, then frames until the front end's level has loaded, and one more.

@@ -31,6 +31,8 @@ namespace UnityEngine
 		public static bool IsDebugBuild = Setting("ENGINE_DEBUG_BUILD", "0") == "1";
 		// The host Ping really pings, whatever address the game names.
 		public static string PingAddress = Setting("PING_ADDRESS", "127.0.0.1");
+		// The device the player runs on (Application.platform).
+		public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
 		// The time step of one frame, in seconds.
 		public static float FrameTime = 1.0f / 30.0f;
 		public static bool QuitRequested;
@@ -93,9 +95,10 @@ namespace UnityEngine
 			QuitRequested = false;
 			PlayerPrefs.Reload();
 			Resources.Reset();
+			Physics.Reset();
 		}
 
-		// Runs one frame with the fixed time step: Start, the per-frame stand-ins, Update, Invoke, coroutines,
+		// Runs one frame with the fixed time step: Start, the per-frame stand-ins, the contacts, Update, Invoke, coroutines,
 		// LateUpdate, end-of-frame coroutines, then the destruction of what was destroyed during the frame.
 		public static void RunFrame()
 		{
@@ -120,6 +123,7 @@ namespace UnityEngine
 					Guard(() => ((IFrameTick)c).FrameTick(Time.deltaTime));
 				}
 			}
+			Guard(Physics.Step);
 			RunUpdate("Update");
 			foreach (InvokeEntry entry in sInvokes.ToList())
 			{

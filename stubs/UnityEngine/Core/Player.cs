@@ -90,7 +90,7 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform
 		{
-			get { return RuntimePlatform.LinuxPlayer; }
+			get { return Engine.Platform; }
 		}
 
 		public static string loadedLevelName

@@ -74,7 +74,7 @@ namespace UnityEngine
 			return t;
 		}
 
-		Vector3 lossyScale
+		public Vector3 lossyScale
 		{
 			get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); }
 		}

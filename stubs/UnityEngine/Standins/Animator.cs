@@ -1,7 +1,9 @@
 // Stand-in for the engine's Animator: keeps parameters and a current state per layer. Its controller (an asset the
-// start provides) names the layers' states and the state each trigger or bool leads to; the layer moves there on
-// the next frame, and a trigger is used up. No blending, clips or exit times. See README.
+// start provides) names the layers' states and their transitions: a trigger or bool leads from a state (or any) to
+// another, taken on the next frame (a trigger is used up), and a transition with no parameter is taken when the
+// state has played its length (exit time). No blending or clips: every state lasts one second. See README.
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -12,12 +14,12 @@ namespace UnityEngine
 		BasedOnRenderers = 1,
 	}
 
-	// The controller asset: its layers' states ("Layer.State", the first of a layer is where it starts) and, by
-	// parameter name, the state a trigger or bool leads to.
+	// The controller asset: its layers' states ("Layer.State", the first of a layer is where it starts) and its
+	// transitions: from a state (null: from any), on a parameter (null: once the state has played), to a state.
 	public class RuntimeAnimatorController : Object
 	{
 		public List<string> states = new List<string>();
-		public Dictionary<string, string> transitions = new Dictionary<string, string>();
+		public List<(string from, string parameter, string to)> transitions = new List<(string, string, string)>();
 	}
 
 	public struct AnimatorStateInfo
@@ -146,31 +148,52 @@ namespace UnityEngine
 			return mLayerNames[layerIndex];
 		}
 
-		// The animation update: each trigger or bool raised since, still set, moves its layer to the state the
-		// controller gives it; a trigger is used up by the move.
+		// The animation update: each trigger or bool raised since, still set, takes the transition it has from its
+		// layer's state (or else from any state); a trigger is used up by it. Then each layer whose state has played
+		// its length takes that state's exit transition.
 		void TakeTransitions()
 		{
+			if (mController == null)
+			{
+				return;
+			}
 			List<int> raised = mRaised;
 			mRaised = new List<int>();
-			foreach (int id in raised)
+			foreach (int id in raised.Where(GetBool))
 			{
-				if (!GetBool(id) || mController == null)
+				var taken = mController.transitions.Where(t => t.parameter != null && StringToHash(t.parameter) == id)
+					.OrderBy(t => t.from == null).FirstOrDefault(t => t.from == null || IsIn(t.from));
+				if (taken.to != null)
 				{
-					continue;
-				}
-				foreach (KeyValuePair<string, string> transition in mController.transitions)
-				{
-					if (StringToHash(transition.Key) == id)
+					Enter(taken.to);
+					if (mTriggers.Contains(id))
 					{
-						string state = transition.Value;
-						Play(state, mLayerNames.IndexOf(state.Substring(0, state.LastIndexOf('.'))));
-						if (mTriggers.Contains(id))
-						{
-							mBools[id] = false;
-						}
+						mBools[id] = false;
 					}
 				}
 			}
+			foreach (var exit in mController.transitions.Where(t => t.parameter == null && IsIn(t.from)).ToList())
+			{
+				if (GetCurrentAnimatorStateInfo(LayerOf(exit.from)).normalizedTime >= 1f)
+				{
+					Enter(exit.to);
+				}
+			}
+		}
+
+		int LayerOf(string state)
+		{
+			return mLayerNames.IndexOf(state.Substring(0, state.LastIndexOf('.')));
+		}
+
+		bool IsIn(string state)
+		{
+			return GetCurrentAnimatorStateInfo(LayerOf(state)).nameHash == StringToHash(state);
+		}
+
+		void Enter(string state)
+		{
+			Play(state, LayerOf(state));
 		}
 
 		public float GetLayerWeight(int layerIndex)

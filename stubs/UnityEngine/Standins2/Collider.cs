@@ -1,4 +1,5 @@
-// Stand-in for the engine's colliders and Collision: keep what the game sets; there is no physics scene. See README.
+// Stand-in for the engine's colliders and Collision: each collider is an axis-aligned box that Physics hits and
+// overlaps. See README.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -6,10 +7,16 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 
-		// An axis-aligned box centred on the transform, as large as its scale.
+		// An axis-aligned box centred on the transform, as large as its scale in the world.
 		public Bounds bounds
 		{
-			get { return new Bounds(transform.position, transform.localScale); }
+			get { Vector3 s = transform.lossyScale; return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))); }
+		}
+
+		// The body on this object or the nearest parent.
+		public Rigidbody attachedRigidbody
+		{
+			get { return GetComponentInParent<Rigidbody>(); }
 		}
 
 		public Vector3 ClosestPointOnBounds(Vector3 position)
@@ -30,7 +37,7 @@ namespace UnityEngine
 		public float radius { get; set; } = 0.5f;
 	}
 
-	// Handed to OnCollision* messages; the engine never makes one, a test may.
+	// Handed to OnCollision* messages.
 	public class Collision
 	{
 		public Collider collider { get; set; }

@@ -1,4 +1,6 @@
-// Stand-in for the engine's NavMesh queries: the world is one flat walkable navmesh, so every query succeeds. See README.
+// Stand-in for the engine's NavMesh queries: the navmesh is the top of every collider on the walkable layers
+// (Terrain, FreemiumTerrain), open everywhere; a point is sampled straight down onto it, and a path is the straight
+// line between two sampled points. See README.
 using System;
 
 namespace UnityEngine
@@ -15,17 +17,25 @@ namespace UnityEngine
 			return Array.IndexOf(mAreaNames, layerName);
 		}
 
+		const int kWalkableLayers = (1 << 11) | (1 << 12);
+
+		// The walkable top under the point (or above it, within the distance).
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int allowedMask)
 		{
-			hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, hit = true };
-			return true;
+			float reach = float.IsInfinity(maxDistance) ? 1000f : maxDistance;
+			RaycastHit ground;
+			bool found = Physics.Raycast(sourcePosition + Vector3.up * reach, Vector3.down, out ground, 2f * reach, kWalkableLayers);
+			hit = new NavMeshHit { position = found ? ground.point : sourcePosition, normal = Vector3.up, distance = found ? Mathf.Abs(ground.point.y - sourcePosition.y) : 0f, hit = found };
+			return found;
 		}
 
 		public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int passableMask, NavMeshPath path)
 		{
-			path.corners = new Vector3[] { sourcePosition, targetPosition };
-			path.status = NavMeshPathStatus.PathComplete;
-			return true;
+			NavMeshHit from, to;
+			bool found = SamplePosition(sourcePosition, out from, 2f, passableMask) & SamplePosition(targetPosition, out to, 2f, passableMask);
+			path.corners = found ? new Vector3[] { from.position, to.position } : new Vector3[0];
+			path.status = found ? NavMeshPathStatus.PathComplete : NavMeshPathStatus.PathInvalid;
+			return found;
 		}
 	}
 

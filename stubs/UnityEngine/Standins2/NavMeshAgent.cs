@@ -1,4 +1,5 @@
-// Stand-in for the engine's NavMeshAgent: walks its transform in a straight line to the destination each frame. See README.
+// Stand-in for the engine's NavMeshAgent: walks its transform in a straight line to the destination, put on the
+// navmesh, at its speed each frame. See README.
 namespace UnityEngine
 {
 	public class NavMeshAgent : Behaviour, IFrameTick
@@ -30,7 +31,8 @@ namespace UnityEngine
 
 		public bool SetDestination(Vector3 target)
 		{
-			mDestination = target;
+			NavMeshHit onMesh;
+			mDestination = NavMesh.SamplePosition(target, out onMesh, 2f, walkableMask) ? onMesh.position : target;
 			hasPath = true;
 			return true;
 		}

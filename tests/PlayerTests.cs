@@ -1,0 +1,78 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayerTests : EngineTest
+{
+	// One finger on the screen at a pixel, in the given phase, for the next frame.
+	static void Finger(Vector2 position, TouchPhase phase)
+	{
+		Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase, tapCount = 1 } };
+		Engine.RunFrame();
+	}
+
+	// A finger put on the pad's icon, slid up and held for the frames, then lifted.
+	static void Drive(int frames)
+	{
+		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
+		Finger(pad, TouchPhase.Began);
+		for (int i = 0; i < frames; i++)
+		{
+			Finger(pad + new Vector2(0, 100), TouchPhase.Moved);
+		}
+		Finger(pad + new Vector2(0, 100), TouchPhase.Ended);
+		Input.touches = new Touch[0];
+	}
+
+	[Fact]
+	public void PlayerDrivesWithThePadAndIsRoutedToThePickupAheadWhenTheFingerLifts()
+	{
+		DinoBehavior player = StartGame(PlayerManager.DinosaurType.Oviraptor);
+		// The chosen dinosaur of the profile, named from it, at its start position; the others are NPCs.
+		Assert.Equal(PlayerManager.DinosaurType.Oviraptor, player.DinosaurType);
+		Assert.Equal(UserProfileManager.Get.FetchActiveUsersDinos()[1].mDinoName, player.DinoName);
+		Vector3 start = GameObject.Find("oviraptorstartpos").transform.position;
+		Assert.Equal(start, player.transform.position);
+		Assert.False(player.IsNPC);
+		Assert.True(PlayerManager.Get().GetDinoByType(PlayerManager.DinosaurType.Cerasinops).IsNPC);
+
+		// Held on the pad, the dinosaur walks ahead; lifted with nothing in reach, it stops there.
+		Drive(20);
+		RunFrames(2);
+		Vector3 stopped = player.transform.position;
+		Assert.InRange(stopped.z - start.z, 0.5f, 1.5f);
+		Assert.Equal(start.x, stopped.x);
+		RunSeconds(1);
+		Assert.Equal(stopped, player.transform.position);
+
+		// Lifted with the fossil ahead in reach, it is routed there and takes it.
+		GameObject fossil = GameObject.Find("FossilPickup");
+		Drive(30);
+		RunSeconds(4);
+		Assert.InRange(Vector3.Distance(player.transform.position, fossil.transform.position), 0f, 1.5f);
+		Assert.False(fossil.activeSelf);
+		Assert.Contains(InventoryManager.Get().mInventoryItemList, item => item.meInventoryType == eInteractionType.eFossil);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ControlPresetsCycleInTheirOrderAndNameTheScheme()
+	{
+		StartGame();
+		DinoNavigationHandler navigation = PlayerManager.Player.GetComponent<DinoNavigationHandler>();
+		Assert.Equal(eControlSystem.eTankControl, navigation.GetCurrentControlSystem());
+		var seen = Enumerable.Range(0, 3).Select(i =>
+		{
+			PlayerManager.Get().IncrementControlPreset();
+			return (navigation.GetControlSystemPreset(), navigation.GetCurrentControlSystem(), PlayerManager.Get().CurrentControlLabel.text);
+		}).ToArray();
+		Assert.Equal(new[]
+		{
+			(eControlSystem_Preset.ClickAndRun, eControlSystem.ePointAndClick, "ClickAndRun"),
+			(eControlSystem_Preset.SmashCops, eControlSystem.eStatic, "SmashCops"),
+			(eControlSystem_Preset.TapHoldAndRun, eControlSystem.eTankControl, "TapHoldAndRun"),
+		}, seen);
+		PlayerManager.Get().DecrementControlPreset();
+		Assert.Equal(eControlSystem.eStatic, navigation.GetCurrentControlSystem());
+	}
+}
