@@ -34,6 +34,8 @@ namespace UnityEngine
 		// The server on this machine that WWW reaches for each host the game names, https and http alike
 		// ("host=127.0.0.1:8080", separated by spaces or commas); a host not listed is never reached.
 		public static Dictionary<string, string> Hosts = Setting("ENGINE_HOSTS", "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(pair => pair.Split('=')).ToDictionary(pair => pair[0], pair => pair[1], StringComparer.OrdinalIgnoreCase);
+		// The device the player runs on (Application.platform).
+		public static RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
 		// The time step of one frame, in seconds.
 		public static float FrameTime = 1.0f / 30.0f;
 		public static bool QuitRequested;
@@ -97,9 +99,10 @@ namespace UnityEngine
 			QuitRequested = false;
 			PlayerPrefs.Reload();
 			Resources.Reset();
+			Physics.Reset();
 		}
 
-		// Runs one frame with the fixed time step: Start, the per-frame stand-ins, Update, Invoke, coroutines,
+		// Runs one frame with the fixed time step: Start, the per-frame stand-ins, the contacts, Update, Invoke, coroutines,
 		// LateUpdate, end-of-frame coroutines, then the destruction of what was destroyed during the frame.
 		public static void RunFrame()
 		{
@@ -124,6 +127,7 @@ namespace UnityEngine
 					Guard(() => ((IFrameTick)c).FrameTick(Time.deltaTime));
 				}
 			}
+			Guard(Physics.Step);
 			RunUpdate("Update");
 			foreach (InvokeEntry entry in sInvokes.ToList())
 			{
