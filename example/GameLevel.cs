@@ -11,6 +11,7 @@ public static partial class GameLevel
 	static partial void AddProgress(GameObject world, GameObject ui);
 	static partial void AddSetPieces(GameObject world, GameObject ui);
 	static partial void AddDarwin(GameObject world, GameObject ui);
+	static partial void AddMiniGames(GameObject world, GameObject ui);
 
 	// The HUD and cameras wake first, then the world, then the managers that look the world up (PlayerManager
 	// last), as the game's script order has it; each root is built inactive, then switched on.
@@ -31,6 +32,7 @@ public static partial class GameLevel
 		AddProgress(world, ui);
 		AddSetPieces(world, ui);
 		AddDarwin(world, ui);
+		AddMiniGames(world, ui);
 		AddManagers(world);
 
 		ui.SetActive(true);
