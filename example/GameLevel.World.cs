@@ -22,7 +22,7 @@ public static partial class GameLevel
 	// Where ChapterManager puts the player at the start of a day ("<type>startpos").
 	public static Vector3 StartOf(PlayerManager.DinosaurType type)
 	{
-		return new Vector3(((int)type - 4) * 3, 0, 0);
+		return new Vector3(((int)type - 4) * 6, 0, 0);
 	}
 
 	static void AddWorld(GameObject world)
@@ -172,22 +172,22 @@ public static partial class GameLevel
 		return pickup;
 	}
 
-	// Food (grass and meat, each shown one item at a time by its handler), water, the Cerasinops nest, a fossil
-	// and a prop to break.
+	// Resources ahead of the start positions: the Cerasinops nest, a fossil, food (grass and meat, each shown one
+	// item at a time by its handler) and water; and a prop to break.
 	static void AddResources(GameObject world)
 	{
-		foreach (var food in new[] { (name: "Grass", type: eInteractionType.eGrass, x: -4f), (name: "Meat", type: eInteractionType.eMeat, x: -10f) })
+		Vector3 ahead = new Vector3(0, 0, 6);
+		AddPickup(world, "Nest", eInteractionType.eNest, StartOf(PlayerManager.DinosaurType.Cerasinops) + ahead, "Nest").DinosaurType = PlayerManager.DinosaurType.Cerasinops;
+		AddPickup(world, "FossilPickup", eInteractionType.eFossil, StartOf(PlayerManager.DinosaurType.Oviraptor) + ahead, "Fossil");
+		foreach (var food in new[] { (name: "Grass", type: eInteractionType.eGrass, at: PlayerManager.DinosaurType.Stegosaurus), (name: "Meat", type: eInteractionType.eMeat, at: PlayerManager.DinosaurType.TRex) })
 		{
-			Pickup pickup = AddPickup(world, food.name, food.type, new Vector3(food.x, 0, 8), food.name);
+			Pickup pickup = AddPickup(world, food.name, food.type, StartOf(food.at) + ahead, food.name);
 			FoodPickUpHandler handler = pickup.gameObject.AddComponent<FoodPickUpHandler>();
 			handler.FoodPickUps = Enumerable.Range(0, 3).Select(i => Layout.AddChild(pickup.gameObject, food.name + i)).ToArray();
 		}
-		Pickup water = AddPickup(world, "Water", eInteractionType.eWater, new Vector3(8, 0, 8), "Water");
+		Pickup water = AddPickup(world, "Water", eInteractionType.eWater, StartOf(PlayerManager.DinosaurType.Triceratops) + ahead, "Water");
 		water.gameObject.tag = "Water";
-		water.transform.GetChild(0).localScale = new Vector3(6, 1, 6);
-		Pickup nest = AddPickup(world, "Nest", eInteractionType.eNest, new Vector3(0, 0, -8), "Nest");
-		nest.DinosaurType = PlayerManager.DinosaurType.Cerasinops;
-		AddPickup(world, "FossilPickup", eInteractionType.eFossil, StartOf(PlayerManager.DinosaurType.Oviraptor) + new Vector3(0, 0, 6), "Fossil");
+		water.transform.GetChild(0).localScale = new Vector3(3, 1, 3);
 		GameObject prop = At(world, "BoulderProp", new Vector3(-20, 0, -20));
 		prop.AddComponent<PickupProp>().PickupSequenceRange = 1.5f;
 		Box(prop, "BoulderTrigger", prop.transform.position, Vector3.one, Layer("NurturingIcons")).collider.isTrigger = true;
