@@ -16,6 +16,9 @@ public static class BootScene
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		camera.AddComponent<AudioListener>();
+		// The camera's own box, which the game's trigger zones find it by (tag MainCamera).
+		camera.AddComponent<BoxCollider>();
+		camera.AddComponent<Rigidbody>().isKinematic = true;
 
 		// Built inactive and then switched on, so every Awake runs before any Start, as a scene load does.
 		GameObject managers = new GameObject("Managers");

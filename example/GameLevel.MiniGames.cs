@@ -10,6 +10,134 @@ public static partial class GameLevel
 	static partial void AddMiniGames(GameObject world, GameObject ui)
 	{
 		AddBowling(world, ui, new Vector3(100, 0, -100));
+		GameObject boneyard = AddBoneyard(world, new Vector3(100, 0, 100));
+		AddMusicTeacher(world, ui, new Vector3(-100, 0, 100));
+		AddChase(world, ui, new Vector3(-100, 0, -100), boneyard);
+	}
+
+	// A trigger box on the given layer.
+	static GameObject Trigger(GameObject parent, string name, Vector3 position, Vector3 size, int layer = 0)
+	{
+		GameObject box = Box(parent, name, position, size, layer);
+		box.collider.isTrigger = true;
+		return box;
+	}
+
+	// The rival's chase: the rival waits by its nest, a prop whose every break leaves an Aggro beside it (gone
+	// again after the clean-up time); at three it kicks off the chase on the course, with the Dromiceiomimus as the
+	// opponent, a dinosaur no profile has, wandering in its paddock. The course's checkpoints (layer BabyDinosaur) boost the player (the first is on the start line); its last one is the finish.
+	static void AddChase(GameObject world, GameObject ui, Vector3 at, GameObject boneyard)
+	{
+		ChaseManager chases = Add<ChaseManager>(world, "ChaseManager");
+		chases.mBoneyardTrigger = boneyard;
+		GameObject chase = At(world, "RivalChase", at);
+		ChaseEvent chaseEvent = chase.AddComponent<ChaseEvent>();
+		PlayerManager.DinosaurType rivalType = PlayerManager.DinosaurType.Dromiceiomimus;
+		AddPaddock(world, rivalType);
+		AddDinosaur(world, rivalType, world.transform.FindChild("NavTarget").gameObject, DinosaurController());
+		foreach (string part in new[] { "Area", "Paddock", "" })
+		{
+			world.transform.FindChild(rivalType + part).position += at + new Vector3(-40, 0, 0) - PaddockOf(rivalType);
+		}
+		chaseEvent.mOpponent = world.transform.FindChild(rivalType.ToString()).GetComponent<DinoBehavior>();
+		chaseEvent.mOpponent.name = "Baby" + rivalType;
+		// Its head's collider beside its body's: inside its paddock at the start, it is in it (the first paddock a
+		// dinosaur's colliders enter is only its home).
+		Trigger(chaseEvent.mOpponent.gameObject, "Head", chaseEvent.mOpponent.transform.position + new Vector3(0, 1, 0.8f), new Vector3(0.6f, 0.6f, 0.6f));
+
+		GameObject nest = At(chase, "RivalNest", at);
+		nest.AddComponent<PickupProp>().PickupSequenceRange = 1.5f;
+		Clip(nest, "PickupPropAnim", 1.5f, ("SpawnPickup", 0.5f), ("AnimationEnded", 1.5f));
+		nest.AddComponent<PickupPropAnimHandler>().PossiblePayoffList = new System.Collections.Generic.List<PayoffProperties>
+		{
+			new PayoffProperties { NumberToSpawn = 1, Percentage = 100, SpawnConfig = eSpawnConfig.eSpawnAsChild, Prefab = Prefab("Aggro", go => go.AddComponent<Aggro>()) },
+		};
+		Trigger(nest, "RivalNestTrigger", at, Vector3.one, Layer("NurturingIcons"));
+		GameObject rival = At(nest, "Rival", at + new Vector3(3, 0, 0));
+		rival.AddComponent<Animator>();
+		rival.AddComponent<ChaseDinoAvatar>().mDelayRaceStart = 1;
+
+		GameObject course = At(chase, "ChaseCourse", at + new Vector3(0, 0, 10));
+		RaceManager race = course.AddComponent<RaceManager>();
+		race.mEventType = EVENT_TYPE.eChase;
+		race.mCountdownLength = 3;
+		race.mRaceOrigin = At(course, "ChaseOrigin", at + new Vector3(0, 0, 5));
+		race.mWaypointManager = course.AddComponent<RaceWaypointManager>();
+		for (int i = 0; i < 3; i++)
+		{
+			Trigger(course, "Checkpoint" + i, at + new Vector3(0, 1, 10 + i * 6), new Vector3(8, 2, 1), Layer("BabyDinosaur")).AddComponent<RaceWaypoint>().FinishPoint = i == 2;
+		}
+		Add<UILabel>(ui, "RaceCountdown");
+		// The chase's camera orbits the player on a rig of its own.
+		ChaseMiniGameCamera camera = ui.transform.FindChild("CameraManager").GetComponent<CameraManager>().ChaseGameCamera;
+		camera.CamRig = Layout.AddChild(world, "ChaseCameraRig").transform;
+		camera.TargetOffset = new Vector3(0, 1, 0);
+		camera.CameraOffset = new Vector3(0, 3, -8);
+	}
+
+	// The musical boneyard: a zone the camera enters, two bones each playing its playlist's loops, one stepping
+	// through its own animations, the other through the skeleton's four poses.
+	static GameObject AddBoneyard(GameObject world, Vector3 at)
+	{
+		GameObject zone = Trigger(world, "Boneyard", at + new Vector3(0, 10, 0), new Vector3(40, 30, 40));
+		BoneyardMusicTrigger music = zone.AddComponent<BoneyardMusicTrigger>();
+		GameObject skeleton = At(world, "BoneyardSkeleton", at + new Vector3(0, 0, 10));
+		BoneyardAnimation poses = skeleton.AddComponent<BoneyardAnimation>();
+		poses.GroundPosition = skeleton.transform.position;
+		poses.HidePosition = skeleton.transform.position - new Vector3(0, 20, 0);
+		poses.anim = Enumerable.Range(0, 4).Select(i => Layout.AddChild(skeleton, "Pose" + i)).ToArray();
+		foreach (var bone in new[] { (name: "Ribcage", playlist: BoneyardObject.PlaylistType.PlaylistControllerMarimba, impact: BoneyardObject.ImpactType.ImpactRibcage, x: -5f),
+			(name: "Log", playlist: BoneyardObject.PlaylistType.PlaylistControllerLog, impact: BoneyardObject.ImpactType.ImpactLog, x: 5f) })
+		{
+			PlaylistController loops = Add<PlaylistController>(world, bone.playlist.ToString());
+			loops.Songs.AddRange(Enumerable.Range(1, 4).Select(i => bone.name + "Loop" + i));
+			GameObject go = Trigger(world, bone.name, at + new Vector3(bone.x, 1, 0), new Vector3(2, 2, 2));
+			BoneyardObject boneyardObject = go.AddComponent<BoneyardObject>();
+			boneyardObject._playlistType = bone.playlist;
+			boneyardObject.impactType = bone.impact;
+			boneyardObject.FirstClipName = loops.Songs[0];
+			boneyardObject.MusicParticles = Enumerable.Range(0, 6).Select(i => Add<ParticleEmitter>(go, "Notes" + i)).ToArray();
+			boneyardObject.UsesAnimationHandler = bone.name == "Ribcage";
+			if (boneyardObject.UsesAnimationHandler)
+			{
+				BoneyardAnimationHandler handler = Add<BoneyardAnimationHandler>(go, "Sway");
+				handler.Animations = new[] { Clip(handler.gameObject, "RibcageSway", 2) };
+				boneyardObject.AnimationHandler = handler;
+			}
+			music.boneyardObject = boneyardObject;
+		}
+		return zone;
+	}
+
+	// The music teacher's boneyard: a zone the camera enters, the three note bones, and the teacher with the camera
+	// that watches its sequence, its notes and its texts.
+	static void AddMusicTeacher(GameObject world, GameObject ui, Vector3 at)
+	{
+		Trigger(world, "MiniBoneyard", at + new Vector3(0, 10, 0), new Vector3(30, 30, 30)).AddComponent<MiniBoneyardTrigger>();
+		foreach (var note in new[] { (name: "C", impact: MiniBoneyardObject.ImpactType.NoteC, x: -5f), (name: "E", impact: MiniBoneyardObject.ImpactType.NoteE, x: 0f), (name: "G", impact: MiniBoneyardObject.ImpactType.NoteG, x: 5f) })
+		{
+			GameObject go = Trigger(world, "Note" + note.name + "Bone", at + new Vector3(note.x, 1, 5), new Vector3(2, 2, 2));
+			Add<ParticleEmitter>(go, "Notes");
+			MiniBoneyardObject bone = go.AddComponent<MiniBoneyardObject>();
+			bone.Note = note.name;
+			bone.impactType = note.impact;
+		}
+		GameObject teacherObject = At(world, "MusicTeacher", at + new Vector3(0, 0, 12));
+		SetPieceCamera(teacherObject, "BugCam", at + new Vector3(0, 3, 6)).enabled = true;
+		MusicTeacher teacher = teacherObject.AddComponent<MusicTeacher>();
+		teacher.TimeBetweenNotes = 1;
+		teacher.mNoteC = Add<ParticleEmitter>(teacherObject, "NoteC");
+		teacher.mNoteE = Add<ParticleEmitter>(teacherObject, "NoteE");
+		teacher.mNoteG = Add<ParticleEmitter>(teacherObject, "NoteG");
+		GameObject Text(string name)
+		{
+			GameObject text = Add<UILabel>(ui, name).gameObject;
+			text.SetActive(false);
+			return text;
+		}
+		teacher.WinText = Text("MusicWinText");
+		teacher.LoseText = Text("MusicLoseText");
+		teacher.WinGameText = Text("MusicWinGameText");
 	}
 
 	// A body the game pushes about: not kinematic, rotation frozen and gravity off until the game turns them on.

@@ -118,7 +118,8 @@ public static partial class GameLevel
 	// The dinosaurs' animator controller. Each layer starts in its first state (the base layer in Idle, another in
 	// an empty one); each action's parameter leads from any state to the state DinoAnimationHandler's data lists
 	// for it ("Base Layer.<action>" where the data lists none). The short actions go back to their layer's first
-	// state once played; the sleep trigger, asleep, wakes the dinosaur up, and waking up ends in Idle.
+	// state once played; the sleep trigger, asleep, wakes the dinosaur up, and waking up ends in Idle. The interaction
+	// clip starts the prop's animation and then strikes; the rival's slap hits between its two events.
 	static readonly PlayerManager.ActionType[] sOneShots =
 	{
 		PlayerManager.ActionType.Interact, PlayerManager.ActionType.Sneeze, PlayerManager.ActionType.DontLikeIt,
@@ -151,6 +152,12 @@ public static partial class GameLevel
 			if (sOneShots.Contains(parameter.Type))
 			{
 				controller.transitions.Add((state, null, controller.states.First(s => s.StartsWith(layer + "."))));
+			}
+			if (parameter.Type == PlayerManager.ActionType.Interact || parameter.Type == PlayerManager.ActionType.AIInteract)
+			{
+				bool slap = parameter.Type == PlayerManager.ActionType.AIInteract;
+				controller.events.Add((state, 0.2f, slap ? "OnStartSlap" : "OnInteractionAnimBegin"));
+				controller.events.Add((state, 0.6f, slap ? "OnStopSlap" : "OnInteractionAnimEvent"));
 			}
 			if (parameter.Type == PlayerManager.ActionType.Sleep)
 			{

@@ -10,11 +10,13 @@ public class MiniGameTests : EngineTest
 		return AchievementManager.Get.mInteractionAssetAchievementEvents.First(e => e.EventName == key).AchieveCount;
 	}
 
-	// The player put at a place facing north, then a finger on the pad's icon slid up and held for the frames.
+	// The player put at a place facing north (and given the half second the game takes to look for what is near),
+	// then a finger on the pad's icon slid up and held for the frames.
 	static void Drive(DinoBehavior player, Vector3 from, int frames)
 	{
 		player.WarpNavMeshAgentPosition(from);
 		player.SetRotation(Quaternion.identity);
+		RunSeconds(0.5f);
 		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
 		Finger(pad, TouchPhase.Began);
 		for (int i = 0; i < frames; i++)
@@ -67,5 +69,54 @@ public class MiniGameTests : EngineTest
 		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
 		Assert.False(BowlingMessageHandler.Get.StrikeTweenRoot.activeSelf);
 		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ThirdBreakOfTheRivalsNestStartsTheChaseAndTheRivalCatchesTheStandingPlayer()
+	{
+		DinoBehavior player = StartGame();
+		GameObject nest = GameObject.Find("RivalNest");
+		GameObject avatar = GameObject.Find("Rival");
+		DinoBehavior rival = GameObject.Find("BabyDromiceiomimus").GetComponent<DinoBehavior>();
+		GameObject boost = GameObject.Find("RivalChase").GetComponentsInChildren<RaceWaypoint>(true)[0].gameObject;
+
+		// Each break of the nest leaves an Aggro by it; two do not start the chase.
+		for (int i = 1; i <= 2; i++)
+		{
+			Drive(player, nest.transform.position + new Vector3(0, 0, -4), 10);
+			RunSeconds(4);
+			Assert.Equal(i, nest.GetComponentsInChildren<Aggro>().Length);
+		}
+		Assert.False(ChaseManager.Get().IsChaseActive());
+
+		// The third does, once the rival's reaction has played: the course's RaceManager gives both racers a
+		// driver and puts them on the start line, where the player takes the boost; the countdown follows.
+		Drive(player, nest.transform.position + new Vector3(0, 0, -4), 10);
+		RunSeconds(2.5f);
+		Assert.True(ChaseManager.Get().IsChaseActive());
+		Assert.False(avatar.activeSelf);
+		Assert.False(GameObject.Find("Boneyard"));
+		Assert.NotNull(player.GetComponent<DinoDriver>());
+		Assert.NotNull(rival.GetComponent<DinoDriver>());
+		Assert.Equal(1, Count("eChase"));
+		Assert.False(boost.activeSelf);
+		Assert.True(player.GetNavigationHandler().GetControlSystem().Boosting);
+		Assert.Equal(eControlSystem_Preset.SmashCops, player.GetNavigationHandler().GetControlSystemPreset());
+
+		// At the go the rival runs at the player, catches and slaps it: it wins, and the result is shown until the
+		// drivers are taken away, the rival goes home and the chase ends.
+		RunSeconds(4);
+		UILabel result = GameObject.Find("RaceCountdown").GetComponent<UILabel>();
+		Assert.Equal("BabyDromiceiomimus is the Winner!!!", result.text);
+		Assert.True(rival.IsAISucceed());
+		Assert.Equal(0, Count("eWinChase"));
+		RunSeconds(9);
+		Assert.Null(player.GetComponent<DinoDriver>());
+		Assert.Null(rival.GetComponent<DinoDriver>());
+		Assert.False(ChaseManager.Get().IsChaseActive());
+		Assert.True(avatar.activeSelf);
+		Assert.True(GameObject.Find("Boneyard").activeSelf);
+		Assert.Equal("", result.text);
+		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
 	}
 }

@@ -1,7 +1,8 @@
 // Stand-in for the engine's Animator: keeps parameters and a current state per layer. Its controller (an asset the
 // start provides) names the layers' states and their transitions: a trigger or bool leads from a state (or any) to
 // another, taken on the next frame (a trigger is used up), and a transition with no parameter is taken when the
-// state has played its length (exit time). No blending or clips: every state lasts one second. See README.
+// state has played its length (exit time); its states' events are sent to the animator's object as the state plays
+// past their times. No blending or clips: every state lasts one second. See README.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -20,6 +21,8 @@ namespace UnityEngine
 	{
 		public List<string> states = new List<string>();
 		public List<(string from, string parameter, string to)> transitions = new List<(string, string, string)>();
+		// The messages its states' clips send to the animator's object as they play past their times.
+		public List<(string state, float time, string message)> events = new List<(string, float, string)>();
 	}
 
 	public struct AnimatorStateInfo
@@ -251,8 +254,13 @@ namespace UnityEngine
 			foreach (int layer in new List<int>(mLayerStates.Keys))
 			{
 				AnimatorStateInfo info = mLayerStates[layer];
+				float before = info.mTime;
 				info.mTime += deltaTime;
 				mLayerStates[layer] = info;
+				foreach (var evt in mController != null ? mController.events.Where(e => StringToHash(e.state) == info.mFullPathHash && e.time > before && e.time <= info.mTime).ToList() : new List<(string, float, string message)>())
+				{
+					Engine.SendMessage(gameObject, evt.message, null);
+				}
 			}
 		}
 
