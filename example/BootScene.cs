@@ -75,6 +75,13 @@ public static class BootScene
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Night, FogStart = 20, FogEnd = 120, DrawDistance = 200 });
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Cave, FogStart = 5, FogEnd = 40, DrawDistance = 60 });
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_SleepCutscene, FogStart = 10, FogEnd = 80, DrawDistance = 100 });
+		// The nests' map markers, which PlayerManager finds under the controller to mark the player's own.
+		for (int type = 1; type <= 8; type++)
+		{
+			GameObject nest = Layout.AddChild(night.gameObject, "Nest" + (PlayerManager.DinosaurType)type);
+			nest.AddComponent<DinoID>().DinosaurType = (PlayerManager.DinosaurType)type;
+			nest.AddComponent<NJGMapItem>();
+		}
 
 		// After SceneManager, so that its Start has copied the voice files when AcapelaAndroid's Start loads them.
 		GameObject speech = Layout.AddChild(managers, "AcapelaAndroid");

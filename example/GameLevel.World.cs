@@ -40,6 +40,11 @@ public static partial class GameLevel
 			AddDinosaur(world, type, navTarget, controller);
 		}
 		AddResources(world);
+		Layout.AddChild(world, "Landmarks").AddComponent<LandmarkManager>();
+		foreach (var landmark in new[] { (name: "Volcano", at: new Vector3(60, 0, 60)), (name: "River", at: new Vector3(-60, 0, 20)) })
+		{
+			At(world.transform.FindChild("Landmarks").gameObject, landmark.name, landmark.at).AddComponent<Landmark>().LandmarkName = landmark.name;
+		}
 		AddAdult(world, PlayerManager.DinosaurType.Cerasinops, new Vector3(-20, 0, 15));
 		AddBug(world, new Vector3(10, 0, -15));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Danger, new Vector3(0, 0, -40));
