@@ -22,7 +22,7 @@ public static partial class GameLevel
 	// Where ChapterManager puts the player at the start of a day ("<type>startpos").
 	public static Vector3 StartOf(PlayerManager.DinosaurType type)
 	{
-		return new Vector3(((int)type - 4) * 3, 0, 0);
+		return new Vector3(((int)type - 4) * 6, 0, 0);
 	}
 
 	static void AddWorld(GameObject world)
@@ -32,13 +32,19 @@ public static partial class GameLevel
 		Layout.AddChild(world, "CameraRig");
 		GameObject navTarget = Layout.AddChild(world, "NavTarget");
 		navTarget.AddComponent<SparkleMotion>().sparkles = navTarget.AddComponent<ParticleEmitter>();
+		RuntimeAnimatorController controller = DinosaurController();
 		foreach (PlayerManager.DinosaurType type in Dinosaurs)
 		{
 			At(world, type.ToString().ToLower() + "startpos", StartOf(type));
 			AddPaddock(world, type);
-			AddDinosaur(world, type, navTarget);
+			AddDinosaur(world, type, navTarget, controller);
 		}
 		AddResources(world);
+		Layout.AddChild(world, "Landmarks").AddComponent<LandmarkManager>();
+		foreach (var landmark in new[] { (name: "Volcano", at: new Vector3(60, 0, 60)), (name: "River", at: new Vector3(-60, 0, 20)) })
+		{
+			At(world.transform.FindChild("Landmarks").gameObject, landmark.name, landmark.at).AddComponent<Landmark>().LandmarkName = landmark.name;
+		}
 		AddAdult(world, PlayerManager.DinosaurType.Cerasinops, new Vector3(-20, 0, 15));
 		AddBug(world, new Vector3(10, 0, -15));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Danger, new Vector3(0, 0, -40));
@@ -80,13 +86,13 @@ public static partial class GameLevel
 
 	// A dinosaur as DinoBehavior finds its parts: agent, collider, body, animator with the dinosaurs' controller,
 	// navigation with the control presets, the ground aligner and map marker on children.
-	static void AddDinosaur(GameObject world, PlayerManager.DinosaurType type, GameObject navTarget)
+	static void AddDinosaur(GameObject world, PlayerManager.DinosaurType type, GameObject navTarget, RuntimeAnimatorController controller)
 	{
 		GameObject dino = At(world, type.ToString(), PaddockOf(type));
 		dino.AddComponent<NavMeshAgent>().speed = 4;
-		dino.AddComponent<CapsuleCollider>();
+		dino.AddComponent<CapsuleCollider>().radius = 1;
 		dino.AddComponent<Rigidbody>().isKinematic = true;
-		dino.AddComponent<Animator>().runtimeAnimatorController = DinosaurController();
+		dino.AddComponent<Animator>().runtimeAnimatorController = controller;
 		dino.AddComponent<PlayerNav>().Target = navTarget;
 		DinoNavigationHandler navigation = dino.AddComponent<DinoNavigationHandler>();
 		navigation.ControlPresets = new System.Collections.Generic.List<ControlSystemPreset>
@@ -102,6 +108,8 @@ public static partial class GameLevel
 		behavior.DinosaurType = type;
 		behavior.NutritionType = DietOf(type);
 		behavior.MyDinoAreaID = AreaOf(type);
+		behavior.CancelIdleSound1 = type + "Idle";
+		behavior.CancelIdleSound2 = type + "Waypoint";
 		Layout.Add<AlignNavMeshAgentWithTerrain>(dino, "Align");
 		Layout.Add<NJGMapItem>(dino, "MapItem");
 		Layout.Add<SkinnedMeshRenderer>(dino, type.ToString().ToLower() + "_body");
@@ -112,33 +120,52 @@ public static partial class GameLevel
 		return new ControlSystemPreset { PresetEnum = preset, ControlScheme = scheme, InvertedControlScheme = scheme, CamMode = camera };
 	}
 
-	// The dinosaurs' animator controller: the base layer starts in Idle, and each action's parameter leads to the
-	// state DinoAnimationHandler's data lists for it ("Base Layer.<action>" where the data lists none).
-	static RuntimeAnimatorController sController;
+	// The dinosaurs' animator controller. Each layer starts in its first state (the base layer in Idle, another in
+	// an empty one); each action's parameter leads from any state to the state DinoAnimationHandler's data lists
+	// for it ("Base Layer.<action>" where the data lists none). The short actions go back to their layer's first
+	// state once played; the sleep trigger, asleep, wakes the dinosaur up, and waking up ends in Idle.
+	static readonly PlayerManager.ActionType[] sOneShots =
+	{
+		PlayerManager.ActionType.Interact, PlayerManager.ActionType.Sneeze, PlayerManager.ActionType.DontLikeIt,
+		PlayerManager.ActionType.Attract, PlayerManager.ActionType.BalanceLeft, PlayerManager.ActionType.BalanceRight,
+		PlayerManager.ActionType.RollLeft, PlayerManager.ActionType.RollRight, PlayerManager.ActionType.Nope,
+		PlayerManager.ActionType.AIInteract, PlayerManager.ActionType.Recoil, PlayerManager.ActionType.RunLook,
+		PlayerManager.ActionType.RunOut, PlayerManager.ActionType.AboutTurn, PlayerManager.ActionType.StopFleeing,
+	};
+
 	static RuntimeAnimatorController DinosaurController()
 	{
-		if (sController != null && Resources.Load("AnimatorStateHashes") == sStateData)
-		{
-			return sController;
-		}
-		sStateData = (TextAsset)Resources.Load("AnimatorStateHashes");
-		var states = Serialization.DeserialiseFromTextAsset<AnimationHashInfo>(sStateData).AnimationsInfo;
+		var states = Serialization.DeserialiseFromTextAsset<AnimationHashInfo>((TextAsset)Resources.Load("AnimatorStateHashes")).AnimationsInfo;
 		var parameters = Serialization.DeserialiseFromTextAsset<AnimatorParameterInfo>((TextAsset)Resources.Load("AnimatorParameters")).ParametersInfo;
-		sController = new RuntimeAnimatorController();
-		sController.states.Add("Base Layer.Idle");
+		RuntimeAnimatorController controller = new RuntimeAnimatorController();
+		controller.states.Add("Base Layer.Idle");
 		foreach (var parameter in parameters)
 		{
 			var listed = states.FirstOrDefault(state => state.Type == parameter.Type);
 			string state = listed != null ? listed.Name : "Base Layer." + parameter.Type;
-			if (!sController.states.Contains(state))
+			string layer = state.Substring(0, state.LastIndexOf('.'));
+			if (!controller.states.Any(s => s.StartsWith(layer + ".")))
 			{
-				sController.states.Add(state);
+				controller.states.Add(layer + ".Empty");
 			}
-			sController.transitions[parameter.Name] = state;
+			if (!controller.states.Contains(state))
+			{
+				controller.states.Add(state);
+			}
+			controller.transitions.Add((null, parameter.Name, state));
+			if (sOneShots.Contains(parameter.Type))
+			{
+				controller.transitions.Add((state, null, controller.states.First(s => s.StartsWith(layer + "."))));
+			}
+			if (parameter.Type == PlayerManager.ActionType.Sleep)
+			{
+				controller.states.Add("Base Layer.WakeUp");
+				controller.transitions.Insert(0, (state, parameter.Name, "Base Layer.WakeUp"));
+				controller.transitions.Add(("Base Layer.WakeUp", null, "Base Layer.Idle"));
+			}
 		}
-		return sController;
+		return controller;
 	}
-	static TextAsset sStateData;
 
 	static Pickup AddPickup(GameObject world, string name, eInteractionType type, Vector3 position, string id = "")
 	{
@@ -146,29 +173,29 @@ public static partial class GameLevel
 		Pickup pickup = go.AddComponent<Pickup>();
 		pickup.mInventoryItem = new InventoryItem { meInventoryType = type, mAchievementKey = name.ToLower() };
 		pickup.NurturingPickUpID = id;
-		Box(go, name + "Trigger", position + new Vector3(0, 0.5f, 0), new Vector3(1, 1, 1), Layer("NurturingIcons")).collider.isTrigger = true;
+		Box(go, name + "Trigger", position, new Vector3(1, 1, 1), Layer("NurturingIcons")).collider.isTrigger = true;
 		return pickup;
 	}
 
-	// Food (grass and meat, each shown one item at a time by its handler), water, the Cerasinops nest, a fossil
-	// and a prop to break.
+	// Resources ahead of the start positions: the Cerasinops nest, a fossil, food (grass and meat, each shown one
+	// item at a time by its handler) and water; and a prop to break.
 	static void AddResources(GameObject world)
 	{
-		foreach (var food in new[] { (name: "Grass", type: eInteractionType.eGrass, x: -4f), (name: "Meat", type: eInteractionType.eMeat, x: -10f) })
+		Vector3 ahead = new Vector3(0, 0, 6);
+		AddPickup(world, "Nest", eInteractionType.eNest, StartOf(PlayerManager.DinosaurType.Cerasinops) + ahead, "Nest").DinosaurType = PlayerManager.DinosaurType.Cerasinops;
+		AddPickup(world, "FossilPickup", eInteractionType.eFossil, StartOf(PlayerManager.DinosaurType.Oviraptor) + ahead, "Fossil");
+		foreach (var food in new[] { (name: "Grass", type: eInteractionType.eGrass, at: PlayerManager.DinosaurType.Stegosaurus), (name: "Meat", type: eInteractionType.eMeat, at: PlayerManager.DinosaurType.TRex) })
 		{
-			Pickup pickup = AddPickup(world, food.name, food.type, new Vector3(food.x, 0, 8), food.name);
+			Pickup pickup = AddPickup(world, food.name, food.type, StartOf(food.at) + ahead, food.name);
 			FoodPickUpHandler handler = pickup.gameObject.AddComponent<FoodPickUpHandler>();
 			handler.FoodPickUps = Enumerable.Range(0, 3).Select(i => Layout.AddChild(pickup.gameObject, food.name + i)).ToArray();
 		}
-		Pickup water = AddPickup(world, "Water", eInteractionType.eWater, new Vector3(8, 0, 8), "Water");
+		Pickup water = AddPickup(world, "Water", eInteractionType.eWater, StartOf(PlayerManager.DinosaurType.Triceratops) + ahead, "Water");
 		water.gameObject.tag = "Water";
-		water.transform.GetChild(0).localScale = new Vector3(6, 1, 6);
-		Pickup nest = AddPickup(world, "Nest", eInteractionType.eNest, new Vector3(0, 0, -8), "Nest");
-		nest.DinosaurType = PlayerManager.DinosaurType.Cerasinops;
-		AddPickup(world, "FossilPickup", eInteractionType.eFossil, new Vector3(4, 0, 5), "Fossil");
+		water.transform.GetChild(0).localScale = new Vector3(3, 1, 3);
 		GameObject prop = At(world, "BoulderProp", new Vector3(-20, 0, -20));
 		prop.AddComponent<PickupProp>().PickupSequenceRange = 1.5f;
-		Box(prop, "BoulderTrigger", prop.transform.position + new Vector3(0, 0.5f, 0), Vector3.one, Layer("NurturingIcons")).collider.isTrigger = true;
+		Box(prop, "BoulderTrigger", prop.transform.position, Vector3.one, Layer("NurturingIcons")).collider.isTrigger = true;
 	}
 
 	// An adult of a kind, who greets a baby that comes near.
@@ -183,7 +210,9 @@ public static partial class GameLevel
 		caption.StorybookEvent = eStorybookEvent.eInteract;
 		caption.StorybookItem = eInteractionType.eMom;
 		caption.TextIndex = "Met a grown-up";
-		adult.AddComponent<DinoAdultBehavior>();
+		DinoAdultBehavior behavior = adult.AddComponent<DinoAdultBehavior>();
+		behavior.CancelSound1 = "Adult" + type + "Idle";
+		behavior.CancelSound2 = "Adult" + type + "Snore";
 	}
 
 	static void AddBug(GameObject world, Vector3 position)
