@@ -65,7 +65,7 @@ public static partial class GameLevel
 		race.mWaypointManager = course.AddComponent<RaceWaypointManager>();
 		for (int i = 0; i < 3; i++)
 		{
-			Trigger(course, "Checkpoint" + i, at + new Vector3(0, 1, 10 + i * 6), new Vector3(8, 2, 1), Layer("BabyDinosaur")).AddComponent<RaceWaypoint>().FinishPoint = i == 2;
+			Trigger(course, "Checkpoint" + i, at + new Vector3(0, 0, 10 + i * 6), new Vector3(8, 2, 1), Layer("BabyDinosaur")).AddComponent<RaceWaypoint>().FinishPoint = i == 2;
 		}
 		Add<UILabel>(ui, "RaceCountdown");
 		// The chase's camera orbits the player on a rig of its own.

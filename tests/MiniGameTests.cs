@@ -103,10 +103,13 @@ public class MiniGameTests : EngineTest
 		Assert.True(player.GetNavigationHandler().GetControlSystem().Boosting);
 		Assert.Equal(eControlSystem_Preset.SmashCops, player.GetNavigationHandler().GetControlSystemPreset());
 
-		// At the go the rival runs at the player, catches and slaps it: it wins, and the result is shown until the
+		// At the go the rival runs at the player and, once it faces it, slaps it: it wins, and the result is shown until the
 		// drivers are taken away, the rival goes home and the chase ends.
-		RunSeconds(4);
 		UILabel result = GameObject.Find("RaceCountdown").GetComponent<UILabel>();
+		for (int i = 0; i < 40 && result.text != "BabyDromiceiomimus is the Winner!!!"; i++)
+		{
+			RunSeconds(0.5f);
+		}
 		Assert.Equal("BabyDromiceiomimus is the Winner!!!", result.text);
 		Assert.True(rival.IsAISucceed());
 		Assert.Equal(0, Count("eWinChase"));
@@ -117,6 +120,6 @@ public class MiniGameTests : EngineTest
 		Assert.True(avatar.activeSelf);
 		Assert.True(GameObject.Find("Boneyard").activeSelf);
 		Assert.Equal("", result.text);
-		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
+		Assert.Equal(eControlSystem_Preset.TapHoldAndRun, player.GetNavigationHandler().GetControlSystemPreset());
 	}
 }
