@@ -13,6 +13,7 @@ public static partial class GameLevel
 		GameObject boneyard = AddBoneyard(world, new Vector3(100, 0, 100));
 		AddMusicTeacher(world, ui, new Vector3(-100, 0, 100));
 		AddChase(world, ui, new Vector3(-100, 0, -100), boneyard);
+		AddBoats(world, new Vector3(0, 0, -150));
 	}
 
 	// A trigger box on the given layer.
@@ -236,5 +237,33 @@ public static partial class GameLevel
 		strike.Heading = Add<UILabel>(strike.StrikeTweenRoot, "Heading");
 		strike.Leaves = new[] { Add<TweenScale>(strike.StrikeTweenRoot, "Leaf") };
 		strike.IconTween = Add<TweenScale>(strike.StrikeTweenRoot, "Icon");
+	}
+
+	// The river's boat stations, west and east, each a trigger the dinosaur boards at and a point of the boats'
+	// round path; a boat (the prefab BoatManager loads by name) waits at each. On the way east a trigger turns the
+	// camera to a sight from the boat, and one at the far station turns it back.
+	static void AddBoats(GameObject world, Vector3 at)
+	{
+		Prefab("BoatBehavior", boat =>
+		{
+			boat.AddComponent<NavMeshAgent>().speed = 6;
+			Layout.Add<ParticleEmitter>(boat, "Wake");
+			BoatOrientationHandler rocking = Layout.Add<BoatOrientationHandler>(boat, "Hull");
+			rocking.MaxFrecuency = 2;
+			rocking.MaxDelay = 4;
+			rocking.RotationSpeed = 1;
+			rocking.RotationFactor = new Vector3(3, 0, 3);
+			boat.AddComponent<BoatBehavior>();
+		});
+		GameObject stations = At(world, "BoatStations", at);
+		stations.AddComponent<PatrolPathDefinition>();
+		foreach (float x in new[] { -15f, 15f })
+		{
+			Trigger(stations, x < 0 ? "WestStation" : "EastStation", at + new Vector3(x, 0, 0), new Vector3(4, 2, 4)).tag = "BoatStation";
+		}
+		stations.AddComponent<BoatManager>();
+		GameObject sight = At(world, "RiverSight", at + new Vector3(0, 2, 20));
+		Trigger(world, "BoatCameraSight", at + new Vector3(-4, 0, 0), new Vector3(2, 4, 6)).AddComponent<BoatCameraTrigger>().Target = sight.transform;
+		Trigger(world, "BoatCameraReset", at + new Vector3(12, 0, 0), new Vector3(1, 4, 6)).AddComponent<BoatCameraTrigger>().ResetCamera = true;
 	}
 }

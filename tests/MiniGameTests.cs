@@ -122,4 +122,41 @@ public class MiniGameTests : EngineTest
 		Assert.Equal("", result.text);
 		Assert.Equal(eControlSystem_Preset.TapHoldAndRun, player.GetNavigationHandler().GetControlSystemPreset());
 	}
+
+	[Fact]
+	public void DinosaurBoardsAtAStationAndRidesToTheOtherAfterTheWarning()
+	{
+		DinoBehavior player = StartGame();
+		BoatBehavior boat = GameObject.Find("boat_0").GetComponent<BoatBehavior>();
+		BoatBehavior other = GameObject.Find("boat_1").GetComponent<BoatBehavior>();
+		Vector3 west = GameObject.Find("WestStation").transform.position;
+		Vector3 east = GameObject.Find("EastStation").transform.position;
+		Assert.Equal((west, east), (boat.transform.position, other.transform.position));
+
+		// Walked onto the west station, the dinosaur boards the boat there (counted) and the boats warn.
+		Drive(player, west + new Vector3(0, 0, -3), 30);
+		Assert.True(boat.IsOccupied);
+		Assert.Equal(boat.transform.position, player.transform.position);
+		Assert.Equal(1, Count("eBoatRide"));
+		Assert.True(BoatManager.Get.IsMindTheGap);
+		Assert.True(ControlSystem.IsControlLocked);
+
+		// After the warning both sail on along their path, the dinosaur with its boat, and the camera turns to the
+		// sight on the way.
+		RunSeconds(3.5f);
+		Assert.False(boat.IsBoatInStation);
+		Assert.False(BoatManager.Get.IsMindTheGap);
+		RunSeconds(1.5f);
+		Assert.Equal(boat.transform.position, player.transform.position);
+		Assert.Equal(CameraMode.LookAtFromBoat, CameraManager.Get().GetCameraMode());
+
+		// At the east station the dinosaur gets off and has its controls back; the boats have changed stations.
+		RunSeconds(5);
+		Assert.Equal((east, west), (boat.transform.position, other.transform.position));
+		Assert.False(boat.IsOccupied);
+		Assert.InRange(Vector3.Distance(player.transform.position, east), 0f, 1f);
+		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
+		Assert.False(ControlSystem.IsControlLocked);
+		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());
+	}
 }
