@@ -159,4 +159,104 @@ public class MiniGameTests : EngineTest
 		Assert.False(ControlSystem.IsControlLocked);
 		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());
 	}
+
+	[Fact]
+	public void BonesHitInTheBoneyardPlayTheirLoopsAndParticlesUntilTheCameraLeaves()
+	{
+		DinoBehavior player = StartGame();
+		BoneyardObject ribcage = GameObject.Find("Ribcage").GetComponent<BoneyardObject>();
+		BoneyardObject log = GameObject.Find("Log").GetComponent<BoneyardObject>();
+		PlaylistController ribcageLoops = PlaylistController.InstanceByName("PlaylistControllerMarimba");
+		PlaylistController logLoops = PlaylistController.InstanceByName("PlaylistControllerLog");
+		GameObject[] poses = GameObject.Find("BoneyardSkeleton").GetComponent<BoneyardAnimation>().anim;
+
+		// With the camera in the boneyard the other music fades away.
+		Drive(player, ribcage.transform.position + new Vector3(0, 0, -8), 1);
+		Assert.True(TutorialUIManager.Get().EventTriggered(TutorialUIManager.Events.Boneyard));
+		RunSeconds(4);
+		Assert.False(PlaylistController.InstanceByName("PlaylistControllerExplore").IsPlaying);
+
+		// The first bone hit starts every bone's loops together, silent but for its own, with its notes rising
+		// and its animation playing; each hit is counted.
+		Drive(player, ribcage.transform.position + new Vector3(0, 0, -3), 30);
+		RunSeconds(1);
+		Assert.Equal((1f, "RibcageLoop2"), (ribcage.TriggerCounter, ribcageLoops.CurrentClipName));
+		Assert.Equal(("LogLoop2", 1f, 0f), (logLoops.CurrentClipName, ribcageLoops.PlaylistVolume, logLoops.PlaylistVolume));
+		Assert.Equal(new[] { true, true, false, false, false, false }, ribcage.MusicParticles.Select(p => p.emit));
+		Assert.True(ribcage.AnimationHandler.Animations[0].isPlaying);
+		Assert.Equal(1, Count("eBoneYard"));
+
+		// A second hit moves it on to its next loop and notes; the log's first hit brings in its loop and the
+		// skeleton's next pose.
+		Drive(player, ribcage.transform.position + new Vector3(0, 0, -3), 30);
+		RunSeconds(1);
+		Assert.Equal((2f, "RibcageLoop3"), (ribcage.TriggerCounter, ribcageLoops.CurrentClipName));
+		Assert.Equal(new[] { false, false, true, true, false, false }, ribcage.MusicParticles.Select(p => p.emit));
+		Drive(player, log.transform.position + new Vector3(0, 0, -3), 30);
+		RunSeconds(1);
+		Assert.Equal((1f, 1f), (log.TriggerCounter, logLoops.PlaylistVolume));
+		Assert.Equal(poses[1].transform.position, GameObject.Find("BoneyardSkeleton").transform.position);
+		Assert.Equal(3, Count("eBoneYard"));
+
+		// When the camera leaves, the bones are reset, their loops fade out and stop, and the explore music fades in.
+		Drive(player, ribcage.transform.position + new Vector3(0, 0, -40), 1);
+		Assert.Equal((0f, 0f), (ribcage.TriggerCounter, log.TriggerCounter));
+		Assert.False(ribcage.AnimationHandler.Animations[0].isPlaying && ribcage.AnimationHandler.Animations[0]["RibcageSway"].wrapMode == WrapMode.Loop);
+		RunSeconds(8);
+		Assert.False(ribcageLoops.IsPlaying);
+		Assert.InRange(PlaylistController.InstanceByName("PlaylistControllerExplore").PlaylistVolume, 0.01f, 0.8f);
+	}
+
+	[Fact]
+	public void MusicTeachersSequencesRepeatedWinTheStagesAndAWrongOneIsPlayedAgain()
+	{
+		DinoBehavior player = StartGame();
+		MusicTeacher teacher = MusicTeacher.Get();
+		GameObject bugCam = teacher.transform.FindChild("BugCam").gameObject;
+		// The player walks into the bone of each note in turn.
+		void Play(string notes)
+		{
+			foreach (char note in notes)
+			{
+				Drive(player, GameObject.Find("Note" + note + "Bone").transform.position + new Vector3(0, 0, -3), 30);
+				RunSeconds(1);
+			}
+			RunSeconds(2);
+		}
+		// Waits out the teacher's sequence, shown through its camera.
+		string Listen(int stage)
+		{
+			RunSeconds(2.5f);
+			Assert.True(bugCam.activeSelf);
+			for (int i = 0; i < 20 && bugCam.activeSelf; i++)
+			{
+				RunSeconds(0.5f);
+			}
+			Assert.Equal(stage + 2, teacher.TeacherCombo.Length);
+			return teacher.TeacherCombo;
+		}
+
+		// The camera entering the music teacher's boneyard starts the game at stage 1.
+		Drive(player, GameObject.Find("NoteEBone").transform.position + new Vector3(0, 0, -8), 1);
+		Assert.Equal(1f, teacher.Stage);
+		string sequence = Listen(1);
+
+		// A wrong answer shows the lose text and the same sequence again.
+		Play(sequence.Substring(1) + (sequence[0] == 'C' ? "E" : "C"));
+		Assert.True(teacher.LoseText.activeSelf);
+		Assert.Equal(sequence, Listen(1));
+
+		// Repeated, each sequence wins its stage and the next, longer, follows; the third wins the game.
+		for (int stage = 1; stage <= 3; stage++)
+		{
+			Play(sequence);
+			Assert.Equal(stage + 1f, teacher.Stage);
+			Assert.Equal(stage < 3, teacher.WinText.activeSelf);
+			Assert.Equal(stage == 3, teacher.WinGameText.activeSelf);
+			if (stage < 3)
+			{
+				sequence = Listen(stage + 1);
+			}
+		}
+	}
 }
