@@ -124,14 +124,15 @@ public static partial class GameLevel
 	// an empty one); each action's parameter leads from any state to the state DinoAnimationHandler's data lists
 	// for it ("Base Layer.<action>" where the data lists none). The short actions go back to their layer's first
 	// state once played; the sleep trigger, asleep, wakes the dinosaur up, and waking up ends in Idle. The interaction
-	// clip starts the prop's animation and then strikes; the rival's slap hits between its two events.
+	// clip starts the prop's animation and then strikes; the rival's slap hits between its two events. Turned about,
+	// a dinosaur flees until told to stop.
 	static readonly PlayerManager.ActionType[] sOneShots =
 	{
 		PlayerManager.ActionType.Interact, PlayerManager.ActionType.Sneeze, PlayerManager.ActionType.DontLikeIt,
 		PlayerManager.ActionType.Attract, PlayerManager.ActionType.BalanceLeft, PlayerManager.ActionType.BalanceRight,
 		PlayerManager.ActionType.RollLeft, PlayerManager.ActionType.RollRight, PlayerManager.ActionType.Nope,
 		PlayerManager.ActionType.AIInteract, PlayerManager.ActionType.Recoil, PlayerManager.ActionType.RunLook,
-		PlayerManager.ActionType.RunOut, PlayerManager.ActionType.AboutTurn, PlayerManager.ActionType.StopFleeing,
+		PlayerManager.ActionType.RunOut, PlayerManager.ActionType.StopFleeing,
 	};
 
 	static RuntimeAnimatorController DinosaurController()
@@ -163,6 +164,11 @@ public static partial class GameLevel
 				bool slap = parameter.Type == PlayerManager.ActionType.AIInteract;
 				controller.events.Add((state, 0.2f, slap ? "OnStartSlap" : "OnInteractionAnimBegin"));
 				controller.events.Add((state, 0.6f, slap ? "OnStopSlap" : "OnInteractionAnimEvent"));
+			}
+			if (parameter.Type == PlayerManager.ActionType.AboutTurn)
+			{
+				controller.states.Add("Base Layer.Flee");
+				controller.transitions.Add((state, null, "Base Layer.Flee"));
 			}
 			if (parameter.Type == PlayerManager.ActionType.Sleep)
 			{

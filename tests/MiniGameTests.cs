@@ -178,7 +178,7 @@ public class MiniGameTests : EngineTest
 
 		// The first bone hit starts every bone's loops together, silent but for its own, with its notes rising
 		// and its animation playing; each hit is counted.
-		Drive(player, ribcage.transform.position + new Vector3(0, 0, -3), 30);
+		Drive(player, ribcage.transform.position + new Vector3(0, 0, -3), 45);
 		RunSeconds(1);
 		Assert.Equal((1f, "RibcageLoop2"), (ribcage.TriggerCounter, ribcageLoops.CurrentClipName));
 		Assert.Equal(("LogLoop2", 1f, 0f), (logLoops.CurrentClipName, ribcageLoops.PlaylistVolume, logLoops.PlaylistVolume));
@@ -188,11 +188,11 @@ public class MiniGameTests : EngineTest
 
 		// A second hit moves it on to its next loop and notes; the log's first hit brings in its loop and the
 		// skeleton's next pose.
-		Drive(player, ribcage.transform.position + new Vector3(0, 0, -3), 30);
+		Drive(player, ribcage.transform.position + new Vector3(0, 0, -3), 45);
 		RunSeconds(1);
 		Assert.Equal((2f, "RibcageLoop3"), (ribcage.TriggerCounter, ribcageLoops.CurrentClipName));
 		Assert.Equal(new[] { false, false, true, true, false, false }, ribcage.MusicParticles.Select(p => p.emit));
-		Drive(player, log.transform.position + new Vector3(0, 0, -3), 30);
+		Drive(player, log.transform.position + new Vector3(0, 0, -3), 45);
 		RunSeconds(1);
 		Assert.Equal((1f, 1f), (log.TriggerCounter, logLoops.PlaylistVolume));
 		Assert.Equal(poses[1].transform.position, GameObject.Find("BoneyardSkeleton").transform.position);
@@ -218,7 +218,7 @@ public class MiniGameTests : EngineTest
 		{
 			foreach (char note in notes)
 			{
-				Drive(player, GameObject.Find("Note" + note + "Bone").transform.position + new Vector3(0, 0, -3), 30);
+				Drive(player, GameObject.Find("Note" + note + "Bone").transform.position + new Vector3(0, 0, -3), 45);
 				RunSeconds(1);
 			}
 			RunSeconds(2);

@@ -2067,7 +2067,7 @@ protected bool mIsBoneyard = false;
 	{
 		DebugUtils.LogMessage(MessageFilter.AI, DinosaurType + " EnterAboutTurn");
 
-		mFleeHash = Animator.StringToHash("BaseLayer.Flee");
+		mFleeHash = Animator.StringToHash("Base Layer.Flee");
 		mTurnAboutHash = Animator.StringToHash("BaseLayer.TurnAbout");
 		mAboutTurn = false;
 

@@ -1,7 +1,7 @@
 // Stand-in for the engine's Animator: keeps parameters and a current state per layer. Its controller (an asset the
 // start provides) names the layers' states and their transitions: a trigger or bool leads from a state (or any) to
 // another, taken on the next frame (a trigger is used up), and a transition with no parameter is taken when the
-// state has played its length (exit time); its states' events are sent to the animator's object as the state plays
+// state has played its length (exit time), over one frame of transition; its states' events are sent to the animator's object as the state plays
 // past their times. No blending or clips: every state lasts one second. See README.
 using System.Collections.Generic;
 using System.Linq;
@@ -70,6 +70,8 @@ namespace UnityEngine
 		RuntimeAnimatorController mController;
 		HashSet<int> mTriggers = new HashSet<int>();
 		List<int> mRaised = new List<int>();
+		// By layer, the state an exit transition under way leads to.
+		Dictionary<int, string> mNext = new Dictionary<int, string>();
 
 		public AnimatorCullingMode cullingMode { get; set; }
 
@@ -177,9 +179,18 @@ namespace UnityEngine
 			}
 			foreach (var exit in mController.transitions.Where(t => t.parameter == null && IsIn(t.from)).ToList())
 			{
-				if (GetCurrentAnimatorStateInfo(LayerOf(exit.from)).normalizedTime >= 1f)
+				int layer = LayerOf(exit.from);
+				if (GetCurrentAnimatorStateInfo(layer).normalizedTime < 1f)
+				{
+					continue;
+				}
+				if (mNext.TryGetValue(layer, out string next) && next == exit.to)
 				{
 					Enter(exit.to);
+				}
+				else
+				{
+					mNext[layer] = exit.to;
 				}
 			}
 		}
@@ -224,6 +235,7 @@ namespace UnityEngine
 
 		void Record(int layer, int fullPathHash, int shortNameHash, float normalizedTime)
 		{
+			mNext.Remove(layer);
 			mLayerStates[layer] = new AnimatorStateInfo { mFullPathHash = fullPathHash, mShortNameHash = shortNameHash, mLength = kStateLength, mTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * kStateLength };
 		}
 
@@ -233,15 +245,15 @@ namespace UnityEngine
 			return mLayerStates.TryGetValue(layerIndex, out AnimatorStateInfo info) ? info : new AnimatorStateInfo { mLength = kStateLength };
 		}
 
-		// There are no transitions, so no next state.
+		// While an exit transition is under way (for a frame), the state it leads to.
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
 		{
-			return new AnimatorStateInfo();
+			return mNext.TryGetValue(layerIndex, out string next) ? new AnimatorStateInfo { mFullPathHash = StringToHash(next), mShortNameHash = StringToHash(next.Substring(next.LastIndexOf('.') + 1)), mLength = kStateLength } : new AnimatorStateInfo();
 		}
 
 		public bool IsInTransition(int layerIndex)
 		{
-			return false;
+			return mNext.ContainsKey(layerIndex);
 		}
 
 		void IFrameTick.FrameTick(float deltaTime)
@@ -275,6 +287,7 @@ namespace UnityEngine
 			mLayerNames = new List<string>(mLayerNames);
 			mTriggers = new HashSet<int>(mTriggers);
 			mRaised = new List<int>(mRaised);
+			mNext = new Dictionary<int, string>(mNext);
 		}
 	}
 }
