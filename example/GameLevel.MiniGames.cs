@@ -14,6 +14,10 @@ public static partial class GameLevel
 		AddMusicTeacher(world, ui, new Vector3(-100, 0, 100));
 		AddChase(world, ui, new Vector3(-100, 0, -100), boneyard);
 		AddBoats(world, new Vector3(0, 0, -150));
+		AddScaryCave(world, new Vector3(150, 0, 0));
+		AddVolcano(world, new Vector3(-150, 0, 0));
+		AddLavaSlide(world, new Vector3(0, 0, 150));
+		AddBeehive(world, new Vector3(50, 0, 150));
 	}
 
 	// A trigger box on the given layer.
@@ -265,5 +269,97 @@ public static partial class GameLevel
 		GameObject sight = At(world, "RiverSight", at + new Vector3(0, 2, 20));
 		Trigger(world, "BoatCameraSight", at + new Vector3(-4, 0, 0), new Vector3(2, 4, 6)).AddComponent<BoatCameraTrigger>().Target = sight.transform;
 		Trigger(world, "BoatCameraReset", at + new Vector3(12, 0, 0), new Vector3(1, 4, 6)).AddComponent<BoatCameraTrigger>().ResetCamera = true;
+	}
+
+	// The scary cave: its mouth is the trigger of its cutscene, which shows the cave through its camera's one take
+	// with a kind's model of the visitor and one of its monsters, then puts the visitor back outside. At the mouth
+	// the fog starts to thicken towards the cave's centre; a trigger further out clears it.
+	static void AddScaryCave(GameObject world, Vector3 at)
+	{
+		GameObject cave = Trigger(world, "ScaryCave", at + new Vector3(0, 1, 0), new Vector3(4, 2, 2));
+		ScaryCaveHandler models = cave.AddComponent<ScaryCaveHandler>();
+		models._dinoMarker = At(cave, "CaveDinos", at + new Vector3(0, 0, 8)).transform;
+		foreach (PlayerManager.DinosaurType type in Dinosaurs)
+		{
+			Layout.AddChild(models._dinoMarker.gameObject, "Cave" + type).AddComponent<DinoID>().DinosaurType = type;
+		}
+		CutsceneSoundHandler sound = cave.AddComponent<CutsceneSoundHandler>();
+		sound.SoundSource = sound.SoundSource2 = models._dinoMarker;
+		sound.PlaylistClip = sound.SoundName = "";
+		sound.WaitTime = 1;
+		ScaryCaveCutsceneHandler cutscene = cave.AddComponent<ScaryCaveCutsceneHandler>();
+		cutscene.CurrentCutsceneType = CutsceneHandler.CutsceneType.ScaryCave;
+		cutscene.HideGUI = true;
+		cutscene.WaitTime = 1;
+		cutscene._respawnPosition = At(cave, "CaveRespawn", at + new Vector3(0, 0, -4)).transform;
+		GameObject take = Layout.AddChild(cave, "CaveTake");
+		take.AddComponent<CutsceneVariation>();
+		GameObject shot = At(take, "CaveCamera", at + new Vector3(0, 2, 4));
+		shot.AddComponent<Camera>();
+		Clip(shot, "CaveCamera", 6);
+		shot.AddComponent<CutsceneItemHandler>();
+		cutscene.AnimationObject = At(cave, "CaveMonsters", at + new Vector3(0, 0, 12));
+		cutscene.AnimationObject.AddComponent<Animation>();
+		cutscene.CaveMonster1 = Layout.AddChild(cutscene.AnimationObject, "ClubTail");
+		cutscene.CaveMonster2 = Layout.AddChild(cutscene.AnimationObject, "Tail1");
+		cutscene.CaveMonster3 = Layout.AddChild(cutscene.AnimationObject, "Tail2");
+		cutscene.mCaveMonster4 = Add<ParticleSystem>(cutscene.AnimationObject, "Birds");
+		cutscene.mCaveMonster5 = Add<ParticleSystem>(cutscene.AnimationObject, "Bats");
+		cutscene.CaveMonster6 = Layout.AddChild(cutscene.AnimationObject, "Mouse");
+
+		ScaryCaveCenteroid centre = At(world, "ScaryCaveCentroid", at + new Vector3(0, 0, 2)).AddComponent<ScaryCaveCenteroid>();
+		centre.MinimumDistance = 1;
+		centre.MaximumDistance = 6;
+		Trigger(world, "CaveFogIn", at + new Vector3(0, 1, -1), new Vector3(4, 2, 1)).AddComponent<CaveFogTrigger>().ActivateFog = true;
+		Trigger(world, "CaveFogOut", at + new Vector3(0, 1, -6), new Vector3(4, 2, 1)).AddComponent<CaveFogTrigger>();
+	}
+
+	// The volcano: a boulder on its slope (held 20 units up in the volcano's frame, the height below which the
+	// volcano's camera follows a fallen boulder) that a dinosaur pushes into the crater; the crater (a trigger of
+	// the volcano's own body) then fires the lava ball from the catapult, seen through the volcano's camera.
+	static void AddVolcano(GameObject world, Vector3 at)
+	{
+		GameObject volcano = At(world, "Volcano", at);
+		Body(volcano, 1, true);
+		Trigger(volcano, "Crater", at + new Vector3(0, 1, 8), new Vector3(4, 2, 4));
+		GameObject catapult = At(volcano, "Catapult", at + new Vector3(0, 0, 8));
+		Clip(catapult, "CatapultLaunch", 3);
+		GameObject slope = At(volcano, "Slope", at - new Vector3(0, 20, 0));
+		GameObject boulder = Box(slope, "VolcanoBoulder", at + new Vector3(0, 1, 0), new Vector3(2, 2, 2));
+		boulder.AddComponent<MeshRenderer>();
+		Body(boulder, 200);
+		boulder.AddComponent<VolcanoBallHandler>();
+		SetPieceCamera(volcano, "VolcanoCamera", at + new Vector3(8, 6, 8)).gameObject.AddComponent<LookAtRock>();
+		VolcanoCatapultHandler handler = volcano.AddComponent<VolcanoCatapultHandler>();
+		handler.LavaBall = At(catapult, "LavaBall", at + new Vector3(0, 2, 8)).transform;
+		handler.PlayerSpawnTransform = At(volcano, "VolcanoSpawn", at + new Vector3(0, 0, -6)).transform;
+	}
+
+	// The lava slide: its top is the trigger, its clip carries the slider down while the slide's camera watches,
+	// and the dinosaur is put at its foot.
+	static void AddLavaSlide(GameObject world, Vector3 at)
+	{
+		GameObject slide = Trigger(world, "LavaSlide", at + new Vector3(0, 1, 0), new Vector3(2, 2, 2));
+		Clip(slide, "LavaSlideRide", 4);
+		GameObject camera = At(slide, "SlideCamera", at + new Vector3(4, 4, 0));
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioListener>().enabled = false;
+		SlideHandler handler = slide.AddComponent<SlideHandler>();
+		handler.SlideEndTransform = At(slide, "SlideEnd", at + new Vector3(0, 0, 20)).transform;
+		handler.AchievementID = "eLavaSlide";
+		handler.PlayMusicSting = true;
+	}
+
+	// The beehive: a prop whose break lets the bee swarm (a prefab it spawns) out in front of it.
+	static void AddBeehive(GameObject world, Vector3 at)
+	{
+		GameObject hive = At(world, "Beehive", at);
+		hive.AddComponent<PickupProp>().PickupSequenceRange = 1.5f;
+		Clip(hive, "PickupPropAnim", 1.5f, ("SpawnPickup", 0.3f), ("AnimationEnded", 1.5f));
+		hive.AddComponent<PickupPropAnimHandler>().PossiblePayoffList = new System.Collections.Generic.List<PayoffProperties>
+		{
+			new PayoffProperties { NumberToSpawn = 1, Percentage = 100, SpawnConfig = eSpawnConfig.eOrigin, FixedOffset = new Vector3(0, 1.5f, -2), Prefab = Prefab("BeeSwarm", go => go.AddComponent<BeeBehavior>()) },
+		};
+		Trigger(hive, "BeehiveTrigger", at, Vector3.one, Layer("NurturingIcons"));
 	}
 }

@@ -259,4 +259,81 @@ public class MiniGameTests : EngineTest
 			}
 		}
 	}
+
+	[Fact]
+	public void ScaryCaveVolcanoAndLavaSlideEachGiveTheirAchievement()
+	{
+		DinoBehavior player = StartGame();
+		float dayFog = RenderSettings.fogEndDistance;
+
+		// Walked into the scary cave's mouth, the player sees its cutscene with its own kind's model in the cave,
+		// locked, without the main camera; the fog thickens. Then it is back outside, free, and the cave counts.
+		GameObject cave = GameObject.Find("ScaryCave");
+		Drive(player, cave.transform.position + new Vector3(0, -1, -3), 30);
+		RunSeconds(1);
+		Assert.True(ControlSystem.IsControlLocked);
+		Assert.False(CameraManager.MainCamera.enabled);
+		Assert.True(GameObject.Find("Cave" + player.DinosaurType).activeSelf);
+		Assert.Single(cave.GetComponentsInChildren<DinoID>());
+		Assert.True(RenderSettings.fogEndDistance < dayFog);
+		Assert.Equal(0, Count("eScaryCave"));
+		RunSeconds(6);
+		Assert.Equal(1, Count("eScaryCave"));
+		Assert.Equal(GameObject.Find("CaveRespawn").transform.position, player.transform.position);
+		Assert.False(ControlSystem.IsControlLocked);
+		Assert.True(CameraManager.MainCamera.enabled);
+
+		// Pushed into the crater, the volcano's boulder fires the lava ball from the catapult, watched through
+		// the volcano's camera; then the player is put back by the volcano and the look counts.
+		GameObject boulder = GameObject.Find("VolcanoBoulder");
+		Vector3 boulderStart = boulder.transform.position;
+		Drive(player, boulderStart + new Vector3(0, -1, -3), 45);
+		RunSeconds(4);
+		Assert.True(GameObject.Find("LavaBall").activeSelf);
+		Assert.True(GameObject.Find("VolcanoCamera").camera.enabled);
+		Assert.False(CameraManager.MainCamera.enabled);
+		Assert.Equal(0, Count("eVolcanoLook"));
+		RunSeconds(4);
+		Assert.Equal(1, Count("eVolcanoLook"));
+		Assert.Equal(GameObject.Find("VolcanoSpawn").transform.position, player.transform.position);
+		Assert.Equal(boulderStart, boulder.transform.position);
+		Assert.True(CameraManager.MainCamera.enabled);
+
+		// The lava slide's top sends the player down it, watched by its camera, to its foot; the slide counts.
+		GameObject slide = GameObject.Find("LavaSlide");
+		Drive(player, slide.transform.position + new Vector3(0, -1, -3), 45);
+		Assert.True(player.IsSlide());
+		Assert.True(GameObject.Find("SlideCamera").activeSelf);
+		Assert.Equal(1, Count("eLavaSlide"));
+		RunSeconds(4);
+		Assert.False(player.IsSlide());
+		Assert.Equal(GameObject.Find("SlideEnd").transform.position, player.transform.position);
+		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void BeesOutOfTheBrokenHiveMakeTheDinosaurTurnAndFlee()
+	{
+		DinoBehavior player = StartGame();
+		GameObject hive = GameObject.Find("Beehive");
+
+		// Broken by the player, the hive lets the swarm out; the player turns about and flees from it.
+		Drive(player, hive.transform.position + new Vector3(0, 0, -4), 10);
+		RunSeconds(1.5f);
+		Assert.Single(Object.FindObjectsOfType<BeeBehavior>());
+		Assert.Equal(1, Count("eBeeSwarm"));
+		RunSeconds(1);
+		Assert.Equal(eControlSystem.eFlee, player.GetNavigationHandler().GetCurrentControlSystem());
+		Assert.Equal(CameraMode.FreeSteadyCamera, CameraManager.Get().GetCameraMode());
+		Vector3 fled = player.transform.position;
+		RunSeconds(2);
+		Assert.True(Vector3.Distance(player.transform.position, hive.transform.position) > Vector3.Distance(fled, hive.transform.position));
+
+		// The swarm lives ten seconds; the flight ends and the player has its controls back.
+		RunSeconds(8);
+		Assert.Empty(Object.FindObjectsOfType<BeeBehavior>());
+		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
+		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());
+	}
 }
