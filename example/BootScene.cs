@@ -16,6 +16,8 @@ public static class BootScene
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		camera.AddComponent<AudioListener>();
+		// The storybook switches it off while the book is open (StorybookPages.cs:355) and on again as it closes.
+		camera.AddComponent<BoxCollider>();
 
 		// Built inactive and then switched on, so every Awake runs before any Start, as a scene load does.
 		GameObject managers = new GameObject("Managers");

@@ -40,6 +40,7 @@ public static partial class FrontEndLevel
 		AddCollections(menus, prefabs);
 		AddAwards(menus, prefabs);
 		AddStoryBook(menus);
+		AddStorybook(root, menus);
 		AddNotifications(root, prefabs);
 
 		menus.AddComponent<MenuManager>();
@@ -147,7 +148,8 @@ public static partial class FrontEndLevel
 		DarwinAnimatorHandler handler = darwin.AddComponent<DarwinAnimatorHandler>();
 		handler.FlyingAnimator = Layout.Add<Animator>(darwin, "Flying");
 		handler.TalkingAnimator = Layout.Add<Animator>(darwin, "Talking");
-		handler.RenderingCam = Camera.main;
+		// The camera that renders him, which the storybook's photo of him (eDarwin) renders with too.
+		handler.RenderingCam = Layout.Add<Camera>(darwin, "RenderingCamera");
 		darwin.SetActive(true);
 	}
 }

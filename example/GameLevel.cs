@@ -133,9 +133,7 @@ public static partial class GameLevel
 		Layout.AddChild(menus, "PaddockUI").AddComponent<PaddockMenuHandler>();
 
 		// Darwin's speech bubble, for the hints play raises through the tutorial.
-		GameObject bubble = Layout.AddChild(ui, "DarwinBubble");
-		bubble.AddComponent<TweenScale>();
-		bubble.AddComponent<BubbleTextHandler>().mLabel = Add<UILabel>(bubble, "Text");
+		AddBubble(ui);
 
 		GameObject chapterName = Layout.AddChild(ui, "ChapterName");
 		ChapterNameLabelRoot chapterLabels = chapterName.AddComponent<ChapterNameLabelRoot>();

@@ -1,8 +1,12 @@
-// Stand-in for NGUI's UIButton: enabling follows the collider, as in NGUI. See README.
+// Stand-in for NGUI's UIButton: enabling follows the collider, and a click runs the onClick callbacks, as in NGUI. See README.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
+	// What the scene wires to the button's click.
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
 	// A button without a collider is switched on and off through the component itself.
 	public bool isEnabled
 	{
@@ -22,6 +26,15 @@ public class UIButton : MonoBehaviour
 			{
 				enabled = value;
 			}
+		}
+	}
+
+	// The click NGUI sends the object under the finger; a disabled button ignores it.
+	void OnClick()
+	{
+		if (isEnabled)
+		{
+			EventDelegate.Execute(onClick);
 		}
 	}
 }

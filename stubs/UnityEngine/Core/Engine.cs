@@ -255,9 +255,10 @@ namespace UnityEngine
 					}
 				}
 			}
+			// An object a script switched off as it woke (as StorybookRoot does) keeps its children asleep.
 			foreach (Transform child in go.transform)
 			{
-				if (child.gameObject.mActiveSelf)
+				if (child.gameObject.mActiveSelf && go.activeInHierarchy == nowActive)
 				{
 					ActiveChanged(child.gameObject, nowActive);
 				}
