@@ -14,6 +14,8 @@ public static partial class GameLevel
 	{
 		Transform menus = ui.transform.FindChild("Menus");
 		GameObject button = menus.FindChild("ExplorationUI/DarwinButton").gameObject;
+		// Its tutorial comes first and the question builder after, which stops the tutorial's talking timer
+		// (ShowQuestionBuilder), so that the timer does not cut off the answers that follow.
 		button.AddComponent<ShowKAIUIButton>();
 		OnClick(button, () => MenuManager.Get.ShowMenuByType(MenuManager.MenuType.KAIUI));
 		AddQuestionBuilder(menus.gameObject);
