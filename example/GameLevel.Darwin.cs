@@ -1,7 +1,7 @@
 // The engine's part: Darwin's objects in the game level (see GameLevel.cs): the question builder (the KAI UI menu with
-// its word columns) and the HUD button that opens it, a place the storybook photographs, and the points its photos
-// frame on each dinosaur; and the speech bubble both levels give him (AddBubble). Darwin himself is the front end's
-// (FrontEndLevel.AddDarwin), which the game level's load keeps.
+// its word columns) and the HUD button that opens it, and a place the storybook photographs; and the speech bubble
+// both levels give him (AddBubble). Darwin himself is the front end's (FrontEndLevel.AddDarwin), which the game
+// level's load keeps.
 using System.Linq;
 using UnityEngine;
 
@@ -27,12 +27,6 @@ public static partial class GameLevel
 		caption.TextIndex = "Climbed the big hill";
 		caption.StorybookEvent = eStorybookEvent.eVisual;
 		caption.StorybookItem = eInteractionType.eClimbed;
-		foreach (DinoBehavior dino in world.GetComponentsInChildren<DinoBehavior>(true))
-		{
-			StorybookCameraTarget target = dino.gameObject.AddComponent<StorybookCameraTarget>();
-			target.HeadTarget = At(dino.gameObject, "HeadTarget", dino.transform.position + new Vector3(0, 1.5f, 0.8f)).transform;
-			target.TailTarget = At(dino.gameObject, "TailTarget", dino.transform.position + new Vector3(0, 0.8f, -1.2f)).transform;
-		}
 	}
 
 	// An NGUI button (its collider tells whether it is enabled) whose click runs the callback, as the scene wires it.

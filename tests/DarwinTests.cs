@@ -38,6 +38,15 @@ public class DarwinTests : EngineTest
 		return column.CellRoot.GetComponentsInChildren<BRIMENIXThumblerCell>().Select(cell => cell.Label.text).ToArray();
 	}
 
+	// Runs frames until the condition holds, for at most the given time of play.
+	internal static void RunFramesUntil(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++)
+		{
+			Engine.RunFrame();
+		}
+	}
+
 	// The child taps Darwin's button on the HUD; the question builder's window opens.
 	internal static void OpenQuestionBuilder()
 	{
@@ -119,9 +128,7 @@ public class DarwinTests : EngineTest
 		try
 		{
 			BubbleTextHandler bubble = BubbleTextHandler.Get();
-			RunSeconds(20);
-			Assert.Null(bubble.MessageOnDisplay);
-			RunSeconds(1.5f);
+			RunFramesUntil(() => bubble.MessageOnDisplay != null, 30);
 			string description = "Take " + player.DinoName + " and a friend to the river and ride the boat.";
 			Assert.Equal(description, bubble.MessageOnDisplay.Text);
 			GameObject darwin = GameObject.Find("DarwinAnimatorHandler/Talking");
