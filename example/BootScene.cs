@@ -1,5 +1,7 @@
 // The engine's part of the start: the boot scene's objects, made with the game's own classes in the layout
 // its code looks for (SceneManager broadcasts only to its own hierarchy), and what each level it loads holds.
+using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using UnityEngine;
@@ -38,9 +40,13 @@ public static class BootScene
 		music.transform.parent = managers.transform;
 		music.AddComponent<MusicManager>();
 		GameObject masterAudio = Layout.AddChild(managers, "MasterAudio");
-		foreach (string playlist in new[] { "Boat", "Cave", "Cutscenes", "Danger", "Explore", "Race", "RaceLose", "RaceWin", "Sting" })
+		// Each playlist with its clips (those the game names, and blank others).
+		foreach (string playlist in new[] { "Boat:1", "Cave:1", "Cutscenes:TRexSting", "Danger:2", "Explore:3", "Race:1", "RaceLose:Race_Lose", "RaceWin:Race_Win", "Sting:5" })
 		{
-			Layout.AddChild(masterAudio, "PlaylistController" + playlist).AddComponent<PlaylistController>();
+			string[] parts = playlist.Split(':');
+			PlaylistController controller = Layout.AddChild(masterAudio, "PlaylistController" + parts[0]).AddComponent<PlaylistController>();
+			int count;
+			controller.Songs = int.TryParse(parts[1], out count) ? Enumerable.Range(1, count).Select(i => "Music_" + parts[0] + (parts[0] == "Sting" ? "" : "0") + i).ToList() : new List<string> { "Music_" + parts[1] };
 		}
 		GameObject loading = new GameObject("LoadingScreen");
 		loading.transform.parent = managers.transform;

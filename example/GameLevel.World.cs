@@ -50,6 +50,14 @@ public static partial class GameLevel
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Danger, new Vector3(0, 0, -40));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.DangerStop, new Vector3(0, 0, -30));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Sting, new Vector3(30, 0, -30));
+		GameObject ambient = Layout.AddChild(world, "AmbientSounds");
+		ambient.AddComponent<AmbientSoundHandler>();
+		foreach (string sound in new[] { "Birds", "Wind" })
+		{
+			GameObject source = Layout.AddChild(ambient, sound);
+			source.AddComponent<AudioSource>().clip = new AudioClip { name = sound, length = 20 };
+			source.AddComponent<AmbientSound>();
+		}
 	}
 
 	// The paddock: a raised patch of ground that tells a dinosaur's area, and a trigger that tells it is home.
@@ -210,6 +218,8 @@ public static partial class GameLevel
 		caption.StorybookEvent = eStorybookEvent.eInteract;
 		caption.StorybookItem = eInteractionType.eMom;
 		caption.TextIndex = "Met a grown-up";
+		Box(adult, "DangerZone", position + new Vector3(0, 1, 0), new Vector3(14, 2, 14)).collider.isTrigger = true;
+		adult.transform.FindChild("DangerZone").gameObject.AddComponent<AdultDangerMusicTrigger>().adultDinoType = type;
 		DinoAdultBehavior behavior = adult.AddComponent<DinoAdultBehavior>();
 		behavior.CancelSound1 = "Adult" + type + "Idle";
 		behavior.CancelSound2 = "Adult" + type + "Snore";

@@ -41,12 +41,15 @@ public abstract class EngineTest : IDisposable
 		Engine.RunFrame();
 	}
 
-	// The way into the game level as a player takes it: boots, makes a profile in the parents' corner, gives it the
+	// The way into the game level as a player takes it: boots (unless the front end is up), makes a profile in the parents' corner, gives it the
 	// dinosaur hatched (as the hatching would), then does what dinosaur select does on Play, and runs frames until
 	// the level has loaded and OnGameSceneLoaded has set the player up.
 	protected static DinoBehavior StartGame(PlayerManager.DinosaurType dinosaur = PlayerManager.DinosaurType.Cerasinops)
 	{
-		Boot();
+		if (Application.loadedLevelName != "DinoFrontEnd")
+		{
+			Boot();
+		}
 		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
 		AdultSettings.Get.AddNewAccount();
 		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;

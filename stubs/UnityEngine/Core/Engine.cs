@@ -48,6 +48,7 @@ namespace UnityEngine
 		static List<GameObject> sObjects = new List<GameObject>();
 		static List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
 		static List<Component> sTicked = new List<Component>();
+		internal static List<Collider> sColliders = new List<Collider>();
 		static List<Coroutine> sCoroutines = new List<Coroutine>();
 		static List<InvokeEntry> sInvokes = new List<InvokeEntry>();
 		static List<KeyValuePair<Object, float>> sDestroyQueue = new List<KeyValuePair<Object, float>>();
@@ -82,6 +83,7 @@ namespace UnityEngine
 			sObjects.Clear();
 			sBehaviours.Clear();
 			sTicked.Clear();
+			sColliders.Clear();
 			sCoroutines.Clear();
 			sInvokes.Clear();
 			sDestroyQueue.Clear();
@@ -206,6 +208,10 @@ namespace UnityEngine
 			{
 				sTicked.Add(c);
 			}
+			if (c is Collider collider)
+			{
+				sColliders.Add(collider);
+			}
 			if (c is MonoBehaviour mb)
 			{
 				sBehaviours.Add(mb);
@@ -295,6 +301,10 @@ namespace UnityEngine
 		{
 			c.mDestroyed = true;
 			sTicked.Remove(c);
+			if (c is Collider collider)
+			{
+				sColliders.Remove(collider);
+			}
 			if (c is MonoBehaviour mb)
 			{
 				sBehaviours.Remove(mb);

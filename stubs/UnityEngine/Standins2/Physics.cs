@@ -17,7 +17,7 @@ namespace UnityEngine
 
 		internal static IEnumerable<Collider> Colliders()
 		{
-			return Engine.AllObjects().OfType<Collider>().Where(c => c.enabled);
+			return Engine.sColliders.Where(c => c.enabled && c.gameObject.activeInHierarchy).ToList();
 		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
