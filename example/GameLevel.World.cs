@@ -250,7 +250,10 @@ public static partial class GameLevel
 		GameObject bed = At(world, NightTimeController.GOING_TO_BED_CUTSCENE_OBJECT_NAME, new Vector3(0, 0, -8));
 		GoingToBedCutsceneHandler bedtime = bed.AddComponent<GoingToBedCutsceneHandler>();
 		bedtime.CurrentCutsceneType = CutsceneHandler.CutsceneType.GoingToBed;
-		bed.AddComponent<CutsceneSoundHandler>();
+		CutsceneSoundHandler lullaby = bed.AddComponent<CutsceneSoundHandler>();
+		lullaby.SoundName = "Lullaby";
+		lullaby.SoundSource = bed.transform;
+		lullaby.PlaylistClip = "";
 		GameObject take = Layout.AddChild(bed, "Sleep");
 		take.AddComponent<CutsceneVariation>();
 		GameObject shot = Layout.AddChild(take, "SleepCamera");

@@ -418,6 +418,12 @@ namespace UnityEngine
 			Invoke(mb, name, null);
 		}
 
+		// Whether a script on the object has the message.
+		internal static bool Receives(GameObject go, string name)
+		{
+			return go.mComponents.Any(c => c is MonoBehaviour mb && !mb.mDestroyed && FindMethod(mb.GetType(), name) != null);
+		}
+
 		internal static bool SendMessage(GameObject go, string name, object[] args)
 		{
 			bool received = false;

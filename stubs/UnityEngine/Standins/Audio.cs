@@ -62,7 +62,7 @@ namespace UnityEngine
 					}
 				}
 			}
-			if (GetComponent<AudioSource>() == this)
+			if (GetComponent<AudioSource>() == this && Engine.Receives(gameObject, "OnAudioFilterRead"))
 			{
 				float[] data = new float[(int)Math.Round(kOutputSampleRate * deltaTime) * 2];
 				gameObject.SendMessageArgs("OnAudioFilterRead", data, 2);

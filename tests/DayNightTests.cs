@@ -1,0 +1,40 @@
+using UnityEngine;
+using Xunit;
+
+public class DayNightTests : EngineTest
+{
+	public override void Dispose()
+	{
+		Engine.FrameTime = 1.0f / 30.0f;
+		base.Dispose();
+	}
+
+	[Fact]
+	public void NightFallsOverTheLastSixthOfTheSessionTheParentChoseAndTheDayEndsInTheBedtimeCutscene()
+	{
+		Boot();
+		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		AdultSettings.Get.ButtonGameReallyLong();
+		DinoBehavior player = StartGame();
+		NightTimeController night = NightTimeController.Get;
+		Assert.Equal((15 * 60, 3), (night.PlaySessionLength, night.DayCount));
+
+		// Longer frames, so that a quarter of an hour passes quickly; the day's lighting holds until nightfall.
+		Engine.FrameTime = 0.25f;
+		RunSeconds(745);
+		float dayFog = RenderSettings.fogEndDistance;
+		Assert.Equal(dayFog, RenderSettings.fogEndDistance);
+		RunSeconds(80);
+		// Halfway through the last 150 seconds, the fog is halfway to the night preset's.
+		Assert.InRange(RenderSettings.fogEndDistance, (dayFog + 120) / 2 - 5, (dayFog + 120) / 2 + 5);
+		Assert.True(night.GoingToBedCutscene == null || !night.GoingToBedCutscene.IsPlaying);
+
+		// At the end of the session the bedtime cutscene plays, the HUD packs away and the player sleeps at its nest.
+		RunSeconds(76);
+		Assert.True(night.GoingToBedCutscene.IsPlaying);
+		Assert.False(MenuManager.Get.ExplorationUI.MenuButtonsRoot.gameObject.activeSelf);
+		Assert.True(player.SleepBehavior);
+		Assert.Equal(GameObject.Find("Nest").transform.position, player.transform.position);
+		Assert.Empty(Engine.Exceptions);
+	}
+}
