@@ -65,7 +65,7 @@ public static partial class GameLevel
 	{
 		GameObject patch = Box(world, type + "Area", PaddockOf(type) - new Vector3(0, 0.495f, 0), new Vector3(16, 1, 16), Layer("Terrain"));
 		patch.AddComponent<DinoAreaID>().AreaID = AreaOf(type);
-		GameObject paddock = Box(world, type + "Paddock", PaddockOf(type) + new Vector3(0, 1, 0), new Vector3(12, 2, 12));
+		GameObject paddock = Box(world, type + "Paddock", PaddockOf(type), new Vector3(12, 2, 12));
 		paddock.collider.isTrigger = true;
 		paddock.AddComponent<DinoID>().DinosaurType = type;
 		paddock.AddComponent<PaddockHandler>();
@@ -212,7 +212,11 @@ public static partial class GameLevel
 		GameObject adult = At(world, "Adult" + type, position);
 		adult.transform.localScale = new Vector3(6, 4, 6);
 		adult.AddComponent<BoxCollider>().isTrigger = true;
-		adult.AddComponent<Animator>();
+		RuntimeAnimatorController greeting = new RuntimeAnimatorController();
+		greeting.states.AddRange(new[] { "Base Layer.Idle", "Base Layer.Greet" });
+		greeting.transitions.Add((null, "IsBaby", "Base Layer.Greet"));
+		greeting.transitions.Add(("Base Layer.Greet", null, "Base Layer.Idle"));
+		adult.AddComponent<Animator>().runtimeAnimatorController = greeting;
 		adult.AddComponent<AudioSource>();
 		StorybookTextData caption = adult.AddComponent<StorybookTextData>();
 		caption.StorybookEvent = eStorybookEvent.eInteract;
@@ -234,6 +238,8 @@ public static partial class GameLevel
 		bug.AddComponent<Rigidbody>().isKinematic = true;
 		bug.AddComponent<Animator>();
 		bug.AddComponent<AudioSource>();
+		Layout.Add<SkinnedMeshRenderer>(bug, "bug_body");
+		Layout.Add<ParticleEmitter>(bug, "Dust");
 		bug.AddComponent<BugBehavior>();
 	}
 
@@ -278,6 +284,9 @@ public static partial class GameLevel
 		pooler.AmountPooled = 10;
 		Engine.Prefabs["FootPrint"] = go => Layout.AddChild(go, "Print");
 		Add<NurturingResourceManager>(managers, "NurturingResourceManager");
+		// The feeling icon over the player's head, which the player's needs and love states show and hide.
+		GameObject feelings = Box(managers, "NurturingIcons", Vector3.zero, Vector3.one, Layer("NurturingIcons"));
+		feelings.AddComponent<NurturingIconHandler>().Icons = new[] { "Hunger", "Thirst", "Love", "Tired" }.Select(need => Layout.AddChild(feelings, need)).ToArray();
 		GameObject feedback = Layout.AddChild(managers, "ArtistFeedback");
 		ArtistFeedbackManager artist = feedback.AddComponent<ArtistFeedbackManager>();
 		artist.mFPSLabel = Add<UILabel>(feedback, "FPS");

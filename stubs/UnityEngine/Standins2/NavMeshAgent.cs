@@ -1,5 +1,6 @@
-// Stand-in for the engine's NavMeshAgent: walks its transform in a straight line to the destination, put on the
-// navmesh, at its speed each frame. See README.
+// Stand-in for the engine's NavMeshAgent: walks its transform on the navmesh in a straight line to the destination
+// at its speed each frame, arriving at rest; told to stop on the way, it brakes at its acceleration. See
+// README.
 namespace UnityEngine
 {
 	public class NavMeshAgent : Behaviour, IFrameTick
@@ -7,6 +8,7 @@ namespace UnityEngine
 		private Vector3 mDestination;
 
 		public float speed { get; set; } = 3.5f;
+		public float acceleration { get; set; } = 8f;
 		public float stoppingDistance { get; set; }
 		public Vector3 velocity { get; set; }
 		public bool hasPath { get; private set; }
@@ -42,11 +44,10 @@ namespace UnityEngine
 			hasPath = false;
 		}
 
-		// Halts the agent: the path is dropped, so the next SetDestination moves it again.
+		// Halts the agent: the path is dropped (the next SetDestination moves it again) and it brakes to rest.
 		public void Stop()
 		{
 			hasPath = false;
-			velocity = Vector3.zero;
 		}
 
 		public bool Warp(Vector3 newPosition)
@@ -73,6 +74,9 @@ namespace UnityEngine
 		{
 			if (!hasPath)
 			{
+				float slower = Mathf.Max(velocity.magnitude - acceleration * deltaTime, 0f);
+				velocity = slower > 0f ? velocity.normalized * slower : Vector3.zero;
+				transform.position += velocity * deltaTime;
 				return;
 			}
 			Vector3 offset = mDestination - transform.position;
@@ -81,7 +85,8 @@ namespace UnityEngine
 			if (step > 0f)
 			{
 				Vector3 move = offset / distance * step;
-				transform.position += move;
+				NavMeshHit onMesh;
+				transform.position = NavMesh.SamplePosition(transform.position + move, out onMesh, 2f, walkableMask) ? onMesh.position : transform.position + move;
 				velocity = deltaTime > 0f ? move / deltaTime : Vector3.zero;
 				if (updateRotation && (move.x != 0f || move.z != 0f))
 				{

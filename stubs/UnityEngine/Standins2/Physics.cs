@@ -46,7 +46,8 @@ namespace UnityEngine
 			return hits.OrderBy(hit => hit.distance).ToArray();
 		}
 
-		// Where the ray enters the box (slab method); a ray starting inside it does not hit it.
+		// Where the ray enters the box (slab method); a ray starting inside it does not hit it, one starting on its
+		// face does.
 		static bool Enter(Ray ray, Bounds box, out float distance, out Vector3 normal)
 		{
 			distance = 0f;
@@ -72,8 +73,8 @@ namespace UnityEngine
 				}
 				far = Math.Min(far, Math.Max(t1, t2));
 			}
-			distance = near;
-			return near >= 0f && near <= far;
+			distance = Math.Max(near, 0f);
+			return near >= -1e-4f && near <= far;
 		}
 
 		// The contact step, run once a frame after things have moved: pairs with a rigidbody on one side that

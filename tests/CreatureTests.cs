@@ -1,0 +1,84 @@
+using UnityEngine;
+using Xunit;
+
+public class CreatureTests : EngineTest
+{
+	static eControlSystem Control(DinoBehavior dino)
+	{
+		return dino.GetComponent<DinoNavigationHandler>().GetCurrentControlSystem();
+	}
+
+	[Fact]
+	public void NpcFollowsThePlayerGreetsItWhenMetAndWandersBackHomeWhenTheyReachItsPaddock()
+	{
+		DinoBehavior player = StartGame(PlayerManager.DinosaurType.Oviraptor);
+		DinoBehavior npc = PlayerManager.Get().GetDinoByType(PlayerManager.DinosaurType.Cerasinops);
+		Assert.Equal(eControlSystem.eFollowPlayer, Control(npc));
+		RunSeconds(20);
+		Assert.InRange(Vector3.Distance(npc.transform.position, player.transform.position), 2f, 4f);
+
+		// The player touches it: it greets the player with love, then follows again.
+		player.WarpNavMeshAgentPosition(npc.transform.position + new Vector3(0.5f, 0, 0));
+		RunFrames(3);
+		Assert.True(npc.IsDinoMeetAFriend);
+		Assert.True(npc.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Love"));
+		RunSeconds(3);
+		Assert.Equal(eControlSystem.eFollowPlayer, Control(npc));
+
+		// Led back into its paddock, just past its middle, it comes home and wanders there.
+		Vector3 home = GameObject.Find("CerasinopsPaddock").transform.position;
+		Vector3 way = (home - npc.transform.position).normalized;
+		player.WarpNavMeshAgentPosition(home + way * 2);
+		for (int i = 0; i < 25 * 30 && Control(npc) != eControlSystem.eWander; i++)
+		{
+			Engine.RunFrame();
+		}
+		Assert.Equal(eControlSystem.eWander, Control(npc));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AdultGreetsTheBabyThatComesNear()
+	{
+		DinoBehavior player = StartGame();
+		GameObject adult = GameObject.Find("AdultCerasinops");
+		Animator animator = adult.GetComponent<Animator>();
+		player.WarpNavMeshAgentPosition(adult.transform.position + new Vector3(2.5f, 0, 0));
+		RunFrames(2);
+		Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Greet"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void BugFleesHidesWhenCaughtAndFollowsThePlayerAfterTheThirdChase()
+	{
+		DinoBehavior player = StartGame();
+		BugBehavior bug = GameObject.Find("Bug").GetComponent<BugBehavior>();
+		Renderer body = bug.GetComponentInChildren<SkinnedMeshRenderer>();
+
+		// Chased, it runs away until six units off, then wanders again.
+		Vector3 at = bug.transform.position;
+		player.WarpNavMeshAgentPosition(at + new Vector3(1.5f, 0, 0));
+		RunSeconds(2);
+		Assert.InRange(Vector3.Distance(bug.transform.position, player.transform.position), 5f, 7f);
+		Assert.True(bug.transform.position.x < at.x - 4);
+
+		// Caught, it hides until the player is gone.
+		player.WarpNavMeshAgentPosition(bug.transform.position + new Vector3(0.5f, 0, 0));
+		RunFrames(3);
+		Assert.False(body.enabled);
+		player.WarpNavMeshAgentPosition(bug.transform.position + new Vector3(20, 0, 0));
+		RunFrames(3);
+		Assert.True(body.enabled);
+		Assert.False(bug.IsPlayerMyFriend());
+
+		// The third chase makes a friend of it, which follows the player.
+		player.WarpNavMeshAgentPosition(bug.transform.position + new Vector3(1.5f, 0, 0));
+		RunSeconds(2);
+		Assert.True(bug.IsPlayerMyFriend());
+		player.WarpNavMeshAgentPosition(bug.transform.position + new Vector3(1.5f, 0, 0));
+		RunFrames(2);
+		Assert.Same(player, bug.GetFollowingDino());
+		Assert.Empty(Engine.Exceptions);
+	}
+}
