@@ -76,7 +76,7 @@ public static partial class GameLevel
 		map.AddComponent<MapViewHandler>().MiniMapCollider = map.AddComponent<BoxCollider>();
 		Add<Camera>(map, "_NJGMapRenderer");
 		Add<MiniMapManager>(ui, "MiniMapManager");
-		Add<CameraManager>(ui, "CameraManager");
+		Add<CameraManager>(ui, "CameraManager").ChaseGameCamera.CamRig = Layout.AddChild(ui, "ChaseCameraRig").transform;
 		Add<UILabel>(ui, "CurrentCameraLabel");
 		InputManager input = Add<InputManager>(ui, "InputManager");
 		input.SwipeParameters = new SwipeParameters();
