@@ -47,6 +47,12 @@ public static partial class GameLevel
 		}
 		AddAdult(world, PlayerManager.DinosaurType.Cerasinops, new Vector3(-20, 0, 15));
 		AddBug(world, new Vector3(10, 0, -15));
+		AddBoats(world);
+		// The paddock's own dinosaur, poked with a tap through the paddock camera.
+		GameObject cuddled = At(world, "PaddockCerasinops", new Vector3(80, 0, -60));
+		cuddled.AddComponent<CapsuleCollider>();
+		cuddled.AddComponent<Animator>();
+		cuddled.AddComponent<DinoPaddockBehavior>().DinosaurType = PlayerManager.DinosaurType.Cerasinops;
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Danger, new Vector3(0, 0, -40));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.DangerStop, new Vector3(0, 0, -30));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Sting, new Vector3(30, 0, -30));
@@ -204,6 +210,27 @@ public static partial class GameLevel
 		GameObject prop = At(world, "BoulderProp", new Vector3(-20, 0, -20));
 		prop.AddComponent<PickupProp>().PickupSequenceRange = 1.5f;
 		Box(prop, "BoulderTrigger", prop.transform.position, Vector3.one, Layer("NurturingIcons")).collider.isTrigger = true;
+	}
+
+	// The river's boat line: its stations (triggers tagged BoatStation) are the points of its path, and it puts a
+	// boat (the prefab it loads by name) at each.
+	static void AddBoats(GameObject world)
+	{
+		Engine.Prefabs["BoatBehavior"] = boat =>
+		{
+			boat.AddComponent<NavMeshAgent>().speed = 3;
+			Layout.Add<ParticleEmitter>(boat, "Wake");
+			boat.AddComponent<BoatBehavior>();
+		};
+		GameObject line = Layout.AddChild(world, "BoatManager");
+		line.AddComponent<PatrolPathDefinition>();
+		foreach (Vector3 at in new[] { new Vector3(-100, 0, -60), new Vector3(-100, 0, 60) })
+		{
+			GameObject station = Box(line, "BoatStation", at, new Vector3(4, 2, 4));
+			station.tag = "BoatStation";
+			station.collider.isTrigger = true;
+		}
+		line.AddComponent<BoatManager>().RailCameraController = Layout.AddChild(world, "RailCameraController");
 	}
 
 	// An adult of a kind, who greets a baby that comes near.
