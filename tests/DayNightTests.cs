@@ -20,7 +20,7 @@ public class DayNightTests : EngineTest
 		Assert.Equal((15 * 60, 3), (night.PlaySessionLength, night.DayCount));
 
 		// Longer frames, so that a quarter of an hour passes quickly; the day's lighting holds until nightfall.
-		Engine.FrameTime = 0.25f;
+		Engine.FrameTime = 0.5f;
 		RunSeconds(745);
 		float dayFog = RenderSettings.fogEndDistance;
 		Assert.Equal(dayFog, RenderSettings.fogEndDistance);

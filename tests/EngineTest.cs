@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -41,30 +42,22 @@ public abstract class EngineTest : IDisposable
 		Engine.RunFrame();
 	}
 
-	// The way into the game level as a player takes it: boots (unless the front end is up), makes a profile in the parents' corner, gives it the
-	// dinosaur hatched (as the hatching would), then does what dinosaur select does on Play, and runs frames until
-	// the level has loaded and OnGameSceneLoaded has set the player up.
+	// The way into the game level as a player takes it: boots (unless the front end is up), makes a profile in the
+	// parents' corner with Cerasinops and the dinosaur hatched (as the hatching saves them), picks that dinosaur on
+	// dinosaur select and plays, and runs frames until the level has loaded and OnGameSceneLoaded has set it up.
 	protected static DinoBehavior StartGame(PlayerManager.DinosaurType dinosaur = PlayerManager.DinosaurType.Cerasinops)
 	{
 		if (Application.loadedLevelName != "DinoFrontEnd")
 		{
 			Boot();
 		}
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
-		AdultSettings.Get.AddNewAccount();
-		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
-		create.UserNameLabel.value = "Mia";
-		create.UserAgeLabel.value = "6";
-		create.CreateUserProfile();
-		foreach (DinoData data in UserProfileManager.Get.Users[0].DinoDataArray)
-		{
-			data.mHatched |= data.mDinoType == dinosaur || data.mDinoType == PlayerManager.DinosaurType.Cerasinops;
-		}
+		UserProfile profile = ProfileTests.AddProfile("Mia", "6");
+		ProfileTests.Hatch(profile, PlayerManager.DinosaurType.Cerasinops);
+		ProfileTests.Hatch(profile, dinosaur);
 		TitleScreenMenuHandler.Get().OnPressPlayButton();
-		Assert.Equal(MenuManager.MenuType.DinoSelect, MenuManager.Get.ActiveMenuType);
-		UserProfileManager.Get.SetDinoNotNewlyHatched(dinosaur);
-		SceneManager.Get.LoadGameScene();
-		GameManager.Get().SetInitialDinosaur(dinosaur);
+		DinoSelectScreenMenuHandler select = MenuManager.Get.GetComponentInChildren<DinoSelectScreenMenuHandler>();
+		select.CenterHandler.CenterOn(select.DraggableDinos.First(card => card.TypeOfDinosaur == dinosaur).transform);
+		select.HandleClickPlay();
 		for (int i = 0; i < 30 && (PlayerManager.Get() == null || CameraManager.Get().GetCameraMode() != CameraMode.ReverseDirectSteadyCameraParameters_3); i++)
 		{
 			Engine.RunFrame();
