@@ -1,12 +1,13 @@
-// The game level's world: ground and areas, the profile's dinosaurs at their paddocks and start positions, an adult
-// and a bug, the resources they use (food, water, a nest, a fossil and a prop), the music triggers and the managers
-// that look them up. Positions are on a flat ground whose top is y = 0; sizes are the objects' scales.
+// The game level's world: ground and areas, the profile's dinosaurs at their paddocks and start positions, an adult,
+// a bug and a paddock dinosaur, the resources they use (food, water, a nest, a fossil and a prop), landmarks, the
+// boat line, the music triggers and ambient sounds, and the managers that look them up. Positions are on a flat
+// ground whose top is y = 0; sizes are the objects' scales.
 using System.Linq;
 using UnityEngine;
 
 public static partial class GameLevel
 {
-	public static readonly PlayerManager.DinosaurType[] Dinosaurs = Enumerable.Range(1, 8).Select(i => (PlayerManager.DinosaurType)i).ToArray();
+	static readonly PlayerManager.DinosaurType[] Dinosaurs = Enumerable.Range(1, 8).Select(i => (PlayerManager.DinosaurType)i).ToArray();
 
 	static int Layer(string name)
 	{
@@ -14,13 +15,13 @@ public static partial class GameLevel
 	}
 
 	// A type's paddock, where its dinosaur lives, in a row north of the start positions.
-	public static Vector3 PaddockOf(PlayerManager.DinosaurType type)
+	static Vector3 PaddockOf(PlayerManager.DinosaurType type)
 	{
 		return new Vector3(((int)type - 4) * 20, 0, 40);
 	}
 
 	// Where ChapterManager puts the player at the start of a day ("<type>startpos").
-	public static Vector3 StartOf(PlayerManager.DinosaurType type)
+	static Vector3 StartOf(PlayerManager.DinosaurType type)
 	{
 		return new Vector3(((int)type - 4) * 6, 0, 0);
 	}
