@@ -50,7 +50,7 @@ public class DarwinTests : EngineTest
 	// The child taps Darwin's button on the HUD; the question builder's window opens.
 	internal static void OpenQuestionBuilder()
 	{
-		GameObject.Find("DarwinButton").SendMessage("OnClick");
+		GameObject.Find("ExplorationUI/DarwinButton").SendMessage("OnClick");
 		RunSeconds(1);
 	}
 
@@ -154,7 +154,7 @@ public class DarwinTests : EngineTest
 			RunUntil(() => finished > 1, 10);
 			RunSeconds(0.5f);
 			Assert.Null(bubble.MessageOnDisplay);
-			GameObject.Find("ExitButton").SendMessage("OnClick");
+			GameObject.Find("KAIUI/ExitButton").SendMessage("OnClick");
 			RunSeconds(1);
 			Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
 			OpenQuestionBuilder();
