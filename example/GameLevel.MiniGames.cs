@@ -1,5 +1,5 @@
 // The game level's mini-games, each where its code looks for its parts: the lava-boulder bowling lane, the rival's
-// chase and the race course, the river boats and their stations, the musical boneyard and the music teacher, the
+// chase and the race course, the boat line's camera triggers, the musical boneyard and the music teacher, the
 // scary cave, the volcano with its boulder and catapult, the lava slide and the beehive. They stand apart from the
 // world's middle, on the flat ground; sizes are the objects' world sizes. Art is blank placeholders.
 using System.Linq;
@@ -13,7 +13,7 @@ public static partial class GameLevel
 		GameObject boneyard = AddBoneyard(world, new Vector3(100, 0, 100));
 		AddMusicTeacher(world, ui, new Vector3(-100, 0, 100));
 		AddChase(world, ui, new Vector3(-100, 0, -100), boneyard);
-		AddBoats(world, new Vector3(0, 0, -150));
+		AddBoatCameras(world);
 		AddScaryCave(world, new Vector3(150, 0, 0));
 		AddVolcano(world, new Vector3(-150, 0, 0));
 		AddLavaSlide(world, new Vector3(0, 0, 150));
@@ -243,32 +243,16 @@ public static partial class GameLevel
 		strike.IconTween = Add<TweenScale>(strike.StrikeTweenRoot, "Icon");
 	}
 
-	// The river's boat stations, west and east, each a trigger the dinosaur boards at and a point of the boats'
-	// round path; a boat (the prefab BoatManager loads by name) waits at each. On the way east a trigger turns the
-	// camera to a sight from the boat, and one at the far station turns it back.
-	static void AddBoats(GameObject world, Vector3 at)
+	// On the boat line's way from its first station to its second, a trigger turns the camera to a sight from the
+	// boat, and one by the second station turns it back.
+	static void AddBoatCameras(GameObject world)
 	{
-		Prefab("BoatBehavior", boat =>
-		{
-			boat.AddComponent<NavMeshAgent>().speed = 6;
-			Layout.Add<ParticleEmitter>(boat, "Wake");
-			BoatOrientationHandler rocking = Layout.Add<BoatOrientationHandler>(boat, "Hull");
-			rocking.MaxFrecuency = 2;
-			rocking.MaxDelay = 4;
-			rocking.RotationSpeed = 1;
-			rocking.RotationFactor = new Vector3(3, 0, 3);
-			boat.AddComponent<BoatBehavior>();
-		});
-		GameObject stations = At(world, "BoatStations", at);
-		stations.AddComponent<PatrolPathDefinition>();
-		foreach (float x in new[] { -15f, 15f })
-		{
-			Trigger(stations, x < 0 ? "WestStation" : "EastStation", at + new Vector3(x, 0, 0), new Vector3(4, 2, 4)).tag = "BoatStation";
-		}
-		stations.AddComponent<BoatManager>();
-		GameObject sight = At(world, "RiverSight", at + new Vector3(0, 2, 20));
-		Trigger(world, "BoatCameraSight", at + new Vector3(-4, 0, 0), new Vector3(2, 4, 6)).AddComponent<BoatCameraTrigger>().Target = sight.transform;
-		Trigger(world, "BoatCameraReset", at + new Vector3(12, 0, 0), new Vector3(1, 4, 6)).AddComponent<BoatCameraTrigger>().ResetCamera = true;
+		Transform line = world.transform.FindChild("BoatManager");
+		Vector3 from = line.GetChild(0).position;
+		Vector3 to = line.GetChild(1).position;
+		GameObject sight = At(world, "RiverSight", Vector3.Lerp(from, to, 0.3f) + new Vector3(20, 2, 0));
+		Trigger(world, "BoatCameraSight", Vector3.Lerp(from, to, 0.2f), new Vector3(6, 4, 2)).AddComponent<BoatCameraTrigger>().Target = sight.transform;
+		Trigger(world, "BoatCameraReset", Vector3.Lerp(from, to, 0.9f), new Vector3(6, 4, 1)).AddComponent<BoatCameraTrigger>().ResetCamera = true;
 	}
 
 	// The scary cave: its mouth is the trigger of its cutscene, which shows the cave through its camera's one take

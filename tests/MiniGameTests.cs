@@ -129,12 +129,12 @@ public class MiniGameTests : EngineTest
 		DinoBehavior player = StartGame();
 		BoatBehavior boat = GameObject.Find("boat_0").GetComponent<BoatBehavior>();
 		BoatBehavior other = GameObject.Find("boat_1").GetComponent<BoatBehavior>();
-		Vector3 west = GameObject.Find("WestStation").transform.position;
-		Vector3 east = GameObject.Find("EastStation").transform.position;
-		Assert.Equal((west, east), (boat.transform.position, other.transform.position));
+		Transform line = GameObject.Find("BoatManager").transform;
+		Vector3 first = line.GetChild(0).position;
+		Vector3 second = line.GetChild(1).position;
 
-		// Walked onto the west station, the dinosaur boards the boat there (counted) and the boats warn.
-		Drive(player, west + new Vector3(0, 0, -3), 30);
+		// Walked onto the first station, the dinosaur boards the boat there (counted) and the boats warn.
+		Drive(player, first - (second - first).normalized * 3, 30);
 		Assert.True(boat.IsOccupied);
 		Assert.Equal(boat.transform.position, player.transform.position);
 		Assert.Equal(1, Count("eBoatRide"));
@@ -146,15 +146,15 @@ public class MiniGameTests : EngineTest
 		RunSeconds(3.5f);
 		Assert.False(boat.IsBoatInStation);
 		Assert.False(BoatManager.Get.IsMindTheGap);
-		RunSeconds(1.5f);
+		RunSeconds(9);
 		Assert.Equal(boat.transform.position, player.transform.position);
 		Assert.Equal(CameraMode.LookAtFromBoat, CameraManager.Get().GetCameraMode());
 
-		// At the east station the dinosaur gets off and has its controls back; the boats have changed stations.
-		RunSeconds(5);
-		Assert.Equal((east, west), (boat.transform.position, other.transform.position));
+		// At the second station the dinosaur gets off and has its controls back; the boats have changed stations.
+		RunSeconds(31);
+		Assert.Equal((second, first), (boat.transform.position, other.transform.position));
 		Assert.False(boat.IsOccupied);
-		Assert.InRange(Vector3.Distance(player.transform.position, east), 0f, 1f);
+		Assert.InRange(Vector3.Distance(player.transform.position, second), 0f, 1f);
 		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
 		Assert.False(ControlSystem.IsControlLocked);
 		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());

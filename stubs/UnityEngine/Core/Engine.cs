@@ -51,6 +51,7 @@ namespace UnityEngine
 		static List<GameObject> sObjects = new List<GameObject>();
 		static List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
 		static List<Component> sTicked = new List<Component>();
+		internal static List<Collider> sColliders = new List<Collider>();
 		static List<Coroutine> sCoroutines = new List<Coroutine>();
 		static List<InvokeEntry> sInvokes = new List<InvokeEntry>();
 		static List<KeyValuePair<Object, float>> sDestroyQueue = new List<KeyValuePair<Object, float>>();
@@ -85,6 +86,7 @@ namespace UnityEngine
 			sObjects.Clear();
 			sBehaviours.Clear();
 			sTicked.Clear();
+			sColliders.Clear();
 			sCoroutines.Clear();
 			sInvokes.Clear();
 			sDestroyQueue.Clear();
@@ -210,6 +212,10 @@ namespace UnityEngine
 			{
 				sTicked.Add(c);
 			}
+			if (c is Collider collider)
+			{
+				sColliders.Add(collider);
+			}
 			if (c is MonoBehaviour mb)
 			{
 				sBehaviours.Add(mb);
@@ -255,9 +261,10 @@ namespace UnityEngine
 					}
 				}
 			}
+			// An object a script switched off as it woke (as StorybookRoot does) keeps its children asleep.
 			foreach (Transform child in go.transform)
 			{
-				if (child.gameObject.mActiveSelf)
+				if (child.gameObject.mActiveSelf && go.activeInHierarchy == nowActive)
 				{
 					ActiveChanged(child.gameObject, nowActive);
 				}
@@ -299,6 +306,10 @@ namespace UnityEngine
 		{
 			c.mDestroyed = true;
 			sTicked.Remove(c);
+			if (c is Collider collider)
+			{
+				sColliders.Remove(collider);
+			}
 			if (c is MonoBehaviour mb)
 			{
 				sBehaviours.Remove(mb);
@@ -410,6 +421,12 @@ namespace UnityEngine
 		static void RunMessage(MonoBehaviour mb, string name)
 		{
 			Invoke(mb, name, null);
+		}
+
+		// Whether a script on the object has the message.
+		internal static bool Receives(GameObject go, string name)
+		{
+			return go.mComponents.Any(c => c is MonoBehaviour mb && !mb.mDestroyed && FindMethod(mb.GetType(), name) != null);
 		}
 
 		internal static bool SendMessage(GameObject go, string name, object[] args)
