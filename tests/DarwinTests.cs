@@ -122,6 +122,8 @@ public class DarwinTests : EngineTest
 		Directory.CreateDirectory(Path.GetDirectoryName(index));
 		File.WriteAllText(index, "<StorybookManagerData><CurrentChapter>1</CurrentChapter></StorybookManagerData>");
 		DinoBehavior player = StartGame();
+		// First Darwin tells that the rival Dromiceiomimus, a friend from the start, follows.
+		RunFramesUntil(() => BubbleTextHandler.Get().MessageOnDisplay == null, 5);
 		int finished = 0;
 		EventHandler count = (sender, args) => finished++;
 		Acapela.Get().DidFinishSpeaking += count;
