@@ -256,8 +256,9 @@ public static partial class GameLevel
 	}
 
 	// The scary cave: its mouth is the trigger of its cutscene, which shows the cave through its camera's one take
-	// with a kind's model of the visitor and one of its monsters, then puts the visitor back outside. At the mouth
-	// the fog starts to thicken towards the cave's centre; a trigger further out clears it.
+	// (the camera the cave's photo is taken with) with a kind's model of the visitor and one of its monsters, then
+	// puts the visitor back outside. At the mouth the fog starts to thicken towards the cave's centre; a trigger
+	// further out clears it.
 	static void AddScaryCave(GameObject world, Vector3 at)
 	{
 		GameObject cave = Trigger(world, "ScaryCave", at + new Vector3(0, 1, 0), new Vector3(4, 2, 2));
@@ -278,9 +279,9 @@ public static partial class GameLevel
 		cutscene._respawnPosition = At(cave, "CaveRespawn", at + new Vector3(0, 0, -4)).transform;
 		GameObject take = Layout.AddChild(cave, "CaveTake");
 		take.AddComponent<CutsceneVariation>();
-		GameObject shot = At(take, "CaveCamera", at + new Vector3(0, 2, 4));
+		GameObject shot = At(take, "ScaryCaveCamera", at + new Vector3(0, 2, 4));
 		shot.AddComponent<Camera>();
-		Clip(shot, "CaveCamera", 6);
+		Clip(shot, "ScaryCaveCamera", 6);
 		shot.AddComponent<CutsceneItemHandler>();
 		cutscene.AnimationObject = At(cave, "CaveMonsters", at + new Vector3(0, 0, 12));
 		cutscene.AnimationObject.AddComponent<Animation>();

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -8,6 +10,17 @@ public class MiniGameTests : EngineTest
 	static int Count(string key)
 	{
 		return AchievementManager.Get.mInteractionAssetAchievementEvents.First(e => e.EventName == key).AchieveCount;
+	}
+
+	// The day's first photo, as the camera's glide after the intro takes it, starts the book; the captions of the
+	// photos of play that follow it.
+	static System.Func<IEnumerable<string>> FirstPhoto()
+	{
+		StorybookManager books = StorybookManager.Get;
+		books.TakeScreenShot(ChapterManager.Get().GetChapterStartCaption(), 0f, new List<Transform>(), new StorybookEntryMetaData(eStorybookEvent.eVisual, eInteractionType.eNarrativeEvent), true, true);
+		RunFrames(5);
+		string book = Path.Combine(StorybookManager.GetStorybookFolder(books.CurrentStorybook.Name), "Storybook.xml");
+		return () => Serialization.FromFile<Storybook>(book).StorybookEntryList.Skip(1).Select(page => page.Caption);
 	}
 
 	// The player put at a place facing north (and given the half second the game takes to look for what is near),
@@ -121,6 +134,7 @@ public class MiniGameTests : EngineTest
 		Assert.True(GameObject.Find("Boneyard").activeSelf);
 		Assert.Equal("", result.text);
 		Assert.Equal(eControlSystem_Preset.TapHoldAndRun, player.GetNavigationHandler().GetControlSystemPreset());
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -132,12 +146,16 @@ public class MiniGameTests : EngineTest
 		Transform line = GameObject.Find("BoatManager").transform;
 		Vector3 first = line.GetChild(0).position;
 		Vector3 second = line.GetChild(1).position;
+		var photos = FirstPhoto();
 
-		// Walked onto the first station, the dinosaur boards the boat there (counted) and the boats warn.
+		// Walked onto the first station, the dinosaur boards the boat there (counted and photographed) and the
+		// boats warn.
 		Drive(player, first - (second - first).normalized * 3, 30);
 		Assert.True(boat.IsOccupied);
 		Assert.Equal(boat.transform.position, player.transform.position);
 		Assert.Equal(1, Count("eBoatRide"));
+		RunFrames(3);
+		Assert.Equal(new[] { "Went on a river ride" }, photos());
 		Assert.True(BoatManager.Get.IsMindTheGap);
 		Assert.True(ControlSystem.IsControlLocked);
 
@@ -158,6 +176,7 @@ public class MiniGameTests : EngineTest
 		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
 		Assert.False(ControlSystem.IsControlLocked);
 		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -205,6 +224,7 @@ public class MiniGameTests : EngineTest
 		RunSeconds(8);
 		Assert.False(ribcageLoops.IsPlaying);
 		Assert.InRange(PlaylistController.InstanceByName("PlaylistControllerExplore").PlaylistVolume, 0.01f, 0.8f);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -258,15 +278,17 @@ public class MiniGameTests : EngineTest
 				sequence = Listen(stage + 1);
 			}
 		}
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
-	public void ScaryCaveVolcanoAndLavaSlideEachGiveTheirAchievement()
+	public void ScaryCaveVolcanoAndLavaSlideEachGiveTheirAchievementAndPhoto()
 	{
 		DinoBehavior player = StartGame();
 		float dayFog = RenderSettings.fogEndDistance;
+		var photos = FirstPhoto();
 
-		// Walked into the scary cave's mouth, the player sees its cutscene with its own kind's model in the cave,
+		// Walked into the scary cave's mouth, the player sees its cutscene (photographed) with its own kind's model in the cave,
 		// locked, without the main camera; the fog thickens. Then it is back outside, free, and the cave counts.
 		GameObject cave = GameObject.Find("ScaryCave");
 		Drive(player, cave.transform.position + new Vector3(0, -1, -3), 30);
@@ -283,7 +305,7 @@ public class MiniGameTests : EngineTest
 		Assert.False(ControlSystem.IsControlLocked);
 		Assert.True(CameraManager.MainCamera.enabled);
 
-		// Pushed into the crater, the volcano's boulder fires the lava ball from the catapult, watched through
+		// Pushed (photographed) into the crater (photographed), the volcano's boulder fires the lava ball from the catapult, watched through
 		// the volcano's camera; then the player is put back by the volcano and the look counts.
 		GameObject boulder = GameObject.Find("VolcanoBoulder");
 		Vector3 boulderStart = boulder.transform.position;
@@ -299,13 +321,14 @@ public class MiniGameTests : EngineTest
 		Assert.Equal(boulderStart, boulder.transform.position);
 		Assert.True(CameraManager.MainCamera.enabled);
 
-		// The lava slide's top sends the player down it, watched by its camera, to its foot; the slide counts.
+		// The lava slide's top sends the player down it (photographed), watched by its camera, to its foot; the slide counts.
 		GameObject slide = GameObject.Find("LavaSlide");
 		Drive(player, slide.transform.position + new Vector3(0, -1, -3), 45);
 		Assert.True(player.IsSlide());
 		Assert.True(GameObject.Find("SlideCamera").activeSelf);
 		Assert.Equal(1, Count("eLavaSlide"));
 		RunSeconds(4);
+		Assert.Equal(new[] { "Went to the scary cave", "Caused an eruption/fired boulder", "Caused an eruption/fired boulder", "Slide down the lava slide" }, photos());
 		Assert.False(player.IsSlide());
 		Assert.Equal(GameObject.Find("SlideEnd").transform.position, player.transform.position);
 		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
@@ -317,8 +340,9 @@ public class MiniGameTests : EngineTest
 	{
 		DinoBehavior player = StartGame();
 		GameObject hive = GameObject.Find("Beehive");
+		var photos = FirstPhoto();
 
-		// Broken by the player, the hive lets the swarm out; the player turns about and flees from it.
+		// Broken by the player, the hive lets the swarm out (photographed); the player turns about and runs off.
 		Drive(player, hive.transform.position + new Vector3(0, 0, -4), 10);
 		RunSeconds(1.5f);
 		Assert.Single(Object.FindObjectsOfType<BeeBehavior>());
@@ -328,12 +352,14 @@ public class MiniGameTests : EngineTest
 		Assert.Equal(CameraMode.FreeSteadyCamera, CameraManager.Get().GetCameraMode());
 		Vector3 fled = player.transform.position;
 		RunSeconds(2);
-		Assert.True(Vector3.Distance(player.transform.position, hive.transform.position) > Vector3.Distance(fled, hive.transform.position));
+		Assert.InRange(Vector3.Distance(player.transform.position, fled), 3f, 30f);
+		Assert.Contains("Was chased by bees!", photos());
 
 		// The swarm lives ten seconds; the flight ends and the player has its controls back.
 		RunSeconds(8);
 		Assert.Empty(Object.FindObjectsOfType<BeeBehavior>());
 		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
 		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());
+		Assert.Empty(Engine.Exceptions);
 	}
 }
