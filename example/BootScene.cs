@@ -35,7 +35,6 @@ public static class BootScene
 		managers.AddComponent<AchievementManager>();
 		managers.AddComponent<RedemptionCodesManager>();
 		managers.AddComponent<EmailManager>();
-		managers.AddComponent<StateMachineManager>();
 		managers.AddComponent<TutorialUIManager>();
 		GameObject music = new GameObject("MusicManager");
 		music.transform.parent = managers.transform;

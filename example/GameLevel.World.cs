@@ -306,7 +306,7 @@ public static partial class GameLevel
 		Add<SoundManager>(managers, "SoundManager").SoundPrefabs = new[] { new SoundUnitsPrefabs { SountUnitPrefab = Prefab("SoundUnit", FillSoundUnit), AmountToBuffer = 3 } };
 		Add<SFXManager>(managers, "SFXManager");
 		Add<InventoryManager>(managers, "InventoryManager");
-		Add<FossilPickupManager>(managers, "FossilPickupManager");
+		FillFossilManager(Add<FossilPickupManager>(managers, "FossilPickupManager"));
 		ObjectPooler pooler = Add<ObjectPooler>(managers, "ObjectPooler");
 		pooler.PooledObject = "FootPrint";
 		pooler.AmountPooled = 10;
@@ -315,6 +315,7 @@ public static partial class GameLevel
 		// The feeling icon over the player's head, which the player's needs and love states show and hide.
 		GameObject feelings = Box(managers, "NurturingIcons", Vector3.zero, Vector3.one, Layer("NurturingIcons"));
 		feelings.AddComponent<NurturingIconHandler>().Icons = new[] { "Hunger", "Thirst", "Love", "Tired" }.Select(need => Layout.AddChild(feelings, need)).ToArray();
+		feelings.GetComponent<NurturingIconHandler>().ResourceHelperPrefab = Prefab("ResourceHelper", FillResourceHelper);
 		GameObject feedback = Layout.AddChild(managers, "ArtistFeedback");
 		ArtistFeedbackManager artist = feedback.AddComponent<ArtistFeedbackManager>();
 		artist.mFPSLabel = Add<UILabel>(feedback, "FPS");

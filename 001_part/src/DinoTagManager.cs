@@ -142,8 +142,7 @@ public class DinoTagManager : CalletorBehaviour
 		
 		foreach(AgentBehavior agent in AgentBehavior.sAgentBehaviourList)
 		{
-			// A direct cast throws if an agent in the list is not a DinoBehavior.
-			DinoBehavior thisagent = (DinoBehavior)agent;
+			DinoBehavior thisagent = agent as DinoBehavior;
 			if(thisagent != null)
 			{
 				mDinoBehaviourList.Add(thisagent);

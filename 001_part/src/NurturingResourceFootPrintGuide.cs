@@ -84,10 +84,8 @@ public class NurturingResourceFootPrintGuide : CalletorBehaviour
                         pawPrint.transform.position = hitInfo.point + (Vector3.up * 0.025f);
                         pawPrint.transform.rotation = footstep;
                         pawPrint.SetActive(true);
+                        mPawPrintList.Add(pawPrint);
                     }
-                    // The entry is added even when the pool gives back null, and OnDisable would
-                    // then fail on it.
-                    mPawPrintList.Add(pawPrint);
                 }
             }
 

@@ -161,6 +161,10 @@ namespace UnityEngine
 						{
 							f.SetValue(copy, mapped);
 						}
+						else if (f.IsPublic && !typeof(Object).IsAssignableFrom(f.FieldType))
+						{
+							f.SetValue(copy, CopyData(f.GetValue(copy), map));
+						}
 					}
 				}
 			}
@@ -168,6 +172,45 @@ namespace UnityEngine
 			root.transform.SetParentInternal(parent);
 			root.ActivateCopies(original.activeSelf);
 			return root;
+		}
+
+		// A public field's data is the copy's own, as the engine copies what it serializes: lists, arrays and the game's
+		// [Serializable] objects are copied, and references in them into the copied hierarchy point at the copies.
+		static object CopyData(object value, Dictionary<Object, Object> map)
+		{
+			if (value is Object o)
+			{
+				return map.TryGetValue(o, out Object mapped) ? mapped : o;
+			}
+			if (value is Array array)
+			{
+				Array copy = (Array)array.Clone();
+				for (int i = 0; i < copy.Length; i++)
+				{
+					copy.SetValue(CopyData(array.GetValue(i), map), i);
+				}
+				return copy;
+			}
+			Type type = value?.GetType();
+			if (value is System.Collections.IList list && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+			{
+				System.Collections.IList copy = (System.Collections.IList)Activator.CreateInstance(type);
+				foreach (object item in list)
+				{
+					copy.Add(CopyData(item, map));
+				}
+				return copy;
+			}
+			if (type != null && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !type.Assembly.GetName().Name.StartsWith("System"))
+			{
+				object copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				{
+					f.SetValue(copy, CopyData(f.GetValue(copy), map));
+				}
+				return copy;
+			}
+			return value;
 		}
 
 		static GameObject CopyObject(GameObject original, Dictionary<Object, Object> map, List<Component> copies)

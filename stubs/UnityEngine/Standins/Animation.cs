@@ -1,6 +1,8 @@
-// Stand-in for the engine's legacy Animation: clip states run against the frame clock and stop at their length; nothing moves. See README.
+// Stand-in for the engine's legacy Animation: clip states run against the frame clock and stop at their length, calling
+// their clips' events on the way; nothing moves. See README.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -29,6 +31,35 @@ namespace UnityEngine
 	{
 		// Settable: clips carry no data here, so a scene or test gives them their length.
 		public float length { get; set; }
+
+		// The functions the clip calls on its object as it plays past their times.
+		public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+
+		public void AddEvent(AnimationEvent evt)
+		{
+			events = events.Concat(new[] { evt }).ToArray();
+		}
+
+		// Sends each event whose time, repeated every length while the clip loops, lies in (from, to].
+		internal void SendEvents(GameObject go, float from, float to, bool loop)
+		{
+			foreach (AnimationEvent evt in events)
+			{
+				for (float at = evt.time; at <= to && (loop || at == evt.time); at += length > 0f ? length : float.PositiveInfinity)
+				{
+					if (at > from)
+					{
+						Engine.SendMessage(go, evt.functionName, null);
+					}
+				}
+			}
+		}
+	}
+
+	public sealed class AnimationEvent
+	{
+		public float time { get; set; }
+		public string functionName { get; set; }
 	}
 
 	public sealed class AnimationState : TrackedReference
@@ -183,7 +214,9 @@ namespace UnityEngine
 				{
 					continue;
 				}
+				float from = state.time;
 				state.time += deltaTime * state.speed;
+				state.clip.SendEvents(gameObject, from, state.time, state.wrapMode == WrapMode.Loop);
 				if (state.wrapMode == WrapMode.Loop && state.length > 0f)
 				{
 					state.time = Mathf.Repeat(state.time, state.length);

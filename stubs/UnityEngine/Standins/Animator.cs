@@ -1,7 +1,8 @@
 // Stand-in for the engine's Animator: keeps parameters and a current state per layer. Its controller (an asset the
 // start provides) names the layers' states and their transitions: a trigger or bool leads from a state (or any) to
 // another, taken on the next frame (a trigger is used up), and a transition with no parameter is taken when the
-// state has played its length (exit time). No blending or clips: every state lasts one second. See README.
+// state has played its length (exit time). No blending; a state lasts as long as the clip the controller gives it
+// (one second if none), looping, and calls the clip's events as it plays past their times. See README.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -20,6 +21,8 @@ namespace UnityEngine
 	{
 		public List<string> states = new List<string>();
 		public List<(string from, string parameter, string to)> transitions = new List<(string, string, string)>();
+		// The clip a state plays, by state: its length and its events.
+		public Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 	}
 
 	public struct AnimatorStateInfo
@@ -221,7 +224,13 @@ namespace UnityEngine
 
 		void Record(int layer, int fullPathHash, int shortNameHash, float normalizedTime)
 		{
-			mLayerStates[layer] = new AnimatorStateInfo { mFullPathHash = fullPathHash, mShortNameHash = shortNameHash, mLength = kStateLength, mTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * kStateLength };
+			float length = ClipOf(fullPathHash)?.length ?? kStateLength;
+			mLayerStates[layer] = new AnimatorStateInfo { mFullPathHash = fullPathHash, mShortNameHash = shortNameHash, mLength = length, mTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * length };
+		}
+
+		AnimationClip ClipOf(int fullPathHash)
+		{
+			return mController?.clips.FirstOrDefault(clip => StringToHash(clip.Key) == fullPathHash).Value;
 		}
 
 		// Until told to play, layer 0 is in a nameless state that began when the animator first ran.
@@ -253,6 +262,7 @@ namespace UnityEngine
 				AnimatorStateInfo info = mLayerStates[layer];
 				info.mTime += deltaTime;
 				mLayerStates[layer] = info;
+				ClipOf(info.mFullPathHash)?.SendEvents(gameObject, info.mTime - deltaTime, info.mTime, true);
 			}
 		}
 

@@ -58,9 +58,12 @@ namespace UnityEngine
 			return true;
 		}
 
+		// Kept on the navmesh, as the engine keeps an agent it moves.
 		public void Move(Vector3 offset)
 		{
-			transform.position += offset;
+			NavMeshHit onMesh;
+			Vector3 moved = transform.position + offset;
+			transform.position = NavMesh.SamplePosition(moved, out onMesh, 2f, walkableMask) ? onMesh.position : moved;
 		}
 
 		// Nothing blocks the flat navmesh: the ray reaches the target.
