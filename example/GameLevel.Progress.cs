@@ -1,8 +1,9 @@
 // The game level's play-and-progress parts (see GameLevel.cs): the footprint guide a tap on the need icon sends to
-// a resource, the need sliders, the mother to run to, a carcass, the interaction hints; a meadow that counts as
-// terrain, a stalagmite whose find unlocks a hidden fossil, fossils and a quartz to pick up, a rock that breaks into
-// a fossil with the fossil manager's prefabs; the clip events play rests on; the collections and awards screens;
-// the follow-the-leader manager. Positions are on the flat ground of GameLevel.World.cs; art is blank placeholders.
+// a resource, the need sliders, the mother to run to, a carcass, the interaction hints; a meadow and a river that
+// count as terrain and river, a stalagmite whose find unlocks a hidden fossil, fossils and a quartz to pick up, a
+// rock that breaks into a fossil with the fossil manager's prefabs; the clip events play rests on; the collections
+// and awards screens; the follow-the-leader manager and the state machines' manager. Positions are on the flat
+// ground of GameLevel.World.cs; art is blank placeholders.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -99,6 +100,8 @@ public static partial class GameLevel
 	{
 		GameObject meadow = Box(world, "Meadow", MeadowAt - new Vector3(0, 0.495f, 0), new Vector3(4, 1, 8), Layer("Terrain"));
 		meadow.tag = "Terrain";
+		// The river under the boat line (GameLevel.World.cs), which a dinosaur riding the boat counts as reached.
+		Box(world, "RiverNorth", new Vector3(-100, -0.5f, 0), new Vector3(8, 1, 124), Layer("RiverFlow"));
 
 		GameObject stalagmite = Box(world, "Stalagmite", StalagmiteAt + new Vector3(0, 1, 0), new Vector3(2, 2, 2));
 		stalagmite.collider.isTrigger = true;
