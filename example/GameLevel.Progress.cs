@@ -26,14 +26,7 @@ public static partial class GameLevel
 		AddNeeds(world, ui);
 		AddFinds(world);
 		AddClipEvents(world.transform.FindChild("Cerasinops").GetComponent<Animator>().runtimeAnimatorController);
-		// The points of each dinosaur that the photos of its eating, drinking, love and finds frame.
-		foreach (PlayerManager.DinosaurType type in Dinosaurs)
-		{
-			GameObject dino = world.transform.FindChild(type.ToString()).gameObject;
-			StorybookCameraTarget targets = dino.AddComponent<StorybookCameraTarget>();
-			targets.HeadTarget = At(dino, "Head", dino.transform.position + new Vector3(0, 1, 1)).transform;
-			targets.TailTarget = At(dino, "Tail", dino.transform.position + new Vector3(0, 0.5f, -1)).transform;
-		}
+		AddPhotoPoints(world);
 		GameObject menus = ui.transform.FindChild("Menus").gameObject;
 		GameObject prefabs = Layout.AddChild(ui, "Prefabs");
 		prefabs.SetActive(false);
@@ -52,6 +45,18 @@ public static partial class GameLevel
 	{
 		controller.clips["Base Layer.Eat"] = Clip("Eat", 1, (0.5f, "EatFoodPickUp"));
 		controller.clips["Base Layer.Interact"] = Clip("Interact", 1, (0.3f, "OnInteractionAnimBegin"), (0.6f, "OnInteractionAnimEvent"));
+	}
+
+	// The points of each dinosaur that the photos of its eating, drinking, love and finds frame.
+	static void AddPhotoPoints(GameObject world)
+	{
+		foreach (PlayerManager.DinosaurType type in Dinosaurs)
+		{
+			GameObject dino = world.transform.FindChild(type.ToString()).gameObject;
+			StorybookCameraTarget targets = dino.AddComponent<StorybookCameraTarget>();
+			targets.HeadTarget = At(dino, "Head", dino.transform.position + new Vector3(0, 1, 1)).transform;
+			targets.TailTarget = At(dino, "Tail", dino.transform.position + new Vector3(0, 0.5f, -1)).transform;
+		}
 	}
 
 	static AnimationClip Clip(string name, float length, params (float time, string function)[] events)
@@ -88,10 +93,10 @@ public static partial class GameLevel
 	// there and leaves paw prints from the pool behind it.
 	static void FillResourceHelper(GameObject helper)
 	{
-		NurturingResourceHelper resource = helper.AddComponent<NurturingResourceHelper>();
-		resource.CoolDownDuration = 5;
-		helper.AddComponent<ShowNavMeshPath>().fSpeed = 4;
-		helper.GetComponent<ShowNavMeshPath>().mPath = new List<Vector3>();
+		helper.AddComponent<NurturingResourceHelper>().CoolDownDuration = 5;
+		ShowNavMeshPath path = helper.AddComponent<ShowNavMeshPath>();
+		path.fSpeed = 4;
+		path.mPath = new List<Vector3>();
 		NurturingResourceFootPrintGuide prints = Layout.Add<NurturingResourceFootPrintGuide>(helper, "FootPrints");
 		prints.PawPrint = Layout.AddChild(prints.gameObject, "PawPrint");
 	}

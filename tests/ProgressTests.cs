@@ -9,9 +9,25 @@ using Xunit;
 /// </summary>
 public class ProgressTests : EngineTest
 {
+	public override void Dispose()
+	{
+		base.Dispose();
+		Engine.Hosts.Clear();
+	}
+
 	static void Finger(Vector2 position, TouchPhase phase)
 	{
 		Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase, tapCount = 1 } };
+		Engine.RunFrame();
+	}
+
+	// A tap where the main camera sees the point.
+	static void Tap(Vector3 world)
+	{
+		Vector2 at = Camera.main.WorldToScreenPoint(world);
+		Finger(at, TouchPhase.Began);
+		Finger(at, TouchPhase.Ended);
+		Input.touches = new Touch[0];
 		Engine.RunFrame();
 	}
 
@@ -51,6 +67,11 @@ public class ProgressTests : EngineTest
 	static void RunUntilShown(NotificationMessageView view)
 	{
 		Play(() => view.gameObject.activeSelf, 30);
+	}
+
+	static void AssertNear(Vector3 expected, Vector3 actual)
+	{
+		Assert.InRange(Vector3.Distance(expected, actual), 0f, 0.1f);
 	}
 
 	static T Find<T>(string name) where T : Component
@@ -133,10 +154,10 @@ public class ProgressTests : EngineTest
 		ExplorationUIMenuHandler hud = MenuManager.Get.ExplorationUI;
 		hud.GotoCollection();
 		CollectionsScreenMenuHandler collections = MenuManager.Get.GetComponentInChildren<CollectionsScreenMenuHandler>();
-		var items = collections.Table.GetComponentsInChildren<CollectableDragItem>().Select(item => (item.Icon.mainTexture.name, item.Tick.activeSelf, item.NewIcon.activeSelf)).ToArray();
+		var items = collections.Table.GetComponentsInChildren<CollectableDragItem>().Select(item => (key: item.Icon.mainTexture.name, found: item.Tick.activeSelf, isNew: item.NewIcon.activeSelf)).ToArray();
 		Assert.Equal(4, items.Length);
-		Assert.Equal(new[] { fossil, "mineral_quartz" }.OrderBy(key => key), items.Where(item => item.Item2).Select(item => item.name).OrderBy(key => key));
-		Assert.All(items, item => Assert.Equal(item.Item2, item.Item3));
+		Assert.Equal(new[] { fossil, "mineral_quartz" }.OrderBy(key => key), items.Where(item => item.found).Select(item => item.key).OrderBy(key => key));
+		Assert.All(items, item => Assert.Equal(item.found, item.isNew));
 		collections.GoBack();
 		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
 		Assert.False(hud.NewlyCollectionsCounter.transform.parent.gameObject.activeSelf);
@@ -208,20 +229,6 @@ public class ProgressTests : EngineTest
 		Assert.Empty(Engine.Exceptions);
 	}
 
-	static void AssertNear(Vector3 expected, Vector3 actual)
-	{
-		Assert.InRange(Vector3.Distance(expected, actual), 0f, 0.1f);
-	}
-
-	static void Tap(Vector3 world)
-	{
-		Vector2 at = Camera.main.WorldToScreenPoint(world);
-		Finger(at, TouchPhase.Began);
-		Finger(at, TouchPhase.Ended);
-		Input.touches = new Touch[0];
-		Engine.RunFrame();
-	}
-
 	// With two days a chapter and an e-mail address set in the parents' corner: the level's load starts the
 	// chapter's first day, with the player at her start, the chapter's book made, the titles shown, then the book's
 	// description, then Darwin's turn. Eating, the first chapter's goal, completes it with the celebration: the
@@ -288,7 +295,6 @@ public class ProgressTests : EngineTest
 		Assert.Equal(1, StorybookManager.Get.CurrentChapter);
 		RunUntil(() => centre.Emails.Count > 0, 10);
 		Assert.Equal("parent@home.example", Assert.Single(centre.Emails).address);
-		Engine.Hosts.Clear();
 	}
 
 	// Left idle, the dinosaur goes into its attract after the idle time, and a tap ends it at once. The
