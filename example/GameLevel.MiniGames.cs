@@ -39,7 +39,10 @@ public static partial class GameLevel
 		ChaseEvent chaseEvent = chase.AddComponent<ChaseEvent>();
 		PlayerManager.DinosaurType rivalType = PlayerManager.DinosaurType.Dromiceiomimus;
 		AddPaddock(world, rivalType);
-		AddDinosaur(world, rivalType, world.transform.FindChild("NavTarget").gameObject, DinosaurController());
+		// It shares the dinosaurs' controller, whose slap clip hits between its two events.
+		RuntimeAnimatorController controller = world.transform.FindChild(PlayerManager.DinosaurType.Cerasinops.ToString()).GetComponent<Animator>().runtimeAnimatorController;
+		controller.clips["InteractLayer.AIInteract"] = Clip("AIInteract", 1, (0.2f, "OnStartSlap"), (0.6f, "OnStopSlap"));
+		AddDinosaur(world, rivalType, world.transform.FindChild("NavTarget").gameObject, controller);
 		foreach (string part in new[] { "Area", "Paddock", "" })
 		{
 			world.transform.FindChild(rivalType + part).position += at + new Vector3(-40, 0, 0) - PaddockOf(rivalType);
@@ -73,9 +76,8 @@ public static partial class GameLevel
 			Trigger(course, "Checkpoint" + i, at + new Vector3(0, 0, 10 + i * 6), new Vector3(8, 2, 1), Layer("BabyDinosaur")).AddComponent<RaceWaypoint>().FinishPoint = i == 2;
 		}
 		Add<UILabel>(ui, "RaceCountdown");
-		// The chase's camera orbits the player on a rig of its own.
+		// The chase's camera orbits the player, a little above it and behind.
 		ChaseMiniGameCamera camera = ui.transform.FindChild("CameraManager").GetComponent<CameraManager>().ChaseGameCamera;
-		camera.CamRig = Layout.AddChild(world, "ChaseCameraRig").transform;
 		camera.TargetOffset = new Vector3(0, 1, 0);
 		camera.CameraOffset = new Vector3(0, 3, -8);
 	}
@@ -340,7 +342,7 @@ public static partial class GameLevel
 	{
 		GameObject hive = At(world, "Beehive", at);
 		hive.AddComponent<PickupProp>().PickupSequenceRange = 1.5f;
-		Clip(hive, "PickupPropAnim", 1.5f, ("SpawnPickup", 0.3f), ("AnimationEnded", 1.5f));
+		Clip(hive, "PickupPropAnim", 1.5f, ("SpawnPickup", 0.4f), ("AnimationEnded", 1.5f));
 		hive.AddComponent<PickupPropAnimHandler>().PossiblePayoffList = new System.Collections.Generic.List<PayoffProperties>
 		{
 			new PayoffProperties { NumberToSpawn = 1, Percentage = 100, SpawnConfig = eSpawnConfig.eOrigin, FixedOffset = new Vector3(0, 1.5f, -2), Prefab = Prefab("BeeSwarm", go => go.AddComponent<BeeBehavior>()) },

@@ -57,14 +57,6 @@ public static partial class GameLevel
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Danger, new Vector3(0, 0, -40));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.DangerStop, new Vector3(0, 0, -30));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Sting, new Vector3(30, 0, -30));
-		GameObject ambient = Layout.AddChild(world, "AmbientSounds");
-		ambient.AddComponent<AmbientSoundHandler>();
-		foreach (string sound in new[] { "Birds", "Wind" })
-		{
-			GameObject source = Layout.AddChild(ambient, sound);
-			source.AddComponent<AudioSource>().clip = new AudioClip { name = sound, length = 20 };
-			source.AddComponent<AmbientSound>();
-		}
 	}
 
 	// The paddock: a raised patch of ground that tells a dinosaur's area, and a trigger that tells it is home.
@@ -138,9 +130,8 @@ public static partial class GameLevel
 	// The dinosaurs' animator controller. Each layer starts in its first state (the base layer in Idle, another in
 	// an empty one); each action's parameter leads from any state to the state DinoAnimationHandler's data lists
 	// for it ("Base Layer.<action>" where the data lists none). The short actions go back to their layer's first
-	// state once played; the sleep trigger, asleep, wakes the dinosaur up, and waking up ends in Idle. The interaction
-	// clip starts the prop's animation and then strikes; the rival's slap hits between its two events. Turned about,
-	// a dinosaur flees until told to stop.
+	// state once played; the sleep trigger, asleep, wakes the dinosaur up, and waking up ends in Idle. Turned about, a
+	// dinosaur flees until told to stop.
 	static readonly PlayerManager.ActionType[] sOneShots =
 	{
 		PlayerManager.ActionType.Interact, PlayerManager.ActionType.Sneeze, PlayerManager.ActionType.DontLikeIt,
@@ -173,12 +164,6 @@ public static partial class GameLevel
 			if (sOneShots.Contains(parameter.Type))
 			{
 				controller.transitions.Add((state, null, controller.states.First(s => s.StartsWith(layer + "."))));
-			}
-			if (parameter.Type == PlayerManager.ActionType.Interact || parameter.Type == PlayerManager.ActionType.AIInteract)
-			{
-				bool slap = parameter.Type == PlayerManager.ActionType.AIInteract;
-				controller.events.Add((state, 0.2f, slap ? "OnStartSlap" : "OnInteractionAnimBegin"));
-				controller.events.Add((state, 0.6f, slap ? "OnStopSlap" : "OnInteractionAnimEvent"));
 			}
 			if (parameter.Type == PlayerManager.ActionType.AboutTurn)
 			{
@@ -325,7 +310,7 @@ public static partial class GameLevel
 		Add<SoundManager>(managers, "SoundManager").SoundPrefabs = new[] { new SoundUnitsPrefabs { SountUnitPrefab = Prefab("SoundUnit", FillSoundUnit), AmountToBuffer = 3 } };
 		Add<SFXManager>(managers, "SFXManager");
 		Add<InventoryManager>(managers, "InventoryManager");
-		Add<FossilPickupManager>(managers, "FossilPickupManager");
+		FillFossilManager(Add<FossilPickupManager>(managers, "FossilPickupManager"));
 		ObjectPooler pooler = Add<ObjectPooler>(managers, "ObjectPooler");
 		pooler.PooledObject = "FootPrint";
 		pooler.AmountPooled = 10;
@@ -334,6 +319,7 @@ public static partial class GameLevel
 		// The feeling icon over the player's head, which the player's needs and love states show and hide.
 		GameObject feelings = Box(managers, "NurturingIcons", Vector3.zero, Vector3.one, Layer("NurturingIcons"));
 		feelings.AddComponent<NurturingIconHandler>().Icons = new[] { "Hunger", "Thirst", "Love", "Tired" }.Select(need => Layout.AddChild(feelings, need)).ToArray();
+		feelings.GetComponent<NurturingIconHandler>().ResourceHelperPrefab = Prefab("ResourceHelper", FillResourceHelper);
 		GameObject feedback = Layout.AddChild(managers, "ArtistFeedback");
 		ArtistFeedbackManager artist = feedback.AddComponent<ArtistFeedbackManager>();
 		artist.mFPSLabel = Add<UILabel>(feedback, "FPS");

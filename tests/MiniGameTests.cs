@@ -340,23 +340,34 @@ public class MiniGameTests : EngineTest
 	{
 		DinoBehavior player = StartGame();
 		GameObject hive = GameObject.Find("Beehive");
-		var photos = FirstPhoto();
 
-		// Broken by the player, the hive lets the swarm out (photographed); the player turns about and runs off.
+		// Broken by the player, the hive lets the swarm out. (The day's first photo comes after the photo of the
+		// break was asked for, so that the book is free for the swarm's.)
 		Drive(player, hive.transform.position + new Vector3(0, 0, -4), 10);
-		RunSeconds(1.5f);
+		for (int i = 0; i < 90 && Object.FindObjectsOfType<BeeBehavior>().Length == 0; i++)
+		{
+			Engine.RunFrame();
+		}
+		var photos = FirstPhoto();
 		Assert.Single(Object.FindObjectsOfType<BeeBehavior>());
 		Assert.Equal(1, Count("eBeeSwarm"));
+
+		// The player turns about and runs off, and the swarm is photographed.
 		RunSeconds(1);
 		Assert.Equal(eControlSystem.eFlee, player.GetNavigationHandler().GetCurrentControlSystem());
 		Assert.Equal(CameraMode.FreeSteadyCamera, CameraManager.Get().GetCameraMode());
 		Vector3 fled = player.transform.position;
-		RunSeconds(2);
-		Assert.InRange(Vector3.Distance(player.transform.position, fled), 3f, 30f);
-		Assert.Contains("Was chased by bees!", photos());
+		float farthest = 0;
+		for (int i = 0; i < 16; i++)
+		{
+			RunSeconds(0.5f);
+			farthest = Mathf.Max(farthest, Vector3.Distance(player.transform.position, fled));
+		}
+		Assert.InRange(farthest, 3f, 100f);
+		Assert.Equal(new[] { "Was chased by bees!" }, photos());
 
 		// The swarm lives ten seconds; the flight ends and the player has its controls back.
-		RunSeconds(8);
+		RunSeconds(3);
 		Assert.Empty(Object.FindObjectsOfType<BeeBehavior>());
 		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
 		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());

@@ -1,7 +1,8 @@
-// Stand-in for the engine's legacy Animation: clip states run against the frame clock, send their clips' events as
-// they pass them and stop at their length; nothing moves. See README.
+// Stand-in for the engine's legacy Animation: clip states run against the frame clock and stop at their length, calling
+// their clips' events on the way; nothing moves. See README.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -28,21 +29,37 @@ namespace UnityEngine
 
 	public sealed class AnimationClip : Object
 	{
-		// Settable: clips carry no data here, so a scene or test gives them their length and events.
+		// Settable: clips carry no data here, so a scene or test gives them their length.
 		public float length { get; set; }
-		internal List<AnimationEvent> mEvents = new List<AnimationEvent>();
+
+		// The functions the clip calls on its object as it plays past their times.
+		public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
 
 		public void AddEvent(AnimationEvent evt)
 		{
-			mEvents.Add(evt);
+			events = events.Concat(new[] { evt }).ToArray();
+		}
+
+		// Sends each event whose time, repeated every length while the clip loops, lies in (from, to].
+		internal void SendEvents(GameObject go, float from, float to, bool loop)
+		{
+			foreach (AnimationEvent evt in events)
+			{
+				for (float at = evt.time; at <= to && (loop || at == evt.time); at += length > 0f ? length : float.PositiveInfinity)
+				{
+					if (at > from)
+					{
+						Engine.SendMessage(go, evt.functionName, null);
+					}
+				}
+			}
 		}
 	}
 
-	// A message the clip sends to its object's scripts when its time is passed.
 	public sealed class AnimationEvent
 	{
-		public string functionName { get; set; }
 		public float time { get; set; }
+		public string functionName { get; set; }
 	}
 
 	public sealed class AnimationState : TrackedReference
@@ -197,15 +214,9 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				float before = state.time;
+				float from = state.time;
 				state.time += deltaTime * state.speed;
-				foreach (AnimationEvent evt in state.clip.mEvents.ToArray())
-				{
-					if (evt.time > Mathf.Min(before, state.time) && evt.time <= Mathf.Max(before, state.time))
-					{
-						Engine.SendMessage(gameObject, evt.functionName, null);
-					}
-				}
+				state.clip.SendEvents(gameObject, from, state.time, state.wrapMode == WrapMode.Loop);
 				if (state.wrapMode == WrapMode.Loop && state.length > 0f)
 				{
 					state.time = Mathf.Repeat(state.time, state.length);

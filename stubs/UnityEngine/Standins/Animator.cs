@@ -1,8 +1,9 @@
 // Stand-in for the engine's Animator: keeps parameters and a current state per layer. Its controller (an asset the
 // start provides) names the layers' states and their transitions: a trigger or bool leads from a state (or any) to
 // another, taken on the next frame (a trigger is used up), and a transition with no parameter is taken when the
-// state has played its length (exit time), over one frame of transition; its states' events are sent to the animator's object as the state plays
-// past their times. No blending or clips: every state lasts one second. See README.
+// state has played its length (exit time), over one frame of transition. No blending; a state lasts as long as the
+// clip the controller gives it (one second if none), looping, and calls the clip's events as it plays past their
+// times. See README.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -21,8 +22,8 @@ namespace UnityEngine
 	{
 		public List<string> states = new List<string>();
 		public List<(string from, string parameter, string to)> transitions = new List<(string, string, string)>();
-		// The messages its states' clips send to the animator's object as they play past their times.
-		public List<(string state, float time, string message)> events = new List<(string, float, string)>();
+		// The clip a state plays, by state: its length and its events.
+		public Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 	}
 
 	public struct AnimatorStateInfo
@@ -236,7 +237,13 @@ namespace UnityEngine
 		void Record(int layer, int fullPathHash, int shortNameHash, float normalizedTime)
 		{
 			mNext.Remove(layer);
-			mLayerStates[layer] = new AnimatorStateInfo { mFullPathHash = fullPathHash, mShortNameHash = shortNameHash, mLength = kStateLength, mTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * kStateLength };
+			float length = ClipOf(fullPathHash)?.length ?? kStateLength;
+			mLayerStates[layer] = new AnimatorStateInfo { mFullPathHash = fullPathHash, mShortNameHash = shortNameHash, mLength = length, mTime = float.IsInfinity(normalizedTime) ? 0f : normalizedTime * length };
+		}
+
+		AnimationClip ClipOf(int fullPathHash)
+		{
+			return mController?.clips.FirstOrDefault(clip => StringToHash(clip.Key) == fullPathHash).Value;
 		}
 
 		// Until told to play, layer 0 is in a nameless state that began when the animator first ran.
@@ -248,7 +255,7 @@ namespace UnityEngine
 		// While an exit transition is under way (for a frame), the state it leads to.
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
 		{
-			return mNext.TryGetValue(layerIndex, out string next) ? new AnimatorStateInfo { mFullPathHash = StringToHash(next), mShortNameHash = StringToHash(next.Substring(next.LastIndexOf('.') + 1)), mLength = kStateLength } : new AnimatorStateInfo();
+			return mNext.TryGetValue(layerIndex, out string next) ? new AnimatorStateInfo { mFullPathHash = StringToHash(next), mShortNameHash = StringToHash(next.Substring(next.LastIndexOf('.') + 1)), mLength = ClipOf(StringToHash(next))?.length ?? kStateLength } : new AnimatorStateInfo();
 		}
 
 		public bool IsInTransition(int layerIndex)
@@ -266,13 +273,9 @@ namespace UnityEngine
 			foreach (int layer in new List<int>(mLayerStates.Keys))
 			{
 				AnimatorStateInfo info = mLayerStates[layer];
-				float before = info.mTime;
 				info.mTime += deltaTime;
 				mLayerStates[layer] = info;
-				foreach (var evt in mController != null ? mController.events.Where(e => StringToHash(e.state) == info.mFullPathHash && e.time > before && e.time <= info.mTime).ToList() : new List<(string, float, string message)>())
-				{
-					Engine.SendMessage(gameObject, evt.message, null);
-				}
+				ClipOf(info.mFullPathHash)?.SendEvents(gameObject, info.mTime - deltaTime, info.mTime, true);
 			}
 		}
 
