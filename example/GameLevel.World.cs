@@ -248,8 +248,7 @@ public static partial class GameLevel
 		}
 
 		GameObject managers = Layout.AddChild(world, "Managers");
-		Layout.Add<CutsceneManager>(managers, "Cutscenes");
-		Add<HatchingCutsceneHandler>(managers.transform.GetChild(0).gameObject, "Hatching").CurrentCutsceneType = CutsceneHandler.CutsceneType.Hatching;
+		AddCutscenes(Add<CutsceneManager>(managers, "Cutscenes").gameObject);
 		Add<StorybookTextData>(managers, "StorybookTextData");
 		Add<SoundManager>(managers, "SoundManager").SoundPrefabs = new[] { new SoundUnitsPrefabs { SountUnitPrefab = Prefab("SoundUnit", FillSoundUnit), AmountToBuffer = 3 } };
 		Add<SFXManager>(managers, "SFXManager");

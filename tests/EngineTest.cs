@@ -41,10 +41,24 @@ public abstract class EngineTest : IDisposable
 		Engine.RunFrame();
 	}
 
-	// The way into the game level as a player takes it: boots, makes a profile in the parents' corner, gives it the
-	// dinosaur hatched (as the hatching would), then does what dinosaur select does on Play, and runs frames until
-	// the level has loaded and OnGameSceneLoaded has set the player up.
+	// The way into the game level as a player takes it (LoadGame), then the intro cutscene and the camera's glide
+	// down behind the player, which unlock input; play begins with the HUD shown.
 	protected static DinoBehavior StartGame(PlayerManager.DinosaurType dinosaur = PlayerManager.DinosaurType.Cerasinops)
+	{
+		LoadGame(dinosaur);
+		for (int i = 0; i < 600 && InputManager.Get().IsInputLocked; i++)
+		{
+			Engine.RunFrame();
+		}
+		Assert.False(InputManager.Get().IsInputLocked);
+		MenuManager.Get.ShowMenuByType(MenuManager.MenuType.ExplorationUI);
+		return PlayerManager.Get().PlayerBehavior;
+	}
+
+	// Boots, makes a profile in the parents' corner, gives it the dinosaur hatched (as the hatching would), then does
+	// what dinosaur select does on Play, and runs frames until the level has loaded and OnGameSceneLoaded has set the
+	// player up.
+	protected static void LoadGame(PlayerManager.DinosaurType dinosaur)
 	{
 		Boot();
 		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
@@ -67,11 +81,6 @@ public abstract class EngineTest : IDisposable
 			Engine.RunFrame();
 		}
 		Assert.Equal("DinoGame", Application.loadedLevelName);
-		Engine.RunFrame();
-		// Play begins as the end of the intro cutscene begins it: the HUD shown, input unlocked.
-		MenuManager.Get.ShowMenuByType(MenuManager.MenuType.ExplorationUI);
-		InputManager.Get().IsInputLocked = false;
-		return PlayerManager.Get().PlayerBehavior;
 	}
 
 	// Runs frames until the condition holds, for what finishes on other threads (ping, web requests), for at most the

@@ -238,6 +238,10 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.mComponents.ToList())
 			{
+				if (nowActive && c is Animation animation)
+				{
+					animation.Activated();
+				}
 				if (c is MonoBehaviour mb && !mb.mDestroyed)
 				{
 					if (nowActive)

@@ -141,7 +141,8 @@ namespace UnityEngine
 		}
 	}
 
-	// Loads assets from the project's Resources folder (Engine.ResourcesPath): text files as TextAsset, images as Texture2D.
+	// Loads assets from the project's Resources folder (Engine.ResourcesPath): text files as TextAsset, images as Texture2D,
+	// a material (.mat, holding its shader's name) as Material.
 	public static class Resources
 	{
 		static Dictionary<string, Object> sLoaded = new Dictionary<string, Object>();
@@ -202,6 +203,10 @@ namespace UnityEngine
 					texture.LoadImage(bytes);
 					texture.name = name;
 					asset = texture;
+				}
+				else if (Path.GetExtension(file) == ".mat")
+				{
+					asset = new Material(Shader.Find(Encoding.UTF8.GetString(bytes).Trim())) { name = name };
 				}
 				else
 				{

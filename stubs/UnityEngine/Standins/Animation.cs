@@ -1,4 +1,5 @@
-// Stand-in for the engine's legacy Animation: clip states run against the frame clock and stop at their length; nothing moves. See README.
+// Stand-in for the engine's legacy Animation: clip states run against the frame clock, send their clips' events as
+// they pass them and stop at their length; nothing moves. See README.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -27,8 +28,21 @@ namespace UnityEngine
 
 	public sealed class AnimationClip : Object
 	{
-		// Settable: clips carry no data here, so a scene or test gives them their length.
+		// Settable: clips carry no data here, so a scene or test gives them their length and events.
 		public float length { get; set; }
+		internal List<AnimationEvent> mEvents = new List<AnimationEvent>();
+
+		public void AddEvent(AnimationEvent evt)
+		{
+			mEvents.Add(evt);
+		}
+	}
+
+	// A message the clip sends to its object's scripts when its time is passed.
+	public sealed class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
 	}
 
 	public sealed class AnimationState : TrackedReference
@@ -61,6 +75,8 @@ namespace UnityEngine
 		AnimationClip mClip;
 
 		public AnimationCullingType cullingType { get; set; }
+		// As in the engine, the default clip plays when the object becomes active.
+		public bool playAutomatically { get; set; } = true;
 
 		// The default clip: the one set, else the first state's, else a blank placeholder.
 		public AnimationClip clip
@@ -105,6 +121,14 @@ namespace UnityEngine
 		public bool Play()
 		{
 			return Play(clip.name);
+		}
+
+		internal void Activated()
+		{
+			if (enabled && playAutomatically && mClip != null)
+			{
+				Play();
+			}
 		}
 
 		// Plays from the time the game set; a state standing at its end for its direction starts over.
@@ -183,7 +207,15 @@ namespace UnityEngine
 				{
 					continue;
 				}
+				float before = state.time;
 				state.time += deltaTime * state.speed;
+				foreach (AnimationEvent evt in state.clip.mEvents.ToArray())
+				{
+					if (evt.time > Mathf.Min(before, state.time) && evt.time <= Mathf.Max(before, state.time))
+					{
+						Engine.SendMessage(gameObject, evt.functionName, null);
+					}
+				}
 				if (state.wrapMode == WrapMode.Loop && state.length > 0f)
 				{
 					state.time = Mathf.Repeat(state.time, state.length);

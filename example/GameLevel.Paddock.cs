@@ -1,0 +1,254 @@
+// The game level's paddock, Berry Blaster, eggs and cutscenes, where their code looks for them: the HUD's paddock
+// buttons, the petting hints and the gesture recognizer's object; the paint panel with its spray guns, decal editor
+// and a berry to drop; the dinosaurs' petting sparkles, their body's decal and paint materials and the points their
+// photos frame; a paddock dinosaur in the paddock camera's view; an egg of each kind with its hatching set and the
+// naming popup; the intro cutscene and the camera glide after it. Art is blank placeholders.
+using UnityEngine;
+
+public static partial class GameLevel
+{
+	static partial void AddSetPieces(GameObject world, GameObject ui)
+	{
+		Transform menus = ui.transform.FindChild("Menus");
+		PettingGuestureAnimationsHandler hints = AddPaddockMode(world, ui, menus);
+		AddPaintPanel(ui, hints);
+		foreach (PlayerManager.DinosaurType type in Dinosaurs)
+		{
+			GameObject egg = Box(world, type + "Egg", EggOf(type) + Vector3.up, new Vector3(2, 2, 2));
+			egg.collider.isTrigger = true;
+			egg.AddComponent<DinoID>().DinosaurType = type;
+			egg.AddComponent<EggCutsceneTrigger>();
+		}
+		AddNamingPopUp(menus.FindChild("CutsceneMenu").GetComponent<CutsceneMenu>());
+		Add<ProfanityFilter>(ui, "ProfanityFilter");
+	}
+
+	// Where a kind's egg lies: in a row ahead of the start positions, each in front of the kind before it.
+	public static Vector3 EggOf(PlayerManager.DinosaurType type)
+	{
+		return StartOf(type) + new Vector3(-3, 0, 14);
+	}
+
+	// The HUD's ways into the paddock (petting and painting) and back; the petting hints; the object the
+	// point-cloud recognizer sends its gestures to; what each dinosaur needs for petting and painting; and a dinosaur
+	// of the paddock that the paddock camera sees.
+	static PettingGuestureAnimationsHandler AddPaddockMode(GameObject world, GameObject ui, Transform menus)
+	{
+		GameObject hud = menus.FindChild("ExplorationUI").gameObject;
+		Add<SceneChangeButton>(hud, "CuddleCornerButton").NextScene = SceneChangeButton.SceneName.PaddockNurture;
+		Add<SceneChangeButton>(hud, "BerryBlasterButton").NextScene = SceneChangeButton.SceneName.PaddockPaint;
+		GameObject paddockUI = menus.FindChild("PaddockUI").gameObject;
+		Add<SceneChangeButton>(paddockUI, "BackButton").NextScene = SceneChangeButton.SceneName.test_08;
+		GameObject hintRoot = Layout.AddChild(paddockUI, "GestureHints");
+		PettingGuestureAnimationsHandler hints = hintRoot.AddComponent<PettingGuestureAnimationsHandler>();
+		hints.GuesturesAnimatior = Add<Animator>(hintRoot, "HintAnimation");
+		hints.GuesturesAnimatior.runtimeAnimatorController = new RuntimeAnimatorController { states = { "Base Layer.BlendTreeState" } };
+		hints.AnimationNameLabel = Add<UILabel>(hintRoot, "HintName");
+		Add<DinoGestureManager>(ui, "PointCloudGestures");
+
+		foreach (PlayerManager.DinosaurType type in Dinosaurs)
+		{
+			GameObject dino = world.transform.FindChild(type.ToString()).gameObject;
+			dino.layer = Layer("BabyDinosaur");
+			GameObject sparkles = Layout.AddChild(dino, "PettingSparkles");
+			Add<ParticleEmitter>(sparkles, "Particles").emit = false;
+			dino.AddComponent<DinoPettingHandler>().mSparklesObject = sparkles;
+			// The body's first material takes the decal; the second is its colour, which paint tints.
+			dino.transform.FindChild(type.ToString().ToLower() + "_body").GetComponent<SkinnedMeshRenderer>().materials =
+				new[] { new Material(Shader.Find("Decal")), new Material(Shader.Find("Bumped Diffuse")) };
+			dino.AddComponent<DinoDecalHandler>();
+			// The points a photo of its doings frames.
+			StorybookCameraTarget shot = dino.AddComponent<StorybookCameraTarget>();
+			shot.HeadTarget = At(dino, "Head", dino.transform.position + new Vector3(0, 1, 0.5f)).transform;
+			shot.TailTarget = At(dino, "Tail", dino.transform.position + new Vector3(0, 0.5f, -0.5f)).transform;
+		}
+
+		GameObject pet = At(world, "PaddockCerasinops", new Vector3(40, 0, 20));
+		pet.AddComponent<CapsuleCollider>();
+		DinoPaddockBehavior paddockDino = pet.AddComponent<DinoPaddockBehavior>();
+		paddockDino.DinosaurType = PlayerManager.DinosaurType.Cerasinops;
+		Add<PaddockManager>(world, "PaddockManager").mCurrentBehavior = paddockDino;
+		Transform camera = ui.transform.FindChild("PaddockCamera");
+		camera.position = pet.transform.position + new Vector3(0, 1.5f, -5);
+		camera.LookAt(pet.transform.position);
+		return hints;
+	}
+
+	// The Berry Blaster: a panel beside the menus (it shows and hides itself with paint mode) with a spray gun for
+	// each berry colour, the decal editor (decals from Resources' Decals/Textures, a size slider, colour swatches and a
+	// reset button) and a berry to drop on the dinosaur.
+	static void AddPaintPanel(GameObject ui, PettingGuestureAnimationsHandler hints)
+	{
+		GameObject panel = Layout.AddChild(ui, "PaintPanel");
+		PaddockDinoPaintManager paint = panel.AddComponent<PaddockDinoPaintManager>();
+		paint.PaddocGuestureAnimationHandler = hints;
+		paint.PaddockCamera = ui.transform.FindChild("PaddockCamera").camera;
+		paint.PaintSprayEffect = Prefab("PaintSpray", spray =>
+		{
+			spray.AddComponent<ParticleSystem>().duration = 1;
+			Add<ParticleSystem>(spray, "Splash");
+		});
+		paint.PaintSprayPrefab = Prefab("PaintSprayGun", FillSprayGun);
+		GameObject guns = Layout.AddChild(panel, "SprayGuns");
+		paint.PaintGunScrollView = guns.AddComponent<UIScrollView>();
+		paint.PaintGunsCenterHandler = Add<UICenterOnChild>(guns, "Guns");
+		paint.PaintGunsWrapper = Wrapper(panel, "GunArrows", paint.PaintGunsCenterHandler.gameObject);
+
+		GameObject decals = Layout.AddChild(panel, "Decals");
+		DinoDecalManager decalManager = decals.AddComponent<DinoDecalManager>();
+		decalManager.Slider = Add<UISlider>(decals, "Size");
+		GameObject scroll = Layout.AddChild(decals, "DecalScroll");
+		scroll.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
+		GameObject items = Layout.AddChild(scroll, "DecalItems");
+		items.AddComponent<UICenterOnChild>();
+		decalManager.DecalScrollView = items.AddComponent<DecallScrolViewHandler>();
+		decalManager.DecalScrollView.Wrapper = Wrapper(decals, "DecalArrows", items);
+		decalManager.DecalScrollView.DecalPrefab = Prefab("DecalItem", item => item.AddComponent<UIDecalScrollPanelItemHandler>().IconSprite = Add<UISprite>(item, "Icon"));
+		foreach ((string name, Color value) colour in new[] { ("White", Color.white), ("Red", Color.red), ("Green", Color.green), ("Blue", Color.blue), ("Yellow", Color.yellow) })
+		{
+			UISprite swatch = Add<UISprite>(decals, colour.name);
+			swatch.color = colour.value;
+			swatch.gameObject.AddComponent<UIColorDecalItemHandler>();
+		}
+		Add<UIDecalResetButton>(decals, "Reset");
+
+		DragDropBerryItem berry = Add<DragDropBerryItem>(panel, "Berry");
+		berry.gameObject.AddComponent<UISprite>().color = GameManager.Get().BerryColors[BerryColor.PURPLE];
+		berry.mInventoryItem = new InventoryBerry { meInventoryType = eInteractionType.eBerries, ColorOfBerry = BerryColor.PURPLE, mColor = berry.GetComponent<UISprite>().color };
+	}
+
+	static ArrowsBasedScrolViewlWrapper Wrapper(GameObject parent, string name, GameObject list)
+	{
+		ArrowsBasedScrolViewlWrapper wrapper = Add<ArrowsBasedScrolViewlWrapper>(parent, name);
+		wrapper.WrapContent = list.AddComponent<UIWrapContent>();
+		wrapper.CenterOnChild = list.GetComponent<UICenterOnChild>();
+		return wrapper;
+	}
+
+	static void FillSprayGun(GameObject gun)
+	{
+		gun.AddComponent<StoryEvent>();
+		StorybookTextData caption = gun.AddComponent<StorybookTextData>();
+		caption.StorybookEvent = eStorybookEvent.eInteract;
+		caption.StorybookItem = eInteractionType.ePainting;
+		caption.TextIndex = "Blasted with berries";
+		PaintSprayGun spray = gun.AddComponent<PaintSprayGun>();
+		spray.NossleFillSprite = Add<UISprite>(gun, "Nossle");
+		spray.TankFillSprite = Add<UISprite>(gun, "Tank");
+		spray.BerryIcon = Add<UISprite>(gun, "Berry");
+		spray.TankSprayEaseType = iTween.EaseType.linear;
+	}
+
+	static void AddNamingPopUp(CutsceneMenu menu)
+	{
+		GameObject name = Layout.AddChild(menu.gameObject, "DinoNamePopUp");
+		DinoNamePopUphandler popUp = name.AddComponent<DinoNamePopUphandler>();
+		popUp.NameInput = Add<UIInput>(name, "Name");
+		popUp.NameInput.label = Add<UILabel>(name, "NameLabel");
+		popUp.PlayButton = Add<UIButton>(name, "Play");
+		popUp.ErrorMessage = Add<UILabel>(name, "Error");
+		popUp.MaleToggle = Add<UIToggle>(name, "Male");
+		popUp.FemaleToggle = Add<UIToggle>(name, "Female");
+		popUp.MaleToggle.group = popUp.FemaleToggle.group = 2;
+		menu.DinoNamingPopup = popUp;
+	}
+
+	// The cutscenes that CutsceneManager finds under it: the intro and the hatching.
+	static void AddCutscenes(GameObject cutscenes)
+	{
+		AddIntro(cutscenes);
+		AddHatching(cutscenes);
+	}
+
+	// A take of a cutscene: its camera, whose clip's end ends the take, and the other items it plays.
+	static GameObject AddTake(GameObject cutscene, string name, float length, params string[] items)
+	{
+		GameObject take = Layout.AddChild(cutscene, name);
+		take.AddComponent<CutsceneVariation>();
+		GameObject camera = Layout.AddChild(take, name + "Camera");
+		camera.AddComponent<Camera>();
+		Clip(camera, name + "Camera", length);
+		camera.AddComponent<CutsceneItemHandler>();
+		foreach (string item in items)
+		{
+			GameObject prop = Layout.AddChild(take, item);
+			Clip(prop, item, length);
+			prop.AddComponent<CutsceneItemHandler>();
+		}
+		return take;
+	}
+
+	static Animation Clip(GameObject go, string name, float length)
+	{
+		Animation animation = go.AddComponent<Animation>();
+		animation.clip = new AnimationClip { name = name, length = length };
+		return animation;
+	}
+
+	// The intro: the storybook opens with its music, then the camera glides from above the valley down behind the
+	// player (or to the first egg, before Archie has hatched).
+	static void AddIntro(GameObject cutscenes)
+	{
+		GameObject intro = Layout.AddChild(cutscenes, "Intro");
+		StoryBookCutsceneHandler handler = intro.AddComponent<StoryBookCutsceneHandler>();
+		handler.CurrentCutsceneType = CutsceneHandler.CutsceneType.Intro;
+		handler.HideGUI = true;
+		CutsceneSoundHandler sound = intro.AddComponent<CutsceneSoundHandler>();
+		sound.SoundName = string.Empty;
+		sound.PlaylistClip = "Music_Intro";
+		AddTake(intro, "IntroTake", 1, "IntroBook");
+
+		GameObject glide = Layout.AddChild(cutscenes.transform.root.gameObject, "IntroCameraPath");
+		PathCameraToPosition path = glide.AddComponent<PathCameraToPosition>();
+		path.CameraWorldPosition = new Vector3(0, 20, -30);
+		path.CameraWorldRotationEuler = new Vector3(30, 0, 0);
+		path.FOV = 50;
+		path.fDelay = 0;
+		path.TransitionDuration = 7;
+		path.PageTransition = Prefab("PageTransition", page => Clip(page, "PageTurn", 1.8f));
+		handler.NotifyOnEnd = glide;
+	}
+
+	// The hatching: its take, and for each kind the parts HatchingCutsceneHandler picks by DinoHatchingID: the egg
+	// to tap (on the EggShell layer), the breaking egg, the camera (whose clip pauses for the taps), where the player
+	// watches from, the sound and where the hatchling appears.
+	static void AddHatching(GameObject cutscenes)
+	{
+		GameObject hatching = Layout.AddChild(cutscenes, "Hatching");
+		hatching.AddComponent<HatchingCutsceneHandler>().CurrentCutsceneType = CutsceneHandler.CutsceneType.Hatching;
+		AddTake(hatching, "HatchTake", 0.5f);
+		RuntimeAnimatorController shell = new RuntimeAnimatorController { states = { "Base Layer.idle", "Base Layer.Tap" } };
+		shell.transitions.Add((null, "IsPlayerTap", "Base Layer.Tap"));
+		shell.transitions.Add(("Base Layer.Tap", null, "Base Layer.idle"));
+		foreach (PlayerManager.DinosaurType type in Dinosaurs)
+		{
+			Vector3 egg = EggOf(type);
+			GameObject prop = Box(hatching, type + "EggProp", egg + new Vector3(0, 0.5f, 0), new Vector3(0.8f, 1, 0.8f), Layer("EggShell"));
+			HatchPart(prop, type, HatchCutsceneElement.eEggProp);
+			prop.AddComponent<Animator>().runtimeAnimatorController = shell;
+			prop.AddComponent<HatchableEgg>();
+			HatchPart(At(hatching, type + "BreakingEgg", egg), type, HatchCutsceneElement.eAnimatedEgg);
+			GameObject camera = At(hatching, type + "HatchCamera", egg + new Vector3(0, 1.5f, -4));
+			camera.transform.LookAt(egg + new Vector3(0, 0.5f, 0));
+			HatchPart(camera, type, HatchCutsceneElement.eCamera);
+			camera.AddComponent<Camera>();
+			camera.AddComponent<AudioListener>().enabled = false;
+			Clip(camera, type + "Hatch", 4).clip.AddEvent(new AnimationEvent { functionName = "TriggerCameraPause", time = 1 });
+			HatchPart(At(hatching, type + "Watcher", egg + new Vector3(0, 0, -2.5f)), type, HatchCutsceneElement.eCharacter);
+			GameObject sound = At(hatching, type + "HatchSound", egg);
+			HatchPart(sound, type, HatchCutsceneElement.eSoundHandler);
+			CutsceneSoundHandler music = sound.AddComponent<CutsceneSoundHandler>();
+			music.SoundName = "EggHatch";
+			music.SoundSource = sound.transform;
+			music.PlaylistClip = "Music_Hatch";
+			HatchPart(At(hatching, type + "Hatchling", egg + new Vector3(0, 0, 1.5f)), type, HatchCutsceneElement.eSpawnPoint);
+		}
+	}
+
+	static void HatchPart(GameObject go, PlayerManager.DinosaurType type, HatchCutsceneElement element)
+	{
+		DinoHatchingID id = go.AddComponent<DinoHatchingID>();
+		id.DinosaurType = type;
+		id.CutsceneElement = element;
+	}
+}
