@@ -26,7 +26,7 @@ public static partial class GameLevel
 	// Where a kind's egg lies: in a row ahead of the start positions, each in front of the kind before it.
 	public static Vector3 EggOf(PlayerManager.DinosaurType type)
 	{
-		return StartOf(type) + new Vector3(-3, 0, 14);
+		return StartOf(type - 1) + new Vector3(0, 0, 14);
 	}
 
 	// The HUD's ways into the paddock (petting and painting) and back; the petting hints; the object the
