@@ -1,7 +1,7 @@
 // The game level's paddock, Berry Blaster, eggs and cutscenes, where their code looks for them: the HUD's paddock
 // buttons, the petting hints and the gesture recognizer's object; the paint panel with its spray guns, decal editor
 // and a berry to drop; the dinosaurs' petting sparkles, their body's decal and paint materials and the points their
-// photos frame; a paddock dinosaur in the paddock camera's view; an egg of each kind with its hatching set and the
+// photos frame; the paddock camera on the paddock's dinosaur; an egg of each kind with its hatching set and the
 // naming popup; the intro cutscene and the camera glide after it. Art is blank placeholders.
 using UnityEngine;
 
@@ -30,8 +30,8 @@ public static partial class GameLevel
 	}
 
 	// The HUD's ways into the paddock (petting and painting) and back; the petting hints; the object the
-	// point-cloud recognizer sends its gestures to; what each dinosaur needs for petting and painting; and a dinosaur
-	// of the paddock that the paddock camera sees.
+	// point-cloud recognizer sends its gestures to; what each dinosaur needs for petting and painting; the paddock
+	// manager with the paddock's own dinosaur, which the paddock camera looks at.
 	static PettingGuestureAnimationsHandler AddPaddockMode(GameObject world, GameObject ui, Transform menus)
 	{
 		GameObject hud = menus.FindChild("ExplorationUI").gameObject;
@@ -63,14 +63,11 @@ public static partial class GameLevel
 			shot.TailTarget = At(dino, "Tail", dino.transform.position + new Vector3(0, 0.5f, -0.5f)).transform;
 		}
 
-		GameObject pet = At(world, "PaddockCerasinops", new Vector3(40, 0, 20));
-		pet.AddComponent<CapsuleCollider>();
-		DinoPaddockBehavior paddockDino = pet.AddComponent<DinoPaddockBehavior>();
-		paddockDino.DinosaurType = PlayerManager.DinosaurType.Cerasinops;
-		Add<PaddockManager>(world, "PaddockManager").mCurrentBehavior = paddockDino;
+		Transform pet = world.transform.FindChild("PaddockCerasinops");
+		Add<PaddockManager>(world, "PaddockManager").mCurrentBehavior = pet.GetComponent<DinoPaddockBehavior>();
 		Transform camera = ui.transform.FindChild("PaddockCamera");
-		camera.position = pet.transform.position + new Vector3(0, 1.5f, -5);
-		camera.LookAt(pet.transform.position);
+		camera.position = pet.position + new Vector3(0, 1.5f, -5);
+		camera.LookAt(pet.position);
 		return hints;
 	}
 

@@ -1,12 +1,13 @@
-// The game level's world: ground and areas, the profile's dinosaurs at their paddocks and start positions, an adult
-// and a bug, the resources they use (food, water, a nest, a fossil and a prop), the music triggers and the managers
-// that look them up. Positions are on a flat ground whose top is y = 0; sizes are the objects' scales.
+// The game level's world: ground and areas, the profile's dinosaurs at their paddocks and start positions, an adult,
+// a bug and a paddock dinosaur, the resources they use (food, water, a nest, a fossil and a prop), landmarks, the
+// boat line, the music triggers and ambient sounds, and the managers that look them up. Positions are on a flat
+// ground whose top is y = 0; sizes are the objects' scales.
 using System.Linq;
 using UnityEngine;
 
 public static partial class GameLevel
 {
-	public static readonly PlayerManager.DinosaurType[] Dinosaurs = Enumerable.Range(1, 8).Select(i => (PlayerManager.DinosaurType)i).ToArray();
+	static readonly PlayerManager.DinosaurType[] Dinosaurs = Enumerable.Range(1, 8).Select(i => (PlayerManager.DinosaurType)i).ToArray();
 
 	static int Layer(string name)
 	{
@@ -14,13 +15,13 @@ public static partial class GameLevel
 	}
 
 	// A type's paddock, where its dinosaur lives, in a row north of the start positions.
-	public static Vector3 PaddockOf(PlayerManager.DinosaurType type)
+	static Vector3 PaddockOf(PlayerManager.DinosaurType type)
 	{
 		return new Vector3(((int)type - 4) * 20, 0, 40);
 	}
 
 	// Where ChapterManager puts the player at the start of a day ("<type>startpos").
-	public static Vector3 StartOf(PlayerManager.DinosaurType type)
+	static Vector3 StartOf(PlayerManager.DinosaurType type)
 	{
 		return new Vector3(((int)type - 4) * 6, 0, 0);
 	}
@@ -47,9 +48,23 @@ public static partial class GameLevel
 		}
 		AddAdult(world, PlayerManager.DinosaurType.Cerasinops, new Vector3(-20, 0, 15));
 		AddBug(world, new Vector3(10, 0, -15));
+		AddBoats(world);
+		// The paddock's own dinosaur, poked with a tap through the paddock camera.
+		GameObject cuddled = At(world, "PaddockCerasinops", new Vector3(80, 0, -60));
+		cuddled.AddComponent<CapsuleCollider>();
+		cuddled.AddComponent<Animator>();
+		cuddled.AddComponent<DinoPaddockBehavior>().DinosaurType = PlayerManager.DinosaurType.Cerasinops;
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Danger, new Vector3(0, 0, -40));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.DangerStop, new Vector3(0, 0, -30));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Sting, new Vector3(30, 0, -30));
+		GameObject ambient = Layout.AddChild(world, "AmbientSounds");
+		ambient.AddComponent<AmbientSoundHandler>();
+		foreach (string sound in new[] { "Birds", "Wind" })
+		{
+			GameObject source = Layout.AddChild(ambient, sound);
+			source.AddComponent<AudioSource>().clip = new AudioClip { name = sound, length = 20 };
+			source.AddComponent<AmbientSound>();
+		}
 	}
 
 	// The paddock: a raised patch of ground that tells a dinosaur's area, and a trigger that tells it is home.
@@ -57,7 +72,7 @@ public static partial class GameLevel
 	{
 		GameObject patch = Box(world, type + "Area", PaddockOf(type) - new Vector3(0, 0.495f, 0), new Vector3(16, 1, 16), Layer("Terrain"));
 		patch.AddComponent<DinoAreaID>().AreaID = AreaOf(type);
-		GameObject paddock = Box(world, type + "Paddock", PaddockOf(type) + new Vector3(0, 1, 0), new Vector3(12, 2, 12));
+		GameObject paddock = Box(world, type + "Paddock", PaddockOf(type), new Vector3(12, 2, 12));
 		paddock.collider.isTrigger = true;
 		paddock.AddComponent<DinoID>().DinosaurType = type;
 		paddock.AddComponent<PaddockHandler>();
@@ -198,18 +213,45 @@ public static partial class GameLevel
 		Box(prop, "BoulderTrigger", prop.transform.position, Vector3.one, Layer("NurturingIcons")).collider.isTrigger = true;
 	}
 
+	// The river's boat line: its stations (triggers tagged BoatStation) are the points of its path, and it puts a
+	// boat (the prefab it loads by name) at each.
+	static void AddBoats(GameObject world)
+	{
+		Engine.Prefabs["BoatBehavior"] = boat =>
+		{
+			boat.AddComponent<NavMeshAgent>().speed = 3;
+			Layout.Add<ParticleEmitter>(boat, "Wake");
+			boat.AddComponent<BoatBehavior>();
+		};
+		GameObject line = Layout.AddChild(world, "BoatManager");
+		line.AddComponent<PatrolPathDefinition>();
+		foreach (Vector3 at in new[] { new Vector3(-100, 0, -60), new Vector3(-100, 0, 60) })
+		{
+			GameObject station = Box(line, "BoatStation", at, new Vector3(4, 2, 4));
+			station.tag = "BoatStation";
+			station.collider.isTrigger = true;
+		}
+		line.AddComponent<BoatManager>().RailCameraController = Layout.AddChild(world, "RailCameraController");
+	}
+
 	// An adult of a kind, who greets a baby that comes near.
 	static void AddAdult(GameObject world, PlayerManager.DinosaurType type, Vector3 position)
 	{
 		GameObject adult = At(world, "Adult" + type, position);
 		adult.transform.localScale = new Vector3(6, 4, 6);
 		adult.AddComponent<BoxCollider>().isTrigger = true;
-		adult.AddComponent<Animator>();
+		RuntimeAnimatorController greeting = new RuntimeAnimatorController();
+		greeting.states.AddRange(new[] { "Base Layer.Idle", "Base Layer.Greet" });
+		greeting.transitions.Add((null, "IsBaby", "Base Layer.Greet"));
+		greeting.transitions.Add(("Base Layer.Greet", null, "Base Layer.Idle"));
+		adult.AddComponent<Animator>().runtimeAnimatorController = greeting;
 		adult.AddComponent<AudioSource>();
 		StorybookTextData caption = adult.AddComponent<StorybookTextData>();
 		caption.StorybookEvent = eStorybookEvent.eInteract;
 		caption.StorybookItem = eInteractionType.eMom;
 		caption.TextIndex = "Met a grown-up";
+		Box(adult, "DangerZone", position + new Vector3(0, 1, 0), new Vector3(14, 2, 14)).collider.isTrigger = true;
+		adult.transform.FindChild("DangerZone").gameObject.AddComponent<AdultDangerMusicTrigger>().adultDinoType = type;
 		DinoAdultBehavior behavior = adult.AddComponent<DinoAdultBehavior>();
 		behavior.CancelSound1 = "Adult" + type + "Idle";
 		behavior.CancelSound2 = "Adult" + type + "Snore";
@@ -224,6 +266,8 @@ public static partial class GameLevel
 		bug.AddComponent<Rigidbody>().isKinematic = true;
 		bug.AddComponent<Animator>();
 		bug.AddComponent<AudioSource>();
+		Layout.Add<SkinnedMeshRenderer>(bug, "bug_body");
+		Layout.Add<ParticleEmitter>(bug, "Dust");
 		bug.AddComponent<BugBehavior>();
 	}
 
@@ -240,7 +284,10 @@ public static partial class GameLevel
 		GameObject bed = At(world, NightTimeController.GOING_TO_BED_CUTSCENE_OBJECT_NAME, new Vector3(0, 0, -8));
 		GoingToBedCutsceneHandler bedtime = bed.AddComponent<GoingToBedCutsceneHandler>();
 		bedtime.CurrentCutsceneType = CutsceneHandler.CutsceneType.GoingToBed;
-		bed.AddComponent<CutsceneSoundHandler>();
+		CutsceneSoundHandler lullaby = bed.AddComponent<CutsceneSoundHandler>();
+		lullaby.SoundName = "Lullaby";
+		lullaby.SoundSource = bed.transform;
+		lullaby.PlaylistClip = "";
 		GameObject take = Layout.AddChild(bed, "Sleep");
 		take.AddComponent<CutsceneVariation>();
 		GameObject shot = Layout.AddChild(take, "SleepCamera");
@@ -264,6 +311,9 @@ public static partial class GameLevel
 		pooler.AmountPooled = 10;
 		Engine.Prefabs["FootPrint"] = go => Layout.AddChild(go, "Print");
 		Add<NurturingResourceManager>(managers, "NurturingResourceManager");
+		// The feeling icon over the player's head, which the player's needs and love states show and hide.
+		GameObject feelings = Box(managers, "NurturingIcons", Vector3.zero, Vector3.one, Layer("NurturingIcons"));
+		feelings.AddComponent<NurturingIconHandler>().Icons = new[] { "Hunger", "Thirst", "Love", "Tired" }.Select(need => Layout.AddChild(feelings, need)).ToArray();
 		GameObject feedback = Layout.AddChild(managers, "ArtistFeedback");
 		ArtistFeedbackManager artist = feedback.AddComponent<ArtistFeedbackManager>();
 		artist.mFPSLabel = Add<UILabel>(feedback, "FPS");

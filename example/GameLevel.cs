@@ -76,7 +76,7 @@ public static partial class GameLevel
 		map.AddComponent<MapViewHandler>().MiniMapCollider = map.AddComponent<BoxCollider>();
 		Add<Camera>(map, "_NJGMapRenderer");
 		Add<MiniMapManager>(ui, "MiniMapManager");
-		Add<CameraManager>(ui, "CameraManager");
+		Add<CameraManager>(ui, "CameraManager").ChaseGameCamera.CamRig = Layout.AddChild(ui, "ChaseCameraRig").transform;
 		Add<UILabel>(ui, "CurrentCameraLabel");
 		InputManager input = Add<InputManager>(ui, "InputManager");
 		input.SwipeParameters = new SwipeParameters();
@@ -133,9 +133,7 @@ public static partial class GameLevel
 		Layout.AddChild(menus, "PaddockUI").AddComponent<PaddockMenuHandler>();
 
 		// Darwin's speech bubble, for the hints play raises through the tutorial.
-		GameObject bubble = Layout.AddChild(ui, "DarwinBubble");
-		bubble.AddComponent<TweenScale>();
-		bubble.AddComponent<BubbleTextHandler>().mLabel = Add<UILabel>(bubble, "Text");
+		AddBubble(ui);
 
 		GameObject chapterName = Layout.AddChild(ui, "ChapterName");
 		ChapterNameLabelRoot chapterLabels = chapterName.AddComponent<ChapterNameLabelRoot>();
