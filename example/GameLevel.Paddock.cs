@@ -1,8 +1,8 @@
 // The game level's paddock, Berry Blaster, eggs and cutscenes, where their code looks for them: the HUD's paddock
 // buttons, the petting hints and the gesture recognizer's object; the paint panel with its spray guns, decal editor
-// and a berry to drop; the dinosaurs' petting sparkles, their body's decal and paint materials and the points their
-// photos frame; the paddock camera on the paddock's dinosaur; an egg of each kind with its hatching set and the
-// naming popup; the intro cutscene and the camera glide after it. Art is blank placeholders.
+// and a berry to drop; the dinosaurs' petting sparkles and their body's decal and paint materials; the paddock camera
+// on the paddock's dinosaur; an egg of each kind with its hatching set and the naming popup; the intro cutscene and
+// the camera glide after it. Art is blank placeholders.
 using UnityEngine;
 
 public static partial class GameLevel
@@ -23,10 +23,10 @@ public static partial class GameLevel
 		Add<ProfanityFilter>(ui, "ProfanityFilter");
 	}
 
-	// Where a kind's egg lies: in a row ahead of the start positions, each in front of the kind before it.
+	// Where a kind's egg lies: in a row of its own, south-west of the start positions.
 	public static Vector3 EggOf(PlayerManager.DinosaurType type)
 	{
-		return StartOf(type - 1) + new Vector3(0, 0, 14);
+		return new Vector3(-60 + 4 * (int)type, 0, -40);
 	}
 
 	// The HUD's ways into the paddock (petting and painting) and back; the petting hints; the object the
@@ -57,10 +57,6 @@ public static partial class GameLevel
 			dino.transform.FindChild(type.ToString().ToLower() + "_body").GetComponent<SkinnedMeshRenderer>().materials =
 				new[] { new Material(Shader.Find("Decal")), new Material(Shader.Find("Bumped Diffuse")) };
 			dino.AddComponent<DinoDecalHandler>();
-			// The points a photo of its doings frames.
-			StorybookCameraTarget shot = dino.AddComponent<StorybookCameraTarget>();
-			shot.HeadTarget = At(dino, "Head", dino.transform.position + new Vector3(0, 1, 0.5f)).transform;
-			shot.TailTarget = At(dino, "Tail", dino.transform.position + new Vector3(0, 0.5f, -0.5f)).transform;
 		}
 
 		Transform pet = world.transform.FindChild("PaddockCerasinops");
@@ -207,8 +203,8 @@ public static partial class GameLevel
 	}
 
 	// The hatching: its take, and for each kind the parts HatchingCutsceneHandler picks by DinoHatchingID: the egg
-	// to tap (on the EggShell layer), the breaking egg, the camera (whose clip pauses for the taps), where the player
-	// watches from, the sound and where the hatchling appears.
+	// to tap (on the EggShell layer), the breaking egg, the camera (whose clip plays as it is shown and pauses for the
+	// taps), where the player watches from, the sound and where the hatchling appears.
 	static void AddHatching(GameObject cutscenes)
 	{
 		GameObject hatching = Layout.AddChild(cutscenes, "Hatching");
@@ -230,7 +226,9 @@ public static partial class GameLevel
 			HatchPart(camera, type, HatchCutsceneElement.eCamera);
 			camera.AddComponent<Camera>();
 			camera.AddComponent<AudioListener>().enabled = false;
-			Clip(camera, type + "Hatch", 4).clip.AddEvent(new AnimationEvent { functionName = "TriggerCameraPause", time = 1 });
+			Animation shot = Clip(camera, type + "Hatch", 4);
+			shot.playAutomatically = true;
+			shot.clip.AddEvent(new AnimationEvent { functionName = "TriggerCameraPause", time = 1 });
 			HatchPart(At(hatching, type + "Watcher", egg + new Vector3(0, 0, -2.5f)), type, HatchCutsceneElement.eCharacter);
 			GameObject sound = At(hatching, type + "HatchSound", egg);
 			HatchPart(sound, type, HatchCutsceneElement.eSoundHandler);
