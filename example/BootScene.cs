@@ -41,6 +41,17 @@ public static class BootScene
 		GameObject music = new GameObject("MusicManager");
 		music.transform.parent = managers.transform;
 		music.AddComponent<MusicManager>();
+		// The ambient sounds stay for the whole run, as MusicManager silences them on the way back to the menu: they
+		// sleep until the intro cutscene's end switches them on (AmbientSoundHandler.EnableAmbientSounds).
+		GameObject ambient = Layout.AddChild(music, "AmbientSounds");
+		ambient.AddComponent<AmbientSoundHandler>();
+		foreach (string sound in new[] { "Birds", "Wind" })
+		{
+			GameObject source = Layout.AddChild(ambient, sound);
+			source.SetActive(false);
+			source.AddComponent<AudioSource>().clip = new AudioClip { name = sound, length = 20 };
+			source.AddComponent<AmbientSound>();
+		}
 		GameObject masterAudio = Layout.AddChild(managers, "MasterAudio");
 		// Each playlist with its clips (those the game names, and blank others).
 		foreach (string playlist in new[] { "Boat:1", "Cave:1", "Cutscenes:TRexSting", "Danger:2", "Explore:3", "Race:1", "RaceLose:Race_Lose", "RaceWin:Race_Win", "Sting:5" })

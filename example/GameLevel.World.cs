@@ -57,14 +57,6 @@ public static partial class GameLevel
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Danger, new Vector3(0, 0, -40));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.DangerStop, new Vector3(0, 0, -30));
 		AddMusicTrigger(world, MusicTrigger.TriggerType.Sting, new Vector3(30, 0, -30));
-		GameObject ambient = Layout.AddChild(world, "AmbientSounds");
-		ambient.AddComponent<AmbientSoundHandler>();
-		foreach (string sound in new[] { "Birds", "Wind" })
-		{
-			GameObject source = Layout.AddChild(ambient, sound);
-			source.AddComponent<AudioSource>().clip = new AudioClip { name = sound, length = 20 };
-			source.AddComponent<AmbientSound>();
-		}
 	}
 
 	// The paddock: a raised patch of ground that tells a dinosaur's area, and a trigger that tells it is home.
