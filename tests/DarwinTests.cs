@@ -77,7 +77,7 @@ public class DarwinTests : EngineTest
 	}
 
 	[Fact]
-	public void DarwinAnswersTheBuiltQuestionFromTheServiceAndFromTheQuestionTreeWhenTheServiceFails()
+	public void DarwinAnswersTheBuiltQuestionFromTheServiceAndFromTheQuestionTreeWhenTheServiceFailsAndRoutesToWhatTheAnswerNames()
 	{
 		StartGame();
 		RunUntil(() => BRIMENIXClient.Get().PlayerToken != null, 10);
@@ -107,10 +107,23 @@ public class DarwinTests : EngineTest
 		Assert.Null(BubbleTextHandler.Get().MessageOnDisplay);
 		Assert.Equal(1, AchievementManager.Get.mInteractionAssetAchievementEvents.Single(e => e.EventName == "eDarwin").AchieveCount);
 
-		// With the service gone, the answer comes from the question tree.
+		// With the service gone, the answer comes from the question tree. An answer that names a need closes the
+		// builder and sends the footprints to what meets it; one that names a landmark, to the landmark.
 		mConversation.Dispose();
-		Assert.EndsWith("Water is in the river. Let's go and drink!", Ask("Where", "is", "water?"));
+		Assert.EndsWith("Water is in the river. Let's go and drink! #water", Ask("Where", "is", "water?"));
 		Assert.Single(mConversation.Queries);
+		RunSeconds(1);
+		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
+		NurturingResourceHelper footprints = NurturingIconHandler.Get().GetResourceHelper();
+		Assert.Equal(GameObject.Find("GameRoot/Water").transform.position, footprints.GetDestination());
+		OpenQuestionBuilder();
+		Ask("Where", "is", "lava?");
+		RunSeconds(1);
+		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
+		Assert.Equal(GameObject.Find("Landmarks/Volcano").transform.position, NurturingIconHandler.Get().GetResourceHelper().GetDestination());
+		// A question the tree holds no answer for.
+		OpenQuestionBuilder();
+		Assert.EndsWith("No answer available", Ask("Who", "is", "Rex?"));
 		Assert.Empty(Engine.Exceptions);
 	}
 
