@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -53,14 +54,8 @@ public class PaddockTests : EngineTest
 			Finger(new Vector2(400 + towards, 300), TouchPhase.Moved);
 			Gesture(template);
 			Finger(new Vector2(400 + towards, 300), TouchPhase.Ended);
-			string shown = "none";
-			foreach (string state in new[] { "BalanceLeft", "BalanceRight", "RollLeft", "RollRight", "Nope", "Petting", "Sneeze" })
-			{
-				if (animator.GetCurrentAnimatorStateInfo(0).IsName(state))
-				{
-					shown = state;
-				}
-			}
+			string shown = new[] { "BalanceLeft", "BalanceRight", "RollLeft", "RollRight", "Nope", "Petting", "Sneeze" }
+				.FirstOrDefault(state => animator.GetCurrentAnimatorStateInfo(0).IsName(state));
 			RunSeconds(1.5f);
 			return shown;
 		}
