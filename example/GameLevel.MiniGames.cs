@@ -30,7 +30,8 @@ public static partial class GameLevel
 
 	// The rival's chase: the rival waits by its nest, a prop whose every break leaves an Aggro beside it (gone
 	// again after the clean-up time); at three it kicks off the chase on the course, with the Dromiceiomimus as the
-	// opponent, a dinosaur no profile has, wandering in its paddock. The course's checkpoints (layer BabyDinosaur) boost the player (the first is on the start line); its last one is the finish.
+	// opponent, a dinosaur no profile has (so never the player), wandering in its paddock. The course's checkpoints
+	// (layer BabyDinosaur) boost the player (the first is on the start line); its last one is the finish.
 	static void AddChase(GameObject world, GameObject ui, Vector3 at, GameObject boneyard)
 	{
 		ChaseManager chases = Add<ChaseManager>(world, "ChaseManager");

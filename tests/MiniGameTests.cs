@@ -13,14 +13,14 @@ public class MiniGameTests : EngineTest
 	}
 
 	// The day's first photo, as the camera's glide after the intro takes it, starts the book; the captions of the
-	// photos of play that follow it.
+	// photos of play that follow it (the days' photos left out).
 	static System.Func<IEnumerable<string>> FirstPhoto()
 	{
 		StorybookManager books = StorybookManager.Get;
 		books.TakeScreenShot(ChapterManager.Get().GetChapterStartCaption(), 0f, new List<Transform>(), new StorybookEntryMetaData(eStorybookEvent.eVisual, eInteractionType.eNarrativeEvent), true, true);
 		RunFrames(5);
 		string book = Path.Combine(StorybookManager.GetStorybookFolder(books.CurrentStorybook.Name), "Storybook.xml");
-		return () => Serialization.FromFile<Storybook>(book).StorybookEntryList.Skip(1).Select(page => page.Caption);
+		return () => Serialization.FromFile<Storybook>(book).StorybookEntryList.Where(page => page.Metadata.StorybookItem != eInteractionType.eNarrativeEvent).Select(page => page.Caption);
 	}
 
 	// The player put at a place facing north (and given the half second the game takes to look for what is near),

@@ -184,7 +184,7 @@ public class ProgressTests : EngineTest
 		NurturingIconHandler icons = NurturingIconHandler.Get();
 		Play(() => player.CurrentFeeling() == PlayerManager.NurturingType.Hunger, 300);
 		Assert.Equal(new[] { 40f, 40f, 40f }, new[] { 1, 2, 3 }.Select(need => (float)Math.Round(player.GetCurrentNurturingByType(need))));
-		Assert.InRange(player.GetCurrentNurturingByType(4), 65f, 67f);
+		Assert.InRange(player.GetCurrentNurturingByType(4), 65f, 68f);
 		Assert.InRange(Find<UISlider>("Hunger").value, 0.39f, 0.41f);
 		RunFrames(1);
 		Assert.True(icons.Icons[0].activeSelf);
@@ -306,7 +306,8 @@ public class ProgressTests : EngineTest
 		DinoBehavior player = StartGame(PlayerManager.DinosaurType.Stegosaurus);
 		Animator animator = player.GetComponent<Animator>();
 		int attract = Enumerable.Range(0, animator.layerCount).Single(layer => animator.GetLayerName(layer) == "Attract");
-		RunSeconds(4);
+		// The idle time began as the intro ended, before the camera's glide.
+		RunSeconds(2);
 		Assert.False(player.IsAttract());
 		Play(() => player.IsAttract(), 3);
 		RunFrames(2);

@@ -15,8 +15,11 @@ public class SoundTests : EngineTest
 		Assert.Equal(("Music_Explore03", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
 		Assert.Equal(0.8f, Playlist("Explore").PlaylistVolume);
 
+		// The intro silences it; it comes back with the next song 25 seconds after the intro began.
 		DinoBehavior player = StartGame(PlayerManager.DinosaurType.Oviraptor);
-		Assert.Equal("Music_Explore03", Playlist("Explore").CurrentClipName);
+		Assert.False(Playlist("Explore").IsPlaying);
+		RunSeconds(16);
+		Assert.Equal(("Music_Explore02", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
 
 		// Walking into the danger volume fades explore out and danger in.
 		player.WarpNavMeshAgentPosition(new Vector3(0, 0, -40));
@@ -31,7 +34,7 @@ public class SoundTests : EngineTest
 		RunSeconds(11);
 		Assert.False(MusicManager.Get().DangerMusicPlaying);
 		Assert.False(Playlist("Danger").IsPlaying);
-		Assert.Equal(("Music_Explore01", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
+		Assert.Equal(("Music_Explore03", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
 
 		// A sting silences explore, which comes back 45 seconds later.
 		player.WarpNavMeshAgentPosition(new Vector3(30, 0, -30));
@@ -40,7 +43,7 @@ public class SoundTests : EngineTest
 		Assert.StartsWith("Music_Sting", Playlist("Sting").CurrentClipName);
 		Assert.False(Playlist("Explore").IsPlaying);
 		RunSeconds(45);
-		Assert.Equal(("Music_Explore02", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
+		Assert.Equal(("Music_Explore01", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
 
 		// Near an adult of another kind, danger music plays until the player leaves.
 		Vector3 adult = GameObject.Find("AdultCerasinops").transform.position;

@@ -244,6 +244,10 @@ namespace UnityEngine
 		{
 			foreach (Component c in go.mComponents.ToList())
 			{
+				if (nowActive && c is Animation animation)
+				{
+					animation.Activated();
+				}
 				if (c is MonoBehaviour mb && !mb.mDestroyed)
 				{
 					if (nowActive)

@@ -29,7 +29,7 @@ namespace UnityEngine
 
 	public sealed class AnimationClip : Object
 	{
-		// Settable: clips carry no data here, so a scene or test gives them their length.
+		// Settable: clips carry no data here, so a scene or test gives them their length and events.
 		public float length { get; set; }
 
 		// The functions the clip calls on its object as it plays past their times.
@@ -92,6 +92,8 @@ namespace UnityEngine
 		AnimationClip mClip;
 
 		public AnimationCullingType cullingType { get; set; }
+		// Set, the default clip plays when the object becomes active; the level that holds the animation sets it.
+		public bool playAutomatically { get; set; }
 
 		// The default clip: the one set, else the first state's, else a blank placeholder.
 		public AnimationClip clip
@@ -136,6 +138,14 @@ namespace UnityEngine
 		public bool Play()
 		{
 			return Play(clip.name);
+		}
+
+		internal void Activated()
+		{
+			if (enabled && playAutomatically && mClip != null)
+			{
+				Play();
+			}
 		}
 
 		// Plays from the time the game set; a state standing at its end for its direction starts over.
