@@ -105,7 +105,8 @@ public static partial class GameLevel
 		navigation.ControlPresets = new System.Collections.Generic.List<ControlSystemPreset>
 		{
 			Preset(eControlSystem_Preset.ClickAndRun, eControlSystem.ePointAndClick, CameraMode.FollowNavigatingCameraParameters),
-			Preset(eControlSystem_Preset.SmashCops, eControlSystem.eStatic, CameraMode.StandardFixedRotation),
+			// The chase hands the player this preset (ChaseDinoAvatar), so it runs with the pad.
+			Preset(eControlSystem_Preset.SmashCops, eControlSystem.eTankControl, CameraMode.StandardFixedRotation),
 			Preset(eControlSystem_Preset.TapHoldAndRun, eControlSystem.eTankControl, CameraMode.ReverseDirectSteadyCameraParameters_3),
 		};
 		navigation.Tank_Controller.mAccelerationRate = 6;

@@ -69,10 +69,10 @@ public class PlayerTests : EngineTest
 		Assert.Equal(new[]
 		{
 			(eControlSystem_Preset.ClickAndRun, eControlSystem.ePointAndClick, "ClickAndRun"),
-			(eControlSystem_Preset.SmashCops, eControlSystem.eStatic, "SmashCops"),
+			(eControlSystem_Preset.SmashCops, eControlSystem.eTankControl, "SmashCops"),
 			(eControlSystem_Preset.TapHoldAndRun, eControlSystem.eTankControl, "TapHoldAndRun"),
 		}, seen);
 		PlayerManager.Get().DecrementControlPreset();
-		Assert.Equal(eControlSystem.eStatic, navigation.GetCurrentControlSystem());
+		Assert.Equal(eControlSystem_Preset.SmashCops, navigation.GetControlSystemPreset());
 	}
 }
