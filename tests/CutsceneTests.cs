@@ -4,17 +4,6 @@ using Xunit;
 
 public class CutsceneTests : EngineTest
 {
-	// One finger on the screen at a pixel, in the given phase, for the next frame; lifted, it leaves the screen.
-	static void Finger(Vector2 position, TouchPhase phase)
-	{
-		Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase, tapCount = 1 } };
-		Engine.RunFrame();
-		if (phase == TouchPhase.Ended)
-		{
-			Input.touches = new Touch[0];
-		}
-	}
-
 	static void Tap(Vector2 position)
 	{
 		Finger(position, TouchPhase.Began);

@@ -98,6 +98,29 @@ public abstract class EngineTest : IDisposable
 		Assert.Equal(eInternetStatus.INTERNET_UP, InternetMonitor.Get.InternetStatus);
 	}
 
+	// One finger on the screen at a pixel, in the given phase, for the next frame; lifted, it leaves the screen.
+	protected static void Finger(Vector2 position, TouchPhase phase)
+	{
+		Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase, tapCount = 1 } };
+		Engine.RunFrame();
+		if (phase == TouchPhase.Ended)
+		{
+			Input.touches = new Touch[0];
+		}
+	}
+
+	// A finger put on the pad's icon, slid up and held for the frames or until the condition holds, then lifted.
+	protected static void Drive(int frames, Func<bool> until = null)
+	{
+		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
+		Finger(pad, TouchPhase.Began);
+		for (int i = 0; i < frames && (until == null || !until()); i++)
+		{
+			Finger(pad + new Vector2(0, 100), TouchPhase.Moved);
+		}
+		Finger(pad + new Vector2(0, 100), TouchPhase.Ended);
+	}
+
 	protected static void RunFrames(int count)
 	{
 		for (int i = 0; i < count; i++)

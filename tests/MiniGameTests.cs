@@ -24,26 +24,13 @@ public class MiniGameTests : EngineTest
 	}
 
 	// The player put at a place facing north (and given the half second the game takes to look for what is near),
-	// then a finger on the pad's icon slid up and held for the frames.
+	// then driven with the pad for the frames.
 	static void Drive(DinoBehavior player, Vector3 from, int frames)
 	{
 		player.WarpNavMeshAgentPosition(from);
 		player.SetRotation(Quaternion.identity);
 		RunSeconds(0.5f);
-		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
-		Finger(pad, TouchPhase.Began);
-		for (int i = 0; i < frames; i++)
-		{
-			Finger(pad + new Vector2(0, 100), TouchPhase.Moved);
-		}
-		Finger(pad + new Vector2(0, 100), TouchPhase.Ended);
-		Input.touches = new Touch[0];
-	}
-
-	static void Finger(Vector2 position, TouchPhase phase)
-	{
-		Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase, tapCount = 1 } };
-		Engine.RunFrame();
+		Drive(frames);
 	}
 
 	[Fact]

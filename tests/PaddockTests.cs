@@ -17,16 +17,6 @@ public class PaddockTests : EngineTest
 	}
 
 	// One finger on the screen at a pixel, in the given phase, for the next frame; lifted, it leaves the screen.
-	static void Finger(Vector2 position, TouchPhase phase)
-	{
-		Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase, tapCount = 1 } };
-		Engine.RunFrame();
-		if (phase == TouchPhase.Ended)
-		{
-			Input.touches = new Touch[0];
-		}
-	}
-
 	// The point-cloud recognizer's message for a gesture it recognised.
 	static void Gesture(string template)
 	{

@@ -4,26 +4,6 @@ using Xunit;
 
 public class PlayerTests : EngineTest
 {
-	// One finger on the screen at a pixel, in the given phase, for the next frame.
-	static void Finger(Vector2 position, TouchPhase phase)
-	{
-		Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase, tapCount = 1 } };
-		Engine.RunFrame();
-	}
-
-	// A finger put on the pad's icon, slid up and held for the frames, then lifted.
-	static void Drive(int frames)
-	{
-		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
-		Finger(pad, TouchPhase.Began);
-		for (int i = 0; i < frames; i++)
-		{
-			Finger(pad + new Vector2(0, 100), TouchPhase.Moved);
-		}
-		Finger(pad + new Vector2(0, 100), TouchPhase.Ended);
-		Input.touches = new Touch[0];
-	}
-
 	[Fact]
 	public void PlayerDrivesWithThePadAndIsRoutedToThePickupAheadWhenTheFingerLifts()
 	{

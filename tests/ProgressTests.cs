@@ -15,19 +15,12 @@ public class ProgressTests : EngineTest
 		Engine.Hosts.Clear();
 	}
 
-	static void Finger(Vector2 position, TouchPhase phase)
-	{
-		Input.touches = new[] { new Touch { fingerId = 0, position = position, phase = phase, tapCount = 1 } };
-		Engine.RunFrame();
-	}
-
 	// A tap where the main camera sees the point.
 	static void Tap(Vector3 world)
 	{
 		Vector2 at = Camera.main.WorldToScreenPoint(world);
 		Finger(at, TouchPhase.Began);
 		Finger(at, TouchPhase.Ended);
-		Input.touches = new Touch[0];
 		Engine.RunFrame();
 	}
 
@@ -35,15 +28,8 @@ public class ProgressTests : EngineTest
 	// reach ahead, the dinosaur is routed to it.
 	static void DriveUntil(Func<bool> there)
 	{
-		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
-		Finger(pad, TouchPhase.Began);
-		for (int i = 0; i < 900 && !there(); i++)
-		{
-			Finger(pad + new Vector2(0, 100), TouchPhase.Moved);
-		}
+		Drive(900, there);
 		Assert.True(there());
-		Finger(pad + new Vector2(0, 100), TouchPhase.Ended);
-		Input.touches = new Touch[0];
 	}
 
 	// Drives until the dinosaur looks at the pickup or prop (the one the lifted finger routes it to), lifts the

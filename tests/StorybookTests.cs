@@ -106,18 +106,6 @@ public class StorybookTests : EngineTest
 		return StorybookCaptionManager.Get().Lines.SelectMany(l => l.GetComponentsInChildren<Tumbler>()).ToArray();
 	}
 
-	// A finger held on the on-screen pad, slid up: the dinosaur walks ahead for the frames, then stops.
-	static void WalkAhead(int frames)
-	{
-		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
-		foreach (var step in new[] { (pad, TouchPhase.Began) }.Concat(Enumerable.Repeat((pad + new Vector2(0, 100), TouchPhase.Moved), frames)).Append((pad + new Vector2(0, 100), TouchPhase.Ended)))
-		{
-			Input.touches = new[] { new Touch { fingerId = 0, position = step.Item1, phase = step.Item2, tapCount = 1 } };
-			Engine.RunFrame();
-		}
-		Input.touches = new Touch[0];
-	}
-
 	[Fact]
 	public void PhotosOfPlayGoIntoTheChaptersNewBookOnePerEventAndItemAndNoneBeforeTheBookExists()
 	{
@@ -149,7 +137,7 @@ public class StorybookTests : EngineTest
 		Assert.Equal((photo.width, photo.height), (start.SnapWidth, start.SnapHeight));
 
 		// Walking up the hill ahead, the dinosaur is photographed as it gets there.
-		WalkAhead(20);
+		Drive(20);
 		RunFrames(10);
 		Assert.Contains(Pages(folder), p => p.Caption == "Climbed the big hill");
 
