@@ -146,14 +146,16 @@ public class MiniGameTests : EngineTest
 		Assert.True(BoatManager.Get.IsMindTheGap);
 		Assert.True(ControlSystem.IsControlLocked);
 
-		// After the warning both sail on along their path, the dinosaur with its boat, and the camera turns to the
-		// sight on the way.
+		// After the warning both sail on along their path, the dinosaur with its boat over the river, and the camera
+		// turns to the sight on the way.
 		RunSeconds(3.5f);
 		Assert.False(boat.IsBoatInStation);
 		Assert.False(BoatManager.Get.IsMindTheGap);
 		RunSeconds(9);
 		Assert.Equal(boat.transform.position, player.transform.position);
 		Assert.Equal(CameraMode.LookAtFromBoat, CameraManager.Get().GetCameraMode());
+		// Riding over the river reaches it, as walking onto ground reaches terrain.
+		Assert.Equal(1, AchievementManager.Get.mRiverAchievementEvents.Single(e => e.EventName == "RiverNorth").AchieveCount);
 
 		// At the second station the dinosaur gets off and has its controls back; the boats have changed stations.
 		RunSeconds(31);
