@@ -97,6 +97,7 @@ namespace UnityEngine
 			Exceptions.Clear();
 			Prefabs.Clear();
 			Time.Reset();
+			Random.Reset();
 			AudioListener.volume = 1f;
 			QuitRequested = false;
 			PlayerPrefs.Reload();

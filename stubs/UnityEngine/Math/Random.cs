@@ -1,9 +1,15 @@
-// Stand-in for the engine's Random: one shared generator; float ranges include the maximum, int ranges exclude it. See README.
+// Stand-in for the engine's Random: one shared generator, seeded anew by Engine.Reset so that a run from a reset
+// draws the same numbers; float ranges include the maximum, int ranges exclude it. See README.
 namespace UnityEngine
 {
 	public static class Random
 	{
-		private static readonly System.Random mGenerator = new System.Random();
+		private static System.Random mGenerator = new System.Random();
+
+		internal static void Reset()
+		{
+			mGenerator = new System.Random(0);
+		}
 
 		// 0..1, both ends included.
 		public static float value => mGenerator.Next(0, 0x1000001) / (float)0x1000000;
