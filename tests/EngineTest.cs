@@ -121,6 +121,14 @@ public abstract class EngineTest : IDisposable
 		Finger(pad + new Vector2(0, 100), TouchPhase.Ended);
 	}
 
+	// A click: the OnClick message NGUI sends to the object under the finger, here the start's object at the path.
+	protected static void Click(string path)
+	{
+		GameObject button = GameObject.Find(path);
+		Assert.True(button != null, path + " is not on screen");
+		button.SendMessage("OnClick");
+	}
+
 	protected static void RunFrames(int count)
 	{
 		for (int i = 0; i < count; i++)

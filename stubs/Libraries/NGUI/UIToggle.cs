@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIToggle: keeps the checked state; a change calls the handlers wired to onChange once the toggle has
-// started, and switching on a toggle of a group (other than 0) switches off the others of its group. See README.
+// Stand-in for NGUI's UIToggle: keeps the checked state; as it starts, and at each change after that, it calls the
+// handlers wired to onChange, and switching on a toggle of a group (other than 0) switches off the others of its group. See README.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -37,9 +37,11 @@ public class UIToggle : MonoBehaviour
 		}
 	}
 
+	// NGUI's toggle sets its starting state as it starts, which reaches onChange once.
 	void Start()
 	{
 		mStarted = true;
+		EventDelegate.Execute(onChange);
 	}
 
 	// The game sends it by message (AdultSettings.ShowPINLockFromData) to show a saved state.
