@@ -137,7 +137,12 @@ public class PINPad : Menu
 		}
 
 		DebugUtils.LogMessage(MessageFilter.Menu, "PINPad - PIN accepted for {0}", mMode);
-		if (mMode == Mode.LockBeforeGame)
+		// Play goes on as ChangeMenu lets it unlocked: until the first dinosaur is hatched, into the first game.
+		if (mMode == Mode.LockBeforeGame && !UserProfileManager.Get.IsArchieHatched())
+		{
+			TitleScreenMenuHandler.Get().StartInitialGame();
+		}
+		else if (mMode == Mode.LockBeforeGame)
 		{
 			TitleScreenMenuHandler.Get().HandleSuccessfullPlayButtonPress();
 		}
