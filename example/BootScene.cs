@@ -68,10 +68,12 @@ public static class BootScene
 		loading.AddComponent<LoadingScreen>();
 
 		// Before SceneManager, so that its Start (which hides the box) runs before SceneManager's Start can show a message.
+		// A tap on the box (its collider, while it blocks) or on its OK button dismisses it where the message allows.
 		GameObject box = Layout.AddChild(managers, "MessageBox");
 		MessageBox messageBox = box.AddComponent<MessageBox>();
 		messageBox.BackGroundCollider = box.AddComponent<BoxCollider>();
-		messageBox.OkButton = Layout.AddChild(box, "OkButton");
+		EventDelegate.Add(box.AddComponent<UIButton>().onClick, messageBox.OnClickBackground);
+		messageBox.OkButton = GameLevel.OnClick(Layout.AddChild(box, "OkButton"), messageBox.OnClickOk).gameObject;
 		messageBox.MessageTextLabel = Layout.AddChild(box, "Label").AddComponent<UILabel>();
 		messageBox.BackgroundImage = Layout.AddChild(box, "Background");
 		messageBox.BackgroundImage.AddComponent<UISprite>();

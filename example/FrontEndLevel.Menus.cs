@@ -15,27 +15,36 @@ public static partial class FrontEndLevel
 		handler.DinoHatchComponentsRoot = Layout.AddChild(first, "DinoHatch");
 	}
 
-	// The child's settings: the sound options, whose toggle calls its handler when it changes.
+	// The child's settings: its back button, and the sound options, whose toggle and slider call their handlers when
+	// they change.
 	static void AddSettingsScreen(GameObject menus)
 	{
 		GameObject screen = Layout.AddChild(menus, "SettingsScreen");
-		screen.AddComponent<SettingsScreenMenuHandler>().BackButton = Layout.Add<TweenPosition>(screen, "Back");
+		SettingsScreenMenuHandler handler = screen.AddComponent<SettingsScreenMenuHandler>();
+		handler.BackButton = Layout.Add<TweenPosition>(screen, "Back");
+		GameLevel.OnClick(handler.BackButton.gameObject, handler.OnClickBack);
 		GameObject sound = Layout.AddChild(screen, "SoundOptions");
 		SoundOptions options = sound.AddComponent<SoundOptions>();
-		options.MusicToggle = Layout.Add<UIToggle>(sound, "Music");
+		options.MusicToggle = Layout.Control<UIToggle>(sound, "Music");
 		options.MusicToggle.value = true;
 		EventDelegate.Add(options.MusicToggle.onChange, options.UIMusicState);
-		options.SFXSlider = Layout.Add<UISlider>(sound, "Volume");
+		options.SFXSlider = Layout.Control<UISlider>(sound, "Volume");
+		EventDelegate.Add(options.SFXSlider.onChange, options.UISetVolume);
 	}
 
-	// The dinosaur chooser: a card per kind of dinosaur on a horizontal carousel that centres one of them.
+	// The dinosaur chooser: a card per kind of dinosaur on a horizontal carousel that centres one of them (a card
+	// dragged starts the carousel moving), with Back, and Select and Play, which play the centred dinosaur (Select is
+	// enabled only for a hatched one). A card's Rename opens the naming popup; its newly-hatched banner is off until
+	// the card shows a new hatchling.
 	static void AddDinoSelect(GameObject menus)
 	{
 		GameObject select = Layout.AddChild(menus, "DinoSelect");
 		DinoSelectScreenMenuHandler handler = select.AddComponent<DinoSelectScreenMenuHandler>();
 		handler.CurrentMenuType = MenuManager.MenuType.DinoSelect;
 		handler.BackButtonTween = Layout.Add<TweenPosition>(select, "Back");
-		handler.SelectButton = Layout.Add<UIButton>(select, "Select");
+		GameLevel.OnClick(handler.BackButtonTween.gameObject, handler.ButtonBack);
+		handler.SelectButton = GameLevel.OnClick(Layout.AddChild(select, "Select"), handler.HandleClickPlay);
+		GameLevel.OnClick(Layout.AddChild(select, "Play"), handler.TempSelectDino);
 		handler.LeafsRoot = Layout.AddChild(select, "Leafs");
 		GameObject grid = Layout.AddChild(Layout.Add<UIScrollView>(select, "ScrollView").gameObject, "Grid");
 		handler.CenterHandler = grid.AddComponent<UICenterOnChild>();
@@ -44,6 +53,7 @@ public static partial class FrontEndLevel
 			.Where(type => type != PlayerManager.DinosaurType.None).Select(type =>
 		{
 			GameObject card = Layout.AddChild(grid, "DinoUi_" + type);
+			card.AddComponent<BoxCollider>();
 			DinoSelectScreenDraggableDino dino = card.AddComponent<DinoSelectScreenDraggableDino>();
 			dino.TypeOfDinosaur = type;
 			dino.LabelTypeOfDinosaur = Layout.Add<UILabel>(card, "Type");
@@ -51,8 +61,10 @@ public static partial class FrontEndLevel
 			dino.BabyDino = Layout.Add<Animator>(card, "Baby").gameObject;
 			dino.Egg = Layout.AddChild(card, "Egg");
 			dino.RenameButton = Layout.AddChild(card, "Rename");
+			GameLevel.OnClick(dino.RenameButton, dino.OnClickChangeName);
 			dino.TopLeaves = new TweenScale[0];
 			dino.NewlyHatchedDinoBanner = Layout.AddChild(card, "NewlyHatched");
+			dino.NewlyHatchedDinoBanner.SetActive(false);
 			dino.SpecialBanner = Layout.AddChild(card, "Special");
 			return dino;
 		}).ToList();

@@ -1,5 +1,6 @@
 // The engine's part: the collections and awards screens and the notification queue, as the front end's level holds
-// them (see FrontEndLevel.cs). Each list item is a clone of a prefab kept under the given inactive holder.
+// them (see FrontEndLevel.cs). Each list item is a clone of a prefab kept under the given inactive holder; each
+// screen's back button leaves it.
 using System.Linq;
 using UnityEngine;
 
@@ -22,6 +23,7 @@ public static partial class FrontEndLevel
 		GameObject screen = Layout.AddChild(menus, "Collections");
 		CollectionsScreenMenuHandler handler = screen.AddComponent<CollectionsScreenMenuHandler>();
 		handler.BackButton = Layout.Add<TweenPosition>(screen, "Back");
+		GameLevel.OnClick(handler.BackButton.gameObject, handler.GoBack);
 		handler.FossilePickUpObject = item;
 		handler.Table = Layout.Add<UITable>(Layout.AddChild(screen, "ScrollView"), "Table");
 		return handler;
@@ -43,6 +45,7 @@ public static partial class FrontEndLevel
 		GameObject screen = Layout.AddChild(menus, "Awards");
 		AwardsScreenMenuHandler handler = screen.AddComponent<AwardsScreenMenuHandler>();
 		handler.BackButton = Layout.Add<TweenPosition>(screen, "Back");
+		GameLevel.OnClick(handler.BackButton.gameObject, handler.OnClickBack);
 		handler.PrefabOfAchivement = item;
 		handler.ItemsTable = Layout.Add<UITable>(Layout.AddChild(screen, "ScrollView"), "Table");
 		return handler;

@@ -32,9 +32,9 @@ public static partial class FrontEndLevel
 		AddTitleScreen(menus);
 		AddFirstTimeUser(menus);
 		AddAdultSettings(menus);
-		GameObject pad = Layout.AddChild(menus, "PINPad");
-		pad.AddComponent<PINPad>().EnteredDigitsLabel = Layout.AddChild(pad, "Digits").AddComponent<UILabel>();
-		Layout.AddChild(menus, "Credits").AddComponent<CreditMenu>();
+		AddPINPad(menus);
+		CreditMenu credits = Layout.Add<CreditMenu>(menus, "Credits");
+		GameLevel.OnClick(Layout.AddChild(credits.gameObject, "Close"), credits.OnPressClose);
 		AddSettingsScreen(menus);
 		AddDinoSelect(menus);
 		AddCollections(menus, prefabs);
@@ -55,26 +55,36 @@ public static partial class FrontEndLevel
 		GameObject profilePopUp = Layout.AddChild(popUps, "UserProfilePopUp");
 		UserProfilePopUpHandler profileHandler = profilePopUp.AddComponent<UserProfilePopUpHandler>();
 		popUpManager.UserProfilePopupHandler = profileHandler;
+		// The new child's name and age, whose typing clears the error shown, and OK and Cancel.
 		GameObject create = Layout.AddChild(profilePopUp, "CreateAccount");
 		CreateUserPopUp createPopUp = create.AddComponent<CreateUserPopUp>();
-		createPopUp.UserNameLabel = Layout.AddChild(create, "Name").AddComponent<UIInput>();
-		createPopUp.UserAgeLabel = Layout.AddChild(create, "Age").AddComponent<UIInput>();
+		createPopUp.UserNameLabel = Layout.Input(create, "Name", createPopUp.OnEnteringInput);
+		createPopUp.UserAgeLabel = Layout.Input(create, "Age", createPopUp.OnEnteringInput);
 		createPopUp.ErrorMessage = Layout.AddChild(create, "Error").AddComponent<UILabel>();
+		GameLevel.OnClick(Layout.AddChild(create, "OK"), createPopUp.CreateUserProfile);
+		GameLevel.OnClick(Layout.AddChild(create, "Cancel"), createPopUp.CloseWithoutCreateUser);
 		profileHandler.CreateAccountRoot = createPopUp;
+		// The chooser: an entry per profile, showing its name, that picks it.
 		GameObject login = Layout.AddChild(profilePopUp, "MultipleAccounts");
 		LoginUserPopUp loginPopUp = login.AddComponent<LoginUserPopUp>();
-		loginPopUp.UserNameLabels = Enumerable.Range(0, 4).Select(i => Layout.AddChild(login, "User" + i).AddComponent<UILabel>()).ToArray();
+		loginPopUp.UserNameLabels = Enumerable.Range(0, 4).Select(i =>
+		{
+			GameObject entry = Layout.AddChild(login, "User" + i);
+			GameLevel.OnClick(entry, () => loginPopUp.OnSelectUser(i));
+			return entry.AddComponent<UILabel>();
+		}).ToArray();
 		profileHandler.MultipleAccountRoot = loginPopUp;
 
-		// It hides itself when it wakes.
+		// It hides itself when it wakes. Typing a name enables Play, which names the dinosaur; close leaves it.
 		GameObject name = Layout.AddChild(popUps, "DinoNamePopUp");
 		DinoNamePopUphandler namePopUp = name.AddComponent<DinoNamePopUphandler>();
-		namePopUp.NameInput = Layout.Add<UIInput>(name, "Name");
+		namePopUp.NameInput = Layout.Input(name, "Name", namePopUp.OnInputChange);
 		namePopUp.NameInput.label = Layout.Add<UILabel>(name, "NameLabel");
-		namePopUp.PlayButton = Layout.Add<UIButton>(name, "Play");
+		namePopUp.PlayButton = GameLevel.OnClick(Layout.AddChild(name, "Play"), namePopUp.OnEnterNewName);
+		GameLevel.OnClick(Layout.AddChild(name, "Close"), namePopUp.OnPressCloseButton);
 		namePopUp.ErrorMessage = Layout.Add<UILabel>(name, "Error");
-		namePopUp.MaleToggle = Layout.Add<UIToggle>(name, "Male");
-		namePopUp.FemaleToggle = Layout.Add<UIToggle>(name, "Female");
+		namePopUp.MaleToggle = Layout.Control<UIToggle>(name, "Male");
+		namePopUp.FemaleToggle = Layout.Control<UIToggle>(name, "Female");
 		namePopUp.MaleToggle.group = namePopUp.FemaleToggle.group = 1;
 		popUpManager.DinoNamePopup = namePopUp;
 
@@ -82,6 +92,7 @@ public static partial class FrontEndLevel
 		GameObject info = Layout.AddChild(popUps, "ParentsInfo");
 		info.SetActive(false);
 		popUpManager.ParentsInfoPopupHandler = info.AddComponent<Menu>();
+		GameLevel.OnClick(Layout.AddChild(info, "Close"), popUpManager.ParentsInfoPopupHandler.Hide);
 	}
 
 	static void AddTitleScreen(GameObject menus)
@@ -89,9 +100,12 @@ public static partial class FrontEndLevel
 		GameObject title = Layout.AddChild(menus, "TitleScreen");
 		TitleScreenMenuHandler titleScreen = title.AddComponent<TitleScreenMenuHandler>();
 		titleScreen.CurrentMenuType = MenuManager.MenuType.TitleScreen;
-		titleScreen.PlayButton = Layout.AddChild(title, "Play").AddComponent<UIButton>();
-		titleScreen.StoryBookButton = Layout.AddChild(title, "StoryBook").AddComponent<UIButton>();
-		titleScreen.CollectionsButton = Layout.AddChild(title, "Collections").AddComponent<UIButton>();
+		titleScreen.PlayButton = GameLevel.OnClick(Layout.AddChild(title, "Play"), titleScreen.OnPressPlayButton);
+		titleScreen.StoryBookButton = GameLevel.OnClick(Layout.AddChild(title, "StoryBook"), titleScreen.OnPressStoryBookButton);
+		titleScreen.CollectionsButton = GameLevel.OnClick(Layout.AddChild(title, "Collections"), titleScreen.OnPressMyCollectionsButton);
+		// The parents' corner and the child's settings.
+		GameLevel.OnClick(Layout.AddChild(title, "ParentsCorner"), titleScreen.OnPressAdultSettingsButton);
+		GameLevel.OnClick(Layout.AddChild(title, "Settings"), titleScreen.OnPressSettingsButton);
 		titleScreen.Userlabel = Layout.AddChild(title, "User").AddComponent<UILabel>();
 		titleScreen.LeafsRoot = Layout.AddChild(title, "Leafs").transform;
 	}
@@ -101,24 +115,46 @@ public static partial class FrontEndLevel
 		GameObject adult = Layout.AddChild(menus, "AdultSettings");
 		AdultSettings settings = adult.AddComponent<AdultSettings>();
 		settings.CurrentMenuType = MenuManager.MenuType.AdultSettings;
-		settings.StoryLengthSelected = Enumerable.Range(0, 4).Select(i => Layout.AddChild(adult, "Length" + i).AddComponent<UISprite>()).ToArray();
-		settings.PinLocked = Layout.AddChild(adult, "PinLocked").AddComponent<UIToggle>();
+		GameLevel.OnClick(Layout.AddChild(adult, "Back"), settings.ButtonBack);
+		GameLevel.OnClick(Layout.AddChild(adult, "Credits"), settings.ShowCredits);
+		GameLevel.OnClick(Layout.AddChild(adult, "Info"), settings.OpenParentInfoPopup);
+		GameLevel.OnClick(Layout.AddChild(adult, "PINReset"), settings.ButtonPINReset);
+		GameLevel.OnClick(Layout.AddChild(adult, "AddProfile"), settings.AddNewAccount);
+		// A button per game length (short, normal, long, really long), each with its mark of the one chosen.
+		EventDelegate.Callback[] lengths = { settings.ButtonGameShort, settings.ButtonGameNormal, settings.ButtonGameLong, settings.ButtonGameReallyLong };
+		settings.StoryLengthButtons = Enumerable.Range(0, 4).Select(i =>
+		{
+			GameObject length = Layout.AddChild(adult, "Length" + i);
+			GameLevel.OnClick(length, lengths[i]);
+			return length.AddComponent<UISprite>();
+		}).ToArray();
+		settings.StoryLengthSelected = settings.StoryLengthButtons.Select(button => Layout.Add<UISprite>(button.gameObject, "Selected")).ToArray();
+		settings.PinLocked = Layout.Control<UIToggle>(adult, "PinLocked");
 		EventDelegate.Add(settings.PinLocked.onChange, settings.ButtonPINLockToggle);
-		settings.NortificationToggle = Layout.AddChild(adult, "Notifications").AddComponent<UIToggle>();
+		settings.NortificationToggle = Layout.Control<UIToggle>(adult, "Notifications");
 		EventDelegate.Add(settings.NortificationToggle.onChange, settings.OnClickNortificationToggle);
-		settings.EmailAddressInput = Layout.AddChild(adult, "Email").AddComponent<UIInput>();
+		// The parent's address: typing clears the message, the keyboard's return submits it.
+		settings.EmailAddressInput = Layout.Input(adult, "Email", settings.OnChangeEmailAddress);
+		EventDelegate.Add(settings.EmailAddressInput.onSubmit, settings.OnEmailAddressSubmit);
 		settings.InValidEmailMessage = Layout.AddChild(adult, "EmailMessage").AddComponent<UILabel>();
+		// The code to redeem: a tap on the input clears the last verdict; the button beside it sends the code.
 		settings.RedeemInput = Layout.AddChild(adult, "Redeem").AddComponent<UIInput>();
+		GameLevel.OnClick(settings.RedeemInput.gameObject, settings.OnClickRedeemInput);
+		GameLevel.OnClick(Layout.AddChild(adult, "RedeemButton"), settings.RedeemPressed);
 		settings.RedemptionMessage = Layout.AddChild(adult, "RedeemMessage").AddComponent<UILabel>();
+		// The full game bought: its purchases restored. Not bought: buy it, or restore it from the store.
 		settings.PanelPurchased = Layout.AddChild(adult, "Purchased");
+		GameLevel.OnClick(Layout.AddChild(settings.PanelPurchased, "Restore"), settings.RestorePurchases);
 		settings.PanelNotPurchased = Layout.AddChild(adult, "NotPurchased");
+		GameLevel.OnClick(Layout.AddChild(settings.PanelNotPurchased, "Buy"), () => MenuManager.Get.ButtonUpgrade());
+		Layout.Control<RestorePurchasesButton>(settings.PanelNotPurchased, "Restore");
+		// A slot per profile: a child's name deletes that child once confirmed, an empty slot adds one.
 		settings.UserButtons = Enumerable.Range(0, 4).Select(i =>
 		{
-			GameObject slot = Layout.AddChild(adult, "User" + i);
-			SettingsPageUserButton button = slot.AddComponent<SettingsPageUserButton>();
-			button.ButtonText = slot.AddComponent<UILabel>();
-			button.CrossIcon = Layout.AddChild(slot, "Cross");
-			button.Stone = Layout.AddChild(slot, "Stone");
+			SettingsPageUserButton button = Layout.Control<SettingsPageUserButton>(adult, "User" + i);
+			button.ButtonText = button.gameObject.AddComponent<UILabel>();
+			button.CrossIcon = Layout.AddChild(button.gameObject, "Cross");
+			button.Stone = Layout.AddChild(button.gameObject, "Stone");
 			return button;
 		}).ToArray();
 
@@ -128,6 +164,23 @@ public static partial class FrontEndLevel
 		confirm.AddComponent<Animation>();
 		settings.PopUpMessageBox = confirm.AddComponent<AdultSettingsPopUp>();
 		settings.PopUpMessageBox.ConfirmationText = Layout.Add<UILabel>(confirm, "Text");
+		GameLevel.OnClick(Layout.AddChild(confirm, "Yes"), settings.PopUpMessageBox.PressYes);
+		GameLevel.OnClick(Layout.AddChild(confirm, "No"), settings.PopUpMessageBox.PressNo);
+	}
+
+	// The PIN pad, over the menu it guards: the digits typed shown as stars, a button per digit, delete, and close.
+	static void AddPINPad(GameObject menus)
+	{
+		GameObject pad = Layout.AddChild(menus, "PINPad");
+		PINPad pinPad = pad.AddComponent<PINPad>();
+		pinPad.EnteredDigitsLabel = Layout.AddChild(pad, "Digits").AddComponent<UILabel>();
+		for (int i = 0; i <= 9; i++)
+		{
+			int digit = i;
+			GameLevel.OnClick(Layout.AddChild(pad, "Digit" + digit), () => pinPad.OnPressDigit(digit));
+		}
+		GameLevel.OnClick(Layout.AddChild(pad, "Delete"), pinPad.OnPressDelete);
+		GameLevel.OnClick(Layout.AddChild(pad, "Close"), pinPad.OnPressClose);
 	}
 
 	// The chapter stepper of the QA build; the parents' corner resets its chapter when a profile is deleted.
@@ -137,7 +190,9 @@ public static partial class FrontEndLevel
 		QAUtils utils = qa.AddComponent<QAUtils>();
 		utils.mCurrentChapter = Layout.Add<UILabel>(qa, "Chapter");
 		utils.UpArrow = Layout.Add<UISprite>(qa, "Up");
+		GameLevel.OnClick(utils.UpArrow.gameObject, utils.UpButtonPressed);
 		utils.DownArrow = Layout.Add<UISprite>(qa, "Down");
+		GameLevel.OnClick(utils.DownArrow.gameObject, utils.DownButtonPressed);
 	}
 
 	// The guide the front end's level holds; BRIMENIXInteractionManager looks it up when OnFrontEndSceneLoaded reaches it.

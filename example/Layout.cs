@@ -14,4 +14,21 @@ public static class Layout
 	{
 		return AddChild(parent, name).AddComponent<T>();
 	}
+
+	// A control that NGUI sends the finger's events to (a toggle, slider, input, or a game's own button that takes the
+	// OnClick message): its collider takes them.
+	public static T Control<T>(GameObject parent, string name) where T : Component
+	{
+		T control = Add<T>(parent, name);
+		control.gameObject.AddComponent<BoxCollider>();
+		return control;
+	}
+
+	// An input whose typing runs the callback, as the scene wires its onChange.
+	public static UIInput Input(GameObject parent, string name, EventDelegate.Callback onChange)
+	{
+		UIInput input = Control<UIInput>(parent, name);
+		EventDelegate.Add(input.onChange, onChange);
+		return input;
+	}
 }

@@ -68,10 +68,10 @@ public abstract class EngineTest : IDisposable
 		UserProfile profile = ProfileTests.AddProfile("Mia", "6");
 		ProfileTests.Hatch(profile, PlayerManager.DinosaurType.Cerasinops);
 		ProfileTests.Hatch(profile, dinosaur);
-		TitleScreenMenuHandler.Get().OnPressPlayButton();
+		Click("UI Root (2D)/Menus/TitleScreen/Play");
 		DinoSelectScreenMenuHandler select = MenuManager.Get.GetComponentInChildren<DinoSelectScreenMenuHandler>();
 		select.CenterHandler.CenterOn(select.DraggableDinos.First(card => card.TypeOfDinosaur == dinosaur).transform);
-		select.HandleClickPlay();
+		Click("UI Root (2D)/Menus/DinoSelect/Play");
 		for (int i = 0; i < 30 && (PlayerManager.Get() == null || CameraManager.Get().GetCameraMode() != CameraMode.ReverseDirectSteadyCameraParameters_3); i++)
 		{
 			Engine.RunFrame();

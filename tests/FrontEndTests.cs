@@ -5,6 +5,9 @@ using Xunit;
 
 public class FrontEndTests : EngineTest
 {
+	const string Menus = "UI Root (2D)/Menus/";
+	const string Create = "UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/";
+
 	static void AssertGameStartsWith(PlayerManager.DinosaurType dinosaur)
 	{
 		Assert.Equal(SceneManager.SCENE_ID.eGAME_SCENE, SceneManager.Get.ActiveScene);
@@ -29,12 +32,12 @@ public class FrontEndTests : EngineTest
 		Assert.Equal("", title.Userlabel.text);
 
 		// A first play asks for a profile and starts the game with the first egg, the first-time path.
-		title.OnPressPlayButton();
+		Click(Menus + "TitleScreen/Play");
 		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
 		Assert.True(create.gameObject.activeSelf);
 		create.UserNameLabel.value = "Mia";
 		create.UserAgeLabel.value = "6";
-		create.CreateUserProfile();
+		Click(Create + "OK");
 		AssertGameStartsWith(PlayerManager.DinosaurType.Cerasinops);
 
 		// Back on the next start, after that game: the egg hatched, a book made and a fossil found.
@@ -44,9 +47,9 @@ public class FrontEndTests : EngineTest
 		ProfileTests.Hatch(UserProfileManager.Get.Users[0], PlayerManager.DinosaurType.Cerasinops);
 		StorybookManager.Get.Storybooks.AddFolder(0, "Book0");
 		Pickup("fossil_ammonite").AchieveCount = 1;
-		title.OnPressPlayButton();
+		Click(Menus + "TitleScreen/Play");
 		Assert.Equal(MenuManager.MenuType.DinoSelect, MenuManager.Get.ActiveMenuType);
-		MenuManager.Get.GetComponentInChildren<DinoSelectScreenMenuHandler>().ButtonBack();
+		Click(Menus + "DinoSelect/Back");
 		Assert.True(title.gameObject.activeSelf);
 		Assert.True(title.StoryBookButton.gameObject.activeSelf);
 		Assert.True(title.CollectionsButton.gameObject.activeSelf);
@@ -59,13 +62,13 @@ public class FrontEndTests : EngineTest
 		Boot();
 		ProfileTests.AddProfile("Mia", "6");
 		UserProfile sam = ProfileTests.AddProfile("Sam", "5");
-		TitleScreenMenuHandler.Get().OnPressPlayButton();
+		Click(Menus + "TitleScreen/Play");
 		LoginUserPopUp login = PopUpManager.Get.UserProfilePopupHandler.MultipleAccountRoot;
 		Assert.True(login.gameObject.activeSelf);
 		Assert.Equal(new[] { "Mia", "Sam" }, login.UserNameLabels.Where(label => label.gameObject.activeSelf).Select(label => label.text));
 		Assert.Null(UserProfileManager.Get.FetchActiveProfile());
 
-		login.OnSelectUser(1);
+		Click("UI Root (2D)/PopUps/UserProfilePopUp/MultipleAccounts/User1");
 		Assert.False(login.gameObject.activeSelf);
 		Assert.Same(sam, UserProfileManager.Get.FetchActiveProfile());
 		AssertGameStartsWith(PlayerManager.DinosaurType.Cerasinops);
@@ -75,26 +78,25 @@ public class FrontEndTests : EngineTest
 	public void SoundOptionsSetTheVolumeAndPauseTheMusicAndKeepThem()
 	{
 		Boot();
-		TitleScreenMenuHandler.Get().OnPressSettingsButton();
+		Click(Menus + "TitleScreen/Settings");
 		Assert.Equal(MenuManager.MenuType.SettingsScreen, MenuManager.Get.ActiveMenuType);
 		SoundOptions options = SoundOptions.Get();
 		Assert.True(options.gameObject.activeInHierarchy);
 		options.SFXSlider.value = 0.25f;
-		options.UISetVolume();
-		options.MusicToggle.value = false;
+		Click(Menus + "SettingsScreen/SoundOptions/Music");
 		PlaylistController[] playlists = Object.FindObjectsOfType<PlaylistController>();
 		Assert.NotEmpty(playlists);
 		Assert.All(playlists, playlist => Assert.True(playlist.IsPaused));
 
 		// Out to the title screen and in again: the choices stay.
-		options.GetComponentInParent<SettingsScreenMenuHandler>().OnClickBack();
+		Click(Menus + "SettingsScreen/Back");
 		RunSeconds(1);
-		TitleScreenMenuHandler.Get().OnPressSettingsButton();
+		Click(Menus + "TitleScreen/Settings");
 		Assert.Equal(0.25f, AudioListener.volume);
 		Assert.False(options.MusicToggle.value);
 		Assert.All(playlists, playlist => Assert.True(playlist.IsPaused));
 
-		options.MusicToggle.value = true;
+		Click(Menus + "SettingsScreen/SoundOptions/Music");
 		Assert.All(playlists, playlist => Assert.False(playlist.IsPaused));
 	}
 
@@ -105,7 +107,7 @@ public class FrontEndTests : EngineTest
 		UserProfile mia = ProfileTests.AddProfile("Mia", "6");
 		ProfileTests.Hatch(mia, PlayerManager.DinosaurType.Cerasinops);
 		ProfileTests.Hatch(mia, PlayerManager.DinosaurType.Triceratops);
-		TitleScreenMenuHandler.Get().OnPressPlayButton();
+		Click(Menus + "TitleScreen/Play");
 		DinoSelectScreenMenuHandler select = MenuManager.Get.GetComponentInChildren<DinoSelectScreenMenuHandler>();
 		Assert.Equal(MenuManager.MenuType.DinoSelect, MenuManager.Get.ActiveMenuType);
 		Dictionary<PlayerManager.DinosaurType, DinoSelectScreenDraggableDino> cards = select.DraggableDinos.ToDictionary(card => card.TypeOfDinosaur);
@@ -115,6 +117,7 @@ public class FrontEndTests : EngineTest
 		Assert.Equal("Cera", cera.NameOfDino.text);
 		Assert.True(cera.BabyDino.activeSelf);
 		Assert.True(trixie.NewlyHatchedDinoBanner.activeSelf);
+		Assert.False(steggy.NewlyHatchedDinoBanner.activeSelf);
 		Assert.Equal("Not hatched yet", steggy.NameOfDino.text);
 		Assert.True(steggy.Egg.activeSelf);
 		Assert.True(cards[PlayerManager.DinosaurType.Dromiceiomimus].SpecialBanner.activeSelf);
@@ -125,28 +128,31 @@ public class FrontEndTests : EngineTest
 		Assert.True(select.SelectButton.isEnabled);
 
 		// Renaming checks the name as creating a profile does; an egg cannot be played.
-		cera.OnClickChangeName();
+		Click(Menus + "DinoSelect/ScrollView/Grid/" + cera.name + "/Rename");
 		DinoNamePopUphandler naming = PopUpManager.Get.DinoNamePopup;
 		Assert.True(naming.gameObject.activeSelf);
 		Assert.True(naming.FemaleToggle.value);
 		naming.NameInput.value = "Badword";
-		naming.OnEnterNewName();
+		Click("UI Root (2D)/PopUps/DinoNamePopUp/Play");
 		Assert.Equal("Please choose a nicer name.", naming.ErrorMessage.text);
 		Assert.True(naming.gameObject.activeSelf);
 		Assert.Equal("Cera", mia.DinoDataArray[0].mDinoName);
+		// The name wiped leaves Play off until one is typed.
+		Assert.False(naming.PlayButton.isEnabled);
 		naming.NameInput.value = "Daisy";
-		naming.OnEnterNewName();
+		Click("UI Root (2D)/PopUps/DinoNamePopUp/Play");
 		Assert.False(naming.gameObject.activeSelf);
 		Assert.Equal("Daisy", cera.NameOfDino.text);
 		Assert.Equal("Daisy", mia.DinoDataArray[0].mDinoName);
 
 		select.CenterHandler.CenterOn(steggy.transform);
 		Assert.False(select.SelectButton.isEnabled);
-		select.HandleClickPlay();
+		Click(Menus + "DinoSelect/Select");
+		Click(Menus + "DinoSelect/Play");
 		Assert.Equal(SceneManager.SCENE_ID.eFRONT_END_SCENE, SceneManager.Get.ActiveScene);
 
 		select.CenterHandler.CenterOn(trixie.transform);
-		select.HandleClickPlay();
+		Click(Menus + "DinoSelect/Select");
 		AssertGameStartsWith(PlayerManager.DinosaurType.Triceratops);
 		Assert.False(mia.DinoDataArray.First(dino => dino.mDinoType == PlayerManager.DinosaurType.Triceratops).mIsNewlyHatched);
 	}
@@ -164,7 +170,7 @@ public class FrontEndTests : EngineTest
 		AchievementManager.Get.RecentlyAchieved.RecentAwards.Add("Rock Collector");
 		ProfileTests.Hatch(ProfileTests.AddProfile("Mia", "7"), PlayerManager.DinosaurType.Cerasinops);
 
-		TitleScreenMenuHandler.Get().OnPressMyCollectionsButton();
+		Click(Menus + "TitleScreen/Collections");
 		Assert.Equal(MenuManager.MenuType.Collections, MenuManager.Get.ActiveMenuType);
 		CollectionsScreenMenuHandler collections = MenuManager.Get.GetComponentInChildren<CollectionsScreenMenuHandler>();
 		CollectableDragItem[] items = collections.Table.GetComponentsInChildren<CollectableDragItem>();
@@ -173,7 +179,7 @@ public class FrontEndTests : EngineTest
 		Assert.Equal(new[] { false, true, false, false }, items.Select(item => item.NewIcon.activeSelf));
 
 		// Leaving clears the marks.
-		collections.GoBack();
+		Click(Menus + "Collections/Back");
 		Assert.Equal(MenuManager.MenuType.TitleScreen, MenuManager.Get.ActiveMenuType);
 		Assert.Empty(AchievementManager.Get.RecentlyAchieved.RecentCollectedList);
 
@@ -195,14 +201,14 @@ public class FrontEndTests : EngineTest
 		MessageBox box = Object.FindObjectsOfType<MessageBox>()[0];
 		Assert.Equal("First message", box.MessageTextLabel.text);
 		Assert.True(box.OkButton.activeSelf);
-		box.OnClickOk();
+		Click("Managers/MessageBox/OkButton");
 		Assert.False(MessageBox.IsVisible());
 
-		// A box without OK stays until it is hidden.
+		// A box without OK stays until it is hidden; a tap on it does nothing.
 		MessageBox.ShowNotBlocking("Second message");
 		Assert.Equal("Second message", box.MessageTextLabel.text);
 		Assert.False(box.OkButton.activeSelf);
-		box.OnClickOk();
+		Click("Managers/MessageBox");
 		Assert.True(MessageBox.IsVisible());
 		MessageBox.Hide();
 		Assert.False(MessageBox.IsVisible());

@@ -4,24 +4,29 @@ using Xunit;
 
 public class ParentCornerTests : EngineTest
 {
+	const string Corner = "UI Root (2D)/Menus/AdultSettings/";
+	const string Pad = "UI Root (2D)/Menus/PINPad/";
+	const string ParentsCorner = "UI Root (2D)/Menus/TitleScreen/ParentsCorner";
+
 	static void EnterPIN(params int[] digits)
 	{
 		foreach (int digit in digits)
 		{
-			PINPad.Get.OnPressDigit(digit);
+			Click(Pad + "Digit" + digit);
 		}
 	}
 
 	// The first visit to the parents' corner asks for a new PIN; the parent sets it and locks play behind it.
 	static void SetPINAndLockPlay(params int[] pin)
 	{
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click(ParentsCorner);
 		Assert.Equal(MenuManager.MenuType.PINPad, MenuManager.Get.ActiveMenuType);
 		EnterPIN(pin);
 		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);
 		Assert.Equal(pin, AdultSettings.Get.PINNumbers);
-		AdultSettings.Get.PinLocked.value = true;
-		AdultSettings.Get.ButtonBack();
+		Click(Corner + "PinLocked");
+		Assert.True(AdultSettings.Get.IsPinLocked);
+		Click(Corner + "Back");
 		Assert.Equal(MenuManager.MenuType.TitleScreen, MenuManager.Get.ActiveMenuType);
 	}
 
@@ -33,20 +38,21 @@ public class ParentCornerTests : EngineTest
 		SetPINAndLockPlay(1, 2, 3, 4);
 
 		// Play with no profile asks for one; once it is made, the locked game asks for the PIN instead of going on.
-		TitleScreenMenuHandler.Get().OnPressPlayButton();
+		Click("UI Root (2D)/Menus/TitleScreen/Play");
 		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
 		Assert.True(create.gameObject.activeSelf);
 		create.UserNameLabel.value = "Mia";
 		create.UserAgeLabel.value = "6";
-		create.CreateUserProfile();
+		Click("UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/OK");
 		Assert.Equal(MenuManager.MenuType.PINPad, MenuManager.Get.ActiveMenuType);
 		Assert.True(PINPad.Get.gameObject.activeSelf);
 
+		// The right PIN lets the new child on into the first game, as play does unlocked.
 		EnterPIN(1, 2, 3);
 		Assert.Equal("***", PINPad.Get.EnteredDigitsLabel.text);
 		EnterPIN(4);
-		Assert.Equal(MenuManager.MenuType.DinoSelect, MenuManager.Get.ActiveMenuType);
-		Assert.False(PINPad.Get.gameObject.activeSelf);
+		Assert.Equal(SceneManager.SCENE_ID.eGAME_SCENE, SceneManager.Get.ActiveScene);
+		Assert.Equal(PlayerManager.DinosaurType.Cerasinops, GameManager.Get().GetInitialDinosaurType());
 	}
 
 	[Fact]
@@ -60,21 +66,21 @@ public class ParentCornerTests : EngineTest
 		Assert.True(AdultSettings.Get.IsPinLocked);
 		Assert.True(AdultSettings.Get.PinLocked.value);
 
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click(ParentsCorner);
 		EnterPIN(2, 5, 8, 1);
 		Assert.Equal(MenuManager.MenuType.PINPad, MenuManager.Get.ActiveMenuType);
 		Assert.False(AdultSettings.Get.gameObject.activeSelf);
 		Assert.Equal("", PINPad.Get.EnteredDigitsLabel.text);
 		Assert.Equal(new[] { 2, 5, 8, 0 }, AdultSettings.Get.PINNumbers);
 
-		PINPad.Get.OnPressClose();
+		Click(Pad + "Close");
 		Assert.Equal(MenuManager.MenuType.TitleScreen, MenuManager.Get.ActiveMenuType);
 		Assert.False(AdultSettings.Get.gameObject.activeSelf);
 
 		// A mistyped digit taken back with delete still opens it.
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click(ParentsCorner);
 		EnterPIN(2, 5, 9);
-		PINPad.Get.OnPressDelete();
+		Click(Pad + "Delete");
 		EnterPIN(8, 0);
 		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);
 		Assert.True(AdultSettings.Get.gameObject.activeSelf);
@@ -85,26 +91,25 @@ public class ParentCornerTests : EngineTest
 	{
 		Boot();
 		SetPINAndLockPlay(1, 2, 3, 4);
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click(ParentsCorner);
 		EnterPIN(1, 2, 3, 4);
 		AdultSettings settings = AdultSettings.Get;
-		settings.ButtonGameLong();
+		Click(Corner + "Length2");
 		Assert.Equal(new[] { false, false, true, false }, settings.StoryLengthSelected.Select(sprite => sprite.enabled));
 
-		// An address that is not one is refused with its message and not kept.
+		// An address that is not one is refused with its message and not kept; typing again clears the message.
 		settings.EmailAddressInput.value = "parent.example.com";
-		settings.OnEmailAddressSubmit();
+		settings.EmailAddressInput.Submit();
 		Assert.Equal("Please type a valid e-mail address.", settings.InValidEmailMessage.text);
 		Assert.Null(settings.EmailAddress);
 		settings.EmailAddressInput.value = "parent@example.com";
-		settings.OnChangeEmailAddress();
-		settings.OnEmailAddressSubmit();
 		Assert.Equal("", settings.InValidEmailMessage.text);
+		settings.EmailAddressInput.Submit();
 
 		// The toggle shows notifications on; a click switches them off.
 		Assert.True(settings.NortificationToggle.value);
-		settings.NortificationToggle.value = false;
-		settings.ButtonBack();
+		Click(Corner + "Notifications");
+		Click(Corner + "Back");
 
 		Engine.Reset();
 		Boot();
@@ -114,24 +119,27 @@ public class ParentCornerTests : EngineTest
 		Assert.True(settings.IsPinLocked);
 		Assert.Equal("parent@example.com", settings.EmailAddress);
 		Assert.True(settings.IsNortificationDisabled);
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click(ParentsCorner);
 		EnterPIN(1, 2, 3, 4);
 		Assert.Equal("parent@example.com", settings.EmailAddressInput.value);
 		Assert.False(settings.NortificationToggle.value);
+		// Switched on again, that is saved: the corner skips only the toggle's first call, as it starts.
+		Click(Corner + "Notifications");
+		Assert.False(settings.IsNortificationDisabled);
 	}
 
 	[Fact]
 	public void CreditsAndTheParentsInfoPageOpenFromTheParentsCornerAndGoBack()
 	{
 		Boot();
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click(ParentsCorner);
 		EnterPIN(7, 7, 7, 7);
-		AdultSettings.Get.ShowCredits();
+		Click(Corner + "Credits");
 		Assert.Equal(MenuManager.MenuType.Credits, MenuManager.Get.ActiveMenuType);
 		Assert.False(AdultSettings.Get.gameObject.activeSelf);
 		CreditMenu credits = MenuManager.Get.GetComponentsInChildren<CreditMenu>(true)[0];
 		Assert.True(credits.gameObject.activeSelf);
-		credits.OnPressClose();
+		Click("UI Root (2D)/Menus/Credits/Close");
 		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);
 		Assert.True(AdultSettings.Get.gameObject.activeSelf);
 		Assert.False(credits.gameObject.activeSelf);
@@ -139,9 +147,9 @@ public class ParentCornerTests : EngineTest
 		// The information page opens over the corner; its close button hides it and leaves the corner.
 		Menu info = PopUpManager.Get.ParentsInfoPopupHandler;
 		Assert.False(info.gameObject.activeSelf);
-		AdultSettings.Get.OpenParentInfoPopup();
+		Click(Corner + "Info");
 		Assert.True(info.gameObject.activeSelf);
-		info.Hide();
+		Click("UI Root (2D)/PopUps/ParentsInfo/Close");
 		Assert.False(info.gameObject.activeSelf);
 		Assert.True(AdultSettings.Get.gameObject.activeSelf);
 		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);

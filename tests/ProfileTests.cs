@@ -5,24 +5,27 @@ using Xunit;
 
 public class ProfileTests : EngineTest
 {
-	// The parents' corner's empty slot opens the create popup; the parent types a name and an age and confirms.
+	const string Corner = "UI Root (2D)/Menus/AdultSettings/";
+	const string CreatePopUp = "UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/";
+
+	// The parents' corner's add button opens the create popup; the parent types a name and an age and confirms.
 	static CreateUserPopUp Create(string name, string age)
 	{
-		AdultSettings.Get.AddNewAccount();
+		Click(Corner + "AddProfile");
 		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
 		Assert.True(create.gameObject.activeSelf);
 		create.UserNameLabel.value = name;
 		create.UserAgeLabel.value = age;
-		create.CreateUserProfile();
+		Click(CreatePopUp + "OK");
 		return create;
 	}
 
 	// A parent adds a child in the parents' corner (no PIN set yet) and goes back to the title screen.
 	internal static UserProfile AddProfile(string name, string age)
 	{
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
 		Create(name, age);
-		AdultSettings.Get.ButtonBack();
+		Click(Corner + "Back");
 		return UserProfileManager.Get.Users.Last();
 	}
 
@@ -40,7 +43,7 @@ public class ProfileTests : EngineTest
 	public void ProfileCreatedInTheParentsCornerIsSavedAndReadBackAfterARestart()
 	{
 		Boot();
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
 		CreateUserPopUp create = Create("Mia", "7");
 		Assert.False(create.gameObject.activeSelf);
 		Assert.Equal("Mia", AdultSettings.Get.UserButtons[0].ButtonText.text);
@@ -55,7 +58,7 @@ public class ProfileTests : EngineTest
 		Assert.Equal(PlayerManager.DinosaurType.Cerasinops, mia.DinoDataArray[0].mDinoType);
 		Assert.DoesNotContain(mia.DinoDataArray, dino => dino.mHatched);
 
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
 		Assert.Equal("Mia", AdultSettings.Get.UserButtons[0].ButtonText.text);
 	}
 
@@ -63,11 +66,14 @@ public class ProfileTests : EngineTest
 	public void CreatePopUpRefusesAnEmptyTakenOrRudeNameAnImpossibleAgeAndAFullSet()
 	{
 		Boot();
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
 		Create("Sam", "5");
 
 		CreateUserPopUp create = Create("", "5");
 		Assert.Equal("Please type your name.", create.ErrorMessage.text);
+		// Typing again clears the message.
+		create.UserNameLabel.value = "S";
+		Assert.Equal("", create.ErrorMessage.text);
 		create = Create("SAM", "5");
 		Assert.Equal("That name is taken. Please try another one.", create.ErrorMessage.text);
 		create = Create("Ben", "121");
@@ -81,11 +87,12 @@ public class ProfileTests : EngineTest
 		Assert.Equal(new[] { "Sam" }, UserProfileManager.Get.Users.Select(user => user.Name));
 
 		// With every slot taken the corner opens no popup.
-		create.CloseWithoutCreateUser();
+		Click(CreatePopUp + "Cancel");
+		Assert.False(create.gameObject.activeSelf);
 		Create("Ann", "4");
 		Create("Bo", "6");
 		Create("Cy", "7");
-		AdultSettings.Get.AddNewAccount();
+		Click(Corner + "AddProfile");
 		Assert.False(create.gameObject.activeSelf);
 		Assert.Equal(4, UserProfileManager.Get.Users.Count);
 	}
@@ -103,19 +110,19 @@ public class ProfileTests : EngineTest
 		StorybookManager.Get.Storybooks.AddFolder(1, "Book1");
 		StorybookManager.Get.CurrentChapter = 1;
 
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
 		SettingsPageUserButton sam = AdultSettings.Get.UserButtons[1];
 		AdultSettingsPopUp confirm = AdultSettings.Get.PopUpMessageBox;
-		sam.OnClick();
+		Click(Corner + "User1");
 		Assert.True(confirm.gameObject.activeSelf);
 		Assert.Equal("Do you really want to delete this player?", confirm.ConfirmationText.text);
-		confirm.PressNo();
+		Click(Corner + "ConfirmPopUp/No");
 		RunFrames(2);
 		Assert.False(confirm.gameObject.activeSelf);
 		Assert.Equal(2, UserProfileManager.Get.Users.Count);
 
-		sam.OnClick();
-		confirm.PressYes();
+		Click(Corner + "User1");
+		Click(Corner + "ConfirmPopUp/Yes");
 		Assert.Equal(new[] { "Mia" }, UserProfileManager.Get.Users.Select(user => user.Name));
 		Assert.True(sam.IsEmpty);
 		Assert.Equal("Empty", sam.ButtonText.text);
@@ -126,7 +133,7 @@ public class ProfileTests : EngineTest
 		Assert.Equal(0, StorybookManager.Get.CurrentChapter);
 
 		// The emptied slot adds a child again.
-		sam.OnClick();
+		Click(Corner + "User1");
 		Assert.True(PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot.gameObject.activeSelf);
 
 		Engine.Reset();

@@ -144,7 +144,7 @@ public class ProgressTests : EngineTest
 		Assert.Equal(4, items.Length);
 		Assert.Equal(new[] { fossil, "mineral_quartz" }.OrderBy(key => key), items.Where(item => item.found).Select(item => item.key).OrderBy(key => key));
 		Assert.All(items, item => Assert.Equal(item.found, item.isNew));
-		collections.GoBack();
+		Click("UI Root (2D)/Menus/Collections/Back");
 		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
 		Assert.False(hud.NewlyCollectionsCounter.transform.parent.gameObject.activeSelf);
 		Assert.Equal("1", hud.NewlyAwardCounter.text);
@@ -153,7 +153,7 @@ public class ProgressTests : EngineTest
 		AwardsScreenMenuHandler awards = MenuManager.Get.GetComponentInChildren<AwardsScreenMenuHandler>();
 		var won = awards.ItemsTable.GetComponentsInChildren<AchievementViewItem>().Select(item => (item.AchievementTitleLabel.text, item.IconGameObject.activeSelf, item.NewIcon.activeSelf));
 		Assert.Equal(new[] { ("Chatterbox", false, false), ("Fossil Finder", false, false), ("Rock Finder", true, true) }, won);
-		awards.OnClickBack();
+		Click("UI Root (2D)/Menus/Awards/Back");
 		Assert.False(hud.NewlyAwardCounter.transform.parent.gameObject.activeSelf);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -230,11 +230,11 @@ public class ProgressTests : EngineTest
 			Engine.Hosts[host] = centre.Address;
 		}
 		Boot();
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
-		AdultSettings.Get.ButtonGameNormal();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click("UI Root (2D)/Menus/AdultSettings/Length1");
 		AdultSettings.Get.EmailAddressInput.value = "parent@home.example";
-		AdultSettings.Get.OnEmailAddressSubmit();
-		AdultSettings.Get.ButtonBack();
+		AdultSettings.Get.EmailAddressInput.Submit();
+		Click("UI Root (2D)/Menus/AdultSettings/Back");
 		DinoBehavior player = StartGame();
 		ChapterManager chapters = ChapterManager.Get();
 		Assert.Equal(GameObject.Find("cerasinopsstartpos").transform.position, player.transform.position);

@@ -1,13 +1,14 @@
-using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The saved Purchases always hold the mainland as unlocked (Purchases.cs:10), so the full game starts unlocked and
 /// the products never go to the store from the parents' corner. The store path is reached through the manager's own
-/// Purchase and RestorePurchases, as IapProduct and the restore button call them.
+/// Purchase, as IapProduct calls it, and RestorePurchases, as the corner's restore button for a game not bought calls it.
 /// </summary>
 public class PurchaseTests : EngineTest
 {
+	const string Corner = "UI Root (2D)/Menus/AdultSettings/";
+
 	int mSucceeded;
 	int mRestored;
 	int mFailed;
@@ -36,13 +37,13 @@ public class PurchaseTests : EngineTest
 		ApplicationIapManager.Get.PurchaseFailed += (sender, args) => mFailed++;
 	}
 
-	// NGUI delivers a click as the OnClick message.
+	// The parents' corner, showing the panel of a game not bought, as a locked mainland would (the saved purchases
+	// never lock it, so the test shows the panel), and its restore button pressed.
 	static void ClickRestoreButton()
 	{
-		GameObject button = new GameObject("RestorePurchasesButton");
-		button.AddComponent<RestorePurchasesButton>();
-		Engine.RunFrame();
-		button.SendMessage("OnClick");
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		AdultSettings.Get.PanelNotPurchased.SetActive(true);
+		Click(Corner + "NotPurchased/Restore");
 	}
 
 	[Fact]
@@ -50,12 +51,14 @@ public class PurchaseTests : EngineTest
 	{
 		Boot();
 		CountPurchaseEvents();
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
 		Assert.True(AdultSettings.Get.PanelPurchased.activeSelf);
 		Assert.False(AdultSettings.Get.PanelNotPurchased.activeSelf);
 
-		MenuManager.Get.ButtonUpgrade();
-		AdultSettings.Get.RestorePurchases();
+		Click(Corner + "Purchased/Restore");
+		// The buy button, were the panel of a game not bought shown.
+		AdultSettings.Get.PanelNotPurchased.SetActive(true);
+		Click(Corner + "NotPurchased/Buy");
 		RunFrames(5);
 		Assert.Equal((0, 0, 0), (mSucceeded, mRestored, mFailed));
 		Assert.False(ApplicationIapManager.Get.PurchaseInProgress);
@@ -65,8 +68,7 @@ public class PurchaseTests : EngineTest
 	[Fact]
 	public void StoreAnswersUnpaidAndRestoreFindsNothing()
 	{
-		BootScene.Create();
-		RunFrames(3);
+		Boot();
 		CountPurchaseEvents();
 
 		ClickRestoreButton();
@@ -89,7 +91,7 @@ public class PurchaseTests : EngineTest
 		}
 		string fullGame = ApplicationSpecific.PRODUCT_IDS[(int)InAppPurchaseType.UNLOCK_GAME];
 		GoogleIAB.SetTestPurchase(fullGame);
-		BootScene.Create();
+		Boot();
 		// The inventory is asked at start and again when the internet monitor first finds the network up.
 		WaitForInternet();
 		RunFrames(3);

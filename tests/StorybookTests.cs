@@ -55,15 +55,15 @@ public class StorybookTests : EngineTest
 	static void OpenStorybook(int age)
 	{
 		Boot();
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
-		AdultSettings.Get.AddNewAccount();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click("UI Root (2D)/Menus/AdultSettings/AddProfile");
 		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
 		create.UserNameLabel.value = "Mia";
 		create.UserAgeLabel.value = age.ToString();
-		create.CreateUserProfile();
+		Click("UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/OK");
 		UserProfileManager.Get.Users[0].DinoDataArray[0].mHatched = true;
-		AdultSettings.Get.ButtonBack();
-		TitleScreenMenuHandler.Get().OnPressStoryBookButton();
+		Click("UI Root (2D)/Menus/AdultSettings/Back");
+		Click("UI Root (2D)/Menus/TitleScreen/StoryBook");
 		RunFrames(2);
 	}
 

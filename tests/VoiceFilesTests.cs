@@ -75,7 +75,7 @@ public class VoiceFilesTests : EngineTest
 		Assert.True(box.gameObject.activeSelf);
 		Assert.Equal(TextManager.Get.RequestText("CANNOT_COPY_VOICE_FILES"), box.MessageTextLabel.text);
 		Assert.False(Engine.QuitRequested);
-		box.OnClickOk();
+		Click("Managers/MessageBox/OkButton");
 		Assert.False(box.gameObject.activeSelf);
 		Assert.True(Engine.QuitRequested);
 	}

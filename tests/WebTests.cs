@@ -37,15 +37,16 @@ public class WebTests : EngineTest
 	{
 		Boot();
 		WaitForInternet();
-		TitleScreenMenuHandler.Get().OnPressAdultSettingsButton();
+		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
 	}
 
-	// Types the code, presses Redeem, and waits for the game centre's verdict.
+	// Taps the input (which clears the last verdict), types the code, presses Redeem, and waits for the game centre's verdict.
 	static string Redeem(string code)
 	{
-		AdultSettings.Get.OnClickRedeemInput();
+		Click("UI Root (2D)/Menus/AdultSettings/Redeem");
+		Assert.Equal("", AdultSettings.Get.RedemptionMessage.text);
 		AdultSettings.Get.RedeemInput.value = code;
-		AdultSettings.Get.RedeemPressed();
+		Click("UI Root (2D)/Menus/AdultSettings/RedeemButton");
 		RunUntil(() => AdultSettings.Get.RedemptionMessage.text != "", 10);
 		return AdultSettings.Get.RedemptionMessage.text;
 	}
@@ -98,14 +99,13 @@ public class WebTests : EngineTest
 		AdultSettings settings = AdultSettings.Get;
 
 		settings.EmailAddressInput.value = "parent at home";
-		settings.OnEmailAddressSubmit();
+		settings.EmailAddressInput.Submit();
 		Assert.Equal("Please type a valid e-mail address.", settings.InValidEmailMessage.text);
 		Assert.Null(settings.EmailAddress);
 		EmailManager.Get.SendNewStoryBookEmailForActivePlayer();
 
-		settings.OnChangeEmailAddress();
 		settings.EmailAddressInput.value = "parent@home.example";
-		settings.OnEmailAddressSubmit();
+		settings.EmailAddressInput.Submit();
 		Assert.Equal("", settings.InValidEmailMessage.text);
 		EmailManager.Get.SendNewStoryBookEmailForActivePlayer();
 		RunUntil(() => replies.Count > 0, 10);
@@ -137,12 +137,9 @@ public class WebTests : EngineTest
 		Assert.Equal(token, BRIMENIXClient.Get().PlayerToken);
 		Assert.Single(mConversation.Players);
 
-		// The query carries the active profile's age band.
-		TitleScreenMenuHandler.Get().OnPressMyCollectionsButton();
-		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
-		create.UserNameLabel.value = "Mia";
-		create.UserAgeLabel.value = "5";
-		create.CreateUserProfile();
+		// The query carries the active profile's age band: the child's, who plays on to dinosaur select.
+		ProfileTests.Hatch(ProfileTests.AddProfile("Mia", "5"), PlayerManager.DinosaurType.Cerasinops);
+		Click("UI Root (2D)/Menus/TitleScreen/Play");
 		List<(BRIMENIXResponse response, string error)> replies = new List<(BRIMENIXResponse response, string error)>();
 		BRIMENIXClient.Get().Query("What do dinosaurs eat?", (response, error) => replies.Add((response, error)));
 		RunUntil(() => replies.Count > 0, 10);

@@ -1,5 +1,6 @@
-// Stand-in for NGUI's UIToggle: keeps the checked state; as it starts, and at each change after that, it calls the
-// handlers wired to onChange, and switching on a toggle of a group (other than 0) switches off the others of its group. See README.
+// Stand-in for NGUI's UIToggle: keeps the checked state, which a click flips; as it starts, and at each change after
+// that, it calls the handlers wired to onChange, and switching on a toggle of a group (other than 0) switches off the
+// others of its group. See README.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -42,6 +43,15 @@ public class UIToggle : MonoBehaviour
 	{
 		mStarted = true;
 		EventDelegate.Execute(onChange);
+	}
+
+	// A click flips it, as NGUI's toggle does; one of a group is not switched off by a click (NGUI's optionCanBeNone).
+	void OnClick()
+	{
+		if (enabled && (group == 0 || !value))
+		{
+			value = !value;
+		}
 	}
 
 	// The game sends it by message (AdultSettings.ShowPINLockFromData) to show a saved state.
