@@ -31,14 +31,15 @@ public static partial class GameLevel
 
 	// The HUD's ways into the paddock (petting and painting) and back; the petting hints; the object the
 	// point-cloud recognizer sends its gestures to; what each dinosaur needs for petting and painting; the paddock
-	// manager with the paddock's own dinosaur, which the paddock camera looks at.
+	// manager with the paddock's own dinosaur, which the paddock camera looks at, and the paddock's buttons that ask
+	// that dinosaur to eat, drink and sleep.
 	static PettingGuestureAnimationsHandler AddPaddockMode(GameObject world, GameObject ui, Transform menus)
 	{
 		GameObject hud = menus.FindChild("ExplorationUI").gameObject;
-		Add<SceneChangeButton>(hud, "CuddleCornerButton").NextScene = SceneChangeButton.SceneName.PaddockNurture;
-		Add<SceneChangeButton>(hud, "BerryBlasterButton").NextScene = SceneChangeButton.SceneName.PaddockPaint;
+		Button<SceneChangeButton>(hud, "CuddleCornerButton").NextScene = SceneChangeButton.SceneName.PaddockNurture;
+		Button<SceneChangeButton>(hud, "BerryBlasterButton").NextScene = SceneChangeButton.SceneName.PaddockPaint;
 		GameObject paddockUI = menus.FindChild("PaddockUI").gameObject;
-		Add<SceneChangeButton>(paddockUI, "BackButton").NextScene = SceneChangeButton.SceneName.test_08;
+		Button<SceneChangeButton>(paddockUI, "BackButton").NextScene = SceneChangeButton.SceneName.test_08;
 		GameObject hintRoot = Layout.AddChild(paddockUI, "GestureHints");
 		PettingGuestureAnimationsHandler hints = hintRoot.AddComponent<PettingGuestureAnimationsHandler>();
 		hints.GuesturesAnimatior = Add<Animator>(hintRoot, "HintAnimation");
@@ -60,7 +61,11 @@ public static partial class GameLevel
 		}
 
 		Transform pet = world.transform.FindChild("PaddockCerasinops");
-		Add<PaddockManager>(world, "PaddockManager").mCurrentBehavior = pet.GetComponent<DinoPaddockBehavior>();
+		PaddockManager paddock = Add<PaddockManager>(world, "PaddockManager");
+		paddock.mCurrentBehavior = pet.GetComponent<DinoPaddockBehavior>();
+		OnClick(Layout.AddChild(paddockUI, "Eat"), paddock.OnEat);
+		OnClick(Layout.AddChild(paddockUI, "Drink"), paddock.OnDrink);
+		OnClick(Layout.AddChild(paddockUI, "Sleep"), paddock.OnSleep);
 		Transform camera = ui.transform.FindChild("PaddockCamera");
 		camera.position = pet.position + new Vector3(0, 1.5f, -5);
 		camera.LookAt(pet.position);
@@ -69,7 +74,9 @@ public static partial class GameLevel
 
 	// The Berry Blaster: a panel beside the menus (it shows and hides itself with paint mode) with a spray gun for
 	// each berry colour, the decal editor (decals from Resources' Decals/Textures, a size slider, colour swatches and a
-	// reset button) and a berry to drop on the dinosaur.
+	// reset button), a berry to drop on the dinosaur and a button that washes the paint off. The guns, decals,
+	// swatches and resets take clicks, the size slider's change resizes the decal, and the arrows beside the guns and
+	// the decals step through them.
 	static void AddPaintPanel(GameObject ui, PettingGuestureAnimationsHandler hints)
 	{
 		GameObject panel = Layout.AddChild(ui, "PaintPanel");
@@ -86,24 +93,31 @@ public static partial class GameLevel
 		paint.PaintGunScrollView = guns.AddComponent<UIScrollView>();
 		paint.PaintGunsCenterHandler = Add<UICenterOnChild>(guns, "Guns");
 		paint.PaintGunsWrapper = Wrapper(panel, "GunArrows", paint.PaintGunsCenterHandler.gameObject);
+		OnClick(Layout.AddChild(panel, "ResetPaint"), paint.OnPressReset);
 
 		GameObject decals = Layout.AddChild(panel, "Decals");
 		DinoDecalManager decalManager = decals.AddComponent<DinoDecalManager>();
 		decalManager.Slider = Add<UISlider>(decals, "Size");
+		decalManager.Slider.gameObject.AddComponent<BoxCollider>();
+		EventDelegate.Add(decalManager.Slider.onChange, decalManager.SetTiling);
 		GameObject scroll = Layout.AddChild(decals, "DecalScroll");
 		scroll.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
 		GameObject items = Layout.AddChild(scroll, "DecalItems");
 		items.AddComponent<UICenterOnChild>();
 		decalManager.DecalScrollView = items.AddComponent<DecallScrolViewHandler>();
 		decalManager.DecalScrollView.Wrapper = Wrapper(decals, "DecalArrows", items);
-		decalManager.DecalScrollView.DecalPrefab = Prefab("DecalItem", item => item.AddComponent<UIDecalScrollPanelItemHandler>().IconSprite = Add<UISprite>(item, "Icon"));
+		decalManager.DecalScrollView.DecalPrefab = Prefab("DecalItem", item =>
+		{
+			item.AddComponent<BoxCollider>();
+			item.AddComponent<UIDecalScrollPanelItemHandler>().IconSprite = Add<UISprite>(item, "Icon");
+		});
 		foreach ((string name, Color value) colour in new[] { ("White", Color.white), ("Red", Color.red), ("Green", Color.green), ("Blue", Color.blue), ("Yellow", Color.yellow) })
 		{
-			UISprite swatch = Add<UISprite>(decals, colour.name);
+			UISprite swatch = Button<UISprite>(decals, colour.name);
 			swatch.color = colour.value;
 			swatch.gameObject.AddComponent<UIColorDecalItemHandler>();
 		}
-		Add<UIDecalResetButton>(decals, "Reset");
+		Button<UIDecalResetButton>(decals, "Reset");
 
 		DragDropBerryItem berry = Add<DragDropBerryItem>(panel, "Berry");
 		berry.gameObject.AddComponent<UISprite>().color = GameManager.Get().BerryColors[BerryColor.PURPLE];
@@ -115,6 +129,8 @@ public static partial class GameLevel
 		ArrowsBasedScrolViewlWrapper wrapper = Add<ArrowsBasedScrolViewlWrapper>(parent, name);
 		wrapper.WrapContent = list.AddComponent<UIWrapContent>();
 		wrapper.CenterOnChild = list.GetComponent<UICenterOnChild>();
+		OnClick(Layout.AddChild(wrapper.gameObject, "Previous"), wrapper.OnClickPrevious);
+		OnClick(Layout.AddChild(wrapper.gameObject, "Next"), wrapper.OnClickNext);
 		return wrapper;
 	}
 
@@ -125,6 +141,7 @@ public static partial class GameLevel
 		caption.StorybookEvent = eStorybookEvent.eInteract;
 		caption.StorybookItem = eInteractionType.ePainting;
 		caption.TextIndex = "Blasted with berries";
+		gun.AddComponent<BoxCollider>();
 		PaintSprayGun spray = gun.AddComponent<PaintSprayGun>();
 		spray.NossleFillSprite = Add<UISprite>(gun, "Nossle");
 		spray.TankFillSprite = Add<UISprite>(gun, "Tank");
@@ -136,9 +153,12 @@ public static partial class GameLevel
 	{
 		GameObject name = Layout.AddChild(menu.gameObject, "DinoNamePopUp");
 		DinoNamePopUphandler popUp = name.AddComponent<DinoNamePopUphandler>();
-		popUp.NameInput = Add<UIInput>(name, "Name");
+		// The name typed, which the Play button takes and the close button drops.
+		popUp.NameInput = Button<UIInput>(name, "Name");
 		popUp.NameInput.label = Add<UILabel>(name, "NameLabel");
-		popUp.PlayButton = Add<UIButton>(name, "Play");
+		EventDelegate.Add(popUp.NameInput.onChange, popUp.OnInputChange);
+		popUp.PlayButton = OnClick(Layout.AddChild(name, "Play"), popUp.OnEnterNewName);
+		OnClick(Layout.AddChild(name, "Close"), popUp.OnPressCloseButton);
 		popUp.ErrorMessage = Add<UILabel>(name, "Error");
 		popUp.MaleToggle = Add<UIToggle>(name, "Male");
 		popUp.FemaleToggle = Add<UIToggle>(name, "Female");

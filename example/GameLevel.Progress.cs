@@ -28,11 +28,13 @@ public static partial class GameLevel
 		AddClipEvents(world.transform.FindChild("Cerasinops").GetComponent<Animator>().runtimeAnimatorController);
 		AddPhotoPoints(world);
 		GameObject menus = ui.transform.FindChild("Menus").gameObject;
-		GameObject prefabs = Layout.AddChild(ui, "Prefabs");
-		prefabs.SetActive(false);
+		GameObject prefabs = ui.transform.FindChild("Prefabs").gameObject;
 		FrontEndLevel.AddCollections(menus, prefabs);
 		FrontEndLevel.AddAwards(menus, prefabs);
-		Add<DinoTagManager>(world, "DinoTagManager").mDinoBehaviourList = new List<DinoBehavior>();
+		DinoTagManager follow = Add<DinoTagManager>(world, "DinoTagManager");
+		follow.mDinoBehaviourList = new List<DinoBehavior>();
+		// The HUD's button that starts and ends follow-the-leader.
+		OnClick(Layout.AddChild(menus.transform.FindChild("ExplorationUI").gameObject, "FollowTheLeaderButton"), follow.ToggleDinoTag);
 		// The state machines' manager lives with the level: nothing takes a machine off its list, so it goes with the
 		// dinosaurs and bugs whose machines it runs when the front end comes back.
 		Add<StateMachineManager>(world, "StateMachineManager");

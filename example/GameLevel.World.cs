@@ -283,8 +283,9 @@ public static partial class GameLevel
 		trigger.AddComponent<MusicTrigger>().triggerType = type;
 	}
 
-	// The managers that look the world up as they wake, PlayerManager last; the bedtime cutscene ("ZZzz").
-	static void AddManagers(GameObject world)
+	// The managers that look the world up as they wake, PlayerManager last; the bedtime cutscene ("ZZzz"); the
+	// developer's frame rate, quality and control steppers, on the HUD.
+	static void AddManagers(GameObject world, GameObject ui)
 	{
 		GameObject bed = At(world, NightTimeController.GOING_TO_BED_CUTSCENE_OBJECT_NAME, new Vector3(0, 0, -8));
 		GoingToBedCutsceneHandler bedtime = bed.AddComponent<GoingToBedCutsceneHandler>();
@@ -320,13 +321,19 @@ public static partial class GameLevel
 		GameObject feelings = Box(managers, "NurturingIcons", Vector3.zero, Vector3.one, Layer("NurturingIcons"));
 		feelings.AddComponent<NurturingIconHandler>().Icons = new[] { "Hunger", "Thirst", "Love", "Tired" }.Select(need => Layout.AddChild(feelings, need)).ToArray();
 		feelings.GetComponent<NurturingIconHandler>().ResourceHelperPrefab = Prefab("ResourceHelper", FillResourceHelper);
-		GameObject feedback = Layout.AddChild(managers, "ArtistFeedback");
+		GameObject feedback = Layout.AddChild(ui, "ArtistFeedback");
 		ArtistFeedbackManager artist = feedback.AddComponent<ArtistFeedbackManager>();
 		artist.mFPSLabel = Add<UILabel>(feedback, "FPS");
 		artist.mCurrentQualitySettings = Add<UILabel>(feedback, "Quality");
 		artist.UpArrow = Add<UISprite>(feedback, "Up");
 		artist.DownArrow = Add<UISprite>(feedback, "Down");
-		Add<PlayerManager>(managers, "PlayerManager").CurrentControlLabel = Add<UILabel>(managers, "CurrentControlLabel");
+		OnClick(artist.UpArrow.gameObject, artist.UpQualityButtonPressed);
+		OnClick(artist.DownArrow.gameObject, artist.DownQualityButtonPressed);
+		// The developer's control stepper: the scheme's name, and arrows to the next preset and the one before.
+		PlayerManager players = Add<PlayerManager>(managers, "PlayerManager");
+		players.CurrentControlLabel = Add<UILabel>(ui, "CurrentControlLabel");
+		OnClick(Layout.AddChild(players.CurrentControlLabel.gameObject, "Up"), players.IncrementControlPreset);
+		OnClick(Layout.AddChild(players.CurrentControlLabel.gameObject, "Down"), players.DecrementControlPreset);
 	}
 
 	// A prefab the level refers to: the start fills it as it does one that the game loads by name.

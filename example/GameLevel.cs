@@ -33,7 +33,7 @@ public static partial class GameLevel
 		AddSetPieces(world, ui);
 		AddDarwin(world, ui);
 		AddMiniGames(world, ui);
-		AddManagers(world);
+		AddManagers(world, ui);
 
 		ui.SetActive(true);
 		world.SetActive(true);
@@ -45,6 +45,15 @@ public static partial class GameLevel
 	static T Add<T>(GameObject parent, string name) where T : Component
 	{
 		return Layout.Add<T>(parent, name);
+	}
+
+	// A control of the game's own kind, which takes the OnClick message NGUI sends the object under the finger
+	// itself: with the collider NGUI finds it by.
+	static T Button<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = Layout.AddChild(parent, name);
+		go.AddComponent<BoxCollider>();
+		return go.AddComponent<T>();
 	}
 
 	static GameObject At(GameObject parent, string name, Vector3 position)
@@ -75,11 +84,17 @@ public static partial class GameLevel
 		Add<UIMiniMap>(ui, "MiniMap");
 		GameObject map = Layout.AddChild(ui, "NJG MiniMap");
 		map.AddComponent<NJGMap>();
-		map.AddComponent<MapViewHandler>().MiniMapCollider = map.AddComponent<BoxCollider>();
+		// A tap on the map.
+		MapViewHandler mapView = map.AddComponent<MapViewHandler>();
+		mapView.MiniMapCollider = (BoxCollider)OnClick(map, mapView.OnTap).collider;
 		Add<Camera>(map, "_NJGMapRenderer");
 		Add<MiniMapManager>(ui, "MiniMapManager");
-		Add<CameraManager>(ui, "CameraManager").ChaseGameCamera.CamRig = Layout.AddChild(ui, "ChaseCameraRig").transform;
-		Add<UILabel>(ui, "CurrentCameraLabel");
+		CameraManager cameras = Add<CameraManager>(ui, "CameraManager");
+		cameras.ChaseGameCamera.CamRig = Layout.AddChild(ui, "ChaseCameraRig").transform;
+		// The developer's camera stepper: the mode's name, and arrows to the next mode and the one before.
+		GameObject cameraLabel = Add<UILabel>(ui, "CurrentCameraLabel").gameObject;
+		OnClick(Layout.AddChild(cameraLabel, "Up"), cameras.IncrementCamera);
+		OnClick(Layout.AddChild(cameraLabel, "Down"), cameras.DecrementCamera);
 		InputManager input = Add<InputManager>(ui, "InputManager");
 		input.SwipeParameters = new SwipeParameters();
 		input.CombatSlashParamters = new SlashParameters();
@@ -108,7 +123,12 @@ public static partial class GameLevel
 		hud.MenuButtonsRoot = buttons.transform;
 		hud.MenuButtonsPositionTweens = new[] { "Awards", "Collection", "Map" }.Select(name => Add<TweenPosition>(buttons, name)).ToArray();
 		hud.MenuButtonsScaleTweens = new TweenScale[0];
+		OnClick(hud.MenuButtonsPositionTweens[0].gameObject, hud.GotoAwards);
+		OnClick(hud.MenuButtonsPositionTweens[1].gameObject, hud.GotoCollection);
+		// The arrow that opens and closes the menu buttons.
+		OnClick(Layout.AddChild(buttons, "Arrow"), hud.OnToggleMenuButtons);
 		hud.BackToHomeButtonTween = Add<TweenPosition>(exploration, "HomeButton");
+		OnClick(hud.BackToHomeButtonTween.gameObject, hud.GoBackToTitleScreen);
 		hud.DinoNameRoot = Add<TweenPosition>(exploration, "DinoName");
 		Add<UILabel>(hud.DinoNameRoot.gameObject, "LabelName");
 		hud.Leaves = new[] { Add<TweenScale>(exploration, "Leaf") };
@@ -116,20 +136,38 @@ public static partial class GameLevel
 		hud.NewlyCollectionsCounter = Add<UILabel>(Layout.AddChild(exploration, "CollectionsBadge"), "Count");
 		hud.GoBackToTitleScreenPopUp = Layout.AddChild(exploration, "GoHomePopUp");
 		hud.GoBackToTitleScreenMessage = Add<UILabel>(hud.GoBackToTitleScreenPopUp, "Message");
+		OnClick(Layout.AddChild(hud.GoBackToTitleScreenPopUp, "Yes"), hud.LoadTitleScreenFromGoHome);
+		OnClick(Layout.AddChild(hud.GoBackToTitleScreenPopUp, "No"), hud.CloseGoBackPopup);
+		// The chapter's end: on to the storybook, or play on.
 		hud.ChapterCompletePopup = Layout.AddChild(exploration, "ChapterCompletePopUp");
+		OnClick(Layout.AddChild(hud.ChapterCompletePopup, "StoryBook"), hud.LoadTitleScreenFromSkipToStoryAfterCompletingIt);
+		OnClick(Layout.AddChild(hud.ChapterCompletePopup, "Close"), hud.CloseGoStoryBookPopup);
 		hud.BrimeNixDarwinButton = Layout.AddChild(exploration, "DarwinButton");
-		hud.NotificationQueue = AddNotifications(exploration);
+		// What the level's inspector fields point at as prefabs (the notices' award particles here, the collections'
+		// and awards' items): kept inactive, so that only their clones wake. The notices are made as the front end's.
+		GameObject prefabs = Layout.AddChild(ui, "Prefabs");
+		prefabs.SetActive(false);
+		hud.NotificationQueue = FrontEndLevel.AddNotifications(exploration, prefabs);
+		// The icons of the friends that follow, each of which makes its dinosaur the one played.
 		GameObject friends = Layout.AddChild(exploration, "Friends");
 		Add<UITable>(friends, "Table");
 		DinoFriendMenuButtons icons = friends.AddComponent<DinoFriendMenuButtons>();
-		icons.ZupaysaurusIcon = Add<TweenScale>(friends, "Zupaysaurus");
-		icons.StegosaurusIcon = Add<TweenScale>(friends, "Stegosaurus");
-		icons.TRexIcon = Add<TweenScale>(friends, "TRex");
-		icons.OviraptorIcon = Add<TweenScale>(friends, "Oviraptor");
-		icons.SpinosaurusIcon = Add<TweenScale>(friends, "Spinosaurus");
-		icons.CerasinopsIcon = Add<TweenScale>(friends, "Cerasinops");
-		icons.TriceratopsIcon = Add<TweenScale>(friends, "Triceratops");
-		icons.DromiIcon = Add<TweenScale>(friends, "Dromiceiomimus");
+		TweenScale Icon(PlayerManager.DinosaurType type)
+		{
+			TeleportButton teleport = Button<TeleportButton>(friends, type.ToString());
+			teleport.DinoType = type;
+			return teleport.gameObject.AddComponent<TweenScale>();
+		}
+		icons.ZupaysaurusIcon = Icon(PlayerManager.DinosaurType.Zupaysaurus);
+		icons.StegosaurusIcon = Icon(PlayerManager.DinosaurType.Stegosaurus);
+		icons.TRexIcon = Icon(PlayerManager.DinosaurType.TRex);
+		icons.OviraptorIcon = Icon(PlayerManager.DinosaurType.Oviraptor);
+		icons.SpinosaurusIcon = Icon(PlayerManager.DinosaurType.Spinosaurus);
+		icons.CerasinopsIcon = Icon(PlayerManager.DinosaurType.Cerasinops);
+		icons.TriceratopsIcon = Icon(PlayerManager.DinosaurType.Triceratops);
+		icons.DromiIcon = Icon(PlayerManager.DinosaurType.Dromiceiomimus);
+		// The game neither shows nor hides this one (it indexes the other seven), so it stays as the scene keeps it: off.
+		icons.DromiIcon.gameObject.SetActive(false);
 		hud.FriendsIconHandler = icons;
 
 		Layout.AddChild(menus, "PaddockUI").AddComponent<PaddockMenuHandler>();
@@ -147,35 +185,8 @@ public static partial class GameLevel
 		bookDescription.Description = Add<UILabel>(book, "Description");
 	}
 
-	static NotificationMessageQueue AddNotifications(GameObject parent)
-	{
-		GameObject root = Layout.AddChild(parent, "Notifications");
-		NotificationMessageQueue queue = root.AddComponent<NotificationMessageQueue>();
-		NotificationMessageView View(string name)
-		{
-			GameObject go = Layout.AddChild(root, name);
-			go.AddComponent<UISprite>();
-			go.AddComponent<TweenAlpha>();
-			NotificationMessageView view = go.AddComponent<NotificationMessageView>();
-			view.Heading = Add<UILabel>(go, "Heading");
-			view.SubHeading = Add<UILabel>(go, "SubHeading");
-			view.Leaves = new TweenScale[0];
-			view.IconTween = Add<TweenScale>(go, "Icon");
-			view.OnBecomeVisibleTween = go.AddComponent<TweenScale>();
-			return view;
-		}
-		queue.AreaNotification = View("Area");
-		queue.AchivementNotification = View("Achievement");
-		queue.CollectableNotification = View("Collectable");
-		queue.InformationNotification = View("Information");
-		queue.ChapterNotification = View("Chapter");
-		queue.BowlingNotification = View("Bowling");
-		queue.AwardsParticalEffect = Layout.AddChild(root, "AwardsEffect");
-		return queue;
-	}
-
 	// The on-screen controls: the pad's slider and joystick with the icon a long touch starts on, the joystick
-	// buttons and the action button.
+	// buttons (held, each reports NGUI's OnPress) and the action button.
 	static void AddControls(GameObject ui)
 	{
 		GameObject slider = Layout.AddChild(ui, "PadSlider");
@@ -200,8 +211,13 @@ public static partial class GameLevel
 		onScreen.LeftButton = Layout.AddChild(buttons, "Left");
 		onScreen.RightButton = Layout.AddChild(buttons, "Right");
 		onScreen.UpButton = Layout.AddChild(buttons, "Up");
+		foreach (GameObject held in new[] { onScreen.LeftButton, onScreen.RightButton, onScreen.UpButton })
+		{
+			held.AddComponent<BoxCollider>();
+		}
 		GameObject action = Layout.AddChild(ui, "ActionButton");
 		action.AddComponent<UISprite>();
+		action.AddComponent<BoxCollider>();
 		action.AddComponent<DinoActionButton>().CurrentActionType = PlayerManager.ActionType.Interact;
 	}
 }

@@ -31,9 +31,10 @@ public class CameraTests : EngineTest
 		Assert.Equal(CameraMode.ReverseDirectSteadyCameraParameters_3, cameras.GetCameraMode());
 		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
 
-		// Switching dinosaur zooms the GTA camera across with the main listener off, then hands over.
+		// The icon of the friend that follows (the first shown) switches to it: the GTA camera zooms across with the
+		// main listener off, then hands over.
 		DinoBehavior other = PlayerManager.Get().GetDinoByType(PlayerManager.DinosaurType.Cerasinops);
-		PlayerManager.Get().SetPlayerByType(PlayerManager.DinosaurType.Cerasinops);
+		Click("Friends/1_Cerasinops");
 		Assert.True(GameObject.Find("GTAZoomCamera") != null);
 		Assert.False(camera.GetComponent<AudioListener>().enabled);
 		RunSeconds(4);

@@ -56,8 +56,11 @@ public class CutsceneTests : EngineTest
 		Assert.False(naming.gameObject.activeInHierarchy);
 		RunSeconds(3);
 		Assert.True(naming.gameObject.activeInHierarchy);
+		// An empty name cannot be played; the name typed can.
+		naming.NameInput.value = "";
+		Assert.False(naming.PlayButton.isEnabled);
 		naming.NameInput.value = "Patty";
-		naming.OnEnterNewName();
+		Click("CutsceneMenu/DinoNamePopUp/Play");
 		Assert.False(naming.gameObject.activeInHierarchy);
 		DinoData data = UserProfileManager.Get.FetchActiveUsersDinos().Find(d => d.mDinoType == PlayerManager.DinosaurType.Apatosaurus);
 		Assert.True(data.mHatched);

@@ -50,7 +50,7 @@ public class DarwinTests : EngineTest
 	// The child taps Darwin's button on the HUD; the question builder's window opens.
 	internal static void OpenQuestionBuilder()
 	{
-		GameObject.Find("ExplorationUI/DarwinButton").SendMessage("OnClick");
+		Click("ExplorationUI/DarwinButton");
 		RunSeconds(1);
 	}
 
@@ -70,7 +70,7 @@ public class DarwinTests : EngineTest
 	internal static string Ask(params string[] words)
 	{
 		Turn(words);
-		AskButton.SendMessage("OnClick");
+		Click("KAIUI/AskButton");
 		string shown = null;
 		RunUntil(() => (shown = shown ?? BubbleTextHandler.Get().MessageOnDisplay?.Text) != null && AskButton.isEnabled, 20);
 		return shown;
@@ -167,7 +167,7 @@ public class DarwinTests : EngineTest
 			RunUntil(() => finished > 1, 10);
 			RunSeconds(0.5f);
 			Assert.Null(bubble.MessageOnDisplay);
-			GameObject.Find("KAIUI/ExitButton").SendMessage("OnClick");
+			Click("KAIUI/ExitButton");
 			RunSeconds(1);
 			Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
 			OpenQuestionBuilder();

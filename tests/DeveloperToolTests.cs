@@ -11,10 +11,10 @@ public class DeveloperToolTests : EngineTest
 		RunSeconds(2);
 		Assert.Equal("33.3 ms (30 fps)", feedback.mFPSLabel.text);
 		QualitySettings.SetQualityLevel(4);
-		feedback.UpQualityButtonPressed();
-		feedback.UpQualityButtonPressed();
+		Click("ArtistFeedback/Up");
+		Click("ArtistFeedback/Up");
 		Assert.Equal("Quality Setting:Fantastic", feedback.mCurrentQualitySettings.text);
-		feedback.DownQualityButtonPressed();
+		Click("ArtistFeedback/Down");
 		Assert.Equal("Quality Setting:Beautiful", feedback.mCurrentQualitySettings.text);
 
 		// Stepping the camera walks every mode, naming each on the label, and wraps.
@@ -23,12 +23,12 @@ public class DeveloperToolTests : EngineTest
 		CameraMode first = cameras.GetCameraMode();
 		for (int i = 0; i < 24; i++)
 		{
-			cameras.IncrementCamera();
+			Click("CurrentCameraLabel/Up");
 			Assert.Equal(cameras.GetCameraMode().ToString(), label.text);
 			RunFrames(2);
 		}
 		Assert.Equal(first, cameras.GetCameraMode());
-		cameras.DecrementCamera();
+		Click("CurrentCameraLabel/Down");
 		Assert.Equal(first - 1, cameras.GetCameraMode());
 		Assert.Empty(Engine.Exceptions);
 	}

@@ -13,6 +13,8 @@ public class GameLevelTests : EngineTest
 		Assert.Equal(GameObject.Find("BoatManager").transform.GetChild(1).position, GameObject.Find("boat_1").transform.position);
 		Assert.Equal(10, GameObject.Find("ObjectPooler").transform.childCount);
 		RunSeconds(60);
+		// No bowling notice came before any bowling.
+		Assert.NotEqual("Strike!", MenuManager.Get.ExplorationUI.NotificationQueue.BowlingNotification.Heading.text);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

@@ -27,6 +27,8 @@ public class MiniMapTests : EngineTest
 		Assert.True(mapCamera.enabled);
 		Assert.True(MiniMapManager.Get.MapHandler.gameObject.activeSelf);
 		Assert.Equal(2, LandmarkManager.Get().mLandMarkerList.Count);
+		Click("NJG MiniMap");
+		Assert.Equal("GAMEPLAY_MENU_Map", FlurryAndroid.Events.Last().name);
 
 		// Another menu hides the map; the HUD brings it back.
 		MenuManager.Get.ShowMenuByType(MenuManager.MenuType.PaddockUI);

@@ -10,12 +10,6 @@ public class PaddockTests : EngineTest
 		return AchievementManager.Get.mInteractionAssetAchievementEvents.Find(e => e.EventName == interaction).AchieveCount;
 	}
 
-	static void Click(string button)
-	{
-		GameObject.Find(button).SendMessage("OnClick");
-		Engine.RunFrame();
-	}
-
 	// One finger on the screen at a pixel, in the given phase, for the next frame; lifted, it leaves the screen.
 	// The point-cloud recognizer's message for a gesture it recognised.
 	static void Gesture(string template)
@@ -29,7 +23,7 @@ public class PaddockTests : EngineTest
 	{
 		DinoBehavior player = StartGame();
 		Animator animator = player.GetComponent<Animator>();
-		Click("CuddleCornerButton");
+		Click("ExplorationUI/CuddleCornerButton");
 		Assert.Equal(MenuManager.MenuType.PaddockUI, MenuManager.Get.ActiveMenuType);
 		Assert.Equal(CameraMode.Paddock, CameraManager.Get().GetCameraMode());
 		Transform camera = CameraManager.MainCamera.transform;
@@ -72,8 +66,13 @@ public class PaddockTests : EngineTest
 		Finger(seen, TouchPhase.Ended);
 		RunFrames(2);
 		Assert.Same(DinoPaddockAchieveState.Get, State());
+		// The paddock's buttons ask it to eat, drink and sleep.
+		Click("PaddockUI/Eat");
+		Click("PaddockUI/Drink");
+		Click("PaddockUI/Sleep");
+		Assert.True(pet.Eat && pet.Drink && pet.Sleep);
 
-		Click("BackButton");
+		Click("PaddockUI/BackButton");
 		Assert.Equal(GameManager.PlayModeType.Exploration, GameManager.Get().CurrentPlayModeType);
 		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());
 		Assert.Empty(Engine.Exceptions);
@@ -84,7 +83,7 @@ public class PaddockTests : EngineTest
 	{
 		DinoBehavior player = StartGame();
 		Material Body(int slot) => player.transform.FindChild("cerasinops_body").renderer.materials[slot];
-		Click("BerryBlasterButton");
+		Click("ExplorationUI/BerryBlasterButton");
 		Assert.Equal(CameraMode.Paddock, CameraManager.Get().GetCameraMode());
 		Assert.True(PaddockDinoPaintManager.Get.PaintModeActive);
 		Transform guns = GameObject.Find("Guns").transform;
@@ -92,11 +91,23 @@ public class PaddockTests : EngineTest
 		Assert.Equal(new[] { 2, 2, 0, 2 }, new[] { Shots(BerryColor.BLUE), Shots(BerryColor.GREEN), Shots(BerryColor.PINK), Shots(BerryColor.RED) });
 
 		// A shot of the red gun paints the body red as its spray lands, and uses up a berry.
-		guns.FindChild("RED").SendMessage("OnClick");
+		Click("Guns/RED");
 		Assert.Equal(1, Shots(BerryColor.RED));
 		RunSeconds(1);
 		Assert.Equal(GameManager.Get().BerryColors[BerryColor.RED], Body(1).color);
 		Assert.Equal(1, Count("ePaint"));
+		Click("PaintPanel/ResetPaint");
+		Assert.Equal(Color.white, Body(1).color);
+
+		// The arrows beside the guns and the decals step to the next and back.
+		foreach ((string arrows, UICenterOnChild centre) list in new[] { ("GunArrows", guns.GetComponent<UICenterOnChild>()), ("DecalArrows", GameObject.Find("DecalItems").GetComponent<UICenterOnChild>()) })
+		{
+			GameObject centred = list.centre.centeredObject;
+			Click(list.arrows + "/Next");
+			Assert.NotSame(centred, list.centre.centeredObject);
+			Click(list.arrows + "/Previous");
+			Assert.Same(centred, list.centre.centeredObject);
+		}
 
 		// The berry, dragged onto the dinosaur and let go there, paints it its colour.
 		Finger(CameraManager.MainCamera.WorldToScreenPoint(player.transform.position), TouchPhase.Moved);
@@ -109,24 +120,24 @@ public class PaddockTests : EngineTest
 		// comes off with reset, which also washes the paint off.
 		Transform decals = GameObject.Find("DecalItems").transform;
 		Assert.Equal(3, decals.childCount);
-		decals.GetChild(1).SendMessage("OnClick");
-		Assert.Equal(decals.GetChild(1).GetComponentInChildren<UISprite>().spriteName, Body(0).mainTexture.name);
+		Click("DecalItems/Decal_11");
+		Assert.Equal(decals.FindChild("Decal_11").GetComponentInChildren<UISprite>().spriteName, Body(0).mainTexture.name);
 		Assert.Equal(new Vector2(20, 20), Body(0).mainTextureScale);
 		Assert.Equal(1, Count("eDecal"));
-		Click("Red");
+		Click("Decals/Red");
 		Assert.Equal(Color.red, Body(0).color);
-		GameObject.Find("Size").GetComponent<UISlider>().value = 0.8f;
-		DinoDecalManager.Get.SetTiling();
+		GameObject.Find("Decals/Size").GetComponent<UISlider>().value = 0.8f;
 		Assert.Equal(4.8f, Body(0).mainTextureScale.x, 3);
-		Click("Reset");
+		Click("Decals/Reset");
+		RunFrames(1);
 		Assert.True(Body(0) == null);
 		Assert.Equal(Color.white, Body(1).color);
 
 		// Back in the paint panel after petting, the guns hold what is left: the free berries are not given again.
-		Click("BackButton");
-		Click("CuddleCornerButton");
-		Click("BackButton");
-		Click("BerryBlasterButton");
+		Click("PaddockUI/BackButton");
+		Click("ExplorationUI/CuddleCornerButton");
+		Click("PaddockUI/BackButton");
+		Click("ExplorationUI/BerryBlasterButton");
 		Assert.Equal(new[] { 2, 2, 0, 1 }, new[] { Shots(BerryColor.BLUE), Shots(BerryColor.GREEN), Shots(BerryColor.PINK), Shots(BerryColor.RED) });
 		Assert.Empty(Engine.Exceptions);
 	}

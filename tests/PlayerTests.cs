@@ -43,7 +43,7 @@ public class PlayerTests : EngineTest
 		Assert.Equal(eControlSystem.eTankControl, navigation.GetCurrentControlSystem());
 		var seen = Enumerable.Range(0, 3).Select(i =>
 		{
-			PlayerManager.Get().IncrementControlPreset();
+			Click("CurrentControlLabel/Up");
 			return (navigation.GetControlSystemPreset(), navigation.GetCurrentControlSystem(), PlayerManager.Get().CurrentControlLabel.text);
 		}).ToArray();
 		Assert.Equal(new[]
@@ -52,7 +52,7 @@ public class PlayerTests : EngineTest
 			(eControlSystem_Preset.SmashCops, eControlSystem.eTankControl, "SmashCops"),
 			(eControlSystem_Preset.TapHoldAndRun, eControlSystem.eTankControl, "TapHoldAndRun"),
 		}, seen);
-		PlayerManager.Get().DecrementControlPreset();
+		Click("CurrentControlLabel/Down");
 		Assert.Equal(eControlSystem_Preset.SmashCops, navigation.GetControlSystemPreset());
 	}
 }

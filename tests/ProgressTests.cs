@@ -137,8 +137,14 @@ public class ProgressTests : EngineTest
 		GoTo(Find<Pickup>("Quartz"));
 		Assert.Equal(new[] { fossil, "mineral_quartz" }, Inventory());
 
+		// The arrow opens the menu buttons, hiding the friends' icons, and closes them again.
 		ExplorationUIMenuHandler hud = MenuManager.Get.ExplorationUI;
-		hud.GotoCollection();
+		Click("MenuButtons/Arrow");
+		Assert.False(hud.FriendsIconHandler.gameObject.activeSelf);
+		Click("MenuButtons/Arrow");
+		RunSeconds(0.5f);
+		Assert.True(hud.FriendsIconHandler.gameObject.activeSelf);
+		Click("MenuButtons/Collection");
 		CollectionsScreenMenuHandler collections = MenuManager.Get.GetComponentInChildren<CollectionsScreenMenuHandler>();
 		var items = collections.Table.GetComponentsInChildren<CollectableDragItem>().Select(item => (key: item.Icon.mainTexture.name, found: item.Tick.activeSelf, isNew: item.NewIcon.activeSelf)).ToArray();
 		Assert.Equal(4, items.Length);
@@ -149,7 +155,7 @@ public class ProgressTests : EngineTest
 		Assert.False(hud.NewlyCollectionsCounter.transform.parent.gameObject.activeSelf);
 		Assert.Equal("1", hud.NewlyAwardCounter.text);
 
-		hud.GotoAwards();
+		Click("MenuButtons/Awards");
 		AwardsScreenMenuHandler awards = MenuManager.Get.GetComponentInChildren<AwardsScreenMenuHandler>();
 		var won = awards.ItemsTable.GetComponentsInChildren<AchievementViewItem>().Select(item => (item.AchievementTitleLabel.text, item.IconGameObject.activeSelf, item.NewIcon.activeSelf));
 		Assert.Equal(new[] { ("Chatterbox", false, false), ("Fossil Finder", false, false), ("Rock Finder", true, true) }, won);
@@ -258,7 +264,8 @@ public class ProgressTests : EngineTest
 		Assert.Equal("Well done! Cera finished the tale!", hud.NotificationQueue.ChapterNotification.Heading.text.Trim());
 		Play(() => hud.ChapterCompletePopup.activeSelf, 10);
 		Assert.False(ControlSystem.IsControlLocked);
-		hud.CloseGoStoryBookPopup();
+		Click("ChapterCompletePopUp/Close");
+		Assert.False(hud.ChapterCompletePopup.activeSelf);
 
 		Play(() => player.CurrentFeeling() == PlayerManager.NurturingType.Tired, 400);
 		Pickup nest = Find<Pickup>("Nest");
@@ -273,8 +280,12 @@ public class ProgressTests : EngineTest
 		Assert.All(new[] { 1, 2, 3, 4 }, need => Assert.InRange(player.GetCurrentNurturingByType(need), 95f, 100f));
 		Assert.Empty(Engine.Exceptions);
 
-		hud.GoBackToTitleScreen();
-		hud.LoadTitleScreenFromGoHome();
+		// Home asks first: No plays on, Yes goes home.
+		Click("ExplorationUI/HomeButton");
+		Click("GoHomePopUp/No");
+		Assert.False(hud.GoBackToTitleScreenPopUp.activeSelf);
+		Click("ExplorationUI/HomeButton");
+		Click("GoHomePopUp/Yes");
 		Play(() => Application.loadedLevelName == "DinoFrontEnd", 30);
 		RunFrames(1);
 		Assert.Equal(MenuManager.MenuType.StoryBook, MenuManager.Get.ActiveMenuType);
@@ -304,14 +315,14 @@ public class ProgressTests : EngineTest
 
 		DinoBehavior friend = PlayerManager.Get().GetDinoByType(PlayerManager.DinosaurType.Cerasinops);
 		Vector3 before = friend.transform.position;
-		DinoTagManager.Get().ToggleDinoTag();
+		Click("ExplorationUI/FollowTheLeaderButton");
 		RunSeconds(0.5f);
 		Assert.InRange(Vector3.Distance(friend.transform.position, player.transform.position), 9.9f, 10.1f);
 		RunSeconds(8);
 		Vector3 behind = friend.transform.position - player.transform.position;
 		Assert.InRange(behind.magnitude, 1f, 5f);
 		Assert.True(Vector3.Dot(behind, player.GetForwardVector()) < 0f);
-		DinoTagManager.Get().ToggleDinoTag();
+		Click("ExplorationUI/FollowTheLeaderButton");
 		Assert.InRange(Vector3.Distance(friend.transform.position, before), 0f, 1.5f);
 		Assert.Empty(Engine.Exceptions);
 	}

@@ -69,14 +69,7 @@ public class SpeechTests : EngineTest
 	public void GuideSpeaksABubbleThroughTheLibraryAndItsEndClosesTheBubble()
 	{
 		SpeakerProbe probe = BootToFrontEnd();
-		GameObject bubbleObject = new GameObject("BubbleText");
-		bubbleObject.AddComponent<TweenScale>();
-		BubbleTextHandler bubble = bubbleObject.AddComponent<BubbleTextHandler>();
-		GameObject label = new GameObject("Label");
-		label.transform.parent = bubbleObject.transform;
-		bubble.mLabel = label.AddComponent<UILabel>();
-		bubble.mLabel.width = 600;
-		bubble.mLabel.height = 60;
+		BubbleTextHandler bubble = BubbleTextHandler.Get();
 		UserProfileManager.Get.LoadUserProfile(new UserProfile("Mia", 7));
 		BRIMENIXInteractionManager guide = BRIMENIXInteractionManager.Get();
 		guide.BubbleTextBoxClosed += (sender, args) => mBubbleClosed++;
