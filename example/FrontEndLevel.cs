@@ -75,8 +75,20 @@ public static partial class FrontEndLevel
 		}).ToArray();
 		profileHandler.MultipleAccountRoot = loginPopUp;
 
-		// It hides itself when it wakes. Typing a name enables Play, which names the dinosaur; close leaves it.
-		GameObject name = Layout.AddChild(popUps, "DinoNamePopUp");
+		popUpManager.DinoNamePopup = AddNamingPopUp(popUps, 1);
+
+		// The parents' information page: a plain panel, hidden until the parents' corner opens it; its close button hides it.
+		GameObject info = Layout.AddChild(popUps, "ParentsInfo");
+		info.SetActive(false);
+		popUpManager.ParentsInfoPopupHandler = info.AddComponent<Menu>();
+		GameLevel.OnClick(Layout.AddChild(info, "Close"), popUpManager.ParentsInfoPopupHandler.Hide);
+	}
+
+	// The naming popup, in both levels (its toggles in a group of the level's own). It hides itself when it wakes.
+	// Typing a name enables Play, which names the dinosaur; close leaves it.
+	public static DinoNamePopUphandler AddNamingPopUp(GameObject parent, int group)
+	{
+		GameObject name = Layout.AddChild(parent, "DinoNamePopUp");
 		DinoNamePopUphandler namePopUp = name.AddComponent<DinoNamePopUphandler>();
 		namePopUp.NameInput = Layout.Input(name, "Name", namePopUp.OnInputChange);
 		namePopUp.NameInput.label = Layout.Add<UILabel>(name, "NameLabel");
@@ -85,14 +97,8 @@ public static partial class FrontEndLevel
 		namePopUp.ErrorMessage = Layout.Add<UILabel>(name, "Error");
 		namePopUp.MaleToggle = Layout.Control<UIToggle>(name, "Male");
 		namePopUp.FemaleToggle = Layout.Control<UIToggle>(name, "Female");
-		namePopUp.MaleToggle.group = namePopUp.FemaleToggle.group = 1;
-		popUpManager.DinoNamePopup = namePopUp;
-
-		// The parents' information page: a plain panel, hidden until the parents' corner opens it; its close button hides it.
-		GameObject info = Layout.AddChild(popUps, "ParentsInfo");
-		info.SetActive(false);
-		popUpManager.ParentsInfoPopupHandler = info.AddComponent<Menu>();
-		GameLevel.OnClick(Layout.AddChild(info, "Close"), popUpManager.ParentsInfoPopupHandler.Hide);
+		namePopUp.MaleToggle.group = namePopUp.FemaleToggle.group = group;
+		return namePopUp;
 	}
 
 	static void AddTitleScreen(GameObject menus)

@@ -19,7 +19,8 @@ public static partial class GameLevel
 			egg.AddComponent<DinoID>().DinosaurType = type;
 			egg.AddComponent<EggCutsceneTrigger>();
 		}
-		AddNamingPopUp(menus.FindChild("CutsceneMenu").GetComponent<CutsceneMenu>());
+		CutsceneMenu cutscenes = menus.FindChild("CutsceneMenu").GetComponent<CutsceneMenu>();
+		cutscenes.DinoNamingPopup = FrontEndLevel.AddNamingPopUp(cutscenes.gameObject, 2);
 		Add<ProfanityFilter>(ui, "ProfanityFilter");
 	}
 
@@ -36,10 +37,10 @@ public static partial class GameLevel
 	static PettingGuestureAnimationsHandler AddPaddockMode(GameObject world, GameObject ui, Transform menus)
 	{
 		GameObject hud = menus.FindChild("ExplorationUI").gameObject;
-		Button<SceneChangeButton>(hud, "CuddleCornerButton").NextScene = SceneChangeButton.SceneName.PaddockNurture;
-		Button<SceneChangeButton>(hud, "BerryBlasterButton").NextScene = SceneChangeButton.SceneName.PaddockPaint;
+		Layout.Control<SceneChangeButton>(hud, "CuddleCornerButton").NextScene = SceneChangeButton.SceneName.PaddockNurture;
+		Layout.Control<SceneChangeButton>(hud, "BerryBlasterButton").NextScene = SceneChangeButton.SceneName.PaddockPaint;
 		GameObject paddockUI = menus.FindChild("PaddockUI").gameObject;
-		Button<SceneChangeButton>(paddockUI, "BackButton").NextScene = SceneChangeButton.SceneName.test_08;
+		Layout.Control<SceneChangeButton>(paddockUI, "BackButton").NextScene = SceneChangeButton.SceneName.test_08;
 		GameObject hintRoot = Layout.AddChild(paddockUI, "GestureHints");
 		PettingGuestureAnimationsHandler hints = hintRoot.AddComponent<PettingGuestureAnimationsHandler>();
 		hints.GuesturesAnimatior = Add<Animator>(hintRoot, "HintAnimation");
@@ -97,8 +98,7 @@ public static partial class GameLevel
 
 		GameObject decals = Layout.AddChild(panel, "Decals");
 		DinoDecalManager decalManager = decals.AddComponent<DinoDecalManager>();
-		decalManager.Slider = Add<UISlider>(decals, "Size");
-		decalManager.Slider.gameObject.AddComponent<BoxCollider>();
+		decalManager.Slider = Layout.Control<UISlider>(decals, "Size");
 		EventDelegate.Add(decalManager.Slider.onChange, decalManager.SetTiling);
 		GameObject scroll = Layout.AddChild(decals, "DecalScroll");
 		scroll.AddComponent<UIScrollView>().movement = UIScrollView.Movement.Vertical;
@@ -113,11 +113,11 @@ public static partial class GameLevel
 		});
 		foreach ((string name, Color value) colour in new[] { ("White", Color.white), ("Red", Color.red), ("Green", Color.green), ("Blue", Color.blue), ("Yellow", Color.yellow) })
 		{
-			UISprite swatch = Button<UISprite>(decals, colour.name);
+			UISprite swatch = Layout.Control<UISprite>(decals, colour.name);
 			swatch.color = colour.value;
 			swatch.gameObject.AddComponent<UIColorDecalItemHandler>();
 		}
-		Button<UIDecalResetButton>(decals, "Reset");
+		Layout.Control<UIDecalResetButton>(decals, "Reset");
 
 		DragDropBerryItem berry = Add<DragDropBerryItem>(panel, "Berry");
 		berry.gameObject.AddComponent<UISprite>().color = GameManager.Get().BerryColors[BerryColor.PURPLE];
@@ -147,23 +147,6 @@ public static partial class GameLevel
 		spray.TankFillSprite = Add<UISprite>(gun, "Tank");
 		spray.BerryIcon = Add<UISprite>(gun, "Berry");
 		spray.TankSprayEaseType = iTween.EaseType.linear;
-	}
-
-	static void AddNamingPopUp(CutsceneMenu menu)
-	{
-		GameObject name = Layout.AddChild(menu.gameObject, "DinoNamePopUp");
-		DinoNamePopUphandler popUp = name.AddComponent<DinoNamePopUphandler>();
-		// The name typed, which the Play button takes and the close button drops.
-		popUp.NameInput = Button<UIInput>(name, "Name");
-		popUp.NameInput.label = Add<UILabel>(name, "NameLabel");
-		EventDelegate.Add(popUp.NameInput.onChange, popUp.OnInputChange);
-		popUp.PlayButton = OnClick(Layout.AddChild(name, "Play"), popUp.OnEnterNewName);
-		OnClick(Layout.AddChild(name, "Close"), popUp.OnPressCloseButton);
-		popUp.ErrorMessage = Add<UILabel>(name, "Error");
-		popUp.MaleToggle = Add<UIToggle>(name, "Male");
-		popUp.FemaleToggle = Add<UIToggle>(name, "Female");
-		popUp.MaleToggle.group = popUp.FemaleToggle.group = 2;
-		menu.DinoNamingPopup = popUp;
 	}
 
 	// The cutscenes that CutsceneManager finds under it: the intro and the hatching.

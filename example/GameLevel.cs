@@ -47,15 +47,6 @@ public static partial class GameLevel
 		return Layout.Add<T>(parent, name);
 	}
 
-	// A control of the game's own kind, which takes the OnClick message NGUI sends the object under the finger
-	// itself: with the collider NGUI finds it by.
-	static T Button<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = Layout.AddChild(parent, name);
-		go.AddComponent<BoxCollider>();
-		return go.AddComponent<T>();
-	}
-
 	static GameObject At(GameObject parent, string name, Vector3 position)
 	{
 		GameObject child = Layout.AddChild(parent, name);
@@ -154,7 +145,7 @@ public static partial class GameLevel
 		DinoFriendMenuButtons icons = friends.AddComponent<DinoFriendMenuButtons>();
 		TweenScale Icon(PlayerManager.DinosaurType type)
 		{
-			TeleportButton teleport = Button<TeleportButton>(friends, type.ToString());
+			TeleportButton teleport = Layout.Control<TeleportButton>(friends, type.ToString());
 			teleport.DinoType = type;
 			return teleport.gameObject.AddComponent<TweenScale>();
 		}
