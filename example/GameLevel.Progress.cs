@@ -107,6 +107,8 @@ public static partial class GameLevel
 		meadow.tag = "Terrain";
 		// The river under the boat line (GameLevel.World.cs), which a dinosaur riding the boat counts as reached.
 		Box(world, "RiverNorth", new Vector3(-100, -0.5f, 0), new Vector3(8, 1, 124), Layer("RiverFlow"));
+		// Its east bank, the terrain the river chapter asks a dinosaur to stand on.
+		Box(world, "Riverbank", new Vector3(-92, -0.495f, 0), new Vector3(8, 1, 124), Layer("Terrain")).tag = "Terrain";
 
 		GameObject stalagmite = Box(world, "Stalagmite", StalagmiteAt + new Vector3(0, 1, 0), new Vector3(2, 2, 2));
 		stalagmite.collider.isTrigger = true;

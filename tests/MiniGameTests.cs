@@ -165,6 +165,10 @@ public class MiniGameTests : EngineTest
 		Assert.Equal(eControlSystem.eTankControl, player.GetNavigationHandler().GetCurrentControlSystem());
 		Assert.False(ControlSystem.IsControlLocked);
 		Assert.Equal(CameraManager.Get().DefaultCameraMode, CameraManager.Get().GetCameraMode());
+		// On the bank beside the river it stands on the river chapter's terrain (looked for every three seconds).
+		Drive(player, second + new Vector3(8, 0, -4), 10);
+		RunSeconds(3);
+		Assert.Equal(1, AchievementManager.Get.mTerrainAchievementEvents.Single(e => e.EventName == "Riverbank").AchieveCount);
 		Assert.Empty(Engine.Exceptions);
 	}
 
