@@ -209,6 +209,7 @@ public class ProgressTests : EngineTest
 		RunSeconds(1);
 		Assert.True(player.GetCurrentNurturingByType(3) > 50f);
 		Assert.Equal(PlayerManager.NurturingType.None, player.CurrentFeeling());
+		Assert.Equal(new[] { "1", "1", "1", "3" }, new[] { "eGrass", "eMom", "eWater", "eResourceRouting" }.Select(Stored));
 
 		Play(() => !food.IsFoodFinished, 30);
 		Assert.Equal(new[] { false, false, true }, food.FoodPickUps.Select(item => item.activeSelf));
@@ -267,6 +268,7 @@ public class ProgressTests : EngineTest
 		AssertNear(nest.transform.position, NurturingIconHandler.Get().GetResourceHelper().GetDestination());
 		GoTo(nest);
 		Assert.Equal("Good night, Cera! Sweet dreams.", hud.NotificationQueue.InformationNotification.Heading.text.Trim());
+		Assert.Equal("1", Stored("eNest"));
 		Play(() => chapters.CurrentDay == 1, 10);
 		RunUntilShown(hud.NotificationQueue.InformationNotification);
 		Assert.Equal("Good morning, Cera!", hud.NotificationQueue.InformationNotification.Heading.text.Trim());
