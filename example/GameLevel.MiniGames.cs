@@ -62,6 +62,7 @@ public static partial class GameLevel
 			new PayoffProperties { NumberToSpawn = 1, Percentage = 100, SpawnConfig = eSpawnConfig.eSpawnAsChild, Prefab = Prefab("Aggro", go => go.AddComponent<Aggro>()) },
 		};
 		Trigger(nest, "RivalNestTrigger", at, Vector3.one, Layer("NurturingIcons"));
+		Caption(nest, "Knocked over a nest", eInteractionType.eNest);
 		GameObject rival = At(nest, "Rival", at + new Vector3(3, 0, 0));
 		rival.AddComponent<Animator>();
 		rival.AddComponent<ChaseDinoAvatar>().mDelayRaceStart = 1;
@@ -349,5 +350,15 @@ public static partial class GameLevel
 			new PayoffProperties { NumberToSpawn = 1, Percentage = 100, SpawnConfig = eSpawnConfig.eOrigin, FixedOffset = new Vector3(0, 1.5f, -2), Prefab = Prefab("BeeSwarm", go => go.AddComponent<BeeBehavior>()) },
 		};
 		Trigger(hive, "BeehiveTrigger", at, Vector3.one, Layer("NurturingIcons"));
+		Caption(hive, "Broke open a beehive", eInteractionType.eBeeSwarm);
+	}
+
+	// The caption and filing of the photo a prop's break takes (DinoBehavior.OnInteractionAnimEvent).
+	static void Caption(GameObject prop, string caption, eInteractionType item)
+	{
+		StorybookTextData text = prop.AddComponent<StorybookTextData>();
+		text.StorybookEvent = eStorybookEvent.eInteract;
+		text.StorybookItem = item;
+		text.TextIndex = caption;
 	}
 }

@@ -79,14 +79,16 @@ public class MiniGameTests : EngineTest
 		GameObject avatar = GameObject.Find("Rival");
 		DinoBehavior rival = GameObject.Find("BabyDromiceiomimus").GetComponent<DinoBehavior>();
 		GameObject boost = GameObject.Find("RivalChase").GetComponentsInChildren<RaceWaypoint>(true)[0].gameObject;
+		var photos = FirstPhoto();
 
-		// Each break of the nest leaves an Aggro by it; two do not start the chase.
+		// Each break of the nest leaves an Aggro by it (the first photographed); two do not start the chase.
 		for (int i = 1; i <= 2; i++)
 		{
 			Drive(player, nest.transform.position + new Vector3(0, 0, -4), 10);
 			RunSeconds(4);
 			Assert.Equal(i, nest.GetComponentsInChildren<Aggro>().Length);
 		}
+		Assert.Equal(new[] { "Knocked over a nest" }, photos());
 		Assert.False(ChaseManager.Get().IsChaseActive());
 
 		// The third does, once the rival's reaction has played: the course's RaceManager gives both racers a
@@ -334,14 +336,14 @@ public class MiniGameTests : EngineTest
 		DinoBehavior player = StartGame();
 		GameObject hive = GameObject.Find("Beehive");
 
-		// Broken by the player, the hive lets the swarm out. (The day's first photo comes after the photo of the
-		// break was asked for, so that the book is free for the swarm's.)
+		// Broken by the player (photographed), the hive lets the swarm out, which counts itself as it starts.
+		var photos = FirstPhoto();
 		Drive(player, hive.transform.position + new Vector3(0, 0, -4), 10);
 		for (int i = 0; i < 90 && Object.FindObjectsOfType<BeeBehavior>().Length == 0; i++)
 		{
 			Engine.RunFrame();
 		}
-		var photos = FirstPhoto();
+		RunFrames(5);
 		Assert.Single(Object.FindObjectsOfType<BeeBehavior>());
 		Assert.Equal(1, Count("eBeeSwarm"));
 
@@ -357,7 +359,7 @@ public class MiniGameTests : EngineTest
 			farthest = Mathf.Max(farthest, Vector3.Distance(player.transform.position, fled));
 		}
 		Assert.InRange(farthest, 3f, 100f);
-		Assert.Equal(new[] { "Was chased by bees!" }, photos());
+		Assert.Equal(new[] { "Broke open a beehive", "Was chased by bees!" }, photos());
 
 		// The swarm lives ten seconds; the flight ends and the player has its controls back.
 		RunSeconds(3);

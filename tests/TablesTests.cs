@@ -36,6 +36,10 @@ public class TablesTests : EngineTest
 		return null;
 	}
 
+	// Captions that the game's code (footprints, slide, volcano, race) and the level's props give their photos.
+	static readonly string[] sPhotoCaptions = { "Followed some footprints", "Slide down the lava slide", "Caused an eruption/fired boulder",
+		"Start race with #Race_Opponent", "Blasted with berries", "Met a grown-up", "Broke open a beehive", "Knocked over a nest" };
+
 	static string FirstStoryLine(string name, string key)
 	{
 		return Table(name).Elements("item").First(item => item.Element("key").Value == key).Element("value").Descendants("string").First().Value;
@@ -89,10 +93,12 @@ public class TablesTests : EngineTest
 		UserProfileManager.Get.LoadUserProfile(new UserProfile("Ava", 6));
 		Assert.Same(tables.questionList4_5, tables.GetQuestionList());
 		Assert.Equal(FirstStoryLine("StoryBook4-5", caption), tables.QueryStorybook(caption).storyText[0][0]);
+		Assert.All(sPhotoCaptions, photo => Assert.NotNull(tables.QueryStorybook(photo)));
 
 		UserProfileManager.Get.LoadUserProfile(new UserProfile("Ben", 7));
 		Assert.Same(tables.questionList6_7, tables.GetQuestionList());
 		Assert.Equal(FirstStoryLine("StoryBook6-7", caption), tables.QueryStorybook(caption).storyText[0][0]);
+		Assert.All(sPhotoCaptions, photo => Assert.NotNull(tables.QueryStorybook(photo)));
 		Assert.NotEqual(FirstStoryLine("StoryBook4-5", caption), FirstStoryLine("StoryBook6-7", caption));
 		Assert.Null(tables.QueryStorybook("No such caption"));
 	}
