@@ -183,6 +183,20 @@ public class DarwinTests : EngineTest
 			}
 			Assert.StartsWith("Hello, Mia! ", greeted);
 			Assert.Empty(Engine.Exceptions);
+
+			// Home from the last chapter, the tale starts over at the first. Once he has told of the storybook, the
+			// child plays again: the first chapter has no words of his, and with the following friend's tutorial (which
+			// brought the HUD in the first time) done, the HUD with his button comes in after the chapter's titles
+			// (StartGame waits for it).
+			Click("KAIUI/ExitButton");
+			MenuManager.Get.ExplorationUI.LoadTitleScreenFromGoHome();
+			RunFramesUntil(() => Application.loadedLevelName == "DinoFrontEnd", 30);
+			Assert.Equal(0, StorybookManager.Get.CurrentChapter);
+			int said = finished;
+			RunUntil(() => finished > said, 10);
+			Click("StoryBook/Back");
+			RunSeconds(1.5f);
+			StartGame();
 		}
 		finally
 		{

@@ -43,16 +43,16 @@ public abstract class EngineTest : IDisposable
 	}
 
 	// The way into the game level as a player takes it (LoadGame), then the intro cutscene and the camera's glide
-	// down behind the player, which unlock input; play begins with the HUD shown.
+	// down behind the player, which unlock input, until the game brings in the HUD with Darwin's button.
 	protected static DinoBehavior StartGame(PlayerManager.DinosaurType dinosaur = PlayerManager.DinosaurType.Cerasinops)
 	{
 		LoadGame(dinosaur);
-		for (int i = 0; i < 600 && InputManager.Get().IsInputLocked; i++)
+		for (int i = 0; i < 900 && (InputManager.Get().IsInputLocked || !MenuManager.Get.ExplorationUI.BrimeNixDarwinButton.activeInHierarchy); i++)
 		{
 			Engine.RunFrame();
 		}
 		Assert.False(InputManager.Get().IsInputLocked);
-		MenuManager.Get.ShowMenuByType(MenuManager.MenuType.ExplorationUI);
+		Assert.True(MenuManager.Get.ExplorationUI.BrimeNixDarwinButton.activeInHierarchy);
 		return PlayerManager.Get().PlayerBehavior;
 	}
 

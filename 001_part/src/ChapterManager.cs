@@ -196,6 +196,7 @@ public class ChapterManager : CalletorBehaviour
 		if( currentChapter.index == 0 )
 		{
 			DebugUtils.LogMessage( "NOT playing the Darwin text for this mission because it was blocking the other intro text." );
+			StartCoroutine("BringExplorationUIIn");
 			return;
 		}
 		
