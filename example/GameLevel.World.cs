@@ -118,9 +118,9 @@ public static partial class GameLevel
 		behavior.MyDinoAreaID = AreaOf(type);
 		behavior.CancelIdleSound1 = type + "Idle";
 		behavior.CancelIdleSound2 = type + "Waypoint";
-		Layout.Add<AlignNavMeshAgentWithTerrain>(dino, "Align");
-		Layout.Add<NJGMapItem>(dino, "MapItem");
-		Layout.Add<SkinnedMeshRenderer>(dino, type.ToString().ToLower() + "_body");
+		At(dino, "Align", dino.transform.position).AddComponent<AlignNavMeshAgentWithTerrain>();
+		At(dino, "MapItem", dino.transform.position).AddComponent<NJGMapItem>();
+		At(dino, type.ToString().ToLower() + "_body", dino.transform.position).AddComponent<SkinnedMeshRenderer>();
 	}
 
 	static ControlSystemPreset Preset(eControlSystem_Preset preset, eControlSystem scheme, CameraMode camera)

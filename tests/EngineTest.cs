@@ -109,16 +109,17 @@ public abstract class EngineTest : IDisposable
 		}
 	}
 
-	// A finger put on the pad's icon, slid up and held for the frames or until the condition holds, then lifted.
-	protected static void Drive(int frames, Func<bool> until = null)
+	// A finger put on the pad's icon, slid up (and by the pixels right, to turn) and held for the frames or until the
+	// condition holds, then lifted.
+	protected static void Drive(int frames, Func<bool> until = null, float right = 0)
 	{
 		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
 		Finger(pad, TouchPhase.Began);
 		for (int i = 0; i < frames && (until == null || !until()); i++)
 		{
-			Finger(pad + new Vector2(0, 100), TouchPhase.Moved);
+			Finger(pad + new Vector2(right, 100), TouchPhase.Moved);
 		}
-		Finger(pad + new Vector2(0, 100), TouchPhase.Ended);
+		Finger(pad + new Vector2(right, 100), TouchPhase.Ended);
 	}
 
 	// A click: the OnClick message NGUI sends to the object under the finger, here the start's object at the path.

@@ -32,6 +32,12 @@ public class PlayerTests : EngineTest
 		Assert.InRange(Vector3.Distance(player.transform.position, fossil.transform.position), 0f, 1.5f);
 		Assert.False(fossil.activeSelf);
 		Assert.Contains(InventoryManager.Get().mInventoryItemList, item => item.meInventoryType == eInteractionType.eFossil);
+
+		// Far north in the world, a finger slid to the right of the pad still turns it.
+		player.WarpNavMeshAgentPosition(new Vector3(0, 0, 180));
+		Vector3 heading = player.GetForwardVector();
+		Drive(30, null, 300);
+		Assert.InRange(Vector3.Angle(heading, player.GetForwardVector()), 30f, 90f);
 		Assert.Empty(Engine.Exceptions);
 	}
 
