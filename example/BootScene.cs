@@ -22,6 +22,8 @@ public static class BootScene
 		// a body, the game's trigger zones find it by its box (tag MainCamera).
 		camera.AddComponent<BoxCollider>();
 		camera.AddComponent<Rigidbody>().isKinematic = true;
+		// NGUI's event camera for the world: it takes events (a dragged berry's drop) for the dinosaurs only.
+		camera.AddComponent<UICamera>().eventReceiverMask = 1 << LayerMask.NameToLayer("BabyDinosaur");
 
 		// Built inactive and then switched on, so every Awake runs before any Start, as a scene load does.
 		GameObject managers = new GameObject("Managers");

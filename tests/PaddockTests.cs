@@ -104,6 +104,12 @@ public class PaddockTests : EngineTest
 		Assert.Equal(GameManager.Get().BerryColors[BerryColor.PURPLE], Body(1).color);
 		Assert.Equal(2, Count("ePaint"));
 		Finger(CameraManager.MainCamera.WorldToScreenPoint(player.transform.position), TouchPhase.Ended);
+		// Let go on the ground beside it, it paints nothing and leaves the ground be.
+		Vector2 beside = CameraManager.MainCamera.WorldToScreenPoint(player.transform.position + new Vector3(1.5f, 0, -1));
+		Finger(beside, TouchPhase.Moved);
+		GameObject.Find("Berry").SendMessage("OnDragEnd");
+		Finger(beside, TouchPhase.Ended);
+		Assert.NotNull(GameObject.Find("GameRoot/Ground"));
 
 		// A decal from the list goes on at the size last set, takes a swatch's colour, is resized by the slider and
 		// comes off with reset, which also washes the paint off.

@@ -3,13 +3,11 @@ using UnityEngine;
 
 public class UIDragDropItem : MonoBehaviour
 {
-	// NGUI's event camera sends this when the finger lifts; the surface is the object under the finger, as the main
-	// camera sees it (none when nothing is there).
+	// NGUI's event camera sends this when the finger lifts; the surface is the object under the finger that an event
+	// camera takes events from (UICamera.hoveredObject), none when there is no such object.
 	protected virtual void OnDragEnd()
 	{
-		RaycastHit hit;
-		Camera eye = Camera.main;
-		OnDragDropRelease(eye != null && Physics.Raycast(eye.ScreenPointToRay(Input.mousePosition), out hit) ? hit.collider.gameObject : null);
+		OnDragDropRelease(UICamera.hoveredObject);
 	}
 
 	// NGUI puts the dragged item back here; the stand-in lifts nothing while dragging, so there is nothing to put back.
