@@ -30,6 +30,8 @@ public static partial class GameLevel
 	{
 		GameObject ground = Box(world, "Ground", new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400), Layer("Terrain"));
 		ground.tag = "Terrain";
+		// Ground outside every paddock's patch is no dinosaur's area, so one that wanders off its patch walks home.
+		ground.AddComponent<DinoAreaID>().AreaID = GameManager.DinoAreaID.NONE;
 		Layout.AddChild(world, "CameraRig");
 		GameObject navTarget = Layout.AddChild(world, "NavTarget");
 		navTarget.AddComponent<SparkleMotion>().sparkles = navTarget.AddComponent<ParticleEmitter>();

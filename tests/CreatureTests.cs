@@ -34,6 +34,13 @@ public class CreatureTests : EngineTest
 			Engine.RunFrame();
 		}
 		Assert.Equal(eControlSystem.eWander, Control(npc));
+		// Home a while (it looks at the ground under it every three seconds), then put on the ground far off its
+		// paddock's patch, it finds itself out of its area there and walks back home.
+		RunSeconds(3);
+		npc.WarpNavMeshAgentPosition(home + new Vector3(0, 0, -60));
+		RunSeconds(3);
+		Assert.False(npc.IsDinoInSafeArea());
+		Assert.Equal(eControlSystem.eFollow, Control(npc));
 		Assert.Empty(Engine.Exceptions);
 	}
 

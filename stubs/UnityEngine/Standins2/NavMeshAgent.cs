@@ -79,7 +79,11 @@ namespace UnityEngine
 			{
 				float slower = Mathf.Max(velocity.magnitude - acceleration * deltaTime, 0f);
 				velocity = slower > 0f ? velocity.normalized * slower : Vector3.zero;
-				transform.position += velocity * deltaTime;
+				if (slower > 0f)
+				{
+					// Braking keeps it on the navmesh too.
+					Move(velocity * deltaTime);
+				}
 				return;
 			}
 			Vector3 offset = mDestination - transform.position;
