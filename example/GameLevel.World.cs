@@ -46,7 +46,10 @@ public static partial class GameLevel
 		Layout.AddChild(world, "Landmarks").AddComponent<LandmarkManager>();
 		foreach (var landmark in new[] { (name: "Volcano", at: new Vector3(60, 0, 60)), (name: "River", at: new Vector3(-60, 0, 20)) })
 		{
-			At(world.transform.FindChild("Landmarks").gameObject, landmark.name, landmark.at).AddComponent<Landmark>().LandmarkName = landmark.name;
+			GameObject mark = At(world.transform.FindChild("Landmarks").gameObject, landmark.name, landmark.at);
+			mark.AddComponent<Landmark>().LandmarkName = landmark.name;
+			// The minimap marks it by its map item.
+			mark.AddComponent<NJGMapItem>();
 		}
 		AddAdult(world, PlayerManager.DinosaurType.Cerasinops, new Vector3(-20, 0, 15));
 		AddBug(world, new Vector3(10, 0, -15));

@@ -25,6 +25,7 @@ public class MiniMapTests : EngineTest
 		Assert.Equal((1, 0), (Mark(player), Mark(other)));
 		Assert.Equal((7, 0), (NestMark(PlayerManager.DinosaurType.Oviraptor), NestMark(PlayerManager.DinosaurType.Cerasinops)));
 		Assert.True(mapCamera.enabled);
+		Assert.All(LandmarkManager.Get().mLandMarkerList, landmark => Assert.NotNull(landmark.GetComponent<NJGMapItem>()));
 		Assert.True(MiniMapManager.Get.MapHandler.gameObject.activeSelf);
 		Assert.Equal(2, LandmarkManager.Get().mLandMarkerList.Count);
 
