@@ -44,7 +44,8 @@ public static class BootScene
 		managers.AddComponent<TutorialUIManager>();
 		GameObject music = new GameObject("MusicManager");
 		music.transform.parent = managers.transform;
-		music.AddComponent<MusicManager>();
+		// No second sting within a sting's 45 seconds, while the explore music it silenced is still to come back.
+		music.AddComponent<MusicManager>().CoolDownSeconds = 45;
 		// The ambient sounds stay for the whole run, as MusicManager silences them on the way back to the menu: they
 		// sleep until the intro cutscene's end switches them on (AmbientSoundHandler.EnableAmbientSounds).
 		GameObject ambient = Layout.AddChild(music, "AmbientSounds");

@@ -36,13 +36,16 @@ public class SoundTests : EngineTest
 		Assert.False(Playlist("Danger").IsPlaying);
 		Assert.Equal(("Music_Explore03", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
 
-		// A sting silences explore, which comes back 45 seconds later.
+		// A sting silences explore, which comes back 45 seconds later; crossed again meanwhile, the volume stings no more.
 		player.WarpNavMeshAgentPosition(new Vector3(30, 0, -30));
 		RunSeconds(4);
 		Assert.True(Playlist("Sting").IsPlaying);
 		Assert.StartsWith("Music_Sting", Playlist("Sting").CurrentClipName);
 		Assert.False(Playlist("Explore").IsPlaying);
-		RunSeconds(45);
+		player.WarpNavMeshAgentPosition(new Vector3(30, 0, -26));
+		RunFrames(2);
+		player.WarpNavMeshAgentPosition(new Vector3(30, 0, -30));
+		RunSeconds(46);
 		Assert.Equal(("Music_Explore01", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
 
 		// Near an adult of another kind, danger music plays until the player leaves.
