@@ -28,6 +28,8 @@ public abstract class EngineTest : IDisposable
 		Engine.IsDebugBuild = false;
 		Engine.Platform = RuntimePlatform.LinuxPlayer;
 		Input.touches = new Touch[0];
+		// The game keeps its ambient sounds in a static list, which outlives the scene: each test starts with none.
+		AmbientSound.sAmbientSoundList.Clear();
 	}
 
 	// Boots through the start: the boot scene, then frames until the front end's level has loaded, and one more.
@@ -72,7 +74,7 @@ public abstract class EngineTest : IDisposable
 		DinoSelectScreenMenuHandler select = MenuManager.Get.GetComponentInChildren<DinoSelectScreenMenuHandler>();
 		select.CenterHandler.CenterOn(select.DraggableDinos.First(card => card.TypeOfDinosaur == dinosaur).transform);
 		select.HandleClickPlay();
-		for (int i = 0; i < 30 && (PlayerManager.Get() == null || CameraManager.Get().GetCameraMode() != CameraMode.ReverseDirectSteadyCameraParameters_3); i++)
+		for (int i = 0; i < 60 && (PlayerManager.Get() == null || CameraManager.Get().GetCameraMode() != CameraMode.ReverseDirectSteadyCameraParameters_3); i++)
 		{
 			Engine.RunFrame();
 		}

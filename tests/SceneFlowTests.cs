@@ -83,7 +83,8 @@ public class SceneFlowTests : EngineTest
 		Engine.RunFrame();
 		Assert.True(uiRoot == null);
 
-		Assert.InRange(RunUntilFrontEnd(10, out bool sawIntro), 1, 10);
+		// The front end's load takes the engine a second.
+		Assert.InRange(RunUntilFrontEnd(40, out bool sawIntro), 30, 40);
 		Assert.False(sawIntro);
 		// Only the game level's load clears the menu background.
 		Assert.True(background != null && background.activeSelf);

@@ -60,6 +60,12 @@ public class SoundTests : EngineTest
 		Assert.False(Playlist("Danger").IsPlaying);
 		Assert.True(Playlist("Explore").IsPlaying);
 		Assert.Empty(Engine.Exceptions);
+
+		// Back home the game's music fades out and the menu's plays.
+		MenuManager.Get.ExplorationUI.LoadTitleScreenFromGoHome();
+		RunSeconds(10);
+		Assert.Equal("DinoFrontEnd", Application.loadedLevelName);
+		Assert.Equal(("Music_Explore03", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
 	}
 
 	[Fact]

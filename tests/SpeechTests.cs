@@ -43,7 +43,7 @@ public class SpeechTests : EngineTest
 	{
 		Engine.IsDebugBuild = true;
 		BootScene.Create();
-		for (int i = 0; i < 30 && Application.loadedLevelName != "DinoFrontEnd"; i++)
+		for (int i = 0; i < 60 && Application.loadedLevelName != "DinoFrontEnd"; i++)
 		{
 			Engine.RunFrame();
 		}

@@ -110,7 +110,7 @@ namespace UnityEngine
 		public static void RunFrame()
 		{
 			Time.Advance(FrameTime);
-			foreach (AsyncOperation op in sLevelLoads.ToList())
+			foreach (AsyncOperation op in sLevelLoads.Where(op => Time.time >= op.mDoneAt).ToList())
 			{
 				sLevelLoads.Remove(op);
 				FinishLevelLoad(op);
@@ -488,6 +488,8 @@ namespace UnityEngine
 			Debug.Log("Loading level " + name + (additive ? " (additive)" : ""));
 			if (async || !additive)
 			{
+				// A load finishes on the next frame, an asynchronous one after the second the engine takes to load.
+				op.mDoneAt = async ? Time.time + 1f : 0f;
 				sLevelLoads.Add(op);
 			}
 			else
@@ -667,6 +669,7 @@ namespace UnityEngine
 	{
 		internal string mLevelName;
 		internal bool mIsDone;
+		internal float mDoneAt;
 
 		public bool isDone
 		{
