@@ -30,6 +30,8 @@ public static partial class GameLevel
 	{
 		GameObject ground = Box(world, "Ground", new Vector3(0, -0.5f, 0), new Vector3(400, 1, 400), Layer("Terrain"));
 		ground.tag = "Terrain";
+		// Ground outside every paddock's patch is no dinosaur's area, so one that wanders off its patch walks home.
+		ground.AddComponent<DinoAreaID>().AreaID = GameManager.DinoAreaID.NONE;
 		Layout.AddChild(world, "CameraRig");
 		GameObject navTarget = Layout.AddChild(world, "NavTarget");
 		navTarget.AddComponent<SparkleMotion>().sparkles = navTarget.AddComponent<ParticleEmitter>();
@@ -44,7 +46,10 @@ public static partial class GameLevel
 		Layout.AddChild(world, "Landmarks").AddComponent<LandmarkManager>();
 		foreach (var landmark in new[] { (name: "Volcano", at: new Vector3(60, 0, 60)), (name: "River", at: new Vector3(-60, 0, 20)) })
 		{
-			At(world.transform.FindChild("Landmarks").gameObject, landmark.name, landmark.at).AddComponent<Landmark>().LandmarkName = landmark.name;
+			GameObject mark = At(world.transform.FindChild("Landmarks").gameObject, landmark.name, landmark.at);
+			mark.AddComponent<Landmark>().LandmarkName = landmark.name;
+			// The minimap marks it by its map item.
+			mark.AddComponent<NJGMapItem>();
 		}
 		AddAdult(world, PlayerManager.DinosaurType.Cerasinops, new Vector3(-20, 0, 15));
 		AddBug(world, new Vector3(10, 0, -15));
@@ -118,9 +123,9 @@ public static partial class GameLevel
 		behavior.MyDinoAreaID = AreaOf(type);
 		behavior.CancelIdleSound1 = type + "Idle";
 		behavior.CancelIdleSound2 = type + "Waypoint";
-		Layout.Add<AlignNavMeshAgentWithTerrain>(dino, "Align");
-		Layout.Add<NJGMapItem>(dino, "MapItem");
-		Layout.Add<SkinnedMeshRenderer>(dino, type.ToString().ToLower() + "_body");
+		At(dino, "Align", dino.transform.position).AddComponent<AlignNavMeshAgentWithTerrain>();
+		At(dino, "MapItem", dino.transform.position).AddComponent<NJGMapItem>();
+		At(dino, type.ToString().ToLower() + "_body", dino.transform.position).AddComponent<SkinnedMeshRenderer>();
 	}
 
 	static ControlSystemPreset Preset(eControlSystem_Preset preset, eControlSystem scheme, CameraMode camera)

@@ -28,6 +28,8 @@ public abstract class EngineTest : IDisposable
 		Engine.IsDebugBuild = false;
 		Engine.Platform = RuntimePlatform.LinuxPlayer;
 		Input.touches = new Touch[0];
+		// The game keeps its ambient sounds in a static list, which outlives the scene: each test starts with none.
+		AmbientSound.sAmbientSoundList.Clear();
 	}
 
 	// Boots through the start: the boot scene, then frames until the front end's level has loaded, and one more.
@@ -43,16 +45,16 @@ public abstract class EngineTest : IDisposable
 	}
 
 	// The way into the game level as a player takes it (LoadGame), then the intro cutscene and the camera's glide
-	// down behind the player, which unlock input; play begins with the HUD shown.
+	// down behind the player, which unlock input, until the game brings in the HUD with Darwin's button.
 	protected static DinoBehavior StartGame(PlayerManager.DinosaurType dinosaur = PlayerManager.DinosaurType.Cerasinops)
 	{
 		LoadGame(dinosaur);
-		for (int i = 0; i < 600 && InputManager.Get().IsInputLocked; i++)
+		for (int i = 0; i < 900 && (InputManager.Get().IsInputLocked || !MenuManager.Get.ExplorationUI.BrimeNixDarwinButton.activeInHierarchy); i++)
 		{
 			Engine.RunFrame();
 		}
 		Assert.False(InputManager.Get().IsInputLocked);
-		MenuManager.Get.ShowMenuByType(MenuManager.MenuType.ExplorationUI);
+		Assert.True(MenuManager.Get.ExplorationUI.BrimeNixDarwinButton.activeInHierarchy);
 		return PlayerManager.Get().PlayerBehavior;
 	}
 
@@ -72,7 +74,7 @@ public abstract class EngineTest : IDisposable
 		DinoSelectScreenMenuHandler select = MenuManager.Get.GetComponentInChildren<DinoSelectScreenMenuHandler>();
 		select.CenterHandler.CenterOn(select.DraggableDinos.First(card => card.TypeOfDinosaur == dinosaur).transform);
 		Click("UI Root (2D)/Menus/DinoSelect/Play");
-		for (int i = 0; i < 30 && (PlayerManager.Get() == null || CameraManager.Get().GetCameraMode() != CameraMode.ReverseDirectSteadyCameraParameters_3); i++)
+		for (int i = 0; i < 60 && (PlayerManager.Get() == null || CameraManager.Get().GetCameraMode() != CameraMode.ReverseDirectSteadyCameraParameters_3); i++)
 		{
 			Engine.RunFrame();
 		}
@@ -109,16 +111,17 @@ public abstract class EngineTest : IDisposable
 		}
 	}
 
-	// A finger put on the pad's icon, slid up and held for the frames or until the condition holds, then lifted.
-	protected static void Drive(int frames, Func<bool> until = null)
+	// A finger put on the pad's icon, slid up (and by the pixels right, to turn) and held for the frames or until the
+	// condition holds, then lifted.
+	protected static void Drive(int frames, Func<bool> until = null, float right = 0)
 	{
 		Vector2 pad = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ControlIcon").transform.position);
 		Finger(pad, TouchPhase.Began);
 		for (int i = 0; i < frames && (until == null || !until()); i++)
 		{
-			Finger(pad + new Vector2(0, 100), TouchPhase.Moved);
+			Finger(pad + new Vector2(right, 100), TouchPhase.Moved);
 		}
-		Finger(pad + new Vector2(0, 100), TouchPhase.Ended);
+		Finger(pad + new Vector2(right, 100), TouchPhase.Ended);
 	}
 
 	// A click: the OnClick message NGUI sends to the object under the finger, here the start's object at the path.
