@@ -189,7 +189,9 @@ public class DarwinTests : EngineTest
 			// brought the HUD in the first time) done, the HUD with his button comes in after the chapter's titles
 			// (StartGame waits for it).
 			Click("KAIUI/ExitButton");
-			MenuManager.Get.ExplorationUI.LoadTitleScreenFromGoHome();
+			RunSeconds(1);
+			Click("ExplorationUI/HomeButton");
+			Click("GoHomePopUp/Yes");
 			RunFramesUntil(() => Application.loadedLevelName == "DinoFrontEnd", 30);
 			Assert.Equal(0, StorybookManager.Get.CurrentChapter);
 			int said = finished;

@@ -62,7 +62,8 @@ public class SoundTests : EngineTest
 		Assert.Empty(Engine.Exceptions);
 
 		// Back home the game's music fades out and the menu's plays.
-		MenuManager.Get.ExplorationUI.LoadTitleScreenFromGoHome();
+		Click("ExplorationUI/HomeButton");
+		Click("GoHomePopUp/Yes");
 		RunSeconds(10);
 		Assert.Equal("DinoFrontEnd", Application.loadedLevelName);
 		Assert.Equal(("Music_Explore03", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
