@@ -76,7 +76,7 @@ public static class BootScene
 		MessageBox messageBox = box.AddComponent<MessageBox>();
 		messageBox.BackGroundCollider = box.AddComponent<BoxCollider>();
 		EventDelegate.Add(box.AddComponent<UIButton>().onClick, messageBox.OnClickBackground);
-		messageBox.OkButton = GameLevel.OnClick(Layout.AddChild(box, "OkButton"), messageBox.OnClickOk).gameObject;
+		messageBox.OkButton = Layout.OnClick(Layout.AddChild(box, "OkButton"), messageBox.OnClickOk).gameObject;
 		messageBox.MessageTextLabel = Layout.AddChild(box, "Label").AddComponent<UILabel>();
 		messageBox.BackgroundImage = Layout.AddChild(box, "Background");
 		messageBox.BackgroundImage.AddComponent<UISprite>();

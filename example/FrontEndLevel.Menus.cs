@@ -22,7 +22,7 @@ public static partial class FrontEndLevel
 		GameObject screen = Layout.AddChild(menus, "SettingsScreen");
 		SettingsScreenMenuHandler handler = screen.AddComponent<SettingsScreenMenuHandler>();
 		handler.BackButton = Layout.Add<TweenPosition>(screen, "Back");
-		GameLevel.OnClick(handler.BackButton.gameObject, handler.OnClickBack);
+		Layout.OnClick(handler.BackButton.gameObject, handler.OnClickBack);
 		GameObject sound = Layout.AddChild(screen, "SoundOptions");
 		SoundOptions options = sound.AddComponent<SoundOptions>();
 		options.MusicToggle = Layout.Control<UIToggle>(sound, "Music");
@@ -42,9 +42,9 @@ public static partial class FrontEndLevel
 		DinoSelectScreenMenuHandler handler = select.AddComponent<DinoSelectScreenMenuHandler>();
 		handler.CurrentMenuType = MenuManager.MenuType.DinoSelect;
 		handler.BackButtonTween = Layout.Add<TweenPosition>(select, "Back");
-		GameLevel.OnClick(handler.BackButtonTween.gameObject, handler.ButtonBack);
-		handler.SelectButton = GameLevel.OnClick(Layout.AddChild(select, "Select"), handler.HandleClickPlay);
-		GameLevel.OnClick(Layout.AddChild(select, "Play"), handler.TempSelectDino);
+		Layout.OnClick(handler.BackButtonTween.gameObject, handler.ButtonBack);
+		handler.SelectButton = Layout.OnClick(Layout.AddChild(select, "Select"), handler.HandleClickPlay);
+		Layout.OnClick(Layout.AddChild(select, "Play"), handler.TempSelectDino);
 		handler.LeafsRoot = Layout.AddChild(select, "Leafs");
 		GameObject grid = Layout.AddChild(Layout.Add<UIScrollView>(select, "ScrollView").gameObject, "Grid");
 		handler.CenterHandler = grid.AddComponent<UICenterOnChild>();
@@ -61,7 +61,7 @@ public static partial class FrontEndLevel
 			dino.BabyDino = Layout.Add<Animator>(card, "Baby").gameObject;
 			dino.Egg = Layout.AddChild(card, "Egg");
 			dino.RenameButton = Layout.AddChild(card, "Rename");
-			GameLevel.OnClick(dino.RenameButton, dino.OnClickChangeName);
+			Layout.OnClick(dino.RenameButton, dino.OnClickChangeName);
 			dino.TopLeaves = new TweenScale[0];
 			dino.NewlyHatchedDinoBanner = Layout.AddChild(card, "NewlyHatched");
 			dino.NewlyHatchedDinoBanner.SetActive(false);

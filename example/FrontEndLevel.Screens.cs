@@ -23,7 +23,7 @@ public static partial class FrontEndLevel
 		GameObject screen = Layout.AddChild(menus, "Collections");
 		CollectionsScreenMenuHandler handler = screen.AddComponent<CollectionsScreenMenuHandler>();
 		handler.BackButton = Layout.Add<TweenPosition>(screen, "Back");
-		GameLevel.OnClick(handler.BackButton.gameObject, handler.GoBack);
+		Layout.OnClick(handler.BackButton.gameObject, handler.GoBack);
 		handler.FossilePickUpObject = item;
 		handler.Table = Layout.Add<UITable>(Layout.AddChild(screen, "ScrollView"), "Table");
 		return handler;
@@ -45,7 +45,7 @@ public static partial class FrontEndLevel
 		GameObject screen = Layout.AddChild(menus, "Awards");
 		AwardsScreenMenuHandler handler = screen.AddComponent<AwardsScreenMenuHandler>();
 		handler.BackButton = Layout.Add<TweenPosition>(screen, "Back");
-		GameLevel.OnClick(handler.BackButton.gameObject, handler.OnClickBack);
+		Layout.OnClick(handler.BackButton.gameObject, handler.OnClickBack);
 		handler.PrefabOfAchivement = item;
 		handler.ItemsTable = Layout.Add<UITable>(Layout.AddChild(screen, "ScrollView"), "Table");
 		return handler;

@@ -14,7 +14,7 @@ public static partial class FrontEndLevel
 		input.SwipeParameters = new SwipeParameters();
 		GameLevel.AddBubble(root);
 		StoryBookMenuHandler menu = menus.transform.FindChild("StoryBook").GetComponent<StoryBookMenuHandler>();
-		GameLevel.OnClick(menu.BackButton.gameObject, menu.OnClickBackToTitle);
+		Layout.OnClick(menu.BackButton.gameObject, menu.OnClickBackToTitle);
 
 		// StorybookRoot hides the prop as it wakes; what is inside wakes when the book first opens.
 		GameObject prop = Layout.AddChild(root, "StorybookProp");
@@ -31,8 +31,8 @@ public static partial class FrontEndLevel
 		turn["TurnPage 2"].clip.length = 1f;
 		StorybookPages pages = book.AddComponent<StorybookPages>();
 		pages.Cover = cover.gameObject;
-		pages.LeftArrow = GameLevel.OnClick(Layout.AddChild(prop, "LeftArrow"), pages.DecrementPage).gameObject;
-		pages.RightArrow = GameLevel.OnClick(Layout.AddChild(prop, "RightArrow"), pages.IncrementPage).gameObject;
+		pages.LeftArrow = Layout.OnClick(Layout.AddChild(prop, "LeftArrow"), pages.DecrementPage).gameObject;
+		pages.RightArrow = Layout.OnClick(Layout.AddChild(prop, "RightArrow"), pages.IncrementPage).gameObject;
 		pages.TheEnd = Layout.Add<UILabel>(prop, "TheEnd").gameObject;
 		pages.TheEnd.GetComponent<UILabel>().text = "The End";
 		pages.Tutorial = Layout.AddChild(prop, "Tutorial");
@@ -67,7 +67,7 @@ public static partial class FrontEndLevel
 	{
 		GameObject tile = Layout.AddChild(selection, "Chapter" + i);
 		StorybookChapter chapter = tile.AddComponent<StorybookChapter>();
-		GameLevel.OnClick(tile, chapter.LoadBook);
+		Layout.OnClick(tile, chapter.LoadBook);
 		chapter.LabelTitle = Layout.Add<UILabel>(tile, "Title");
 		chapter.Texture = Layout.Add<UITexture>(tile, "Cover");
 		chapter.Stickers = Layout.Add<DinoStickers>(tile, "Stickers");

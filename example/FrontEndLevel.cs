@@ -34,7 +34,7 @@ public static partial class FrontEndLevel
 		AddAdultSettings(menus);
 		AddPINPad(menus);
 		CreditMenu credits = Layout.Add<CreditMenu>(menus, "Credits");
-		GameLevel.OnClick(Layout.AddChild(credits.gameObject, "Close"), credits.OnPressClose);
+		Layout.OnClick(Layout.AddChild(credits.gameObject, "Close"), credits.OnPressClose);
 		AddSettingsScreen(menus);
 		AddDinoSelect(menus);
 		AddCollections(menus, prefabs);
@@ -61,8 +61,8 @@ public static partial class FrontEndLevel
 		createPopUp.UserNameLabel = Layout.Input(create, "Name", createPopUp.OnEnteringInput);
 		createPopUp.UserAgeLabel = Layout.Input(create, "Age", createPopUp.OnEnteringInput);
 		createPopUp.ErrorMessage = Layout.AddChild(create, "Error").AddComponent<UILabel>();
-		GameLevel.OnClick(Layout.AddChild(create, "OK"), createPopUp.CreateUserProfile);
-		GameLevel.OnClick(Layout.AddChild(create, "Cancel"), createPopUp.CloseWithoutCreateUser);
+		Layout.OnClick(Layout.AddChild(create, "OK"), createPopUp.CreateUserProfile);
+		Layout.OnClick(Layout.AddChild(create, "Cancel"), createPopUp.CloseWithoutCreateUser);
 		profileHandler.CreateAccountRoot = createPopUp;
 		// The chooser: an entry per profile, showing its name, that picks it.
 		GameObject login = Layout.AddChild(profilePopUp, "MultipleAccounts");
@@ -70,7 +70,7 @@ public static partial class FrontEndLevel
 		loginPopUp.UserNameLabels = Enumerable.Range(0, 4).Select(i =>
 		{
 			GameObject entry = Layout.AddChild(login, "User" + i);
-			GameLevel.OnClick(entry, () => loginPopUp.OnSelectUser(i));
+			Layout.OnClick(entry, () => loginPopUp.OnSelectUser(i));
 			return entry.AddComponent<UILabel>();
 		}).ToArray();
 		profileHandler.MultipleAccountRoot = loginPopUp;
@@ -81,7 +81,7 @@ public static partial class FrontEndLevel
 		GameObject info = Layout.AddChild(popUps, "ParentsInfo");
 		info.SetActive(false);
 		popUpManager.ParentsInfoPopupHandler = info.AddComponent<Menu>();
-		GameLevel.OnClick(Layout.AddChild(info, "Close"), popUpManager.ParentsInfoPopupHandler.Hide);
+		Layout.OnClick(Layout.AddChild(info, "Close"), popUpManager.ParentsInfoPopupHandler.Hide);
 	}
 
 	// The naming popup, in both levels (its toggles in a group of the level's own). It hides itself when it wakes.
@@ -92,8 +92,8 @@ public static partial class FrontEndLevel
 		DinoNamePopUphandler namePopUp = name.AddComponent<DinoNamePopUphandler>();
 		namePopUp.NameInput = Layout.Input(name, "Name", namePopUp.OnInputChange);
 		namePopUp.NameInput.label = Layout.Add<UILabel>(name, "NameLabel");
-		namePopUp.PlayButton = GameLevel.OnClick(Layout.AddChild(name, "Play"), namePopUp.OnEnterNewName);
-		GameLevel.OnClick(Layout.AddChild(name, "Close"), namePopUp.OnPressCloseButton);
+		namePopUp.PlayButton = Layout.OnClick(Layout.AddChild(name, "Play"), namePopUp.OnEnterNewName);
+		Layout.OnClick(Layout.AddChild(name, "Close"), namePopUp.OnPressCloseButton);
 		namePopUp.ErrorMessage = Layout.Add<UILabel>(name, "Error");
 		namePopUp.MaleToggle = Layout.Control<UIToggle>(name, "Male");
 		namePopUp.FemaleToggle = Layout.Control<UIToggle>(name, "Female");
@@ -106,12 +106,12 @@ public static partial class FrontEndLevel
 		GameObject title = Layout.AddChild(menus, "TitleScreen");
 		TitleScreenMenuHandler titleScreen = title.AddComponent<TitleScreenMenuHandler>();
 		titleScreen.CurrentMenuType = MenuManager.MenuType.TitleScreen;
-		titleScreen.PlayButton = GameLevel.OnClick(Layout.AddChild(title, "Play"), titleScreen.OnPressPlayButton);
-		titleScreen.StoryBookButton = GameLevel.OnClick(Layout.AddChild(title, "StoryBook"), titleScreen.OnPressStoryBookButton);
-		titleScreen.CollectionsButton = GameLevel.OnClick(Layout.AddChild(title, "Collections"), titleScreen.OnPressMyCollectionsButton);
+		titleScreen.PlayButton = Layout.OnClick(Layout.AddChild(title, "Play"), titleScreen.OnPressPlayButton);
+		titleScreen.StoryBookButton = Layout.OnClick(Layout.AddChild(title, "StoryBook"), titleScreen.OnPressStoryBookButton);
+		titleScreen.CollectionsButton = Layout.OnClick(Layout.AddChild(title, "Collections"), titleScreen.OnPressMyCollectionsButton);
 		// The parents' corner and the child's settings.
-		GameLevel.OnClick(Layout.AddChild(title, "ParentsCorner"), titleScreen.OnPressAdultSettingsButton);
-		GameLevel.OnClick(Layout.AddChild(title, "Settings"), titleScreen.OnPressSettingsButton);
+		Layout.OnClick(Layout.AddChild(title, "ParentsCorner"), titleScreen.OnPressAdultSettingsButton);
+		Layout.OnClick(Layout.AddChild(title, "Settings"), titleScreen.OnPressSettingsButton);
 		titleScreen.Userlabel = Layout.AddChild(title, "User").AddComponent<UILabel>();
 		titleScreen.LeafsRoot = Layout.AddChild(title, "Leafs").transform;
 	}
@@ -121,17 +121,17 @@ public static partial class FrontEndLevel
 		GameObject adult = Layout.AddChild(menus, "AdultSettings");
 		AdultSettings settings = adult.AddComponent<AdultSettings>();
 		settings.CurrentMenuType = MenuManager.MenuType.AdultSettings;
-		GameLevel.OnClick(Layout.AddChild(adult, "Back"), settings.ButtonBack);
-		GameLevel.OnClick(Layout.AddChild(adult, "Credits"), settings.ShowCredits);
-		GameLevel.OnClick(Layout.AddChild(adult, "Info"), settings.OpenParentInfoPopup);
-		GameLevel.OnClick(Layout.AddChild(adult, "PINReset"), settings.ButtonPINReset);
-		GameLevel.OnClick(Layout.AddChild(adult, "AddProfile"), settings.AddNewAccount);
+		Layout.OnClick(Layout.AddChild(adult, "Back"), settings.ButtonBack);
+		Layout.OnClick(Layout.AddChild(adult, "Credits"), settings.ShowCredits);
+		Layout.OnClick(Layout.AddChild(adult, "Info"), settings.OpenParentInfoPopup);
+		Layout.OnClick(Layout.AddChild(adult, "PINReset"), settings.ButtonPINReset);
+		Layout.OnClick(Layout.AddChild(adult, "AddProfile"), settings.AddNewAccount);
 		// A button per game length (short, normal, long, really long), each with its mark of the one chosen.
 		EventDelegate.Callback[] lengths = { settings.ButtonGameShort, settings.ButtonGameNormal, settings.ButtonGameLong, settings.ButtonGameReallyLong };
 		settings.StoryLengthButtons = Enumerable.Range(0, 4).Select(i =>
 		{
 			GameObject length = Layout.AddChild(adult, "Length" + i);
-			GameLevel.OnClick(length, lengths[i]);
+			Layout.OnClick(length, lengths[i]);
 			return length.AddComponent<UISprite>();
 		}).ToArray();
 		settings.StoryLengthSelected = settings.StoryLengthButtons.Select(button => Layout.Add<UISprite>(button.gameObject, "Selected")).ToArray();
@@ -145,14 +145,14 @@ public static partial class FrontEndLevel
 		settings.InValidEmailMessage = Layout.AddChild(adult, "EmailMessage").AddComponent<UILabel>();
 		// The code to redeem: a tap on the input clears the last verdict; the button beside it sends the code.
 		settings.RedeemInput = Layout.AddChild(adult, "Redeem").AddComponent<UIInput>();
-		GameLevel.OnClick(settings.RedeemInput.gameObject, settings.OnClickRedeemInput);
-		GameLevel.OnClick(Layout.AddChild(adult, "RedeemButton"), settings.RedeemPressed);
+		Layout.OnClick(settings.RedeemInput.gameObject, settings.OnClickRedeemInput);
+		Layout.OnClick(Layout.AddChild(adult, "RedeemButton"), settings.RedeemPressed);
 		settings.RedemptionMessage = Layout.AddChild(adult, "RedeemMessage").AddComponent<UILabel>();
 		// The full game bought: its purchases restored. Not bought: buy it, or restore it from the store.
 		settings.PanelPurchased = Layout.AddChild(adult, "Purchased");
-		GameLevel.OnClick(Layout.AddChild(settings.PanelPurchased, "Restore"), settings.RestorePurchases);
+		Layout.OnClick(Layout.AddChild(settings.PanelPurchased, "Restore"), settings.RestorePurchases);
 		settings.PanelNotPurchased = Layout.AddChild(adult, "NotPurchased");
-		GameLevel.OnClick(Layout.AddChild(settings.PanelNotPurchased, "Buy"), () => MenuManager.Get.ButtonUpgrade());
+		Layout.OnClick(Layout.AddChild(settings.PanelNotPurchased, "Buy"), () => MenuManager.Get.ButtonUpgrade());
 		Layout.Control<RestorePurchasesButton>(settings.PanelNotPurchased, "Restore");
 		// A slot per profile: a child's name deletes that child once confirmed, an empty slot adds one.
 		settings.UserButtons = Enumerable.Range(0, 4).Select(i =>
@@ -170,8 +170,8 @@ public static partial class FrontEndLevel
 		confirm.AddComponent<Animation>();
 		settings.PopUpMessageBox = confirm.AddComponent<AdultSettingsPopUp>();
 		settings.PopUpMessageBox.ConfirmationText = Layout.Add<UILabel>(confirm, "Text");
-		GameLevel.OnClick(Layout.AddChild(confirm, "Yes"), settings.PopUpMessageBox.PressYes);
-		GameLevel.OnClick(Layout.AddChild(confirm, "No"), settings.PopUpMessageBox.PressNo);
+		Layout.OnClick(Layout.AddChild(confirm, "Yes"), settings.PopUpMessageBox.PressYes);
+		Layout.OnClick(Layout.AddChild(confirm, "No"), settings.PopUpMessageBox.PressNo);
 	}
 
 	// The PIN pad, over the menu it guards: the digits typed shown as stars, a button per digit, delete, and close.
@@ -183,10 +183,10 @@ public static partial class FrontEndLevel
 		for (int i = 0; i <= 9; i++)
 		{
 			int digit = i;
-			GameLevel.OnClick(Layout.AddChild(pad, "Digit" + digit), () => pinPad.OnPressDigit(digit));
+			Layout.OnClick(Layout.AddChild(pad, "Digit" + digit), () => pinPad.OnPressDigit(digit));
 		}
-		GameLevel.OnClick(Layout.AddChild(pad, "Delete"), pinPad.OnPressDelete);
-		GameLevel.OnClick(Layout.AddChild(pad, "Close"), pinPad.OnPressClose);
+		Layout.OnClick(Layout.AddChild(pad, "Delete"), pinPad.OnPressDelete);
+		Layout.OnClick(Layout.AddChild(pad, "Close"), pinPad.OnPressClose);
 	}
 
 	// The chapter stepper of the QA build; the parents' corner resets its chapter when a profile is deleted.
@@ -196,9 +196,9 @@ public static partial class FrontEndLevel
 		QAUtils utils = qa.AddComponent<QAUtils>();
 		utils.mCurrentChapter = Layout.Add<UILabel>(qa, "Chapter");
 		utils.UpArrow = Layout.Add<UISprite>(qa, "Up");
-		GameLevel.OnClick(utils.UpArrow.gameObject, utils.UpButtonPressed);
+		Layout.OnClick(utils.UpArrow.gameObject, utils.UpButtonPressed);
 		utils.DownArrow = Layout.Add<UISprite>(qa, "Down");
-		GameLevel.OnClick(utils.DownArrow.gameObject, utils.DownButtonPressed);
+		Layout.OnClick(utils.DownArrow.gameObject, utils.DownButtonPressed);
 	}
 
 	// The guide the front end's level holds; BRIMENIXInteractionManager looks it up when OnFrontEndSceneLoaded reaches it.

@@ -17,7 +17,7 @@ public static partial class GameLevel
 		// Its tutorial comes first and the question builder after, which stops the tutorial's talking timer
 		// (ShowQuestionBuilder), so that the timer does not cut off the answers that follow.
 		button.AddComponent<ShowKAIUIButton>();
-		OnClick(button, () => MenuManager.Get.ShowMenuByType(MenuManager.MenuType.KAIUI));
+		Layout.OnClick(button, () => MenuManager.Get.ShowMenuByType(MenuManager.MenuType.KAIUI));
 		AddQuestionBuilder(menus.gameObject);
 		// A place the storybook keeps: a dinosaur that walks up the hill is photographed there.
 		GameObject hill = Box(world, "HillStorybookTrigger", StartOf(PlayerManager.DinosaurType.Spinosaurus) + new Vector3(0, 1, 2), new Vector3(2, 2, 2));
@@ -27,15 +27,6 @@ public static partial class GameLevel
 		caption.TextIndex = "Climbed the big hill";
 		caption.StorybookEvent = eStorybookEvent.eVisual;
 		caption.StorybookItem = eInteractionType.eClimbed;
-	}
-
-	// An NGUI button (its collider tells whether it is enabled) whose click runs the callback, as the scene wires it.
-	public static UIButton OnClick(GameObject go, EventDelegate.Callback callback)
-	{
-		go.AddComponent<BoxCollider>();
-		UIButton button = go.AddComponent<UIButton>();
-		EventDelegate.Add(button.onClick, callback);
-		return button;
 	}
 
 	// The speech bubble: a window that scales in and out, with a label one line high, which is a page of text.
@@ -90,9 +81,9 @@ public static partial class GameLevel
 		view.WordOnlyCellBluePrint = Cell(blueprints, "WordCell", false);
 		view.IconAndTextCellBluePrint = Cell(blueprints, "IconCell", true);
 		view.ThumblerColumns = columns;
-		view.AskQuestionButton = OnClick(ask, view.OnClickAskQuestionButton);
+		view.AskQuestionButton = Layout.OnClick(ask, view.OnClickAskQuestionButton);
 		view.LeavesRoot = leaves;
-		OnClick(exit, view.OnClickExitThumbler);
+		Layout.OnClick(exit, view.OnClickExitThumbler);
 	}
 
 	static GameObject Cell(GameObject parent, string name, bool withIcon)

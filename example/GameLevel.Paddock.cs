@@ -64,9 +64,9 @@ public static partial class GameLevel
 		Transform pet = world.transform.FindChild("PaddockCerasinops");
 		PaddockManager paddock = Add<PaddockManager>(world, "PaddockManager");
 		paddock.mCurrentBehavior = pet.GetComponent<DinoPaddockBehavior>();
-		OnClick(Layout.AddChild(paddockUI, "Eat"), paddock.OnEat);
-		OnClick(Layout.AddChild(paddockUI, "Drink"), paddock.OnDrink);
-		OnClick(Layout.AddChild(paddockUI, "Sleep"), paddock.OnSleep);
+		Layout.OnClick(Layout.AddChild(paddockUI, "Eat"), paddock.OnEat);
+		Layout.OnClick(Layout.AddChild(paddockUI, "Drink"), paddock.OnDrink);
+		Layout.OnClick(Layout.AddChild(paddockUI, "Sleep"), paddock.OnSleep);
 		Transform camera = ui.transform.FindChild("PaddockCamera");
 		camera.position = pet.position + new Vector3(0, 1.5f, -5);
 		camera.LookAt(pet.position);
@@ -94,7 +94,7 @@ public static partial class GameLevel
 		paint.PaintGunScrollView = guns.AddComponent<UIScrollView>();
 		paint.PaintGunsCenterHandler = Add<UICenterOnChild>(guns, "Guns");
 		paint.PaintGunsWrapper = Wrapper(panel, "GunArrows", paint.PaintGunsCenterHandler.gameObject);
-		OnClick(Layout.AddChild(panel, "ResetPaint"), paint.OnPressReset);
+		Layout.OnClick(Layout.AddChild(panel, "ResetPaint"), paint.OnPressReset);
 
 		GameObject decals = Layout.AddChild(panel, "Decals");
 		DinoDecalManager decalManager = decals.AddComponent<DinoDecalManager>();
@@ -129,8 +129,8 @@ public static partial class GameLevel
 		ArrowsBasedScrolViewlWrapper wrapper = Add<ArrowsBasedScrolViewlWrapper>(parent, name);
 		wrapper.WrapContent = list.AddComponent<UIWrapContent>();
 		wrapper.CenterOnChild = list.GetComponent<UICenterOnChild>();
-		OnClick(Layout.AddChild(wrapper.gameObject, "Previous"), wrapper.OnClickPrevious);
-		OnClick(Layout.AddChild(wrapper.gameObject, "Next"), wrapper.OnClickNext);
+		Layout.OnClick(Layout.AddChild(wrapper.gameObject, "Previous"), wrapper.OnClickPrevious);
+		Layout.OnClick(Layout.AddChild(wrapper.gameObject, "Next"), wrapper.OnClickNext);
 		return wrapper;
 	}
 

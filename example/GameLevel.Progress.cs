@@ -34,7 +34,7 @@ public static partial class GameLevel
 		DinoTagManager follow = Add<DinoTagManager>(world, "DinoTagManager");
 		follow.mDinoBehaviourList = new List<DinoBehavior>();
 		// The HUD's button that starts and ends follow-the-leader.
-		OnClick(Layout.AddChild(menus.transform.FindChild("ExplorationUI").gameObject, "FollowTheLeaderButton"), follow.ToggleDinoTag);
+		Layout.OnClick(Layout.AddChild(menus.transform.FindChild("ExplorationUI").gameObject, "FollowTheLeaderButton"), follow.ToggleDinoTag);
 		// The state machines' manager lives with the level: nothing takes a machine off its list, so it goes with the
 		// dinosaurs and bugs whose machines it runs when the front end comes back.
 		Add<StateMachineManager>(world, "StateMachineManager");

@@ -332,13 +332,13 @@ public static partial class GameLevel
 		artist.mCurrentQualitySettings = Add<UILabel>(feedback, "Quality");
 		artist.UpArrow = Add<UISprite>(feedback, "Up");
 		artist.DownArrow = Add<UISprite>(feedback, "Down");
-		OnClick(artist.UpArrow.gameObject, artist.UpQualityButtonPressed);
-		OnClick(artist.DownArrow.gameObject, artist.DownQualityButtonPressed);
+		Layout.OnClick(artist.UpArrow.gameObject, artist.UpQualityButtonPressed);
+		Layout.OnClick(artist.DownArrow.gameObject, artist.DownQualityButtonPressed);
 		// The developer's control stepper: the scheme's name, and arrows to the next preset and the one before.
 		PlayerManager players = Add<PlayerManager>(managers, "PlayerManager");
 		players.CurrentControlLabel = Add<UILabel>(ui, "CurrentControlLabel");
-		OnClick(Layout.AddChild(players.CurrentControlLabel.gameObject, "Up"), players.IncrementControlPreset);
-		OnClick(Layout.AddChild(players.CurrentControlLabel.gameObject, "Down"), players.DecrementControlPreset);
+		Layout.OnClick(Layout.AddChild(players.CurrentControlLabel.gameObject, "Up"), players.IncrementControlPreset);
+		Layout.OnClick(Layout.AddChild(players.CurrentControlLabel.gameObject, "Down"), players.DecrementControlPreset);
 	}
 
 	// A prefab the level refers to: the start fills it as it does one that the game loads by name.

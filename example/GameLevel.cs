@@ -77,15 +77,15 @@ public static partial class GameLevel
 		map.AddComponent<NJGMap>();
 		// A tap on the map.
 		MapViewHandler mapView = map.AddComponent<MapViewHandler>();
-		mapView.MiniMapCollider = (BoxCollider)OnClick(map, mapView.OnTap).collider;
+		mapView.MiniMapCollider = (BoxCollider)Layout.OnClick(map, mapView.OnTap).collider;
 		Add<Camera>(map, "_NJGMapRenderer");
 		Add<MiniMapManager>(ui, "MiniMapManager");
 		CameraManager cameras = Add<CameraManager>(ui, "CameraManager");
 		cameras.ChaseGameCamera.CamRig = Layout.AddChild(ui, "ChaseCameraRig").transform;
 		// The developer's camera stepper: the mode's name, and arrows to the next mode and the one before.
 		GameObject cameraLabel = Add<UILabel>(ui, "CurrentCameraLabel").gameObject;
-		OnClick(Layout.AddChild(cameraLabel, "Up"), cameras.IncrementCamera);
-		OnClick(Layout.AddChild(cameraLabel, "Down"), cameras.DecrementCamera);
+		Layout.OnClick(Layout.AddChild(cameraLabel, "Up"), cameras.IncrementCamera);
+		Layout.OnClick(Layout.AddChild(cameraLabel, "Down"), cameras.DecrementCamera);
 		InputManager input = Add<InputManager>(ui, "InputManager");
 		input.SwipeParameters = new SwipeParameters();
 		input.CombatSlashParamters = new SlashParameters();
@@ -114,12 +114,12 @@ public static partial class GameLevel
 		hud.MenuButtonsRoot = buttons.transform;
 		hud.MenuButtonsPositionTweens = new[] { "Awards", "Collection", "Map" }.Select(name => Add<TweenPosition>(buttons, name)).ToArray();
 		hud.MenuButtonsScaleTweens = new TweenScale[0];
-		OnClick(hud.MenuButtonsPositionTweens[0].gameObject, hud.GotoAwards);
-		OnClick(hud.MenuButtonsPositionTweens[1].gameObject, hud.GotoCollection);
+		Layout.OnClick(hud.MenuButtonsPositionTweens[0].gameObject, hud.GotoAwards);
+		Layout.OnClick(hud.MenuButtonsPositionTweens[1].gameObject, hud.GotoCollection);
 		// The arrow that opens and closes the menu buttons.
-		OnClick(Layout.AddChild(buttons, "Arrow"), hud.OnToggleMenuButtons);
+		Layout.OnClick(Layout.AddChild(buttons, "Arrow"), hud.OnToggleMenuButtons);
 		hud.BackToHomeButtonTween = Add<TweenPosition>(exploration, "HomeButton");
-		OnClick(hud.BackToHomeButtonTween.gameObject, hud.GoBackToTitleScreen);
+		Layout.OnClick(hud.BackToHomeButtonTween.gameObject, hud.GoBackToTitleScreen);
 		hud.DinoNameRoot = Add<TweenPosition>(exploration, "DinoName");
 		Add<UILabel>(hud.DinoNameRoot.gameObject, "LabelName");
 		hud.Leaves = new[] { Add<TweenScale>(exploration, "Leaf") };
@@ -127,12 +127,12 @@ public static partial class GameLevel
 		hud.NewlyCollectionsCounter = Add<UILabel>(Layout.AddChild(exploration, "CollectionsBadge"), "Count");
 		hud.GoBackToTitleScreenPopUp = Layout.AddChild(exploration, "GoHomePopUp");
 		hud.GoBackToTitleScreenMessage = Add<UILabel>(hud.GoBackToTitleScreenPopUp, "Message");
-		OnClick(Layout.AddChild(hud.GoBackToTitleScreenPopUp, "Yes"), hud.LoadTitleScreenFromGoHome);
-		OnClick(Layout.AddChild(hud.GoBackToTitleScreenPopUp, "No"), hud.CloseGoBackPopup);
+		Layout.OnClick(Layout.AddChild(hud.GoBackToTitleScreenPopUp, "Yes"), hud.LoadTitleScreenFromGoHome);
+		Layout.OnClick(Layout.AddChild(hud.GoBackToTitleScreenPopUp, "No"), hud.CloseGoBackPopup);
 		// The chapter's end: on to the storybook, or play on.
 		hud.ChapterCompletePopup = Layout.AddChild(exploration, "ChapterCompletePopUp");
-		OnClick(Layout.AddChild(hud.ChapterCompletePopup, "StoryBook"), hud.LoadTitleScreenFromSkipToStoryAfterCompletingIt);
-		OnClick(Layout.AddChild(hud.ChapterCompletePopup, "Close"), hud.CloseGoStoryBookPopup);
+		Layout.OnClick(Layout.AddChild(hud.ChapterCompletePopup, "StoryBook"), hud.LoadTitleScreenFromSkipToStoryAfterCompletingIt);
+		Layout.OnClick(Layout.AddChild(hud.ChapterCompletePopup, "Close"), hud.CloseGoStoryBookPopup);
 		hud.BrimeNixDarwinButton = Layout.AddChild(exploration, "DarwinButton");
 		// What the level's inspector fields point at as prefabs (the notices' award particles here, the collections'
 		// and awards' items): kept inactive, so that only their clones wake. The notices are made as the front end's.

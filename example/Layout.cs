@@ -15,6 +15,15 @@ public static class Layout
 		return AddChild(parent, name).AddComponent<T>();
 	}
 
+	// An NGUI button (its collider tells whether it is enabled) whose click runs the callback, as the scene wires it.
+	public static UIButton OnClick(GameObject go, EventDelegate.Callback callback)
+	{
+		go.AddComponent<BoxCollider>();
+		UIButton button = go.AddComponent<UIButton>();
+		EventDelegate.Add(button.onClick, callback);
+		return button;
+	}
+
 	// A control that NGUI sends the finger's events to (a toggle, slider, input, or a game's own button that takes the
 	// OnClick message): its collider takes them.
 	public static T Control<T>(GameObject parent, string name) where T : Component
