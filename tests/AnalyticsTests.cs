@@ -14,11 +14,11 @@ public class AnalyticsTests : EngineTest
 		FlurryAndroid.Events.Clear();
 		SwrveSDK.Events.Clear();
 
-		Click("UI Root (2D)/Menus/TitleScreen/Play");
+		Click(Menus + "TitleScreen/Play");
 		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
 		create.UserNameLabel.value = "Mia";
 		create.UserAgeLabel.value = "6";
-		Click("UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/OK");
+		Click(CreateAccount + "OK");
 
 		string[] expected = { "MAIN_MENU_Play", "PLAYER_AgeSetting AgeSetting=6", "TALE_Started #Dino_Name's First Day=Started", "PLAY_MENU_Play Play Pressed=Cerasinops" };
 		Assert.Equal(expected, FlurryAndroid.Events.Select(e => Line(e.name, e.parameters)));

@@ -13,9 +13,9 @@ public class DayNightTests : EngineTest
 	public void NightFallsOverTheLastSixthOfTheSessionTheParentChoseAndTheDayEndsInTheBedtimeCutscene()
 	{
 		Boot();
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
-		Click("UI Root (2D)/Menus/AdultSettings/Length3");
-		Click("UI Root (2D)/Menus/AdultSettings/Back");
+		Click(Menus + "TitleScreen/ParentsCorner");
+		Click(Corner + "Length3");
+		Click(Corner + "Back");
 		DinoBehavior player = StartGame();
 		NightTimeController night = NightTimeController.Get;
 		Assert.Equal((15 * 60, 3), (night.PlaySessionLength, night.DayCount));

@@ -70,10 +70,10 @@ public abstract class EngineTest : IDisposable
 		UserProfile profile = ProfileTests.AddProfile("Mia", "6");
 		ProfileTests.Hatch(profile, PlayerManager.DinosaurType.Cerasinops);
 		ProfileTests.Hatch(profile, dinosaur);
-		Click("UI Root (2D)/Menus/TitleScreen/Play");
+		Click(Menus + "TitleScreen/Play");
 		DinoSelectScreenMenuHandler select = MenuManager.Get.GetComponentInChildren<DinoSelectScreenMenuHandler>();
 		select.CenterHandler.CenterOn(select.DraggableDinos.First(card => card.TypeOfDinosaur == dinosaur).transform);
-		Click("UI Root (2D)/Menus/DinoSelect/Play");
+		Click(Menus + "DinoSelect/Play");
 		for (int i = 0; i < 60 && (PlayerManager.Get() == null || CameraManager.Get().GetCameraMode() != CameraMode.ReverseDirectSteadyCameraParameters_3); i++)
 		{
 			Engine.RunFrame();
@@ -123,6 +123,11 @@ public abstract class EngineTest : IDisposable
 		}
 		Finger(pad + new Vector2(right, 100), TouchPhase.Ended);
 	}
+
+	// Where the front end's controls stand: under its menus and its popups.
+	protected const string Menus = "UI Root (2D)/Menus/";
+	protected const string Corner = Menus + "AdultSettings/";
+	protected const string CreateAccount = "UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/";
 
 	// A click: the OnClick message NGUI sends to the object under the finger, here the start's object at the path.
 	protected static void Click(string path)

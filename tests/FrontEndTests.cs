@@ -5,9 +5,6 @@ using Xunit;
 
 public class FrontEndTests : EngineTest
 {
-	const string Menus = "UI Root (2D)/Menus/";
-	const string Create = "UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/";
-
 	static void AssertGameStartsWith(PlayerManager.DinosaurType dinosaur)
 	{
 		Assert.Equal(SceneManager.SCENE_ID.eGAME_SCENE, SceneManager.Get.ActiveScene);
@@ -37,7 +34,7 @@ public class FrontEndTests : EngineTest
 		Assert.True(create.gameObject.activeSelf);
 		create.UserNameLabel.value = "Mia";
 		create.UserAgeLabel.value = "6";
-		Click(Create + "OK");
+		Click(CreateAccount + "OK");
 		AssertGameStartsWith(PlayerManager.DinosaurType.Cerasinops);
 
 		// Back on the next start, after that game: the egg hatched, a book made and a fossil found.

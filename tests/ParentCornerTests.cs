@@ -4,9 +4,8 @@ using Xunit;
 
 public class ParentCornerTests : EngineTest
 {
-	const string Corner = "UI Root (2D)/Menus/AdultSettings/";
-	const string Pad = "UI Root (2D)/Menus/PINPad/";
-	const string ParentsCorner = "UI Root (2D)/Menus/TitleScreen/ParentsCorner";
+	const string Pad = Menus + "PINPad/";
+	const string ParentsCorner = Menus + "TitleScreen/ParentsCorner";
 
 	static void EnterPIN(params int[] digits)
 	{
@@ -38,12 +37,12 @@ public class ParentCornerTests : EngineTest
 		SetPINAndLockPlay(1, 2, 3, 4);
 
 		// Play with no profile asks for one; once it is made, the locked game asks for the PIN instead of going on.
-		Click("UI Root (2D)/Menus/TitleScreen/Play");
+		Click(Menus + "TitleScreen/Play");
 		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
 		Assert.True(create.gameObject.activeSelf);
 		create.UserNameLabel.value = "Mia";
 		create.UserAgeLabel.value = "6";
-		Click("UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/OK");
+		Click(CreateAccount + "OK");
 		Assert.Equal(MenuManager.MenuType.PINPad, MenuManager.Get.ActiveMenuType);
 		Assert.True(PINPad.Get.gameObject.activeSelf);
 
@@ -139,7 +138,7 @@ public class ParentCornerTests : EngineTest
 		Assert.False(AdultSettings.Get.gameObject.activeSelf);
 		CreditMenu credits = MenuManager.Get.GetComponentsInChildren<CreditMenu>(true)[0];
 		Assert.True(credits.gameObject.activeSelf);
-		Click("UI Root (2D)/Menus/Credits/Close");
+		Click(Menus + "Credits/Close");
 		Assert.Equal(MenuManager.MenuType.AdultSettings, MenuManager.Get.ActiveMenuType);
 		Assert.True(AdultSettings.Get.gameObject.activeSelf);
 		Assert.False(credits.gameObject.activeSelf);

@@ -5,9 +5,6 @@ using Xunit;
 
 public class ProfileTests : EngineTest
 {
-	const string Corner = "UI Root (2D)/Menus/AdultSettings/";
-	const string CreatePopUp = "UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/";
-
 	// The parents' corner's add button opens the create popup; the parent types a name and an age and confirms.
 	static CreateUserPopUp Create(string name, string age)
 	{
@@ -16,14 +13,14 @@ public class ProfileTests : EngineTest
 		Assert.True(create.gameObject.activeSelf);
 		create.UserNameLabel.value = name;
 		create.UserAgeLabel.value = age;
-		Click(CreatePopUp + "OK");
+		Click(CreateAccount + "OK");
 		return create;
 	}
 
 	// A parent adds a child in the parents' corner (no PIN set yet) and goes back to the title screen.
 	internal static UserProfile AddProfile(string name, string age)
 	{
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click(Menus + "TitleScreen/ParentsCorner");
 		Create(name, age);
 		Click(Corner + "Back");
 		return UserProfileManager.Get.Users.Last();
@@ -43,7 +40,7 @@ public class ProfileTests : EngineTest
 	public void ProfileCreatedInTheParentsCornerIsSavedAndReadBackAfterARestart()
 	{
 		Boot();
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click(Menus + "TitleScreen/ParentsCorner");
 		CreateUserPopUp create = Create("Mia", "7");
 		Assert.False(create.gameObject.activeSelf);
 		Assert.Equal("Mia", AdultSettings.Get.UserButtons[0].ButtonText.text);
@@ -58,7 +55,7 @@ public class ProfileTests : EngineTest
 		Assert.Equal(PlayerManager.DinosaurType.Cerasinops, mia.DinoDataArray[0].mDinoType);
 		Assert.DoesNotContain(mia.DinoDataArray, dino => dino.mHatched);
 
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click(Menus + "TitleScreen/ParentsCorner");
 		Assert.Equal("Mia", AdultSettings.Get.UserButtons[0].ButtonText.text);
 	}
 
@@ -66,7 +63,7 @@ public class ProfileTests : EngineTest
 	public void CreatePopUpRefusesAnEmptyTakenOrRudeNameAnImpossibleAgeAndAFullSet()
 	{
 		Boot();
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click(Menus + "TitleScreen/ParentsCorner");
 		Create("Sam", "5");
 
 		CreateUserPopUp create = Create("", "5");
@@ -87,7 +84,7 @@ public class ProfileTests : EngineTest
 		Assert.Equal(new[] { "Sam" }, UserProfileManager.Get.Users.Select(user => user.Name));
 
 		// With every slot taken the corner opens no popup.
-		Click(CreatePopUp + "Cancel");
+		Click(CreateAccount + "Cancel");
 		Assert.False(create.gameObject.activeSelf);
 		Create("Ann", "4");
 		Create("Bo", "6");
@@ -110,7 +107,7 @@ public class ProfileTests : EngineTest
 		StorybookManager.Get.Storybooks.AddFolder(1, "Book1");
 		StorybookManager.Get.CurrentChapter = 1;
 
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click(Menus + "TitleScreen/ParentsCorner");
 		SettingsPageUserButton sam = AdultSettings.Get.UserButtons[1];
 		AdultSettingsPopUp confirm = AdultSettings.Get.PopUpMessageBox;
 		Click(Corner + "User1");

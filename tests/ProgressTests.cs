@@ -150,7 +150,7 @@ public class ProgressTests : EngineTest
 		Assert.Equal(4, items.Length);
 		Assert.Equal(new[] { fossil, "mineral_quartz" }.OrderBy(key => key), items.Where(item => item.found).Select(item => item.key).OrderBy(key => key));
 		Assert.All(items, item => Assert.Equal(item.found, item.isNew));
-		Click("UI Root (2D)/Menus/Collections/Back");
+		Click(Menus + "Collections/Back");
 		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
 		Assert.False(hud.NewlyCollectionsCounter.transform.parent.gameObject.activeSelf);
 		Assert.Equal("1", hud.NewlyAwardCounter.text);
@@ -159,7 +159,7 @@ public class ProgressTests : EngineTest
 		AwardsScreenMenuHandler awards = MenuManager.Get.GetComponentInChildren<AwardsScreenMenuHandler>();
 		var won = awards.ItemsTable.GetComponentsInChildren<AchievementViewItem>().Select(item => (item.AchievementTitleLabel.text, item.IconGameObject.activeSelf, item.NewIcon.activeSelf));
 		Assert.Equal(new[] { ("Chatterbox", false, false), ("Fossil Finder", false, false), ("Rock Finder", true, true) }, won);
-		Click("UI Root (2D)/Menus/Awards/Back");
+		Click(Menus + "Awards/Back");
 		Assert.False(hud.NewlyAwardCounter.transform.parent.gameObject.activeSelf);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -237,11 +237,11 @@ public class ProgressTests : EngineTest
 			Engine.Hosts[host] = centre.Address;
 		}
 		Boot();
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
-		Click("UI Root (2D)/Menus/AdultSettings/Length1");
+		Click(Menus + "TitleScreen/ParentsCorner");
+		Click(Corner + "Length1");
 		AdultSettings.Get.EmailAddressInput.value = "parent@home.example";
 		AdultSettings.Get.EmailAddressInput.Submit();
-		Click("UI Root (2D)/Menus/AdultSettings/Back");
+		Click(Corner + "Back");
 		DinoBehavior player = StartGame();
 		ChapterManager chapters = ChapterManager.Get();
 		Assert.Equal(GameObject.Find("cerasinopsstartpos").transform.position, player.transform.position);

@@ -7,7 +7,6 @@ using Xunit;
 /// </summary>
 public class PurchaseTests : EngineTest
 {
-	const string Corner = "UI Root (2D)/Menus/AdultSettings/";
 
 	int mSucceeded;
 	int mRestored;
@@ -41,7 +40,7 @@ public class PurchaseTests : EngineTest
 	// never lock it, so the test shows the panel), and its restore button pressed.
 	static void ClickRestoreButton()
 	{
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click(Menus + "TitleScreen/ParentsCorner");
 		AdultSettings.Get.PanelNotPurchased.SetActive(true);
 		Click(Corner + "NotPurchased/Restore");
 	}
@@ -51,7 +50,7 @@ public class PurchaseTests : EngineTest
 	{
 		Boot();
 		CountPurchaseEvents();
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click(Menus + "TitleScreen/ParentsCorner");
 		Assert.True(AdultSettings.Get.PanelPurchased.activeSelf);
 		Assert.False(AdultSettings.Get.PanelNotPurchased.activeSelf);
 

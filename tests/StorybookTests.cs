@@ -55,15 +55,8 @@ public class StorybookTests : EngineTest
 	static void OpenStorybook(int age)
 	{
 		Boot();
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
-		Click("UI Root (2D)/Menus/AdultSettings/AddProfile");
-		CreateUserPopUp create = PopUpManager.Get.UserProfilePopupHandler.CreateAccountRoot;
-		create.UserNameLabel.value = "Mia";
-		create.UserAgeLabel.value = age.ToString();
-		Click("UI Root (2D)/PopUps/UserProfilePopUp/CreateAccount/OK");
-		UserProfileManager.Get.Users[0].DinoDataArray[0].mHatched = true;
-		Click("UI Root (2D)/Menus/AdultSettings/Back");
-		Click("UI Root (2D)/Menus/TitleScreen/StoryBook");
+		ProfileTests.Hatch(ProfileTests.AddProfile("Mia", age.ToString()), PlayerManager.DinosaurType.Cerasinops);
+		Click(Menus + "TitleScreen/StoryBook");
 		RunFrames(2);
 	}
 

@@ -37,16 +37,16 @@ public class WebTests : EngineTest
 	{
 		Boot();
 		WaitForInternet();
-		Click("UI Root (2D)/Menus/TitleScreen/ParentsCorner");
+		Click(Menus + "TitleScreen/ParentsCorner");
 	}
 
 	// Taps the input (which clears the last verdict), types the code, presses Redeem, and waits for the game centre's verdict.
 	static string Redeem(string code)
 	{
-		Click("UI Root (2D)/Menus/AdultSettings/Redeem");
+		Click(Corner + "Redeem");
 		Assert.Equal("", AdultSettings.Get.RedemptionMessage.text);
 		AdultSettings.Get.RedeemInput.value = code;
-		Click("UI Root (2D)/Menus/AdultSettings/RedeemButton");
+		Click(Corner + "RedeemButton");
 		RunUntil(() => AdultSettings.Get.RedemptionMessage.text != "", 10);
 		return AdultSettings.Get.RedemptionMessage.text;
 	}
@@ -139,7 +139,7 @@ public class WebTests : EngineTest
 
 		// The query carries the active profile's age band: the child's, who plays on to dinosaur select.
 		ProfileTests.Hatch(ProfileTests.AddProfile("Mia", "5"), PlayerManager.DinosaurType.Cerasinops);
-		Click("UI Root (2D)/Menus/TitleScreen/Play");
+		Click(Menus + "TitleScreen/Play");
 		List<(BRIMENIXResponse response, string error)> replies = new List<(BRIMENIXResponse response, string error)>();
 		BRIMENIXClient.Get().Query("What do dinosaurs eat?", (response, error) => replies.Add((response, error)));
 		RunUntil(() => replies.Count > 0, 10);
