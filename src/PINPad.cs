@@ -137,14 +137,17 @@ public class PINPad : Menu
 		}
 
 		DebugUtils.LogMessage(MessageFilter.Menu, "PINPad - PIN accepted for {0}", mMode);
-		// Play goes on as ChangeMenu lets it unlocked: until the first dinosaur is hatched, into the first game.
-		if (mMode == Mode.LockBeforeGame && !UserProfileManager.Get.IsArchieHatched())
+		if (mMode == Mode.LockBeforeGame)
 		{
-			TitleScreenMenuHandler.Get().StartInitialGame();
-		}
-		else if (mMode == Mode.LockBeforeGame)
-		{
-			TitleScreenMenuHandler.Get().HandleSuccessfullPlayButtonPress();
+			// Play goes on as ChangeMenu lets it unlocked: until the first dinosaur is hatched, into the first game.
+			if (!UserProfileManager.Get.IsArchieHatched())
+			{
+				TitleScreenMenuHandler.Get().StartInitialGame();
+			}
+			else
+			{
+				TitleScreenMenuHandler.Get().HandleSuccessfullPlayButtonPress();
+			}
 		}
 		else
 		{
