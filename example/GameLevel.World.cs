@@ -322,9 +322,11 @@ public static partial class GameLevel
 		pooler.AmountPooled = 10;
 		Engine.Prefabs["FootPrint"] = go => Layout.AddChild(go, "Print");
 		Add<NurturingResourceManager>(managers, "NurturingResourceManager");
-		// The feeling icon over the player's head, which the player's needs and love states show and hide.
-		GameObject feelings = Box(managers, "NurturingIcons", Vector3.zero, Vector3.one, Layer("NurturingIcons"));
-		feelings.AddComponent<NurturingIconHandler>().Icons = new[] { "Hunger", "Thirst", "Love", "Tired" }.Select(need => Layout.AddChild(feelings, need)).ToArray();
+		// The feeling icon over the player's head, which the player's needs and love states show and hide. The game puts
+		// the handler at the player's feet; its tap box stands from there up through the icon, so a tap on the icon finds
+		// it first.
+		GameObject feelings = Box(managers, "NurturingIcons", Vector3.zero, new Vector3(1, 4, 1), Layer("NurturingIcons"));
+		feelings.AddComponent<NurturingIconHandler>().Icons = new[] { "Hunger", "Thirst", "Love", "Tired" }.Select(need => At(feelings, need, new Vector3(0, 1.5f, 0))).ToArray();
 		feelings.GetComponent<NurturingIconHandler>().ResourceHelperPrefab = Prefab("ResourceHelper", FillResourceHelper);
 		GameObject feedback = Layout.AddChild(ui, "ArtistFeedback");
 		ArtistFeedbackManager artist = feedback.AddComponent<ArtistFeedbackManager>();

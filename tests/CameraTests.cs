@@ -43,6 +43,10 @@ public class CameraTests : EngineTest
 		Assert.Same(other, PlayerManager.Get().PlayerBehavior);
 		Assert.False(other.IsNPC);
 		Assert.True(player.IsNPC);
+		// It leaves its friend's following and plays as the player: its needs fall.
+		float hunger = other.GetCurrentNurturingByType(2);
+		RunSeconds(1);
+		Assert.True(other.GetCurrentNurturingByType(2) < hunger);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

@@ -39,6 +39,9 @@ public class CutsceneTests : EngineTest
 		// The camera stops on the egg and asks for taps; a tap beside the shell does not count.
 		RunSeconds(1.5f);
 		Assert.NotNull(GameObject.Find("TapToHatch"));
+		// Waiting, it keeps the screen when the day would bring in its HUD (25 seconds in).
+		RunSeconds(15);
+		Assert.Equal(MenuManager.MenuType.Cutscene, MenuManager.Get.ActiveMenuType);
 		Vector2 onShell = hatching.GetCutsceneCamera().WorldToScreenPoint(shell.transform.position);
 		Tap(onShell + new Vector2(0, 150));
 		Assert.Equal(0, shell.GetComponent<HatchableEgg>().GetTapCount());
@@ -51,7 +54,7 @@ public class CutsceneTests : EngineTest
 		Assert.NotNull(GameObject.Find("ApatosaurusBreakingEgg"));
 		Assert.Equal("Music_Hatch", PlaylistController.InstanceByName("PlaylistControllerCutscenes").CurrentClipName);
 
-		// The camera plays on to the naming popup; the name given is the hatchling's, saved with it hatched.
+		// The camera plays on to the naming popup; the name and gender given are the hatchling's, saved with it hatched.
 		DinoNamePopUphandler naming = CutsceneMenu.Get.DinoNamingPopup;
 		Assert.False(naming.gameObject.activeInHierarchy);
 		RunSeconds(3);
@@ -60,6 +63,7 @@ public class CutsceneTests : EngineTest
 		naming.NameInput.value = "";
 		Assert.False(naming.PlayButton.isEnabled);
 		naming.NameInput.value = "Patty";
+		Click("CutsceneMenu/DinoNamePopUp/Male");
 		Click("CutsceneMenu/DinoNamePopUp/Play");
 		Assert.False(naming.gameObject.activeInHierarchy);
 		DinoData data = UserProfileManager.Get.FetchActiveUsersDinos().Find(d => d.mDinoType == PlayerManager.DinosaurType.Apatosaurus);
@@ -67,6 +71,7 @@ public class CutsceneTests : EngineTest
 		Assert.Equal("Patty", data.mDinoName);
 		Assert.Contains("<mDinoName>Patty</mDinoName>", File.ReadAllText(Path.Combine(mDataPath, "UserProfiles.xml")));
 		Assert.True(hatchling.gameObject.activeSelf);
+		Assert.Equal(("Patty", eDinoGender.Male), (hatchling.DinoName, hatchling.DinoGender));
 		Assert.Equal(hatching.GetHatchingCutsceneElement(PlayerManager.DinosaurType.Apatosaurus, HatchCutsceneElement.eSpawnPoint).transform.position, hatchling.transform.position);
 		Assert.Null(CutsceneManager.Get.GetCurrentlyPlayingCutscene());
 		Assert.Equal(1, AchievementManager.Get.mInteractionAssetAchievementEvents.Find(e => e.EventName == "eHatch").AchieveCount);

@@ -33,6 +33,14 @@ public class PlayerTests : EngineTest
 		Assert.False(fossil.activeSelf);
 		Assert.Contains(InventoryManager.Get().mInventoryItemList, item => item.meInventoryType == eInteractionType.eFossil);
 
+		// Lifted where the route to the boulder ahead ends, it is routed to where it stands and plays with it.
+		PickupProp boulder = GameObject.Find("BoulderProp").GetComponent<PickupProp>();
+		player.WarpNavMeshAgentPosition(boulder.transform.position - new Vector3(0, 0, boulder.PickupSequenceRange));
+		player.SetRotation(Quaternion.identity);
+		Drive(10);
+		RunSeconds(1);
+		Assert.True(boulder.IsAnimating());
+
 		// Far north in the world, a finger slid to the right of the pad still turns it.
 		player.WarpNavMeshAgentPosition(new Vector3(0, 0, 180));
 		Vector3 heading = player.GetForwardVector();

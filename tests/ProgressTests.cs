@@ -24,6 +24,12 @@ public class ProgressTests : EngineTest
 		Engine.RunFrame();
 	}
 
+	// A tap on the need icon shown over the player's head.
+	static void TapIcon()
+	{
+		Tap(NurturingIconHandler.Get().Icons.First(icon => icon.activeSelf).transform.position);
+	}
+
 	// A finger on the pad, slid ahead and held until the condition holds, then lifted: with a pickup or prop in
 	// reach ahead, the dinosaur is routed to it.
 	static void DriveUntil(Func<bool> there)
@@ -168,7 +174,7 @@ public class ProgressTests : EngineTest
 	// first and shows its icon. A tap on it sends the footprint guide to the grass and turns her to it: the carcass
 	// on the way gives the wrong-food hint, the grass refills hunger and is eaten up. Love and thirst follow: love's
 	// guide leads to her mother, who refills it; back at the grass, not hungry, she gets that hint; thirst's guide
-	// leads to the water, which refills it. The grass grows back.
+	// leads to the water, which refills it. The grass grows back; hungry again in the water, her icon still takes its tap.
 	[Fact]
 	public void NeedsFallAndTheirIconsRouteToWhatRefillsThem()
 	{
@@ -183,7 +189,7 @@ public class ProgressTests : EngineTest
 
 		Pickup grass = Find<Pickup>("Grass");
 		RunSeconds(1);
-		Tap(icons.transform.position);
+		TapIcon();
 		AssertNear(grass.transform.position, icons.GetResourceHelper().GetDestination());
 		Assert.InRange(Vector3.Angle(player.GetForwardVector(), grass.transform.position - player.transform.position), 0f, 1f);
 		RunSeconds(2);
@@ -199,7 +205,7 @@ public class ProgressTests : EngineTest
 		Play(() => player.CurrentFeeling() == PlayerManager.NurturingType.Love, 300);
 		Pickup mother = Find<Pickup>("MotherCerasinops");
 		RunSeconds(1);
-		Tap(icons.transform.position);
+		TapIcon();
 		AssertNear(mother.transform.position, icons.GetResourceHelper().GetDestination());
 		GoTo(mother);
 		Assert.True(player.GetCurrentNurturingByType(1) > 90f);
@@ -207,7 +213,7 @@ public class ProgressTests : EngineTest
 
 		Pickup water = Find<Pickup>("Water");
 		RunSeconds(1);
-		Tap(icons.transform.position);
+		TapIcon();
 		AssertNear(water.transform.position, icons.GetResourceHelper().GetDestination());
 		GoTo(grass);
 		Assert.True(TutorialUIManager.Get().EventTriggered(TutorialUIManager.Events.NotHungry));
@@ -219,6 +225,12 @@ public class ProgressTests : EngineTest
 
 		Play(() => !food.IsFoodFinished, 30);
 		Assert.Equal(new[] { false, false, true }, food.FoodPickUps.Select(item => item.activeSelf));
+
+		// Standing in the water, the next need's icon still takes its tap.
+		Play(() => player.CurrentFeeling() == PlayerManager.NurturingType.Hunger, 300);
+		RunSeconds(1);
+		TapIcon();
+		AssertNear(grass.transform.position, icons.GetResourceHelper().GetDestination());
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -257,7 +269,7 @@ public class ProgressTests : EngineTest
 
 		Play(() => player.CurrentFeeling() == PlayerManager.NurturingType.Hunger, 300);
 		RunSeconds(1);
-		Tap(NurturingIconHandler.Get().transform.position);
+		TapIcon();
 		GoTo(Find<Pickup>("Grass"));
 		ExplorationUIMenuHandler hud = MenuManager.Get.ExplorationUI;
 		Assert.True(AchievementManager.Get.mChapterAchievement.Achieved);
@@ -271,7 +283,7 @@ public class ProgressTests : EngineTest
 		Play(() => player.CurrentFeeling() == PlayerManager.NurturingType.Tired, 400);
 		Pickup nest = Find<Pickup>("Nest");
 		RunSeconds(1);
-		Tap(NurturingIconHandler.Get().transform.position);
+		TapIcon();
 		AssertNear(nest.transform.position, NurturingIconHandler.Get().GetResourceHelper().GetDestination());
 		GoTo(nest);
 		Assert.Equal("Good night, Cera! Sweet dreams.", hud.NotificationQueue.InformationNotification.Heading.text.Trim());
@@ -294,6 +306,21 @@ public class ProgressTests : EngineTest
 		Assert.Equal(1, StorybookManager.Get.CurrentChapter);
 		RunUntil(() => centre.Emails.Count > 0, 10);
 		Assert.Equal("parent@home.example", Assert.Single(centre.Emails).address);
+	}
+
+	// Home at once, before the day's titles: the chapter ends there, and nothing the day started goes on over the
+	// front end (its titles, Darwin telling of the next chapter, the HUD's coming in).
+	[Fact]
+	public void HomeBeforeTheDaysTitlesEndsWhatTheDayStarted()
+	{
+		StartGame();
+		Assert.True(ChapterManager.Get().IsInvoking("DisplayChapterTitle"));
+		Click("ExplorationUI/HomeButton");
+		Click("GoHomePopUp/Yes");
+		Play(() => Application.loadedLevelName == "DinoFrontEnd", 30);
+		RunSeconds(30);
+		Assert.Null(BubbleTextHandler.Get().MessageOnDisplay);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	// Left idle, the dinosaur goes into its attract after the idle time, and a tap ends it at once. The

@@ -205,6 +205,9 @@ public class StorybookTests : EngineTest
 	public void CaptionsFillTheDinosaursNameFriendAndPronounsAndATumblerWordsChoiceIsKeptWithTheBook()
 	{
 		WriteIndex((0, WriteBook("20240101120000", PlayerManager.DinosaurType.Stegosaurus, "Had a sleepy first day", "Found my friend", "Talked to Darwin")));
+		// Read first by a five-year-old, whose captions have no tumbler words there: each line saved no choice.
+		List<List<List<int>>> read = Enumerable.Range(0, 3).Select(page => new List<List<int>> { new List<int>() }).ToList();
+		Serialization.ToFile(read, Path.Combine(StorybookManager.GetStorybookFolder("20240101120000"), "TumblerIndicies.xml"));
 		OpenStorybook(7);
 		Tap(Book.RightArrow);
 		Tap(ChapterSelection.Get.Chapters[0].gameObject);

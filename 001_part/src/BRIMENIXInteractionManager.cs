@@ -274,6 +274,16 @@ public class BRIMENIXInteractionManager : CalletorBehaviour
 	MenuManager.Get.ShowPreviousMenu();
     }
 
+    // Ends a talk at once: its speech, its bubble and its timer.
+    public void StopTalking()
+    {
+	if (HideDarwinUI())
+	{
+	    _darwinAnimationHandler.IsTalking = false;
+	    HideDarwin();
+	}
+    }
+
     // Called when the Question Builder is popped
     public void HideQuestionBuilder()
     {

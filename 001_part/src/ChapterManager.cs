@@ -160,6 +160,11 @@ public class ChapterManager : CalletorBehaviour
 		
 	public void ReturnToMenu()
 	{
+		// What the day started ends with it: its timed steps, the HUD's coming in and Darwin's talk.
+		CancelInvoke();
+		StopCoroutine("BringExplorationUIIn");
+		BRIMENIXInteractionManager.Get().BubbleTextBoxClosed -= ShowExplorationUI;
+		BRIMENIXInteractionManager.Get().StopTalking();
 		HideChapterText();
 		// The chapter index moves on before saving, so the saved storybook data holds the next
 		// chapter.
@@ -385,7 +390,8 @@ public class ChapterManager : CalletorBehaviour
 		
 		MenuManager.Get.ExplorationUI.IsChapterDescriptionLocked = false;
 
-		if(UserProfileManager.Get.IsArchieHatched() == true){
+		// Only where nothing shows: not over a playing cutscene or another menu, nor again.
+		if(UserProfileManager.Get.IsArchieHatched() == true && !MenuManager.Get.IsAnyMenuShown() && CutsceneManager.Get.GetCurrentlyPlayingCutscene() == null){
 			MenuManager.Get.ShowMenuByType(MenuManager.MenuType.ExplorationUI);
 		}
 

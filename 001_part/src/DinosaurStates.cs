@@ -554,6 +554,11 @@ public sealed class DinoFollowLeader : State<DinoBehavior>, IState
 	public void UpdateState(CalletorBehaviour behavior)
 	{
 		CastBehaviorTo(behavior);
+		if (!mBehavior.IsNPC)
+		{
+			mBehavior.StateMachine.ChangeState(DinoIdleState.Get);
+			return;
+		}
 		if(mBehavior.LoveBehavior)
 		{
 			mBehavior.StateMachine.ChangeState(NPCMeetsFriend.Get);

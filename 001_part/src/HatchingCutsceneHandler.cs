@@ -431,6 +431,10 @@ public class HatchingCutsceneHandler : CutsceneHandler
 	private void OnSubmitNamingPopUp(object sender, DinoNamePopUphandler.DinoNamePopUphandlerEventArgs e)
 	{
 		UserProfileManager.Get.RenameActiveUsersDino(e.DinoType, e.NewDinoName);
+		// The level's dinosaur takes the name and gender the child chose.
+		DinoBehavior hatchling = PlayerManager.Get().GetDinoByType(e.DinoType);
+		hatchling.DinoName = e.NewDinoName;
+		hatchling.DinoGender = PlayerManager.Get().DinoDataByDinoType(e.DinoType).mDinoGender;
 
 		// A hack to resolve story book entery have constant cerasinops name.
 		// This same name will be used across all the entries and so it reflects the actual name

@@ -218,6 +218,18 @@ public class MenuManager : CalletorBehaviour
         }
     }
 
+    public bool IsAnyMenuShown()
+    {
+        foreach (Menu menu in mMenus.Values)
+        {
+            if (menu.gameObject.activeSelf)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
     private void HideMenuByType(MenuType type)
     {
         foreach (KeyValuePair<int, Menu> pair in mMenus)

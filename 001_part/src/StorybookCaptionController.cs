@@ -463,6 +463,11 @@ public class StorybookCaptionController : CalletorBehaviour
             }
             StorybookPages.Get().mTumblerIndices[page].Add(index);
         }
+        // A line saved with fewer tumblers (read at another age) grows to this line's count.
+        while (StorybookPages.Get().mTumblerIndices[page][LineIndex].Count < mTumblerOptionList.Count)
+        {
+            StorybookPages.Get().mTumblerIndices[page][LineIndex].Add(0);
+        }
     }
 
     private void SetupTumblers()

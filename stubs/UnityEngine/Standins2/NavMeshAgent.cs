@@ -6,6 +6,8 @@ namespace UnityEngine
 	public class NavMeshAgent : Behaviour, IFrameTick
 	{
 		private Vector3 mDestination;
+		// Set by a path computed since the last frame: the game sees that path on its next Update, however short.
+		private bool mNewPath;
 
 		public float speed { get; set; } = 3.5f;
 		public float acceleration { get; set; } = 8f;
@@ -36,6 +38,7 @@ namespace UnityEngine
 			NavMeshHit onMesh;
 			mDestination = NavMesh.SamplePosition(target, out onMesh, 2f, walkableMask) ? onMesh.position : target;
 			hasPath = true;
+			mNewPath = true;
 			return true;
 		}
 
@@ -102,9 +105,10 @@ namespace UnityEngine
 			}
 			if (distance - step <= stoppingDistance)
 			{
-				hasPath = false;
+				hasPath = mNewPath;
 				velocity = Vector3.zero;
 			}
+			mNewPath = false;
 		}
 	}
 }
