@@ -95,8 +95,7 @@ namespace UnityEngine
 			if (step > 0f)
 			{
 				Vector3 move = offset / distance * step;
-				NavMeshHit onMesh;
-				transform.position = NavMesh.SamplePosition(transform.position + move, out onMesh, 2f, walkableMask) ? onMesh.position : transform.position + move;
+				Move(move);
 				velocity = deltaTime > 0f ? move / deltaTime : Vector3.zero;
 				if (updateRotation && (move.x != 0f || move.z != 0f))
 				{
