@@ -86,6 +86,34 @@ public class CreatureTests : EngineTest
 		player.WarpNavMeshAgentPosition(bug.transform.position + new Vector3(1.5f, 0, 0));
 		RunFrames(2);
 		Assert.Same(player, bug.GetFollowingDino());
+
+		// Led twice into the player's paddock (its trigger takes the first bug it sees for one already there), the
+		// friend heads for the middle; the player leaves, and it waits there.
+		Vector3 home = GameObject.Find("CerasinopsPaddock").transform.position;
+		NavMeshAgent legs = bug.GetComponent<NavMeshAgent>();
+		for (int visit = 0; visit < 2; visit++)
+		{
+			player.WarpNavMeshAgentPosition(home + new Vector3(0, 0, -10));
+			player.SetRotation(Quaternion.identity);
+			legs.Warp(home + new Vector3(0, 0, -11.5f));
+			RunSeconds(0.5f);
+			Drive(200, () => bug.IsBugWaitingPlayer || (visit == 0 && bug.Paddock != null));
+		}
+		player.WarpNavMeshAgentPosition(home + new Vector3(30, 0, 0));
+		RunSeconds(2);
+		Assert.True(bug.IsBugWaitingPlayer);
+		Assert.InRange(Vector3.Distance(bug.transform.position, home), 0f, 5f);
+
+		// Strayed out, it comes back to the middle, and follows its friend when the player comes near.
+		legs.Warp(home + new Vector3(8, 0, 0));
+		RunSeconds(3);
+		Vector3 back = bug.transform.position;
+		Assert.InRange(Vector3.Distance(back, home), 0f, 5f);
+		player.WarpNavMeshAgentPosition(back + new Vector3(0, 0, -1.5f));
+		player.SetRotation(Quaternion.Euler(0, 180, 0));
+		RunSeconds(0.5f);
+		Drive(30);
+		Assert.True(bug.transform.position.z < back.z - 1);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

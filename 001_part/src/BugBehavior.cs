@@ -9,6 +9,8 @@ using System.Collections;
 public class BugBehavior : CalletorBehaviour
 {
     public PaddockHandler Paddock;
+    // The paddock the bug waits at, kept when it strays out of it (Paddock is then null).
+    PaddockHandler mWaitingPaddock;
 
     StateMachine mStateMachine;
     NavMeshAgent mNavMeshAgent;
@@ -300,12 +302,13 @@ public class BugBehavior : CalletorBehaviour
     {
         IsBugWaitingPlayer = true;
         BugJustGetIntoThePaddock = false;
+        if (IsBugOutOfThePaddock() == false)
+            mWaitingPaddock = Paddock;
     }
 
     public void UpdateHeadToPaddock()
     {
-        // Needs Paddock set; there is no null check here.
-        Vector3 lToThePaddock = Paddock.transform.position - transform.position;
+        Vector3 lToThePaddock = mWaitingPaddock.transform.position - transform.position;
         Quaternion lRotation = Quaternion.LookRotation(lToThePaddock);
 
         transform.rotation = Quaternion.Slerp(transform.rotation, lRotation, Time.deltaTime * mFleeSpeed);
@@ -427,7 +430,7 @@ public class BugBehavior : CalletorBehaviour
     public bool DidBugReachCenterOfThePaddock()
     {
         // Counts as reached within 5 units of the paddock's position.
-        float lDistanceFromPaddockCenter = Vector3.Distance(transform.position, Paddock.transform.position);
+        float lDistanceFromPaddockCenter = Vector3.Distance(transform.position, mWaitingPaddock.transform.position);
         if (lDistanceFromPaddockCenter >= 5f)
             return false;
 
