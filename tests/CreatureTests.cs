@@ -93,11 +93,8 @@ public class CreatureTests : EngineTest
 		NavMeshAgent legs = bug.GetComponent<NavMeshAgent>();
 		for (int visit = 0; visit < 2; visit++)
 		{
-			player.WarpNavMeshAgentPosition(home + new Vector3(0, 0, -10));
-			player.SetRotation(Quaternion.identity);
 			legs.Warp(home + new Vector3(0, 0, -11.5f));
-			RunSeconds(0.5f);
-			Drive(200, () => bug.IsBugWaitingPlayer || (visit == 0 && bug.Paddock != null));
+			Drive(player, home + new Vector3(0, 0, -10), 200, () => bug.IsBugWaitingPlayer || (visit == 0 && bug.Paddock != null));
 		}
 		player.WarpNavMeshAgentPosition(home + new Vector3(30, 0, 0));
 		RunSeconds(2);
@@ -109,11 +106,8 @@ public class CreatureTests : EngineTest
 		RunSeconds(3);
 		Vector3 back = bug.transform.position;
 		Assert.InRange(Vector3.Distance(back, home), 0f, 5f);
-		player.WarpNavMeshAgentPosition(back + new Vector3(0, 0, -1.5f));
-		player.SetRotation(Quaternion.Euler(0, 180, 0));
-		RunSeconds(0.5f);
-		Drive(30);
-		Assert.True(bug.transform.position.z < back.z - 1);
+		Drive(player, back + new Vector3(0, 0, 1.5f), 30);
+		Assert.True(bug.transform.position.z > back.z + 1);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

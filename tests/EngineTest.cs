@@ -124,6 +124,16 @@ public abstract class EngineTest : IDisposable
 		Finger(pad + new Vector2(right, 100), TouchPhase.Ended);
 	}
 
+	// The player put at a place facing north (and given the half second the game takes to look for what is near),
+	// then driven with the pad for the frames or until the condition holds.
+	protected static void Drive(DinoBehavior player, Vector3 from, int frames, Func<bool> until = null)
+	{
+		player.WarpNavMeshAgentPosition(from);
+		player.SetRotation(Quaternion.identity);
+		RunSeconds(0.5f);
+		Drive(frames, until);
+	}
+
 	// Where the front end's controls stand: under its menus and its popups.
 	protected const string Menus = "UI Root (2D)/Menus/";
 	protected const string Corner = Menus + "AdultSettings/";

@@ -23,16 +23,6 @@ public class MiniGameTests : EngineTest
 		return () => Serialization.FromFile<Storybook>(book).StorybookEntryList.Where(page => page.Metadata.StorybookItem != eInteractionType.eNarrativeEvent).Select(page => page.Caption);
 	}
 
-	// The player put at a place facing north (and given the half second the game takes to look for what is near),
-	// then driven with the pad for the frames.
-	static void Drive(DinoBehavior player, Vector3 from, int frames)
-	{
-		player.WarpNavMeshAgentPosition(from);
-		player.SetRotation(Quaternion.identity);
-		RunSeconds(0.5f);
-		Drive(frames);
-	}
-
 	[Fact]
 	public void BoulderKnocksEveryPinDownForAStrikeAndComesBackAsTheLavaBall()
 	{
