@@ -77,6 +77,8 @@ public class AcapelaAndroid : MonoBehaviour
 	
 	private bool mInitialised;
 
+	private readonly object mBufferLock = new object();
+
 	public static AcapelaAndroid Get
 	{
 		get
@@ -190,18 +192,18 @@ public class AcapelaAndroid : MonoBehaviour
 	{
 		DebugUtils.LogMessage(MessageFilter.Scott, "KIM AA: Preparing to say: " + toSpeak);
 		
-		// This native call runs before the editor check below, so Speak reaches the native library
-		// even in the editor.
-		if (iVoicesLoaded() == 0)
-		{
-			DebugUtils.LogMessage(MessageFilter.Scott, "KIM AA: Voices not loaded. Trying AGAIN.");
-			LoadVoices ();
-		}
-
 		if (Application.isEditor)
 		{
 			DebugUtils.LogMessage(MessageFilter.Scott, "KIM AA: SPEAK: Not doing acapela stuff, we're in the editor!");
 			return;
+		}
+
+		// This native call runs after the editor check above, so Speak does not reach the native
+		// library in the editor.
+		if (iVoicesLoaded() == 0)
+		{
+			DebugUtils.LogMessage(MessageFilter.Scott, "KIM AA: Voices not loaded. Trying AGAIN.");
+			LoadVoices ();
 		}
 		
 		if (!mInitialised)
@@ -210,6 +212,8 @@ public class AcapelaAndroid : MonoBehaviour
 			return;
 		}
 
+		lock (mBufferLock)
+		{
 		int iIsSpeakingRes = iIsSpeaking ();
 		if (iIsSpeakingRes != 0)
 		{
@@ -234,6 +238,7 @@ public class AcapelaAndroid : MonoBehaviour
 		// Primes the ring buffer; if no samples arrive the indices stay equal and
 		// OnAudioFilterRead outputs nothing.
 		cSpeakIterate ();
+		}
 
 		DebugUtils.LogMessage(MessageFilter.Scott, "KIM AA: megaRead: " + megaRead + " / megaWrite: " + megaWrite);
 
@@ -271,6 +276,8 @@ public class AcapelaAndroid : MonoBehaviour
 	
 	void OnAudioFilterRead (float[] data, int channels)
 	{
+		lock (mBufferLock)
+		{
 		// Nothing queued, so the audio output is left as it is.
 		if (megaRead == megaWrite)
 		{			
@@ -332,6 +339,7 @@ public class AcapelaAndroid : MonoBehaviour
 			// Drained even after a refill attempt, so the utterance is treated as finished; Update
 			// picks this up on the main thread.
 			mFinishSpeaking = true;
+		}
 		}
 	}	
 	
