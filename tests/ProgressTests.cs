@@ -82,10 +82,10 @@ public class ProgressTests : EngineTest
 		return InventoryManager.Get().mInventoryItemList.Select(item => item.mAchievementKey).ToArray();
 	}
 
-	// Ahead of the Apatosaurus: the meadow counts as terrain and names its area; the stalagmite counts as an
-	// interaction, stored, and unlocks the fossil it hides, shown after its reveal; the fossils picked up count by key
-	// and by kind with a notice each, and the last completes the fossils' award, saved among the recent awards and
-	// read back on the next start.
+	// Ahead of the Apatosaurus: the meadow counts as terrain and names its area, and counts again when played again
+	// after going home; the stalagmite counts as an interaction, stored, and unlocks the fossil it hides, shown after
+	// its reveal; the fossils picked up count by key and by kind with a notice each, and the last completes the
+	// fossils' award, saved among the recent awards and read back on the next start.
 	[Fact]
 	public void FindsCountTowardTheirEventsUnlockTheHiddenFossilAndCompleteTheAwardReadBackOnTheNextStart()
 	{
@@ -94,6 +94,20 @@ public class ProgressTests : EngineTest
 		DriveUntil(() => player.transform.position.z > GameLevel.MeadowAt.z);
 		RunUntilShown(queue.AreaNotification);
 		Assert.Equal("Sunny Meadow", queue.AreaNotification.Heading.text);
+		Assert.Equal(1, AchievementManager.Get.mTerrainAchievementEvents.Single(e => e.EventName == "Meadow").AchieveCount);
+
+		// Home, once Darwin has told of the storybook, and playing again: the meadow reached again counts again.
+		Click("ExplorationUI/HomeButton");
+		Click("GoHomePopUp/Yes");
+		Play(() => Application.loadedLevelName == "DinoFrontEnd", 30);
+		RunUntil(() => BubbleTextHandler.Get().MessageOnDisplay != null, 5);
+		RunUntil(() => BubbleTextHandler.Get().MessageOnDisplay == null, 10);
+		Click("StoryBook/Back");
+		RunSeconds(1.5f);
+		player = StartGame(PlayerManager.DinosaurType.Apatosaurus);
+		queue = MenuManager.Get.ExplorationUI.NotificationQueue;
+		DriveUntil(() => player.transform.position.z > GameLevel.MeadowAt.z);
+		RunSeconds(3);
 		Assert.Equal(1, AchievementManager.Get.mTerrainAchievementEvents.Single(e => e.EventName == "Meadow").AchieveCount);
 
 		LavaFossilsHandler hidden = Find<LavaFossilsHandler>("StalagmiteFossil");

@@ -215,11 +215,12 @@ public class AchievementManager : CalletorBehaviour
 				lCount = lCount + value;
                 lPickupAchievment.AchieveCount = lCount;
 				
-				// Reaching exactly howMany logs and stops without setting mUpdateAchievements. Any
-				// other resulting count requests the per-frame checks.
+				// Reaching exactly howMany logs, requests the per-frame checks and stops. Any
+				// other resulting count also requests the per-frame checks.
 				if (lCount == lPickupAchievment.PickupData.howMany)
 				{
                     DebugUtils.Log("Darwin " + lPickupAchievment.PickupData.kids6to7DarwinDescription);
+                    mUpdateAchievements = true;
 					break;
 				}
                 else
@@ -349,20 +350,23 @@ public class AchievementManager : CalletorBehaviour
 	public void IncrementTerrainAchievement(string xKey, int value)
 	{
 		// Terrain counts are exclusive. Every non-matching terrain is set to 0, and the matching
-		// one is set only when its UI name differs from the last one shown. The area notification
-		// therefore appears only on a change of name.
+		// one is set to value. The area notification appears only when its UI name differs from
+		// the last one shown.
 		foreach(TerrainAchievementEvent lTerrainAchievment in mTerrainAchievementEvents)
 		{
 			if (lTerrainAchievment.EventName == xKey)
 			{
+				// For terrains AchieveCount is ChapterCount, so this is the value the chapter
+				// GPS test reads.
+				if (lTerrainAchievment.AchieveCount != value)
+				{
+					lTerrainAchievment.AchieveCount = value;
+					mUpdateAchievements = true;
+				}
                 if (mTerrain_UIName != lTerrainAchievment.TerrainAssetData.UI_name)
                 {
                     mTerrain_UIName = lTerrainAchievment.TerrainAssetData.UI_name;
-					// For terrains AchieveCount is ChapterCount, so this is the value the chapter
-					// GPS test reads.
-					lTerrainAchievment.AchieveCount = value;
                     MenuManager.Get.ExplorationUI.NotificationQueue.ShowAreaNotification(mTerrain_UIName);
-					mUpdateAchievements = true;
                 }
 			}
 			else
