@@ -28,8 +28,6 @@ public abstract class EngineTest : IDisposable
 		Engine.IsDebugBuild = false;
 		Engine.Platform = RuntimePlatform.LinuxPlayer;
 		Input.touches = new Touch[0];
-		// The game keeps its ambient sounds in a static list, which outlives the scene: each test starts with none.
-		AmbientSound.sAmbientSoundList.Clear();
 	}
 
 	// Boots through the start: the boot scene, then frames until the front end's level has loaded, and one more.

@@ -13,6 +13,11 @@ public class AmbientSound : MonoBehaviour {
 		sAmbientSoundList.Add( this );
 	}
 	
+	void OnDestroy()
+	{
+		sAmbientSoundList.Remove( this );
+	}
+	
 	void Start()
 	{
 		// The inspector volume is captured before zeroing, so the sound stays silent until FadeIn
