@@ -44,6 +44,10 @@ public class AnimOneShot
 	public bool IsFinished()
 	{
 		// Stays true until the clip has been played, so check HasStarted as well.
+		if (mAnim == null)
+		{
+			return true;
+		}
 		return !mAnimation.IsPlaying(mAnim.name);
 	}
 	
