@@ -190,6 +190,7 @@ public class BRIMENIXInteractionManager : CalletorBehaviour
 
 	_darwinAnimationHandler.IsTalking = true;
 	mTimeSinceDarwinStartedToTalk = 0f;
+	mDarwinSpeechDuration = float.PositiveInfinity;
 	ShowDarwin(false);
     }
 
@@ -269,6 +270,7 @@ public class BRIMENIXInteractionManager : CalletorBehaviour
 	    return;
 	}
 
+	_darwinAnimationHandler.IsTalking = false;
 	HideDarwin();
 
 	MenuManager.Get.ShowPreviousMenu();
