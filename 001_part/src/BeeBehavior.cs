@@ -63,8 +63,8 @@ public class BeeBehavior : CalletorBehaviour
         Vector3 lBeePosition = transform.position;
         Vector3 lPlayerX = mPlayerTransform.position - lBeePosition;
 
-        // Translate uses local space, so the move bends if the swarm is rotated.
-        transform.Translate(lPlayerX.normalized * Time.deltaTime * mBeeSwarmSpeed);
+        // Translate in world space, so the move holds even if the swarm is rotated.
+        transform.Translate(lPlayerX.normalized * Time.deltaTime * mBeeSwarmSpeed, Space.World);
 
         // Align our height to the terrain
         RaycastHit lHit;

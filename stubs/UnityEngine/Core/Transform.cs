@@ -139,6 +139,11 @@ namespace UnityEngine
 			position += TransformDirection(translation);
 		}
 
+		public void Translate(Vector3 translation, Space relativeTo)
+		{
+			position += relativeTo == Space.World ? translation : TransformDirection(translation);
+		}
+
 		public void Rotate(Vector3 eulerAngles)
 		{
 			localRotation = localRotation * Quaternion.Euler(eulerAngles);
@@ -167,5 +172,11 @@ namespace UnityEngine
 		{
 			LookAt(target.position, Vector3.up);
 		}
+	}
+
+	public enum Space
+	{
+		World,
+		Self
 	}
 }
