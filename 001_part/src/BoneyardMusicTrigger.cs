@@ -159,6 +159,7 @@ public class BoneyardMusicTrigger : MonoBehaviour
 	
 	public void EnterBoneyard()
 	{
+		StopCoroutine("ExitBoneyard");
 		mIsBoneyardMusicActive = true;
 		
 		// Starts the music manager's StopAllPlaylists coroutine by name, with 3 as its argument.
