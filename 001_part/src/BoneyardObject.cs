@@ -101,6 +101,11 @@ public class BoneyardObject : MonoBehaviour
 
 	}
 
+	void OnDestroy()
+	{
+		sBoneyardObjectList.Remove(this);
+	}
+
 	public void Reset()
 	{
 		FirstTrigger = true;
