@@ -31,13 +31,15 @@ public class BookDescription : CalletorBehaviour
     }
 
     /// <summary>
-    /// The popup hides itself after 5 seconds. Calling Hide also goes through here, so another hide
-    /// is scheduled even while hiding.
+    /// The popup hides itself after 5 seconds. Calling Hide also goes through here, and it cancels
+    /// any pending hide without scheduling another.
     /// </summary>
     public void Show(bool enable)
     {
 		gameObject.SetActive(enable);
-        Invoke("Hide", 5);
+        CancelInvoke("Hide");
+        if (enable)
+            Invoke("Hide", 5);
     }
 
     public void Hide()
