@@ -58,6 +58,18 @@ public class MiniGameTests : EngineTest
 		Assert.False(ControlSystem.IsControlLocked);
 		Assert.Equal(MenuManager.MenuType.ExplorationUI, MenuManager.Get.ActiveMenuType);
 		Assert.False(BowlingMessageHandler.Get.StrikeTweenRoot.activeSelf);
+
+		// A shot steered a little right fells only the first pins, and the lane keeps them down; a straight shot
+		// fells the rest and the lane resets, but no single shot felled them all, so that is no strike.
+		Drive(8, null, 20);
+		Drive(45);
+		RunSeconds(13);
+		Assert.Contains(pins, pin => pin.KnockedDown);
+		Assert.Contains(pins, pin => !pin.KnockedDown);
+		Drive(45);
+		RunSeconds(13);
+		Assert.All(pins, pin => Assert.False(pin.KnockedDown));
+		Assert.Equal(1, Count("eStrike"));
 		Assert.Empty(Engine.Exceptions);
 	}
 

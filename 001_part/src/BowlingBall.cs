@@ -100,7 +100,7 @@ public class BowlingBall : CalletorBehaviour
             MenuManager.Get.ShowMenuByType(MenuManager.MenuType.ExplorationUI);
             ControlSystem.IsControlLocked = false;
 
-            // Strike is set by ResetPins when every pin was down; it is counted once and then
+            // Strike is set by ResetPins when one shot cleared every pin; it is counted once and then
             // cleared.
             if (_bowlingHandler.Strike)
             {

@@ -125,9 +125,9 @@ public class BowlingHandler : CalletorBehaviour
             cube.ResetPosition();
         }
         ShowRandomFormation();
-        // Set whenever all pins were down at reset, even across several shots; BowlingBall reads
+        // Set only when the last shot began with all pins up and cleared them all; BowlingBall reads
         // and clears it.
-        Strike = true;
+        Strike = mIsStrikePossible;
     }
 
     void OnTriggerEnter(Collider other)
