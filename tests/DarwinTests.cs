@@ -184,6 +184,14 @@ public class DarwinTests : EngineTest
 			Assert.StartsWith("Hello, Mia! ", greeted);
 			Assert.Empty(Engine.Exceptions);
 
+			// A word wider than the bubble's line (a long name) gets a page of its own.
+			string name = string.Concat(Enumerable.Repeat("Rex", 17));
+			BubbleMessage message = bubble.EnqueueMessageToShow(name + " is here.");
+			Engine.RunFrame();
+			Assert.Equal(new[] { 0, name.Length + 1 }, bubble.MessageOnDisplay.PagesStartIndices);
+			Assert.Equal(name + " ", bubble.mLabel.text);
+			bubble.DequeueMessage(message);
+
 			// Home from the last chapter, the tale starts over at the first. Once he has told of the storybook, the
 			// child plays again: the first chapter has no words of his, and with the following friend's tutorial (which
 			// brought the HUD in the first time) done, the HUD with his button comes in after the chapter's titles

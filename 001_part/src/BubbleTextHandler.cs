@@ -44,6 +44,7 @@ public class BubbleTextHandler : CalletorBehaviour
         base.Awake();
 
         mInstance = this;
+        mScaleTween = GetComponent<TweenScale>();
 
         MessageOnDisplay     = null;
         MessagePageOnDisplay = -1;
@@ -52,8 +53,6 @@ public class BubbleTextHandler : CalletorBehaviour
     void Start()
     {
         BRIMENIXInteractionManager.Get().StartConstructingQuestion += HandleAcapelaFinishTalking;
-
-        mScaleTween = GetComponent<TweenScale>();
 
         mScaleTween.SetOnFinished(OnFinishTween);
     }
@@ -372,7 +371,7 @@ public class BubbleTextHandler : CalletorBehaviour
             mLabel.Wrap(stringToCheck, out resultBuilder, mLabel.height);
 
             bool stringFitsOneLine = stringToCheck.Length == resultBuilder.Length;
-            if (stringFitsOneLine)
+            if (stringFitsOneLine || end <= start)
             {
                 pages.Add(charIndexStart);
 
