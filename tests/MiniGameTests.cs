@@ -104,8 +104,14 @@ public class MiniGameTests : EngineTest
 		Assert.NotNull(rival.GetComponent<DinoDriver>());
 		Assert.Equal(1, Count("eChase"));
 		Assert.False(boost.activeSelf);
-		Assert.True(player.GetNavigationHandler().GetControlSystem().Boosting);
+		ControlSystem controls = player.GetNavigationHandler().GetControlSystem();
+		Assert.True(controls.Boosting);
 		Assert.Equal(eControlSystem_Preset.SmashCops, player.GetNavigationHandler().GetControlSystemPreset());
+
+		// Two seconds on the boost has burnt out, and the player's top speed is back to its unboosted value.
+		RunSeconds(2);
+		Assert.False(controls.Boosting);
+		Assert.Equal(controls.GetDryMaxSpeed(), controls.GetMaxSpeed());
 
 		// At the go the rival runs at the player and, once it faces it, slaps it: it wins, and the result is shown until the
 		// drivers are taken away, the rival goes home and the chase ends.

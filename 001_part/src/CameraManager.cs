@@ -575,17 +575,17 @@ public abstract class ControlSystem
 	
 	/// <summary>
 	/// The lerp factor is remaining time over total time. For example, a 2x boost over 4 s at 3 s
-	/// left gives Lerp(1, 2, 0.75) = 1.75. Once under 1 s left, the boost ends and the multiplier
-	/// drops toward 0, not 1, for that final frame.
+	/// left gives Lerp(1, 2, 0.75) = 1.75. Once no time is left, the boost ends and the multiplier
+	/// returns to 1.
 	/// </summary>
 	public void UpdateBoost()
 	{
 		if(Boosting)
         {
             mBurnoutTime -= Time.deltaTime;
-            if(mBurnoutTime < 1)
+            if(mBurnoutTime <= 0)
             {
-                mBoostMultiplier = 0;
+                mBoostMultiplier = 1;
                 Boosting = false;
             }
 			mCurrentBoostMultiplier = Mathf.Lerp(1.0f, mBoostMultiplier, mBurnoutTime * mburnCoeff);
