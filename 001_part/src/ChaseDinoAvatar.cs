@@ -52,7 +52,7 @@ public class ChaseDinoAvatar : CalletorBehaviour
 					// gives 1.5 s of delay before the chase starts.
 					mDelayTimer 	=  stateInfo.length - stateInfo.normalizedTime * stateInfo.length;
 					// Input stays locked during the reaction animation; ChaseEvent.StartEvent
-					// unlocks it.
+					// unlocks it, or the avatar does when no chase starts.
 					InputManager.Get().IsInputLocked = true;
 				}
 			}
@@ -83,6 +83,7 @@ public class ChaseDinoAvatar : CalletorBehaviour
 						playerNavHandler.SetControlPreset(eControlSystem_Preset.SmashCops);
 					}
 				}
+				InputManager.Get().IsInputLocked = false;
 			}
 		}
 	}
