@@ -57,6 +57,9 @@ public class CutsceneSoundHandler : CalletorBehaviour
 
 	public void Playmusic()
 	{
+		mFirstFrame = true;
+		if(mMainCameraListener == null)
+			mMainCameraListener = CameraManager.MainCamera.GetComponent<AudioListener>();
 		DisableListener();
 		
 		if(PlaylistClip != string.Empty)
@@ -72,7 +75,9 @@ public class CutsceneSoundHandler : CalletorBehaviour
             MasterAudio.PlaySound3DFollowTransform(SoundName, SoundSource);
         }
 		
-		// mCutsceneHandler is set in Start, so Playmusic before Start has run will throw here.
+		// mCutsceneHandler is normally set in Start, so look it up here if Start has not run yet.
+		if(mCutsceneHandler == null)
+			mCutsceneHandler = GetComponent<CutsceneHandler>();
 		switch(mCutsceneHandler.CurrentCutsceneType)
 		{
 			case CutsceneHandler.CutsceneType.Intro:
