@@ -67,13 +67,13 @@ public class CutsceneVariation : CalletorBehaviour
 			if(enabled == true)
 			{
 				cutsceneItemHandler.PlayAnimation();
-                // Called once per item, so a T-rex variation with several items plays its music
-                // and sound once for each.
-                if (isTRex)
-                {
-                    SoundandMusic();
-                }
 			}
+		}
+		
+		// Called once per variation, so a T-rex variation plays its music and sound a single time.
+		if (enabled == true && isTRex)
+		{
+			SoundandMusic();
 		}
 	}
 	
