@@ -209,6 +209,11 @@ public static partial class FrontEndLevel
 		DarwinAnimatorHandler handler = darwin.AddComponent<DarwinAnimatorHandler>();
 		handler.FlyingAnimator = Layout.Add<Animator>(darwin, "Flying");
 		handler.TalkingAnimator = Layout.Add<Animator>(darwin, "Talking");
+		// His talking states, each reached by its trigger; the exit state is where he is hidden.
+		RuntimeAnimatorController talking = new RuntimeAnimatorController();
+		talking.states.AddRange(new[] { "Base Layer.IdleBlendTree", "Base Layer.think", "Base Layer.talk", "Base Layer.exit" });
+		talking.transitions.AddRange(new[] { ((string)null, "IsIdle", "Base Layer.IdleBlendTree"), (null, "IsThink", "Base Layer.think"), (null, "IsTalk", "Base Layer.talk"), (null, "IsExit", "Base Layer.exit") });
+		handler.TalkingAnimator.runtimeAnimatorController = talking;
 		// The camera that renders him, which the storybook's photo of him (eDarwin) renders with too.
 		handler.RenderingCam = Layout.Add<Camera>(darwin, "RenderingCamera");
 		darwin.SetActive(true);

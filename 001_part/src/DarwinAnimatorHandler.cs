@@ -194,7 +194,7 @@ public class DarwinAnimatorHandler : CalletorBehaviour
         yield return null;
 
         // The object is hidden at 95% so that a looping or trailing exit frame is not shown.
-        while(TalkingAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime  < 0.95f)
+        while(!TalkingAnimator.GetCurrentAnimatorStateInfo(0).IsName(EXIT_ANIMATION_NAME) || TalkingAnimator.GetCurrentAnimatorStateInfo(0).normalizedTime  < 0.95f)
         {
             yield return null;
         }
