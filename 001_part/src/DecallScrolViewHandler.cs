@@ -109,11 +109,11 @@ public class DecallScrolViewHandler : CalletorBehaviour
 	/// </summary>
 	private void ResetScrollPanel()
 	{
-		foreach ( Transform child in transform )
+		for ( int i = transform.childCount - 1; i >= 0; i-- )
 		{
 			// DestroyImmediate is used so the children are gone before the new items are added
 			// during the same call.
-			Object.DestroyImmediate( child.gameObject );
+			Object.DestroyImmediate( transform.GetChild( i ).gameObject );
 		}
 	}
 }
