@@ -449,8 +449,8 @@ public class BRIMENIXClient : CalletorBehaviour
 		string authData = devToken + ":" + devToken;
 
 		Dictionary<string, string> headers = new Dictionary<string, string>();
-		// This header is the raw token pair with no Basic prefix or encoding.
-		headers.Add("Authorization", authData);
+		// This header carries the token pair as Basic auth, like the other endpoints.
+		headers.Add("Authorization", "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(authData)));
 		headers.Add("Content-Type", "application/json");
 
 		// The event id is appended as a path segment without escaping.
@@ -492,7 +492,7 @@ public class BRIMENIXClient : CalletorBehaviour
 		string authData = devToken + ":" + devToken;
 
 		Dictionary<string, string> headers = new Dictionary<string, string>();
-		headers.Add("Authorization", authData);
+		headers.Add("Authorization", "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(authData)));
 		headers.Add("Content-Type", "application/json");
 
 		// Query values are concatenated unescaped, so dates or ids containing & or spaces alter

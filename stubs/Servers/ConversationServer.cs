@@ -106,15 +106,15 @@ public class ConversationServer : StandInServer
 		return new JsonObject { ["activityId"] = Guid.NewGuid().ToString("N"), ["sections"] = new JsonArray(new JsonObject { ["utterancePart"] = question, ["responses"] = responses }) };
 	}
 
-	// The user and password of a Basic (or bare, as the event calls send it) Authorization header.
+	// The user and password of a Basic Authorization header.
 	static string[] Credentials(HttpListenerRequest request)
 	{
 		string header = request.Headers["Authorization"];
-		if (string.IsNullOrEmpty(header))
+		if (string.IsNullOrEmpty(header) || !header.StartsWith("Basic "))
 		{
 			return null;
 		}
-		string pair = header.StartsWith("Basic ") ? Encoding.ASCII.GetString(Convert.FromBase64String(header.Substring(6))) : header;
+		string pair = Encoding.ASCII.GetString(Convert.FromBase64String(header.Substring(6)));
 		int colon = pair.IndexOf(':');
 		return colon < 0 ? null : new[] { pair.Substring(0, colon), pair.Substring(colon + 1) };
 	}
