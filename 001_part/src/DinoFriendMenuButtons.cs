@@ -18,6 +18,7 @@ public class DinoFriendMenuButtons : CalletorBehaviour
 	
 	Dictionary<PlayerManager.DinosaurType, TweenScale> mIndexedIconTweens;
 	UITable mIconTable;
+	Dictionary<GameObject, Coroutine> mPendingSwitchOffs = new Dictionary<GameObject, Coroutine>();
 
 	int mActiveIndex;
 	
@@ -98,8 +99,8 @@ public class DinoFriendMenuButtons : CalletorBehaviour
 			return; // Not Request Another Dino. 
 		}
 		
-		// Already Active 
-		if( mIndexedIconTweens[type].gameObject.activeSelf )
+		// Already Active, unless it is still hiding, in which case the hide is cancelled
+		if( mIndexedIconTweens[type].gameObject.activeSelf && !CancelPendingSwitchOff( mIndexedIconTweens[type].gameObject ) )
 		{
 			return; // Do Nothing
 		}
@@ -128,8 +129,8 @@ public class DinoFriendMenuButtons : CalletorBehaviour
 			return; // Not Request Another Dino. 
 		}
 		
-		// I am not Active 
-		if( !mIndexedIconTweens[type].gameObject.activeSelf )
+		// I am not Active, or I am already hiding
+		if( !mIndexedIconTweens[type].gameObject.activeSelf || mPendingSwitchOffs.ContainsKey( mIndexedIconTweens[type].gameObject ) )
 		{
 			return; // Do Nothing
 		}
@@ -141,7 +142,7 @@ public class DinoFriendMenuButtons : CalletorBehaviour
 		// duration.
 		mIndexedIconTweens[type].Sample( 1, true);
 		mIndexedIconTweens[type].PlayReverse();	
-		StartCoroutine( SwitchOffIcon( mIndexedIconTweens[type].gameObject , mIndexedIconTweens[type].duration ));
+		mPendingSwitchOffs[mIndexedIconTweens[type].gameObject] = StartCoroutine( SwitchOffIcon( mIndexedIconTweens[type].gameObject , mIndexedIconTweens[type].duration ));
 		
 		
 	}
@@ -151,12 +152,26 @@ public class DinoFriendMenuButtons : CalletorBehaviour
 		gameObject.SetActive( true );
 	}
 	
+	private bool CancelPendingSwitchOff( GameObject gm )
+	{
+		Coroutine pending;
+		if( !mPendingSwitchOffs.TryGetValue( gm, out pending ) )
+		{
+			return false;
+		}
+		StopCoroutine( pending );
+		mPendingSwitchOffs.Remove( gm );
+		gm.name = gm.name.Remove( 0 , 2 ); // Remove the index for the Object.
+		return true;
+	}
+	
 	private IEnumerator SwitchOffIcon( GameObject gm , float duration )
 	{
 		// The icon waits for the reverse tween to finish before it is switched off and the table
 		// closes the gap.
 		yield return new WaitForSeconds( duration );
 		
+		mPendingSwitchOffs.Remove( gm );
 		gm.SetActive(false);
 		string newName =  gm.name.Remove( 0 , 2  ); // Remove the index for the Object. ( hacky ) 
 		gm.name = newName;
