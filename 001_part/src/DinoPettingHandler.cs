@@ -21,8 +21,7 @@ public class DinoPettingHandler : CalletorBehaviour
 	bool mAttachedToEvents;
 	DinoBehavior mDinoBehavior;
 	/// <summary>
-	/// Stays null when mSparklesObject is unset. The long-touch handlers use it without checking
-	/// for null.
+	/// Stays null when mSparklesObject is unset.
 	/// </summary>
 	ParticleEmitter mSparklesParticle;
 	private bool mIsPetting;
@@ -138,6 +137,11 @@ public class DinoPettingHandler : CalletorBehaviour
 	/// </summary>
 	protected void HandleLongTouchEnd(object sender, LongTouchEventArgs e)
 	{
+		if (mSparklesParticle == null)
+		{
+			return;
+		}
+
 		mSparklesParticle.emit = false;
 	}
 
@@ -147,7 +151,7 @@ public class DinoPettingHandler : CalletorBehaviour
 		// sparkles.
 		if (GameManager.Get().CurrentPlayModeType != GameManager.PlayModeType.Paddock || 
 			PlayerManager.Get().PlayerBehavior != mDinoBehavior ||
-			PaddockDinoPaintManager.Get.PaintModeActive )
+			PaddockDinoPaintManager.Get.PaintModeActive || mSparklesParticle == null )
 	    {
 			return;
 	    }
