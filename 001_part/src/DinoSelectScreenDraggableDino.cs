@@ -191,6 +191,9 @@ public class DinoSelectScreenDraggableDino : CalletorBehaviour
     private IEnumerator GoBackToIdleWhenFinish()
     {
         mOnFocusAnimationRunning    = true; 
+            // Play takes effect on the next update, so the state info is read from the next frame.
+            yield return null;
+
             // Waits out the blend into the new state first; otherwise normalizedTime could be read
             // from the state being left.
             while (mAnimator.IsInTransition(0))
