@@ -120,9 +120,8 @@ public class DirectoryAttributes
 			bool hasFound = false; 
 			foreach(string file in existingFiles)
 			{
-				// Matches by substring on the full path, so a name can match a longer file name as
-				// well.
-				if (file.Contains(attributes.Name))
+				// Matches the file name exactly, ignoring the directory part of the path.
+				if (Path.GetFileName(file) == attributes.Name)
 				{
 					hasFound = true;
 					break;
