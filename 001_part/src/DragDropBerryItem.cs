@@ -23,24 +23,24 @@ public class DragDropBerryItem : UIDragDropItem
 		Shader shaderBrachioOutline = Shader.Find("Toon/Lighted Outline");
 		Color color = this.mInventoryItem.mColor;
 
-        // The splash sound plays even when the drop misses and the surface is destroyed.
+        // The splash sound plays even when the drop misses.
         MasterAudio.PlaySound("PaintSplash");
         if (surface != null)
         {
             //Generate a ray going out from the mobile device
             RaycastHit hit;
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            // Only colliders on the BabyDinosaur layer count; any miss destroys the dropped
-            // surface and skips the story event and achievement.
+            // Only colliders on the BabyDinosaur layer count; any miss releases the item
+            // and skips the story event and achievement.
             if (!Physics.Raycast(ray, out hit, Mathf.Infinity, (1 << LayerMask.NameToLayer("BabyDinosaur"))))
             {
-                Destroy(surface);
+                base.OnDragDropRelease(surface);
                 return;
             }
             //filter out all objects except dinos
             if (hit.collider.gameObject.GetComponent<DinoBehavior>() == false)
             {
-                Destroy(surface);
+                base.OnDragDropRelease(surface);
                 return;
             }
             SkinnedMeshRenderer[] skinnedMeshRenderers =  hit.collider.gameObject.GetComponentsInChildren<SkinnedMeshRenderer>();
