@@ -30,7 +30,7 @@ public class FleeControls : SteeringBehaviour
     /// A direction behind the dinosaur is mirrored forward, so it keeps moving away rather than
     /// turning back.
     /// </summary>
-    public virtual Vector3 CreateDirectionVector()
+    public override Vector3 CreateDirectionVector()
     {
         Vector3 xDirVector = base.CreateDirectionVector();
 
