@@ -152,8 +152,8 @@ public class InteractionHintManager : CalletorBehaviour {
 			bool foundhint = false;
 			foreach(Transform oldhint in currentHints)
 			{
-				// Hints are matched by position alone, so a target that moves by more than float
-				// precision gets a new effect and its old one is destroyed below.
+				// Hints are matched by position alone, so a target that moves by more than a thousandth
+				// of a unit gets a new effect and its old one is destroyed below.
 				if(RoughlyEquals(newhint,oldhint.position))
 				{
 					foundhint = true;
@@ -221,15 +221,15 @@ public class InteractionHintManager : CalletorBehaviour {
 	
 	
 	/// <summary>
-	/// Mathf.Approximately compares within a tolerance scaled to the values, so larger world
-	/// coordinates tolerate larger drift.
+	/// Compares each axis within a fixed tolerance of a thousandth of a unit, independent of how
+	/// large the world coordinates are.
 	/// </summary>
 	bool RoughlyEquals(Vector3 a, Vector3 b)
 	{
 		//Kinda doing a slightly loose equals with lower precision. Vectors are receiving small changes in
 		//Values of the order of 0.000x, so this would normally fail an epsilon test, so do some loose equals
-		//Using mathf approximately, shouldn't have any issues unless set to do fixed updates at a low enough rate.
-		return Mathf.Approximately(a.x,b.x) && Mathf.Approximately(a.y,b.y) && Mathf.Approximately(a.z,b.z);
+		//Using a fixed per-axis tolerance, shouldn't have any issues unless set to do fixed updates at a low enough rate.
+		return Mathf.Abs(a.x-b.x) < 0.001f && Mathf.Abs(a.y-b.y) < 0.001f && Mathf.Abs(a.z-b.z) < 0.001f;
 	}
 	
 }
