@@ -91,13 +91,21 @@ public class InternetMonitor : CalletorBehaviour
 		{
 			bool pingFailedOrSucceeded = true;
 			
-			// Any completed ping counts as internet up, without checking its round-trip time.
+			// A completed ping counts as internet up only if it has a valid round-trip time.
 			if ( mPing.isDone)
 			{
-				if (InternetStatus != eInternetStatus.INTERNET_UP)
+				if (mPing.time >= 0)
 				{
-					InternetStatus = eInternetStatus.INTERNET_UP;
-					FireInternetIsUpEvent();
+					if (InternetStatus != eInternetStatus.INTERNET_UP)
+					{
+						InternetStatus = eInternetStatus.INTERNET_UP;
+						FireInternetIsUpEvent();
+					}
+				}
+				else if (InternetStatus != eInternetStatus.INTERNET_DOWN)
+				{
+					InternetStatus = eInternetStatus.INTERNET_DOWN;
+					FireInternetIsDownEvent();
 				}
 			}
 			else
