@@ -243,9 +243,9 @@ public class JoystickControls : ControlSystem
 		yRot += fHorizAxis * currentTurnRate;
 		Euler.y = yRot;// EULER ANGLES METHOD.	// we need to convert the angle to no-negatives.
 
-		// The delta compares the unwrapped new angle with the last wrapped one, so it jumps by
-		// about 360 once yRot leaves 0..360.
-		mBehaviour.DeltaDirection = Euler.y - mPreviousDeltaDirection;
+		// The delta is the shortest signed angle from the last wrapped angle to the new one, so
+		// it stays small whatever range yRot is in.
+		mBehaviour.DeltaDirection = Mathf.DeltaAngle( mPreviousDeltaDirection, Euler.y );
 
 		Euler.y = WrapAngle( Euler.y );
 
