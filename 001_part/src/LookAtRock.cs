@@ -95,8 +95,8 @@ public class LookAtRock : CalletorBehaviour
             return;
        }
        
-       // The main camera stays off here; the caller re-enables it.
-       CameraManager.MainCamera.enabled = false;
+       // The main camera is turned back on here.
+       CameraManager.MainCamera.enabled = true;
        mMainCameraListener.enabled = true;
 
        mCameraListener.enabled = false;
