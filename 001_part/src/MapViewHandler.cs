@@ -35,6 +35,7 @@ public class MapViewHandler : CalletorBehaviour
         if (!IsWorldMapVisible) 
         {
             // Interpret the already hidden state 
+            WindowInAnimationFinished += OnFinishHide;
             OnWindowInAnimationFinished(System.EventArgs.Empty);
         }
         else 
