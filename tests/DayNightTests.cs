@@ -30,12 +30,20 @@ public class DayNightTests : EngineTest
 		Assert.InRange(RenderSettings.fogEndDistance, (dayFog + 120) / 2 - 5, (dayFog + 120) / 2 + 5);
 		Assert.True(night.GoingToBedCutscene == null || !night.GoingToBedCutscene.IsPlaying);
 
+		// Half dark, the player steps into the scary cave's fog (short of its cutscene) and back out past the trigger that clears it.
+		player.WarpNavMeshAgentPosition(GameObject.Find("CaveFogIn").transform.position + new Vector3(0, -1, -0.6f));
+		RunFrames(2);
+		player.WarpNavMeshAgentPosition(GameObject.Find("CaveFogOut").transform.position + new Vector3(0, -1, 0));
+		RunFrames(2);
+
 		// At the end of the session the bedtime cutscene plays, the HUD packs away and the player sleeps at its nest.
-		RunSeconds(76);
+		RunSeconds(74);
 		Assert.True(night.GoingToBedCutscene.IsPlaying);
 		Assert.False(MenuManager.Get.ExplorationUI.MenuButtonsRoot.gameObject.activeSelf);
 		Assert.True(player.SleepBehavior);
 		Assert.Equal(GameObject.Find("Nest").transform.position, player.transform.position);
+		// Despite the cave trip, the night fade carried on to full night.
+		Assert.InRange(RenderSettings.fogEndDistance, 119, 121);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

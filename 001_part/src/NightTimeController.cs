@@ -126,8 +126,8 @@ public class NightTimeController : CalletorBehaviour
         bool isDayOver = IsDayOver();
         if (isDayOver)
         {
-            // Also restarts the night fade when a cave exit left no transition set.
-            if (!wasDayOver || mCurrentTransition == null)
+            // Also restarts the night fade when a cave exit left another preset current.
+            if (!wasDayOver || mCurrentTransition != RenderValuePresetList[1])
             {
                 DebugUtils.LogMessage(MessageFilter.Game, "NightTimeController:UpdateOutside:Night Beginning");
 
@@ -138,6 +138,8 @@ public class NightTimeController : CalletorBehaviour
                 TutorialUIManager.Get().IgnoreAlreadyTriggered = wasIgnoring;
 
                 mCurrentTransition = RenderValuePresetList[1];
+                // After a cave exit the blend restarts from the day values, so it carries on where it was.
+                if (wasDayOver) { RenderValuePresetList[0].DoTransition(1.0f); }
                 mCurrentTransition.StoreInitialValues();
             }
         }
@@ -212,6 +214,7 @@ public class NightTimeController : CalletorBehaviour
         DebugUtils.LogMessage(MessageFilter.Game, "NightTimeController:ToCave");
         // The cave preset is set but not tweened; ScaryCaveCenteroid drives it by distance through
         // UpdateTransition.
+        mIsOutside = false;
         BeginManualTransition((int)DayNightPreset.Go_To_Cave);
     }
 
