@@ -56,8 +56,6 @@ public static partial class FrontEndLevel
 	{
 		GameObject holder = Layout.AddChild(parent, "Notifications");
 		NotificationMessageQueue queue = holder.AddComponent<NotificationMessageQueue>();
-		// The inspector's value: the debug notice it would queue at the first frame is off.
-		queue.Test = false;
 		queue.AwardsParticalEffect = Layout.AddChild(prefabs, "AwardsParticles");
 		NotificationMessageView[] views = new[] { "Area", "Achievement", "Collectable", "Information", "Chapter", "Bowling" }.Select(name =>
 		{

@@ -73,7 +73,7 @@ public class NotificationMessageQueue : CalletorBehaviour {
     private NotificationMessageView mActiveNotification;
     private float mActiveDuration;
 
-    public bool Test = true;
+    public bool Test = false;
 
     /// <summary>
     /// Only the area, achievement and collectable views get a NotificationType here; the other
