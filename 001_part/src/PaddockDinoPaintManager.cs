@@ -205,6 +205,10 @@ public class PaddockDinoPaintManager : CalletorBehaviour
     void LoadPaintSprays()
     {
         mPaintSprays = new Dictionary<BerryColor, PaintSprayGun>();
+        if (GameManager.Get().BerryColors == null)
+        {
+            return;
+        }
         foreach (var color in GameManager.Get().BerryColors)
         {
             GameObject sprayGunGo = Instantiate(PaintSprayPrefab) as GameObject;
@@ -222,6 +226,10 @@ public class PaddockDinoPaintManager : CalletorBehaviour
 
     void ClearSprayGuns()
     {
+        if (this.mPaintSprays == null)
+        {
+            return;
+        }
         foreach (var sprayGun in this.mPaintSprays)
         {
             sprayGun.Value.ClearSprayGun();
