@@ -87,15 +87,12 @@ public class CreatureTests : EngineTest
 		RunFrames(2);
 		Assert.Same(player, bug.GetFollowingDino());
 
-		// Led twice into the player's paddock (its trigger takes the first bug it sees for one already there), the
-		// friend heads for the middle; the player leaves, and it waits there.
+		// Led into the player's paddock, the friend heads for the middle; the player leaves, and it waits there.
 		Vector3 home = GameObject.Find("CerasinopsPaddock").transform.position;
 		NavMeshAgent legs = bug.GetComponent<NavMeshAgent>();
-		for (int visit = 0; visit < 2; visit++)
-		{
-			legs.Warp(home + new Vector3(0, 0, -11.5f));
-			Drive(player, home + new Vector3(0, 0, -10), 200, () => bug.IsBugWaitingPlayer || (visit == 0 && bug.Paddock != null));
-		}
+		legs.Warp(home + new Vector3(0, 0, -11.5f));
+		Drive(player, home + new Vector3(0, 0, -10), 200, () => bug.IsBugWaitingPlayer);
+		Assert.True(bug.IsBugWaitingPlayer);
 		player.WarpNavMeshAgentPosition(home + new Vector3(30, 0, 0));
 		RunSeconds(2);
 		Assert.True(bug.IsBugWaitingPlayer);
@@ -103,7 +100,7 @@ public class CreatureTests : EngineTest
 
 		// Strayed out, it comes back to the middle, and follows its friend when the player comes near.
 		legs.Warp(home + new Vector3(8, 0, 0));
-		RunSeconds(3);
+		DarwinTests.RunFramesUntil(() => Vector3.Distance(bug.transform.position, home) < 5f, 3);
 		Vector3 back = bug.transform.position;
 		Assert.InRange(Vector3.Distance(back, home), 0f, 5f);
 		Drive(player, back + new Vector3(0, 0, 1.5f), 30);

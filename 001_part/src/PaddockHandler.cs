@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class PaddockHandler : CalletorBehaviour
@@ -11,10 +12,19 @@ public class PaddockHandler : CalletorBehaviour
 		base.Awake();
 
 		ID = gameObject.GetComponent<DinoID>();
+
+		StartCoroutine(InitialiseAfterFirstPhysicsStep());
+	}
+
+	private IEnumerator InitialiseAfterFirstPhysicsStep()
+	{
+		yield return new WaitForFixedUpdate();
+
+		mIsInitialised = true;
 	}
 
 	/// <summary>
-	/// Tells each bug which paddock it is in. The first trigger entry only sets mIsInitialised, so
+	/// Tells each bug which paddock it is in. mIsInitialised is set after the first physics step, so
 	/// bugs already inside at startup are not flagged as just arriving.
 	/// </summary>
 	void OnTriggerEnter(Collider other)
@@ -33,8 +43,6 @@ public class PaddockHandler : CalletorBehaviour
 		{
 			lBug.BugJustGetIntoThePaddock = true;
 		}
-
-		mIsInitialised = true;
 	}
 
 	void OnTriggerExit(Collider other)

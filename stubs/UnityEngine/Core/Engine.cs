@@ -646,6 +646,11 @@ namespace UnityEngine
 	{
 	}
 
+	// Resumes on the next frame after its contact step, as the frame runs physics before coroutines.
+	public sealed class WaitForFixedUpdate : YieldInstruction
+	{
+	}
+
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour mOwner;
