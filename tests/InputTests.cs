@@ -78,6 +78,21 @@ public class InputTests : EngineTest
 		Assert.True(heard.FindAll(h => h == "pinch out").Count >= 3);
 		Assert.Equal(1, heard.FindAll(h => h == "pinch in ends").Count);
 
+		// A moment later three fingers down, the middle one lifted: the other two, moving apart, pinch out all the same.
+		heard.Clear();
+		Touching();
+		Vector2 right = at + new Vector2(100, 0);
+		Touching(Finger(0, at, TouchPhase.Began), Finger(1, at + new Vector2(50, 200), TouchPhase.Began), Finger(2, right, TouchPhase.Began));
+		Touching(Finger(0, at, TouchPhase.Stationary), Finger(1, at + new Vector2(50, 200), TouchPhase.Ended), Finger(2, right, TouchPhase.Stationary));
+		Touching(Finger(0, at, TouchPhase.Stationary), Finger(2, right, TouchPhase.Stationary));
+		for (int i = 1; i <= 3; i++)
+		{
+			Touching(Finger(0, at - new Vector2(20 * i, 0), TouchPhase.Moved, new Vector2(-20, 0)), Finger(2, right + new Vector2(20 * i, 0), TouchPhase.Moved, new Vector2(20, 0)));
+		}
+		Touching();
+		Assert.Empty(Engine.Exceptions);
+		Assert.Equal(3, heard.FindAll(h => h == "pinch out").Count);
+
 		// Three fingers put on the twist sprite and turned twist.
 		heard.Clear();
 		Vector2 sprite = CameraManager.Get().UICamera.WorldToScreenPoint(GameObject.Find("ThreeFingerTwistSprite").transform.position);

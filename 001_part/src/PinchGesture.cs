@@ -93,7 +93,7 @@ public class PinchGesture : Gesture
 		Vector2 m_initialDirection;
         Vector2 m_currentDirection;
 		bool m_haveDirection = false;
-		int m_index = -1; // index into the touch array
+		int m_index = -1; // fingerId of the touch
 		
 		public Finger(int index, Vector2 position)
 		{
@@ -260,9 +260,16 @@ public class PinchGesture : Gesture
 
 			case GestureState.InProgress:
 
-				// The stored fingerIds are used as array indexes, so this assumes ids match touch
-				// positions.
-				Touch[] progressTouches = new Touch[] { touches[m_fingers[0].Index], touches[m_fingers[1].Index] };
+				// Each finger's touch is looked up by its stored fingerId.
+				int touchIndex0 = FindTouchIndex(touches, m_fingers[0].Index);
+				int touchIndex1 = FindTouchIndex(touches, m_fingers[1].Index);
+				if (touchIndex0 < 0 || touchIndex1 < 0)
+				{
+					OnPinchEnd(System.EventArgs.Empty);
+					m_state = GestureState.Ended;
+					break;
+				}
+				Touch[] progressTouches = new Touch[] { touches[touchIndex0], touches[touchIndex1] };
 				
 				ExtractFingerInfo(progressTouches);
 
@@ -353,6 +360,16 @@ public class PinchGesture : Gesture
 		}
 	}
 	
+	private int FindTouchIndex(Touch[] touches, int fingerId)
+	{
+		for (int i = 0; i < touches.Length; i++)
+		{
+			if (touches[i].fingerId == fingerId)
+				return i;
+		}
+		return -1;
+	}
+
 	bool IsStartPhase(Touch touch) 
 	{
 		switch(touch.phase) 
