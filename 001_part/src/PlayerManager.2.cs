@@ -254,9 +254,10 @@ public class PlayerManager : CalletorBehaviour
 	{
 		DinoBehavior dino = null;
 		DinosaurType[] dinos = mDinosaurs.Keys.ToArray();
-		// The assert only reports the missing key; dino stays null and is used below.
+		// The assert only reports the missing key; the current dinosaur is then kept.
 		if (!mDinosaurs.TryGetValue(dinoType, out dino)) {
 			DebugUtils.AssertMessage(dino != null, "PlayerManager.SetPlayerByType - value pair not found key " + dinoType);
+			return;
 		}
 
 		// Selecting the dinosaur already in control does nothing, so music, map and NPC state are
