@@ -50,6 +50,7 @@ public class RouteToResourceControls : PointAndClickControls
 	public void SetResource(MonoBehaviour mRouteTo)
 	{
 		DebugUtils.Log("mRouteTo.name" +mRouteTo.name);
+		mNurtureID = string.Empty;
 		// The type check compares the runtime type name, so a subclass of Pickup does not take
 		// this branch.
 		if (mRouteTo.GetType().ToString() == "Pickup")
