@@ -64,7 +64,7 @@ public class ShowNavMeshPath : CalletorBehaviour
 
 		if (!mRePath)
 		{
-			if (Vector3.Distance(mPath[mPath.Count - 1], xDestination) > 1f)
+			if (mPath.Count == 0 || Vector3.Distance(mPath[mPath.Count - 1], xDestination) > 1f)
 			{
 				mPath.Add(xDestination);
 			}
@@ -127,7 +127,7 @@ public class ShowNavMeshPath : CalletorBehaviour
 
 	/// <summary>
 	/// A partial path starts again from the current position toward the same destination, without
-	/// turning the player, until a complete path is walked.
+	/// turning the player, until a complete path is walked or a partial path no longer moves it on.
 	/// </summary>
 	public void CompletedPathing()
 	{
@@ -137,6 +137,15 @@ public class ShowNavMeshPath : CalletorBehaviour
 
 			NavMeshPath lPath = new NavMeshPath();
 			NavMesh.CalculatePath(gameObject.transform.position, mDestination, mLayerMask, lPath);
+
+			if (lPath.status == NavMeshPathStatus.PathPartial &&
+				(lPath.corners.Length < 3 ||
+				 Vector3.Distance(lPath.corners[lPath.corners.Length - 2], gameObject.transform.position) <= 1f))
+			{
+				mRePath = false;
+				CompletedPathing();
+				return;
+			}
 
 			SetPath(lPath, mDestination, false);
 		}
