@@ -172,6 +172,7 @@ public class SlashGesture : Gesture
 						{
 							OnSwipeFailed(System.EventArgs.Empty);
 							m_state = GestureState.Ended;
+							break;
 						}
 					
 						// Send the event, if the touch if moving fast enough and in a straight line
