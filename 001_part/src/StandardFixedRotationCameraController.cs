@@ -45,7 +45,7 @@ public class StandardFixedRotationCameraController : CameraParameters
         m_camera.transform.position		= player.transform.position + CameraOffset;
         m_cameraLookAtPos				= player.transform.position;
         m_camera.transform.LookAt(m_cameraLookAtPos);
-        m_camera.fieldOfView			= 45f;
+        m_camera.fieldOfView			= FieldOfView;
         m_playerNav						= (PlayerNav)player.GetComponent("PlayerNav");
         m_playerTransform				= player.transform;
     }
