@@ -359,7 +359,7 @@ public class StorybookManager : CalletorBehaviour
 
         // Looked up on every call because the root can change between front end and in-game
         // scenes.
-        mStorybookProp = StorybookRoot.Get.gameObject;
+        mStorybookProp = StorybookRoot.Get != null ? StorybookRoot.Get.gameObject : null;
 
         if (bActive)
         {
