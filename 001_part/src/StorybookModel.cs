@@ -174,10 +174,9 @@ public class Storybook
 		
 		Save(xPath);
 		
-		// The snapshot is destroyed once saved; reading SnapShot afterwards gives a new blank
-		// texture.
-		Object.Destroy( xSBEntry.SnapShot ); 
-		xSBEntry.SnapShot = null;
+		// The snapshot is destroyed once saved unless flagged to be kept; reading SnapShot after
+		// it is destroyed gives a new blank texture.
+		xSBEntry.DestroyTexture();
 		
 		StorybookManager.Get.UpdateInstanceCounter();
 	} 
