@@ -124,7 +124,7 @@ public class SwipeGesture : Gesture
 						OnSwipeEnd(args);
 						m_state = GestureState.Ended;
 					}
-					else
+					else if(touch.phase != TouchPhase.Stationary)
 					{
 						// Don't end the swipe if we haven't, the touch phase has expired
 						OnSwipeFailed(System.EventArgs.Empty);
