@@ -89,8 +89,7 @@ public class ThreeFingerTwistGesture: Gesture
 		switch(m_state)
 		{
 			case GestureState.Ended:
-				// The end positions are saved as the reference for the next twist's first angle
-				// measurement.
+				// The end positions are saved as the previous positions of the last twist.
 				if(touches.Length != 3)
 				{
 					m_prevPosition0 = m_position0;
@@ -150,11 +149,16 @@ public class ThreeFingerTwistGesture: Gesture
 					{
 						DebugUtils.Log("All finger are moving");
 						
-						// The angles are measured from the start hit points, which stay fixed
-						// while the twist is in progress, so each delta is the total rotation
-						// since the start and not the change since the last frame.
-						SignedAngularGap(m_hit0.point, m_hit1.point, m_hit2.point,
-							m_prevPosition0, m_prevPosition1, m_prevPosition2);
+						// The angles are measured from the positions of the last update to the
+						// current touches, so each delta is the change since the last frame.
+						Vector2 current0 = TouchToPlane(touches[0].position);
+						Vector2 current1 = TouchToPlane(touches[1].position);
+						Vector2 current2 = TouchToPlane(touches[2].position);
+						SignedAngularGap(current0, current1, current2,
+							m_position0, m_position1, m_position2);
+						m_position0 = current0;
+						m_position1 = current1;
+						m_position2 = current2;
 						
 						DebugUtils.Log("angle0 " + m_angle0);
 						DebugUtils.Log("angle1 " + m_angle1);
@@ -177,6 +181,17 @@ public class ThreeFingerTwistGesture: Gesture
 
 	public override void UpdateMouse()
 	{
+	}
+	
+	// Projects a screen position onto the plane through the sprite facing along z and keeps x,y.
+	private Vector2 TouchToPlane(Vector2 screenPos)
+	{
+		Ray ray = camera.ScreenPointToRay(screenPos);
+		Plane plane = new Plane(Vector3.forward, threeFingernGUI.transform.position);
+		float distance;
+		plane.Raycast(ray, out distance);
+		Vector3 point = ray.GetPoint(distance);
+		return new Vector2(point.x, point.y);
 	}
 	
 
