@@ -63,9 +63,10 @@ public class UserProfilePopUpHandler : CalletorBehaviour
 		CreateAccountRoot.Hide();
 		if ( mOnClosePopUp != null )
 		{
-			// Called with the new profile before clearing, so the callback may open another popup.
-			mOnClosePopUp( this, new UserProfileCloseEventArgs( newUser ) );
+			// Cleared before calling with the new profile, so the callback may open another popup.
+			System.EventHandler<UserProfileCloseEventArgs> onClose = mOnClosePopUp;
 			mOnClosePopUp = null;
+			onClose( this, new UserProfileCloseEventArgs( newUser ) );
 		}
 	}
 
@@ -75,8 +76,9 @@ public class UserProfilePopUpHandler : CalletorBehaviour
 		if ( mOnClosePopUp != null )
 		{
 			// A null profile tells the caller that creation was cancelled.
-			mOnClosePopUp( this, new UserProfileCloseEventArgs( null ) );
+			System.EventHandler<UserProfileCloseEventArgs> onClose = mOnClosePopUp;
 			mOnClosePopUp = null;
+			onClose( this, new UserProfileCloseEventArgs( null ) );
 		}
 	}
 
@@ -85,8 +87,9 @@ public class UserProfilePopUpHandler : CalletorBehaviour
 		// The chooser is not hidden here.
 		if ( mOnClosePopUp != null )
 		{
-			mOnClosePopUp( this, new UserProfileCloseEventArgs( profile ) );
+			System.EventHandler<UserProfileCloseEventArgs> onClose = mOnClosePopUp;
 			mOnClosePopUp = null;
+			onClose( this, new UserProfileCloseEventArgs( profile ) );
 		}
 	}
 }
