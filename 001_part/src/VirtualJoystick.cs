@@ -152,7 +152,7 @@ public class VirtualJoystick : CalletorBehaviour
 		}
 
 		//Assign new position for thumb
-		vLocalTouchPosition.x *= xPos;
+		vLocalTouchPosition *= xPos;
         mThumbPosition = vLocalTouchPosition;
 	}
 
