@@ -12,7 +12,7 @@ using System.Text.Json.Nodes;
 
 public class ConversationServer : StandInServer
 {
-	// The hosts that BRIMENIXClient names (DesignAssetPickup.cs).
+	// The hosts that BRIMENIXClient names (BRIMENIXClient.cs).
 	public static readonly string[] Hosts = { "prod.conversation.example", "staging.conversation.example", "dev.conversation.example" };
 	static readonly (string word, string fact)[] sFacts =
 	{
