@@ -102,10 +102,10 @@ public static class BootScene
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_Cave, FogStart = 5, FogEnd = 40, DrawDistance = 60 });
 		night.RenderValuePresetList.Add(new RenderValues { PresetName = DayNightPreset.To_SleepCutscene, FogStart = 10, FogEnd = 80, DrawDistance = 100 });
 		// The nests' map markers, which PlayerManager finds under the controller to mark the player's own.
-		for (int type = 1; type <= 8; type++)
+		for (PlayerManager.DinosaurType type = PlayerManager.DinosaurType.Cerasinops; type <= PlayerManager.DinosaurType.TRex; type++)
 		{
-			GameObject nest = Layout.AddChild(night.gameObject, "Nest" + (PlayerManager.DinosaurType)type);
-			nest.AddComponent<DinoID>().DinosaurType = (PlayerManager.DinosaurType)type;
+			GameObject nest = Layout.AddChild(night.gameObject, "Nest" + type);
+			nest.AddComponent<DinoID>().DinosaurType = type;
 			nest.AddComponent<NJGMapItem>();
 		}
 

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static partial class FrontEndLevel
 {
-	// No code of the first commit opens it; the menu type is the one its name gives.
+	// Nothing in the game opens it; the menu type is the one its name gives.
 	static void AddFirstTimeUser(GameObject menus)
 	{
 		GameObject first = Layout.AddChild(menus, "FirstTimeUser");

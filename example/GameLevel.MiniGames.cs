@@ -213,8 +213,7 @@ public static partial class GameLevel
 			pin.transform.GetChild(0).gameObject.AddComponent<KnockPinHandler>();
 		}
 
-		Camera rockCamera = SetPieceCamera(lane, "RockCamera", at + new Vector3(6, 4, 6));
-		rockCamera.gameObject.AddComponent<LookAtRock>();
+		SetPieceCamera(lane, "RockCamera", at + new Vector3(6, 4, 6)).gameObject.AddComponent<LookAtRock>();
 
 		// The lava boulder that flies in when the lane resets: its glow is the second material, it lands on its
 		// clip's event, and its own camera's flight plays meanwhile.

@@ -45,9 +45,7 @@ public class GameCentreServer : StandInServer
 			{
 				return Xml(Error(reply, ErrorNoCode, "No code was given."));
 			}
-			string item;
-			bool known = Codes.TryGetValue(code, out item);
-			string verdict = !known ? "CodeIsInvalid" : UsedCodes.Contains(code) ? "CodeWasAlreadyUsed" : "CodeIsValid";
+			string verdict = !Codes.TryGetValue(code, out string item) ? "CodeIsInvalid" : UsedCodes.Contains(code) ? "CodeWasAlreadyUsed" : "CodeIsValid";
 			if (verdict == "CodeIsValid")
 			{
 				UsedCodes.Add(code);

@@ -56,7 +56,7 @@ namespace UnityEngine
 		static List<InvokeEntry> sInvokes = new List<InvokeEntry>();
 		static List<KeyValuePair<Object, float>> sDestroyQueue = new List<KeyValuePair<Object, float>>();
 		static List<AsyncOperation> sLevelLoads = new List<AsyncOperation>();
-		internal static List<string> sLevels = new List<string>();
+		static List<string> sLoadedLevels = new List<string>();
 		static Dictionary<(Type, string), MethodInfo> sMethods = new Dictionary<(Type, string), MethodInfo>();
 
 		class InvokeEntry
@@ -91,7 +91,7 @@ namespace UnityEngine
 			sInvokes.Clear();
 			sDestroyQueue.Clear();
 			sLevelLoads.Clear();
-			sLevels.Clear();
+			sLoadedLevels.Clear();
 			Application.mLoadedLevelName = "";
 			Levels.Clear();
 			Exceptions.Clear();
@@ -501,9 +501,9 @@ namespace UnityEngine
 
 		static void FinishLevelLoad(AsyncOperation op)
 		{
-			if (!sLevels.Contains(op.mLevelName))
+			if (!sLoadedLevels.Contains(op.mLevelName))
 			{
-				sLevels.Add(op.mLevelName);
+				sLoadedLevels.Add(op.mLevelName);
 			}
 			Application.mLoadedLevelName = op.mLevelName;
 			if (Levels.TryGetValue(op.mLevelName, out Action build))
@@ -512,7 +512,7 @@ namespace UnityEngine
 			}
 			Time.LevelLoaded();
 			op.mIsDone = true;
-			SendToAll("OnLevelWasLoaded", sLevels.IndexOf(op.mLevelName));
+			SendToAll("OnLevelWasLoaded", sLoadedLevels.IndexOf(op.mLevelName));
 		}
 
 		// Coroutines.

@@ -18,11 +18,7 @@ namespace UnityEngine
 		{
 		}
 
-		public GameObject(string name) : this(name, true)
-		{
-		}
-
-		internal GameObject(string name, bool unused)
+		public GameObject(string name)
 		{
 			this.name = name;
 			mTransform = new Transform();

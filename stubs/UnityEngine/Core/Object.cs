@@ -215,7 +215,7 @@ namespace UnityEngine
 
 		static GameObject CopyObject(GameObject original, Dictionary<Object, Object> map, List<Component> copies)
 		{
-			GameObject go = new GameObject(original.name, false);
+			GameObject go = new GameObject(original.name);
 			go.tag = original.tag;
 			go.layer = original.layer;
 			go.mActiveSelf = false;

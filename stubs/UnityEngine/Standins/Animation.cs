@@ -185,7 +185,7 @@ namespace UnityEngine
 		{
 			if (mClip != null)
 			{
-				AnimationState unused = this[mClip.name];
+				_ = this[mClip.name];
 			}
 			return mStates.ToArray().GetEnumerator();
 		}

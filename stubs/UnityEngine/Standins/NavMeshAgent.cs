@@ -16,7 +16,7 @@ namespace UnityEngine
 		public bool hasPath { get; private set; }
 		public bool updateRotation { get; set; } = true;
 		public int avoidancePriority { get; set; } = 50;
-		public int walkableMask { get; set; } = -1;
+		public int walkableMask { get; set; } = NavMesh.AllAreas;
 		public NavMeshPathStatus pathStatus
 		{
 			get { return NavMeshPathStatus.PathComplete; }
