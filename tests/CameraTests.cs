@@ -44,9 +44,9 @@ public class CameraTests : EngineTest
 		Assert.False(other.IsNPC);
 		Assert.True(player.IsNPC);
 		// It leaves its friend's following and plays as the player: its needs fall.
-		float hunger = other.GetCurrentNurturingByType(2);
+		float hunger = other.GetCurrentNurturingByType((int)PlayerManager.NurturingType.Hunger);
 		RunSeconds(1);
-		Assert.True(other.GetCurrentNurturingByType(2) < hunger);
+		Assert.True(other.GetCurrentNurturingByType((int)PlayerManager.NurturingType.Hunger) < hunger);
 		Assert.Empty(Engine.Exceptions);
 	}
 }

@@ -195,8 +195,8 @@ public class ProgressTests : EngineTest
 		DinoBehavior player = StartGame();
 		NurturingIconHandler icons = NurturingIconHandler.Get();
 		Play(() => player.CurrentFeeling() == PlayerManager.NurturingType.Hunger, 300);
-		Assert.Equal(new[] { 40f, 40f, 40f }, new[] { 1, 2, 3 }.Select(need => (float)Math.Round(player.GetCurrentNurturingByType(need))));
-		Assert.InRange(player.GetCurrentNurturingByType(4), 65f, 68f);
+		Assert.Equal(new[] { 40f, 40f, 40f }, new[] { PlayerManager.NurturingType.Love, PlayerManager.NurturingType.Hunger, PlayerManager.NurturingType.Thirst }.Select(need => (float)Math.Round(player.GetCurrentNurturingByType((int)need))));
+		Assert.InRange(player.GetCurrentNurturingByType((int)PlayerManager.NurturingType.Tired), 65f, 68f);
 		Assert.InRange(Find<UISlider>("Hunger").value, 0.39f, 0.41f);
 		RunFrames(1);
 		Assert.True(icons.Icons[0].activeSelf);
@@ -212,7 +212,7 @@ public class ProgressTests : EngineTest
 		Assert.True(TutorialUIManager.Get().EventTriggered(TutorialUIManager.Events.WrongFood));
 		Assert.False(TutorialUIManager.Get().EventTriggered(TutorialUIManager.Events.NotHungry));
 		GoTo(grass);
-		Assert.True(player.GetCurrentNurturingByType(2) > 50f);
+		Assert.True(player.GetCurrentNurturingByType((int)PlayerManager.NurturingType.Hunger) > 50f);
 		FoodPickUpHandler food = grass.GetComponent<FoodPickUpHandler>();
 		Assert.True(food.IsFoodFinished);
 
@@ -222,7 +222,7 @@ public class ProgressTests : EngineTest
 		TapIcon();
 		AssertNear(mother.transform.position, icons.GetResourceHelper().GetDestination());
 		GoTo(mother);
-		Assert.True(player.GetCurrentNurturingByType(1) > 90f);
+		Assert.True(player.GetCurrentNurturingByType((int)PlayerManager.NurturingType.Love) > 90f);
 		Assert.Equal(PlayerManager.NurturingType.Thirst, player.CurrentFeeling());
 
 		Pickup water = Find<Pickup>("Water");
@@ -233,7 +233,7 @@ public class ProgressTests : EngineTest
 		Assert.True(TutorialUIManager.Get().EventTriggered(TutorialUIManager.Events.NotHungry));
 		GoTo(water);
 		RunSeconds(1);
-		Assert.True(player.GetCurrentNurturingByType(3) > 50f);
+		Assert.True(player.GetCurrentNurturingByType((int)PlayerManager.NurturingType.Thirst) > 50f);
 		Assert.Equal(PlayerManager.NurturingType.None, player.CurrentFeeling());
 		Assert.Equal(new[] { "1", "1", "1", "3" }, new[] { "eGrass", "eMom", "eWater", "eResourceRouting" }.Select(Stored));
 
@@ -305,7 +305,7 @@ public class ProgressTests : EngineTest
 		Play(() => chapters.CurrentDay == 1, 10);
 		RunUntilShown(hud.NotificationQueue.InformationNotification);
 		Assert.Equal("Good morning, Cera!", hud.NotificationQueue.InformationNotification.Heading.text.Trim());
-		Assert.All(new[] { 1, 2, 3, 4 }, need => Assert.InRange(player.GetCurrentNurturingByType(need), 95f, 100f));
+		Assert.All(new[] { PlayerManager.NurturingType.Love, PlayerManager.NurturingType.Hunger, PlayerManager.NurturingType.Thirst, PlayerManager.NurturingType.Tired }, need => Assert.InRange(player.GetCurrentNurturingByType((int)need), 95f, 100f));
 		Assert.Empty(Engine.Exceptions);
 
 		// Home asks first: No plays on, Yes goes home.
