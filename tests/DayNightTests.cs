@@ -18,7 +18,7 @@ public class DayNightTests : EngineTest
 		Click(Corner + "Back");
 		DinoBehavior player = StartGame();
 		NightTimeController night = NightTimeController.Get;
-		Assert.Equal((15 * 60, 3), (night.PlaySessionLength, night.DayCount));
+		Assert.Equal((15 * NightTimeController.SECONDS_PER_MINUTE, 3), (night.PlaySessionLength, night.DayCount));
 
 		// Longer frames, so that a quarter of an hour passes quickly; the day's lighting holds until nightfall.
 		Engine.FrameTime = 0.5f;
