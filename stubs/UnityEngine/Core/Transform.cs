@@ -136,7 +136,7 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation)
 		{
-			position += TransformDirection(translation);
+			Translate(translation, Space.Self);
 		}
 
 		public void Translate(Vector3 translation, Space relativeTo)
