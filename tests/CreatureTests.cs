@@ -100,7 +100,7 @@ public class CreatureTests : EngineTest
 
 		// Strayed out, it comes back to the middle, and follows its friend when the player comes near.
 		legs.Warp(home + new Vector3(8, 0, 0));
-		DarwinTests.RunFramesUntil(() => Vector3.Distance(bug.transform.position, home) < 5f, 3);
+		RunFramesUntil(() => Vector3.Distance(bug.transform.position, home) < 5f, 3);
 		Vector3 back = bug.transform.position;
 		Assert.InRange(Vector3.Distance(back, home), 0f, 5f);
 		Drive(player, back + new Vector3(0, 0, 1.5f), 30);

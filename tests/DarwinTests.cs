@@ -38,15 +38,6 @@ public class DarwinTests : EngineTest
 		return column.CellRoot.GetComponentsInChildren<BRIMENIXThumblerCell>().Select(cell => cell.Label.text).ToArray();
 	}
 
-	// Runs frames until the condition holds, for at most the given time of play.
-	internal static void RunFramesUntil(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++)
-		{
-			Engine.RunFrame();
-		}
-	}
-
 	// The child taps Darwin's button on the HUD; the question builder's window opens.
 	internal static void OpenQuestionBuilder()
 	{

@@ -158,6 +158,15 @@ public abstract class EngineTest : IDisposable
 		RunFrames((int)Math.Ceiling(seconds / Engine.FrameTime));
 	}
 
+	// Runs frames until the condition holds, for at most the given time of play.
+	protected static void RunFramesUntil(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds / Engine.FrameTime && !done(); i++)
+		{
+			Engine.RunFrame();
+		}
+	}
+
 	public virtual void Dispose()
 	{
 		Engine.Reset();

@@ -46,13 +46,10 @@ public class ProgressTests : EngineTest
 		RunSeconds(3);
 	}
 
-	// Runs frames until the condition holds, for at most the given time of play.
+	// Runs frames until the condition holds, for at most the given time of play, and asserts that it came to hold.
 	static void Play(Func<bool> until, float seconds)
 	{
-		for (int i = 0; i < seconds / Engine.FrameTime && !until(); i++)
-		{
-			Engine.RunFrame();
-		}
+		RunFramesUntil(until, seconds);
 		Assert.True(until());
 	}
 
