@@ -181,8 +181,8 @@ public static partial class GameLevel
 		return animation;
 	}
 
-	// The intro: the storybook opens with its music, then the camera glides from above the valley down behind the
-	// player (or to the first egg, before Archie has hatched).
+	// The intro: the storybook opens with its music, the ambient sounds silent until its end, then the camera glides
+	// from above the valley down behind the player (or to the first egg, before Archie has hatched).
 	static void AddIntro(GameObject cutscenes)
 	{
 		GameObject intro = Layout.AddChild(cutscenes, "Intro");
@@ -192,6 +192,7 @@ public static partial class GameLevel
 		CutsceneSoundHandler sound = intro.AddComponent<CutsceneSoundHandler>();
 		sound.SoundName = string.Empty;
 		sound.PlaylistClip = "Music_Intro";
+		sound.DisableAmbientSounds = true;
 		AddTake(intro, "IntroTake", 1, "IntroBook");
 
 		GameObject glide = Layout.AddChild(cutscenes.transform.root.gameObject, "IntroCameraPath");

@@ -23,7 +23,7 @@ public class AmbientSound : MonoBehaviour {
 		// The inspector volume is captured before zeroing, so the sound stays silent until FadeIn
 		// and then rises back to that level.
 		PresetVolume = audio.volume;
-		SetVolumeToZero();
+		audio.volume = 0f;
 	}
 	
 	void Update()
@@ -52,6 +52,9 @@ public class AmbientSound : MonoBehaviour {
 	
 	public void SetVolumeToZero()
 	{
+		// A fade still rising stops with it; FadeIn starts it again.
+		StopCoroutine("IncreaseFadeVolume");
+		isFading = false;
 		audio.volume = 0f;
 	}
 	

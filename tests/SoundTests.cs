@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -67,6 +68,25 @@ public class SoundTests : EngineTest
 		RunSeconds(10);
 		Assert.Equal("DinoFrontEnd", Application.loadedLevelName);
 		Assert.Equal(("Music_Explore03", true), (Playlist("Explore").CurrentClipName, Playlist("Explore").IsPlaying));
+	}
+
+	// The intro silences the ambient sounds and its end fades them in; silenced while still rising, they stay silent
+	// until they are brought in again.
+	[Fact]
+	public void TheIntrosEndFadesTheAmbientSoundsInAndSilencedMidFadeTheyStaySilent()
+	{
+		LoadGame(PlayerManager.DinosaurType.Cerasinops);
+		RunSeconds(2);
+		AmbientSound[] sounds = AmbientSound.sAmbientSoundList.ToArray();
+		Assert.Equal(2, sounds.Length);
+		Assert.All(sounds, sound => Assert.InRange(sound.audio.volume, 0.1f, 0.3f));
+		AmbientSoundHandler.Get().DisableAmbientSounds();
+		RunSeconds(1);
+		Assert.All(sounds, sound => Assert.Equal(0f, sound.audio.volume));
+		AmbientSoundHandler.Get().EnableAmbientSounds();
+		RunSeconds(6);
+		Assert.All(sounds, sound => Assert.Equal(1f, sound.audio.volume));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
