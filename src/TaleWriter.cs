@@ -87,29 +87,28 @@ public class TaleWriter
 	{
 		if (gender == eDinoGender.Female)
 		{
-			// Each longer token must be replaced before its prefix: "#Him" comes before
-			// "#Himself", so "#Himself" becomes the localized "him" text followed by "self".
+			// Each longer token must be replaced before its prefix: "#Himself" comes before "#Him".
 			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HE, "TALE_WORD_CAPITAL_SHE");
 			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HIS, "TALE_WORD_CAPITAL_HER");
-			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HIM, "TALE_WORD_CAPITAL_HER");
 			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HIMSELF, "TALE_WORD_CAPITAL_HERSELF");
+			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HIM, "TALE_WORD_CAPITAL_HER");
 
 			ReplaceWithLocalizedText(text, TOKEN_HE, "TALE_WORD_SHE");
 			ReplaceWithLocalizedText(text, TOKEN_HIS, "TALE_WORD_HER");
-			ReplaceWithLocalizedText(text, TOKEN_HIM, "TALE_WORD_HER");
 			ReplaceWithLocalizedText(text, TOKEN_HIMSELF, "TALE_WORD_HERSELF");
+			ReplaceWithLocalizedText(text, TOKEN_HIM, "TALE_WORD_HER");
 		}
 		else
 		{
 			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HE, "TALE_WORD_CAPITAL_HE");
 			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HIS, "TALE_WORD_CAPITAL_HIS");
-			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HIM, "TALE_WORD_CAPITAL_HIM");
 			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HIMSELF, "TALE_WORD_CAPITAL_HIMSELF");
+			ReplaceWithLocalizedText(text, TOKEN_CAPITAL_HIM, "TALE_WORD_CAPITAL_HIM");
 
 			ReplaceWithLocalizedText(text, TOKEN_HE, "TALE_WORD_HE");
 			ReplaceWithLocalizedText(text, TOKEN_HIS, "TALE_WORD_HIS");
-			ReplaceWithLocalizedText(text, TOKEN_HIM, "TALE_WORD_HIM");
 			ReplaceWithLocalizedText(text, TOKEN_HIMSELF, "TALE_WORD_HIMSELF");
+			ReplaceWithLocalizedText(text, TOKEN_HIM, "TALE_WORD_HIM");
 		}
 
 		return text;
