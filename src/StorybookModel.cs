@@ -228,11 +228,10 @@ public class IllustratedStorybook : Storybook
 
 	public void InsertEntry(StorybookEntry xSBEntry)
 	{
-		// The illustrated list gets the new page first while the base list gets it last, so the
-		// two orders differ after this call.
+		// Both lists get the new page first, so they stay in step.
 		IllustratedStorybookEntryList.Insert(0,xSBEntry);
 		BaseStorybookEntry xEntry = new BaseStorybookEntry( xSBEntry.Caption, xSBEntry.Metadata, xSBEntry.SnapWidth, xSBEntry.SnapHeight);
 		
-		StorybookEntryList.Add(xEntry);
+		StorybookEntryList.Insert(0, xEntry);
 	}
 }
