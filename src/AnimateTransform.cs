@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Each frame overwrites local position, rotation and scale with the sine offsets from the three
-/// settings. Each setting restarts its clock whenever the object is enabled.
+/// Each frame sets local position, rotation and scale by sine waves around their initial values,
+/// from the three settings. Each setting restarts its clock whenever the object is enabled.
 /// </summary>
 public class AnimateTransform : CalletorBehaviour
 {
@@ -77,8 +77,8 @@ public class AnimateTransformPosition : AnimateTransformObject
 
 	/// <summary>
 	/// Frequency is the period in seconds: the wave completes one cycle every Frequency seconds
-	/// after Delay. Loops of zero or less repeats forever. The offset returned replaces the
-	/// position with z = 0 and does not add the initial position back.
+	/// after Delay. Loops of zero or less repeats forever. The offset is added to the initial
+	/// position.
 	/// </summary>
 	public virtual Vector3 Update()
 	{
@@ -108,7 +108,7 @@ public class AnimateTransformPosition : AnimateTransformObject
 		float x = PositionFactor.x * Mathf.Sin(2 * Mathf.PI * lWaveTime);
 		float y = PositionFactor.y * Mathf.Sin(2 * Mathf.PI * lWaveTime);
 
-		return new Vector3(x, y, 0);
+		return mInitialLocalPosition + new Vector3(x, y, 0);
 	}
 }
 
@@ -146,9 +146,8 @@ public class AnimateTransformRotation : AnimateTransformObject
 			return Quaternion.Euler(mInitialLocalRotation);
 		}
 
-		// Only z is animated, and x and y rotation become zero while the wave runs; the initial
-		// rotation is only returned when the animation is not running.
+		// Only z is animated, around the initial rotation.
 		float z = RotationFactor.z * Mathf.Sin(2 * Mathf.PI * lWaveTime);
-		return Quaternion.Euler(0, 0, z);
+		return Quaternion.Euler(mInitialLocalRotation + new Vector3(0, 0, z));
 	}
 }
